@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class MetapsInitialize : MonoBehaviour
+{
+#region メタップスの初期化
+	void Awake()
+	{
+	}
+#endregion
+}

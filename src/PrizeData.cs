@@ -1,0 +1,9 @@
+/// <summary>
+/// 報酬データ
+/// </summary>
+public class PrizeData
+{
+	public int type;
+	public int id;
+	public int num;
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// リザルトイベントデータ
+/// </summary>
+public class ResultEventData
+{
+	public int type;
+	public string message;
+}

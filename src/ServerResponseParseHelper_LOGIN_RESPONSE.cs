@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using System.Collections;
+using System.Text;
+public partial class ServerResponseParseHelper
+{
+	/// <summary>
+	/// Only the base reply fields are read.
+	/// </summary>
+	public static IEnumerator ParseClass_LoginResponse(Dictionary<string, object> dictionary, LoginResponse target)
+	{
+		var builder = new StringBuilder();
+		ParseClass_ServerWebResponse(dictionary, target, ref builder);
+		yield return null;
+	}
+}

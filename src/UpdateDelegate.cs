@@ -1,0 +1,4 @@
+/// <summary>
+/// 更新デリゲート
+/// </summary>
+internal delegate void UpdateDelegate(float in_param);

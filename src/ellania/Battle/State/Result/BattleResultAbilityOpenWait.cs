@@ -1,0 +1,33 @@
+using HutongGames.PlayMaker;
+
+namespace ellania.Battle.State.Result
+{
+    [ActionCategory("BattleResultAbilityOpen")]
+    public class BattleResultAbilityOpenWait : FsmStateAction
+    {
+        // =======================================================================
+        // 変数の宣言
+        // =======================================================================
+        private BattleAbilityOpenResult result_ability_open_;
+
+
+        // =======================================================================
+        // Public関数
+        // =======================================================================
+        public override void OnEnter()
+        {
+            result_ability_open_ = BattleScene.instance.battle_result.result_ability_open;
+            // Stays in this state until Wait calls back.
+            result_ability_open_.Wait(EndCallback);
+        }
+
+
+        // =======================================================================
+        // Private関数
+        // =======================================================================
+        private void EndCallback()
+        {
+            Finish();
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+using HutongGames.PlayMaker;
+
+namespace ellania.Battle.State.Result
+{
+  /// <summary>
+  /// バトル終了報酬画面:表示するミッションのスライドアウトアニメーション
+  /// </summary>
+  [ActionCategory("BattleResultMission")]
+  public class BattleResultMissionSlideOut : FsmStateAction
+  {
+    BattleResultBase result_mission_;
+
+    /// <summary>
+    /// 入場
+    /// </summary>
+    public override void OnEnter()
+    {
+      this.result_mission_ = BattleScene.instance.battle_result.result_mission;
+
+      this.result_mission_.Reset();
+
+      // Finish is deferred to the slide-out callback.
+      this.result_mission_.PlaySlideOut(EndPlaySlideOut);
+    }
+
+    /// <summary>
+    /// アニメーション終了
+    /// </summary>
+    void EndPlaySlideOut()
+    {
+      Finish();
+    }
+  }
+}

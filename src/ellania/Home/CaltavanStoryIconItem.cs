@@ -1,0 +1,12 @@
+using UnityEngine;
+using SharedData;
+
+namespace ellania.Home
+{
+	/// <summary>
+	/// All behaviour comes from FeatureReleaseIconBase.
+	/// </summary>
+	public class CaltavanStoryIconItem : FeatureReleaseIconBase
+	{
+	}
+}

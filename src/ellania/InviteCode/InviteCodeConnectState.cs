@@ -1,0 +1,51 @@
+using UnityEngine;
+using HutongGames.PlayMaker;
+using systemdata;
+
+namespace ellania.InviteCode
+{
+	[ActionCategory("Menu")]
+	public class InviteCodeConnectState : State.ConnectionLauncherDesableState
+	{
+		public InviteCodeConnectState()
+		{
+			
+		}	
+		
+		public override void OnEnter()
+		{
+			// Android is 2 and any other runtime falls back to it; only iPhone sends 1.
+			int	platform = 2;
+			switch( Application.platform )
+			{
+			case RuntimePlatform.IPhonePlayer:
+				platform = 1;
+				break;
+			case RuntimePlatform.Android:
+				platform = 2;
+				break;
+			default:
+				platform = 2;
+				break;
+			}
+			
+			_request( AtomAtomInviteRequest.Create( GameSystem.instance.system_data.atom_campaign_id, platform ) );
+		}
+		
+		protected override void _requestSuccess( ServerWebResponse in_response )
+		{
+			AtomAtomInviteResponse	response = in_response as AtomAtomInviteResponse;
+			
+			// The response is cast with as, so if it is another type response is null and this
+			// line throws.
+			Application.OpenURL( response.invite_url );
+			
+			base._requestSuccess( in_response );
+		}
+		
+		protected override void _requestFailure( ServerWebResponse in_response )
+		{
+			base._requestFailure( in_response );
+		}
+	}
+}

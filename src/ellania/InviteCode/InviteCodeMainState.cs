@@ -1,0 +1,26 @@
+using UnityEngine;
+using HutongGames.PlayMaker;
+using systemdata;
+
+namespace ellania.InviteCode
+{
+	[ActionCategory("Menu")]
+
+	public class InviteCodeMainState : FsmStateAction
+	{
+
+		public InviteCodeMainState()
+		{
+
+		}
+
+		/// <summary>
+		/// Pass-through state that finishes at once.
+		/// </summary>
+		public override void OnEnter()
+		{
+			Finish();
+		}
+		
+	}
+}

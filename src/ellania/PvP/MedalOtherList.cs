@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ellania.PvP {
+// メダル:その他交換リスト
+public class MedalOtherList : BaseList<MedalOtherData>
+{
+}
+
+}

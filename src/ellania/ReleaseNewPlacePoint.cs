@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace ellania
+{
+	namespace Map
+	{
+		public class ReleaseNewPlacePoint : PopupWindowParameter
+		{
+			
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ellania.Title
+{
+	public class AcceptableUsePolicyReject : PopupWindowParameter
+	{
+		//[Interface] none
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using HutongGames;
+
+namespace ellania.Title
+{
+	public class HandoverAnnounce : PopupWindowParameter
+	{
+		//[Interface] none
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace ellania.Tournament
+{
+	/// <summary>
+	/// Leaves the ranking by loading the Tournament scene.
+	/// </summary>
+	[ActionCategory("Tournament")]
+	public class TournamentRankingEnd : HutongGames.PlayMaker.FsmStateAction
+	{
+		#region メインロジック
+
+		public override void OnEnter()
+		{
+			GameSystem.scene_manager.setScene("Tournament", null);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,11 @@
+namespace ellania.Tournament
+{
+    //-- Class --//
+
+    /// <summary>
+    /// トーナメントスクロールリスト
+    /// </summary>
+    public class TournamentRecordList : BaseList<TournamentRecord>
+    {
+    }
+}
