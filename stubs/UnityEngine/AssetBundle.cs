@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine (UnityEngine): written from the callers in src/, not the real library.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+public class AssetBundle : Object { }
+public class AsyncOperation : YieldInstruction { }
+public class AssetBundleRequest : AsyncOperation { }
+public class YieldInstruction { }
+public sealed class Coroutine : YieldInstruction { }
+}

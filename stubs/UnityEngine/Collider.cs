@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine (UnityEngine): written from the callers in src/, not the real library.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+public class Collider : Component { }
+public class BoxCollider : Collider { }
+public class Collider2D : Behaviour { }
+public class BoxCollider2D : Collider2D { }
+}

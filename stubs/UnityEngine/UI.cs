@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine (UnityEngine): written from the callers in src/, not the real library.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine.UI
+{
+public class Text : MonoBehaviour { }
+public class Slider : MonoBehaviour { }
+public class Scrollbar : MonoBehaviour { }
+public class Button : MonoBehaviour { }
+}
