@@ -2,6 +2,12 @@
 /// カードデータ
 /// </summary>
 public class CardData {
+	/// <summary>Values of card_type.</summary>
+	public static class CardType {
+		public const int Character = 0;
+		public const int Ability = 1;
+	}
+
 	public long card_id;						//カードＩＤ
 
 	public int card_type;						//カード種別

@@ -1,4 +1,3 @@
-using system;
 using ellania.Portal;
 using UnityEngine;
 
