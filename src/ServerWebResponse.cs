@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
-using ellania.Response;
 
 public abstract class ServerWebResponse
 {

@@ -1,4 +1,3 @@
-using ellania.CharacterSelect;
 
 namespace ellania
 {

@@ -207,10 +207,6 @@ namespace ellania.Battle.Lua
     Transform GetTransform ();
   }
 }
-namespace ellania.BattlePiece
-{
-  public delegate void PageEventHandler (BattlepieceData in_data);
-}
 namespace ellania.CharacterDictionary
 {
   public delegate void clickEventHandler (CharacterDictionaryData in_data);
@@ -296,11 +292,6 @@ namespace ellania.InviteCode
 namespace ellania.Items
 {
   public delegate void selectItem (ItemData in_data);
-}
-namespace ellania.Portal
-{
-  public delegate void PushEventHandler (string in_scene);
-  public delegate void PushStrongestFinalsEventHandler ();
 }
 namespace ellania.Present
 {
