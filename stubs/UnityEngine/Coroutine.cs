@@ -19,6 +19,7 @@ public sealed class Coroutine : YieldInstruction
 	float resume_at_;
 	int frame_;
 	internal bool done_;
+	List<Coroutine> waiters_;
 
 	internal Coroutine(MonoBehaviour owner, IEnumerator routine, string name)
 	{
@@ -28,8 +29,11 @@ public sealed class Coroutine : YieldInstruction
 
 	internal void Stop()
 	{
+		if (done_) return;
 		done_ = true;
 		owner_.coroutines_.Remove(this);
+		// a coroutine waiting on this one goes on at once, as in the engine
+		if (waiters_ != null) foreach (Coroutine w in waiters_) if (!w.done_ && w.wait_ == this) w.Step();
 	}
 
 	// phase: 0 update, 1 end of frame, 2 fixed update
@@ -69,6 +73,7 @@ public sealed class Coroutine : YieldInstruction
 			wait_ = y;
 			frame_ = Time.frameCount;
 			if (y is WaitForSeconds ws) resume_at_ = Time.time + ws.seconds_;
+			if (y is Coroutine c && !c.done_) (c.waiters_ ?? (c.waiters_ = new List<Coroutine>())).Add(this);
 			return;
 		}
 	}

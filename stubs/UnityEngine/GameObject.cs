@@ -232,6 +232,7 @@ public sealed class GameObject : Object
 
 	public Renderer renderer { get { return GetComponent<Renderer>(); } }
 	public Collider collider { get { return GetComponent<Collider>(); } }
+	public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 	public Camera camera { get { return GetComponent<Camera>(); } }
 	public Animation animation { get { return GetComponent<Animation>(); } }
 	public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }

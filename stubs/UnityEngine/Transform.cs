@@ -205,6 +205,6 @@ public class Transform : Component, IEnumerable
 		}
 		return V(Deg(x), Deg(y), Deg(z));
 	}
-	static float Deg(double r) { float d = (float)(r * 180.0 / Math.PI) % 360f; if (d < 0) d += 360f; return d; }
+	static float Deg(double r) { float d = (float)(r * 180.0 / Math.PI) % 360f; if (d < 0) d += 360f; return d + 0f; }
 }
 }
