@@ -107,7 +107,7 @@ public static class Application
 		pending_ = null;
 		if (!l.additive) {
 			foreach (GameObject g in EngineLoop.objects_.ToArray())
-				if (!g.destroyed_ && g.transform.parent == null && !g.keep_on_load_) g.DoDestroy();
+				if (!g.destroyed_ && g.transform.parent == null && !g.keep_on_load_ && !g.asset_) g.DoDestroy();
 			loadedLevelName = l.name;
 			loadedLevel = scene_names_.IndexOf(l.name);
 			Time.level_start_ = Time.time;

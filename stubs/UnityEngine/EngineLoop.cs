@@ -8,7 +8,8 @@
 // coroutines; LateUpdate; OnGUI; WaitForEndOfFrame coroutines; objects destroyed during the frame go
 // (OnDisable, OnDestroy); a level asked for by Application.LoadLevel* is loaded.
 // Inputs for the host/tests: Input.SetKey/SetMouseButton/mousePosition/AddTouch, GUI.Press,
-// TouchScreenKeyboard.Type, Resources.Register, Application.RegisterScene, AssetBundle.Register.
+// TouchScreenKeyboard.Type; content: Resources.NewPrefab/Register, Application.RegisterScene,
+// AndroidJavaObject.Register (the Java side of plug-ins).
 // Message methods (Awake, Start, Update, ...) are looked up by name through reflection, any access.
 using System;
 using System.Collections;

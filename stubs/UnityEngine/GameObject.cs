@@ -15,6 +15,7 @@ public sealed class GameObject : Object
 	internal readonly List<Component> components_ = new List<Component>();
 	internal bool active_self_ = true;
 	internal bool keep_on_load_;
+	internal bool asset_;
 	Transform transform_;
 	public int layer;
 	public string tag = "Untagged";
@@ -38,7 +39,7 @@ public sealed class GameObject : Object
 	public GameObject gameObject { get { return this; } }
 	public bool activeSelf { get { return active_self_; } }
 	public bool activeInHierarchy {
-		get { return !destroyed_ && active_self_ && (transform_.parent_ == null || transform_.parent_.gameObject.activeInHierarchy); }
+		get { return !destroyed_ && !asset_ && active_self_ && (transform_.parent_ == null || transform_.parent_.gameObject.activeInHierarchy); }
 	}
 	public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 	public bool CompareTag(string t) { return tag == t; }

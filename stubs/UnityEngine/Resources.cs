@@ -1,5 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): Resources. Assets come from a registry that the host or a
-// test fills with Resources.Register(path, asset) (path without extension, as Load takes it); a path not
+// test fills with Resources.Register(path, asset) (path without extension, as Load takes it). A registered
+// GameObject becomes a prefab: out of the scene (not found, not ticked, kept over level loads); build it
+// with Resources.NewPrefab(name) and parent its children before adding their components, so that none of
+// them wakes. Instantiate makes live copies. A path not
 // registered is looked for as a file under <data folder>/Resources (Application.dataFolder) and read as a
 // TextAsset.
 using System;
@@ -14,8 +17,14 @@ public static class Resources
 	static readonly Dictionary<string, Object> assets_ = new Dictionary<string, Object>();
 	public static string folder { get { return Path.Combine(Application.dataFolder, "Resources"); } }
 
+	public static GameObject NewPrefab(string name) { var g = new GameObject(name); g.asset_ = true; return g; }
 	public static void Register(string path, Object asset)
 	{
+		if (asset is GameObject g && !g.asset_) {
+			bool was = g.activeInHierarchy;
+			g.asset_ = true;
+			if (was) EngineLoop.HierarchyActiveChanged(g, false);
+		}
 		if (asset != null && string.IsNullOrEmpty(asset.name)) asset.name = Path.GetFileName(path);
 		assets_[path] = asset;
 	}
