@@ -25,7 +25,7 @@ public static class EngineLoop
 	internal static readonly List<MonoBehaviour> behaviours_ = new List<MonoBehaviour>();
 	internal static readonly List<Object> pending_destroy_ = new List<Object>();
 	static readonly List<KeyValuePair<Object, float>> timed_destroy_ = new List<KeyValuePair<Object, float>>();
-	static readonly Dictionary<string, MethodInfo[]> methods_ = new Dictionary<string, MethodInfo[]>();
+	static readonly Dictionary<(Type, string), MethodInfo[]> methods_ = new Dictionary<(Type, string), MethodInfo[]>();
 	static readonly Dictionary<string, Type> types_ = new Dictionary<string, Type>();
 	internal static bool in_gui_;
 
@@ -206,7 +206,7 @@ public static class EngineLoop
 	// --- messages
 	internal static MethodInfo Message(Type type, string name, object arg)
 	{
-		string key = type.AssemblyQualifiedName + ":" + name;
+		var key = (type, name);
 		MethodInfo[] ms;
 		if (!methods_.TryGetValue(key, out ms)) {
 			var list = new List<MethodInfo>();
