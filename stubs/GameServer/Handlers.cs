@@ -42,7 +42,7 @@ public static class Handlers
 	static JsonObject R(params (string k, JsonNode v)[] f)
 	{
 		var o = new JsonObject();
-		foreach (var (k, v) in f) o[k] = v;
+		foreach (var (k, v) in f) if (v != null) o[k] = v;
 		return o;
 	}
 	static JsonNode C(JsonNode n) => n?.DeepClone();
@@ -231,7 +231,8 @@ public static class Handlers
 			var t = c.S.M("tournament");
 			return R(("user_data", C(c.U)), ("present_num", c.A["presents"].AsArray().Count), ("area", C(c.S.M("areas"))),
 				("login_bonus", C(h["login_bonus"])), ("help_bonus", C(h["help_bonus"])),
-				("party", new JsonArray(c.Main["member"].AsArray().Where(m => (long)m != 0).Select(m => (JsonNode)(int)c.Card((long)m)["base_id"]).ToArray())),
+				("party", new JsonArray(c.Main["member"].AsArray().Select((m, i) => (m, i)).Where(x => (long)x.m != 0).OrderBy(x => x.i != (int)c.Main["leader_index"])
+					.Select(x => (JsonNode)(int)c.Card((long)x.m)["base_id"]).ToArray())),
 				("next_map_area_id", C(c.A["next_map_area_id"])), ("last_clear_episode", C(c.A["last_clear_episode"])),
 				("slot_lot_all_ticket", C(c.A["slot_lot_all_ticket"])), ("slot_lot_single_ticket", C(c.A["slot_lot_single_ticket"])),
 				("raid_event_info", C(c.A["raid_event_info"])), ("info_message", C(h["info_message"])), ("caltavan_story_list", C(h["caltavan_story_list"])),
@@ -870,7 +871,7 @@ public static class Handlers
 			rec["turn_num"] = (int)rec["turn_num"] + c.Int("turn_num");
 			rec["alive_num"] = (int)rec["alive_num"] + c.Int("alive_num");
 			t["round_battle_num"] = (int)t["round_battle_num"] + 1;
-			t["history"].AsArray().Add(R(("side", 0), ("battle_time", (int)(Now % 100000000)), ("result", res), ("user_name", C(ByUserId(c, (int)u["rival"])["user"]["name"]))));
+			t["history"].AsArray().Add(R(("side", 0), ("battle_time", (int)Now), ("result", res), ("user_name", C(ByUserId(c, (int)u["rival"])["user"]["name"]))));
 			t.AsObject().Remove("unfinished");
 			int i = 1;
 			foreach (var a in c.S.Accounts.Values.Where(a => (int)a["tournament"]["is_entry"] == 1).OrderByDescending(a => (int)a["tournament"]["record"]["win_point"]))
