@@ -618,7 +618,8 @@ public static class Handlers
 			var eq = c.Longs("bp");
 			foreach (var id in eq.Concat(c.Longs("lk"))) Find(c.A["battlepieces"], "battlepiece_id", id, "battle piece");
 			if (eq.Count > (int)c.U["battlepiece_open"]) throw new Fail(1, "too many battle pieces");
-			if (c.Params.ContainsKey("bp")) c.A["equip"] = new JsonArray(eq.Select(x => (JsonNode)x).ToArray());
+			// The client sends its whole state and leaves out an empty list: no bp means nothing equipped.
+			c.A["equip"] = new JsonArray(eq.Select(x => (JsonNode)x).ToArray());
 			var lk = c.Longs("lk");
 			foreach (var p in c.A["battlepieces"].AsArray()) p["is_lock"] = lk.Contains((long)p["battlepiece_id"]) ? 1 : 0;
 			return R(("battlepiece_list", C(c.A["battlepieces"])));
