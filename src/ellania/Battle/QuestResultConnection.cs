@@ -1,7 +1,6 @@
 using UnityEngine;
 using HutongGames.PlayMaker;
 using ellania;
-using ellania.Reward;
 using ellania.State;
 using ellania.RaidBoss;
 

@@ -1,5 +1,4 @@
 using HutongGames.PlayMaker;
-using ellania.Constant;
 
 namespace ellania.Battle {
 /// <summary>

@@ -2,7 +2,6 @@ using HutongGames.PlayMaker;
 using UnityEngine;
 using ellania;
 using ellania.State;
-using Boss;
 
 namespace ellania.Boss
 {

@@ -3,7 +3,6 @@ using HutongGames.PlayMaker;
 using UnityEngine;
 using ellania;
 using ellania.State;
-using Boss;
 
 namespace ellania.Boss
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using ellania;
-using ellania.Manager_DataTable;
 using HutongGames.PlayMaker;
-using Boss;
 
 namespace ellania.Boss
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ellania;
-using ellania.Manager_DataTable;
 using HutongGames.PlayMaker;
-using Boss;
 
 namespace ellania.Boss
 {

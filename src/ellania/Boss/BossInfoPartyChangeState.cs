@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using HutongGames.PlayMaker;
 using ellania;
-using Boss;
 
 namespace ellania.Boss
 {

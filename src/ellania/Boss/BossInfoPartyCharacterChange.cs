@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using HutongGames.PlayMaker;
 using ellania;
 using ellania.Map;
-using Boss;
 
 namespace ellania.Boss
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ellania;
-using Boss;
 
 namespace ellania.Boss
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ellania;
-using Adv;
 
 namespace ellania.EpisodeProduction
 {

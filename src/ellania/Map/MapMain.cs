@@ -2,7 +2,6 @@ namespace ellania.Map
 {
 	using UnityEngine;
 	using System.Collections.Generic;
-	using ellania.CharacterList;
 	using ellania.RaidBoss;
 	using ellania.RecoverPopup;
 	using ellania.Setting;

@@ -4,7 +4,6 @@
 namespace ellania.Map
 {
 	using UnityEngine;
-	using Widget;
 	
 	/// <summary>
 	/// 新マップ解禁・実況通知表示ステート

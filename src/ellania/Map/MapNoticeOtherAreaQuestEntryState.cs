@@ -2,8 +2,6 @@ namespace ellania.Map
 {
     using System.Collections.Generic;
 	using UnityEngine;
-	using ellania.Profile.Wrapper;
-	using Widget;
 
 	[HutongGames.PlayMaker.ActionCategoryAttribute("Map")]
 	public class MapNoticeOtherAreaQuestEntryState : HutongGames.PlayMaker.FsmStateAction

@@ -3,7 +3,6 @@ namespace ellania.Map
 	using UnityEngine;
 	using System.Collections.Generic;
 
-	using ellania.CharacterList;
 
 	/// <summary>
 	/// State carried out of the map and back, so a return can rebuild the map, selection lists and

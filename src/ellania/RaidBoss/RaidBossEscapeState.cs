@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Quavevio.Coliseum;
 using HutongGames.PlayMaker;
 
 namespace ellania.RaidBoss

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using HutongGames.PlayMaker;
-using Quavevio.Coliseum;
 
 namespace ellania.RaidBoss
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Quavevio.Coliseum;
 using HutongGames.PlayMaker;
 
 namespace ellania.RaidBoss

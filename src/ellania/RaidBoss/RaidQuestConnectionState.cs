@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using HutongGames.PlayMaker;
-using Quavevio.Coliseum;
 using ellania.State;
 
 namespace ellania.RaidBoss

@@ -1,6 +1,5 @@
 using UnityEngine;
 using HutongGames.PlayMaker;
-using Quavevio.Coliseum;
 using ellania.State;
 
 namespace ellania.RaidBoss

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using PlayerData;
 using HutongGames.PlayMaker;
-using Enums;
 using ellania.Adventure;
 using ellania.State;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using System.Security.Cryptography;
-using Enums;
 
 using ellania.Adventure;
 using ellania.Portal;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using PathologicalGames;
-using Menu;
 using ellania.Menu;
 
 namespace ellania.Tournament

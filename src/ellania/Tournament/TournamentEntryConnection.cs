@@ -1,5 +1,4 @@
 using UnityEngine;
-using ExtensionMethods;
 using ellania.State;
 
 namespace ellania.Tournament {

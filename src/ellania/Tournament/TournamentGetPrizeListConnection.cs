@@ -7,7 +7,7 @@ namespace ellania.Tournament
 	/// <summary>
 	/// Finishes at once with a null response and sends no request.
 	/// </summary>
-	[ActionCategory("Tournament")]
+	[HutongGames.PlayMaker.ActionCategory("Tournament")]
 	public class TournamentGetPrizeListConnection : ConnectionLauncherDesableState
 	{
 		public override void OnEnter()

@@ -1,10 +1,7 @@
 using System;
-using GameDataEditor;
-using MasterDataTable;
 using ellania.Battle;
 using ellania.Portal;
 using ellania.Tournament;
-using ProgressExecutor;
 using ServerDataDefine;
 
 namespace ellania.Tournament

@@ -1,12 +1,11 @@
 using UnityEngine;
 
-using ellania.Const;
 
 namespace ellania.Tournament {
 	/// <summary>
 	/// Turns the back button and the launcher on while this state is active and off when it leaves.
 	/// </summary>
-	[ActionCategory("Tournament")]
+	[HutongGames.PlayMaker.ActionCategory("Tournament")]
 	public class TournamentPrizeMainState : HutongGames.PlayMaker.FsmStateAction
 	{
 		public override void OnEnter ()

@@ -7,7 +7,7 @@ namespace ellania.Tournament
 	/// <summary>
 	/// Shows a connection error popup with the launcher hidden. It finishes when OK is pressed.
 	/// </summary>
-	[ActionCategory("Tournament")]
+	[HutongGames.PlayMaker.ActionCategory("Tournament")]
 	public class TournamentRankingConnectErrorState : HutongGames.PlayMaker.FsmStateAction
 	{
 

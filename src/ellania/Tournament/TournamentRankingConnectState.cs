@@ -5,7 +5,7 @@ namespace ellania.Tournament
 	/// <summary>
 	/// Fetches one page of the ranking, or sends NOENTRY when the player has not entered.
 	/// </summary>
-	[ActionCategory("Tournament")]
+	[HutongGames.PlayMaker.ActionCategory("Tournament")]
 	public class TournamentRankingConnectState : State.ConnectionLauncherDesableState
 	{
 

@@ -5,7 +5,7 @@ namespace ellania.Tournament
 	/// <summary>
 	/// Leaves the ranking by loading the Tournament scene.
 	/// </summary>
-	[ActionCategory("Tournament")]
+	[HutongGames.PlayMaker.ActionCategory("Tournament")]
 	public class TournamentRankingEnd : HutongGames.PlayMaker.FsmStateAction
 	{
 		#region メインロジック

@@ -5,7 +5,7 @@ namespace ellania.Tournament
 	/// <summary>
 	/// 初期化の処理
 	/// </summary>
-	[ActionCategory("Tournament")]
+	[HutongGames.PlayMaker.ActionCategory("Tournament")]
 	public class TournamentRankingInit : HutongGames.PlayMaker.FsmStateAction
 	{
 		private TournamentRank rank_main_ = null;

@@ -7,7 +7,7 @@ namespace ellania.Tournament
 	/// <summary>
 	/// Shows a "not entered" popup with the launcher hidden. It finishes when OK is pressed.
 	/// </summary>
-	[ActionCategory("Tournament")]
+	[HutongGames.PlayMaker.ActionCategory("Tournament")]
 	public class TournamentRankingNoEntryState : HutongGames.PlayMaker.FsmStateAction
 	{
 

@@ -5,7 +5,7 @@ namespace ellania.Tournament
 	/// <summary>
 	/// Shows the ranking panels, sets the round title and starts the slide animation.
 	/// </summary>
-	[ActionCategory("Tournament")]	
+	[HutongGames.PlayMaker.ActionCategory("Tournament")]	
 	public class TournamentRankingSlideInState : HutongGames.PlayMaker.FsmStateAction
 	{
 		private TournamentRank rank_main_ = null;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Miscs;
 
 namespace ellania.Tournament
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using HutongGames.PlayMaker;
-using ellania.Ad;
-using ellania.SceneUtil;
 using ellania.Portal;
 
 namespace ellania.Tournament

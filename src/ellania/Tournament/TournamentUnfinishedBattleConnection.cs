@@ -1,8 +1,5 @@
 using UnityEngine;
-using ExtensionMethods;
 using ellania.State;
-using ellania.Adv;
-using ellania.Persistence;
 
 namespace ellania.Tournament {
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ellania.Portal;
-using ellania.Common;
 
 namespace ellania.Tutorial
 {

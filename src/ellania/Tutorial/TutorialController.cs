@@ -1,6 +1,5 @@
 using UnityEngine;
 using ellania;
-using ellania.Scene;
 using ellania.Adventure;
 
 namespace ellania.Tutorial

@@ -1,5 +1,4 @@
 using ellania.Adventure;
-using AdventureScript;
 
 namespace ellania.Tutorial
 {

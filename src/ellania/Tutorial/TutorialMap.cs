@@ -2,10 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using ellania.GameData;
 using ellania.Map;
 using ellania.Battle;
-using ellania.EnemyData;
 
 namespace ellania.Tutorial
 {

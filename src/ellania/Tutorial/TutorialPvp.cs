@@ -1,5 +1,4 @@
 using UnityEngine;
-using ellania.GameData;
 
 namespace ellania.Tutorial
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using ellania;
 using HutongGames.PlayMaker;
-using ellania.Scene;
 using ellania.State;
 using ellania.EpisodeProduction;
 

@@ -1,9 +1,6 @@
 using UnityEngine;
 
-using ellania.GameData;
 using ellania.Battle;
-using ellania.Resource;
-using ellania.EnemyData;
 
 namespace ellania.Tutorial
 {

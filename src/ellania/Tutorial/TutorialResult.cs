@@ -1,5 +1,4 @@
 using ellania.Battle;
-using ellania.GameData;
 
 namespace ellania.Tutorial
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ellania;
 using HutongGames.PlayMaker;
-using ellania.Scene;
 using ellania.State;
 
 

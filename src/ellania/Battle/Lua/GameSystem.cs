@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UniLuaBinder;
 using UniLua;
-using ellania.Battle.Extensions;
 using ellania.Battle.Lua;
 
 namespace ellania.Battle.Lua

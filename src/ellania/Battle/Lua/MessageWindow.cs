@@ -1,5 +1,4 @@
 using UniLuaBinder;
-using ellania.Battle.Extensions;
 
 namespace ellania.Battle.Lua
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UniLuaBinder;
-using ellania.Battle.Extensions;
 
 namespace ellania.Battle.Lua
 {

@@ -1,7 +1,6 @@
 using System;
 using UniLuaBinder;
 using UniLua;
-using ellania.Battle.Extensions;
 using ellania.Battle.Lua;
 
 namespace ellania.Battle.Lua

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ellania.Menu;
 using ellania.Tournament;
-using ellania.UI;
 
 namespace ellania.Tournament.Matching
 {

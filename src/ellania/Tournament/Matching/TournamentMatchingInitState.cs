@@ -1,13 +1,12 @@
 using UnityEngine;
 
-using ellania.Const;
 
 namespace ellania.Tournament.Matching
 {
 	/// <summary>
 	/// First matching state. It fills the screen while input is blocked.
 	/// </summary>
-	[ActionCategory("Tournament.Matching")]
+	[HutongGames.PlayMaker.ActionCategory("Tournament.Matching")]
 	public class TournamentMatchingInitState : HutongGames.PlayMaker.FsmStateAction
 	{
 		public override void OnEnter ()

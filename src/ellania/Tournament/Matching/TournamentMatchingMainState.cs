@@ -1,13 +1,12 @@
 using UnityEngine;
 
-using ellania.Const;
 
 namespace ellania.Tournament.Matching
 {
 	/// <summary>
 	/// Waits wait_time_ seconds with input open, or ends early on the Android back key.
 	/// </summary>
-	[ActionCategory("Tournament.Matching")]
+	[HutongGames.PlayMaker.ActionCategory("Tournament.Matching")]
 	public class TournamentMatchingMainState : HutongGames.PlayMaker.FsmStateAction
 	{
 		public float wait_time_;

@@ -1,13 +1,12 @@
 using UnityEngine;
 
-using ellania.Const;
 
 namespace ellania.Tournament.Matching
 {
 	/// <summary>
 	/// Starts the slide and move animations, then finishes without waiting for them.
 	/// </summary>
-	[ActionCategory("Tournament.Matching")]
+	[HutongGames.PlayMaker.ActionCategory("Tournament.Matching")]
 	public class TournamentMatchingMoveState : HutongGames.PlayMaker.FsmStateAction
 	{
 		public override void OnEnter ()

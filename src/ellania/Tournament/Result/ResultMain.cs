@@ -1,7 +1,4 @@
 using UnityEngine;
-using Miscs;
-using ellania.Ad;
-using ellania.SceneUtil;
 
 namespace ellania.Tournament.Result
 {
@@ -13,7 +10,7 @@ namespace ellania.Tournament.Result
 		
 		[SerializeField] private InfoSlide slide_object_;
 		[SerializeField] private AndroidBackKey android_back_key_;
-		[SerializeField] private ellania.Tournament.Result.MoveAnimeController move_anime_controller_;
+		[SerializeField] private ellania.Tournament.MoveAnimeController move_anime_controller_;
 		[SerializeField] private GameObject cover_collider_;
 
 		[SerializeField] private PartyWindow[] party_window_;

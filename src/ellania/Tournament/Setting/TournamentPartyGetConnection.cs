@@ -1,5 +1,4 @@
 using UnityEngine;
-using ellania.App;
 using ellania.State;
 
 namespace ellania.Tournament.Setting

@@ -2,7 +2,6 @@ using HutongGames.PlayMaker;
 using UnityEngine;
 using ellania;
 using ellania.Battle;
-using ellania.Chara;
 
 namespace ellania.Tournament.Setting
 {

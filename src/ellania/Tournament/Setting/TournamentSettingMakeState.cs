@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using ellania;
-using ellania.App;
-using ellania.Chara;
 using HutongGames.PlayMaker;
 
 namespace ellania.Tournament.Setting

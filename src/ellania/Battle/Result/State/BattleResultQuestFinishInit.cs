@@ -1,7 +1,6 @@
 using UnityEngine;
 using HutongGames.PlayMaker;
 using ellania;
-using ellania.Strings;
 
 namespace ellania.Battle.Result.State
 {

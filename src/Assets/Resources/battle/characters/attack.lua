@@ -1,0 +1,3 @@
+-- A character's attack action: one hit on the target.
+local self, target = ...
+Battle.Hit(self, target, 1)

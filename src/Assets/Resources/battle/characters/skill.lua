@@ -1,0 +1,3 @@
+-- A character's skill action: one hit at twice the attack.
+local self, target = ...
+Battle.Hit(self, target, 2)
