@@ -68,6 +68,13 @@ public class JSONFormatException : Exception
 	public const int ERRCODE_PARSE_MULTIARRAY_DATE      = 0x006b;	// 多次元DATE配列の解析に失敗
 	public const int ERRCODE_PARSE_MULTIARRAY_STRUCT    = 0x006c;	// 多次元構造体配列の解析に失敗
 	
+	/// <summary>The struct parse codes, under the names that some parse helpers use.</summary>
+	public enum ExceptionType {
+		ST_STRUCTFORMATERROR			= ERRCODE_PARSE_STRUCT,
+		ST_STRUCTARRAYFORMATERROR		= ERRCODE_PARSE_ARRAY_STRUCT,
+		ST_STRUCTARRAYARRAYFORMATERROR	= ERRCODE_PARSE_MULTIARRAY_STRUCT,
+	}
+	
 	public int ErrorCode;	// エラーコード
 	public int Index;	// 解析中の文字列番号
 	
@@ -76,4 +83,14 @@ public class JSONFormatException : Exception
 		this.ErrorCode = errorCode;
 		this.Index = index;
 	}
+}
+
+/// <summary>
+/// The struct parse codes of JSONFormatException, under the names that other parse helpers use.
+/// </summary>
+public static class JSON_ERROR
+{
+	public const int STRUCT_ERROR				= JSONFormatException.ERRCODE_PARSE_STRUCT;
+	public const int ARRAY_STRUCT_ERROR			= JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
+	public const int ARRAYARRAY_STRUCT_ERROR	= JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 }
