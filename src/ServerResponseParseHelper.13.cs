@@ -571,6 +571,12 @@ public partial class ServerResponseParseHelper
 			fieldDoubleArray = null;
 		}
 	}
+	private static void ParseDateTime_Core( object item, string stName, ref DateTime fieldDateTime, ref StringBuilder stringBuilder )
+	{
+		if ( DateTime.TryParse( item.ToString(), out fieldDateTime ) == false ) {
+			stringBuilder.AppendLine( "convert error " + stName);
+		}
+	}
 	public static void ParseDateTimeArray( Dictionary<string, object> dictionary, string stName, ref DateTime[] fieldDateTimeArray , ref StringBuilder stringBuilder  )
 	{
 		if ( dictionary.ContainsKey( stName ) == true ) {

@@ -4,24 +4,6 @@ using ServerDataDefine;
 using Ionic.Zlib;
 
 
-//----------------------------------------------
-// TournamentRoundInfo
-//----------------------------------------------
-public class TournamentRoundInfo : ServerObjectBase
-{
-	/// <summary>
-	/// Field initializers are the values kept when the server omits a key, since the parse helpers
-	/// then only log and leave the field as it is.
-	/// </summary>
-	public TournamentRoundState state = default(TournamentRoundState);
-	public int id = (int)0;
-	/// <summary>
-	/// Starts as an empty record rather than null, so readers need no null check when "record" is
-	/// absent.
-	/// </summary>
-	public TournamentUserRecord record = new TournamentUserRecord();
-}
-
 //------------------------------------------------
 // struct Desializer
 //------------------------------------------------

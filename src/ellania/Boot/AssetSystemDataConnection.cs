@@ -23,8 +23,8 @@ namespace ellania.Boot
 		private void _download()
 		{
 			// The data is cleared first, so a retry starts from an empty state.
-			AssetBundleData.Instance.Clear();
-			AssetBundleData.Instance.StartSequence( _callbackComplete, _callbackError );
+			global::AssetBundleData.Instance.Clear();
+			global::AssetBundleData.Instance.StartSequence( _callbackComplete, _callbackError );
 		}
 
 		private void _callbackComplete()

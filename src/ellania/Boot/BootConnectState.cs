@@ -22,8 +22,8 @@ namespace ellania.Boot
 
 		private void _download()
 		{
-			AssetBundleData.Instance.Clear();
-			AssetBundleData.Instance.StartSequence( _callbackComplete, _callbackError );
+			global::AssetBundleData.Instance.Clear();
+			global::AssetBundleData.Instance.StartSequence( _callbackComplete, _callbackError );
 		}
 
 		private void _callbackComplete()
