@@ -1,10 +1,16 @@
 // Stand-in for PlayMaker (HutongGames.PlayMaker): written from the callers in src/, not the real library.
+// The attributes that src/ puts on its actions: only ActionCategory (by name).
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace HutongGames.PlayMaker
 {
 public enum ActionCategory { ScriptControl }
-public sealed class ActionCategoryAttribute : Attribute { public ActionCategoryAttribute(string c) { } public ActionCategoryAttribute(ActionCategory c) { } }
+
+[AttributeUsage(AttributeTargets.Class)]
+public sealed class ActionCategoryAttribute : Attribute
+{
+	public string Category { get; private set; }
+	public ActionCategoryAttribute(string category) { Category = category; }
+	public ActionCategoryAttribute(ActionCategory category) { Category = category.ToString(); }
+}
 }

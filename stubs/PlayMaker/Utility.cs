@@ -1,8 +1,5 @@
-// Stand-in for PlayMaker (HutongGames.PlayMaker): written from the callers in src/, not the real library.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
+// Stand-in for PlayMaker's utility namespace (HutongGames.Utility): src/ only names it in `using` lines,
+// so the namespace exists and holds nothing that src/ calls.
 namespace HutongGames.Utility
 {
 internal static class Placeholder { }
