@@ -1,0 +1,138 @@
+// The start's host: what Unity does before the game's own code runs. It registers the assets that the
+// start path loads (the GameSystem prefab, System/GameData, the Java side of the device plug-in), builds
+// the first scene (a GameSystemInitializer whose scene object carries BootMain and the Boot state
+// machine) and runs the frame loop. Art is blank: placeholder objects stand where the prefab names them.
+using System;
+using System.Reflection;
+using HutongGames.PlayMaker;
+using UnityEngine;
+using ellania;
+using ellania.Boot;
+using ellania.Portal;
+
+public static class GameHost
+{
+	const BindingFlags kFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+	public static PlayMakerFSM BootFsm { get; private set; }
+	public static string BootState { get { return BootFsm != null ? BootFsm.ActiveStateName : null; } }
+
+	/// <summary>Registers what Resources.Load and the plug-ins' Java classes give the start path.</summary>
+	public static void RegisterAssets()
+	{
+		AndroidJavaObject.Register("*", Device);
+
+		GameObject camera = Resources.NewPrefab("tk2dCamera");
+		camera.AddComponent<Camera>();
+		camera.AddComponent<tk2dCamera>();
+		camera.AddComponent<tk2dUICamera>();
+
+		GameObject portal = Resources.NewPrefab("PortalManager");
+		Fill(portal.AddComponent<PortalManager>(), 2);
+
+		GameObject system = Resources.NewPrefab("GameSystem");
+		GameObject frame = Child(system, "Frame"), fade = Child(system, "Fade"), loading = Child(system, "Loading");
+		GameObject touch = Child(system, "Touch"), comm = Child(system, "ClientComm"), popup = Child(system, "PopupWindow");
+		GameSystem game_system = system.AddComponent<GameSystem>();
+		system.AddComponent<AssetProxy>();
+		system.AddComponent<ServerComm>();
+		Set(game_system, "tk2d_camera_prefab_", camera);
+		Set(game_system, "portal_manager_prefab_", portal);
+		Set(game_system, "frame_", Fill(frame.AddComponent<FillImageSpace>(), 2));
+		Set(game_system, "fade_", Fill(fade.AddComponent<FadeQuad>(), 2));
+		Set(game_system, "loading_", Fill(loading.AddComponent<LoadingAnime>(), 2));
+		Set(game_system, "touch_", Fill(touch.AddComponent<TouchEffect>(), 2));
+		Set(game_system, "client_comm_", Fill(comm.AddComponent<ClientComm>(), 2));
+		Set(game_system, "popup_window_", Fill(popup.AddComponent<PopupWindow>(), 3));
+		Resources.Register("Prefabs/GameSystem", system);
+
+		GameData game_data = ScriptableObject.CreateInstance<GameData>();
+		Resources.Register("System/GameData", game_data);
+	}
+
+	/// <summary>The first scene: its scene object (BootMain and the Boot machine) stays inactive until
+	/// GameSystemInitializer has set the system up.</summary>
+	public static GameSystemInitializer CreateBootScene(string server_path)
+	{
+		GameObject scene = new GameObject("Boot");
+		scene.SetActive(false);
+		BootFsm = scene.AddComponent<PlayMakerFSM>();
+		BootMain boot = scene.AddComponent<BootMain>();
+		Set(boot, "fsm_", BootFsm);
+		Set(boot, "server_name_style_", new GUIStyle());
+		Set(boot, "product_server_path_", server_path);
+
+		Fsm fsm = new Fsm("Boot");
+		fsm.AddState("ServerSelect", new ServerSelectState()).AddTransition("FINISHED", "GetUrl");
+		fsm.AddState("GetUrl", new BootGetUrlConnection()).AddTransition("FINISHED", "Connect").AddTransition("Error", "GetUrlError");
+		fsm.AddState("Connect", new BootConnectState()).AddTransition("Error", "ConnectError");
+		fsm.AddState("GetUrlError", new BootGetUrlErrorState()).AddTransition("FINISHED", "GetUrl");
+		fsm.AddState("ConnectError", new BootErrorState()).AddTransition("FINISHED", "Connect");
+		BootFsm.SetFsm(fsm);
+
+		GameObject initializer_object = new GameObject("GameSystemInitializer");
+		initializer_object.SetActive(false);
+		GameSystemInitializer initializer = initializer_object.AddComponent<GameSystemInitializer>();
+		Set(initializer, "scene_object_", scene);
+		initializer_object.SetActive(true);
+		return initializer;
+	}
+
+	/// <summary>Ticks until the boot asks for the next scene, fails (an error state) or frames run out.</summary>
+	public static bool RunBoot(int max_frames)
+	{
+		EngineLoop.RunUntil(() => Application.requestedLevelName != null || (BootState != null && BootState.EndsWith("Error")), max_frames);
+		return Application.requestedLevelName != null;
+	}
+
+	// The Java side of the device plug-in (bundle version, UUIDs): there is no Java here.
+	static object Device(string method, object[] args)
+	{
+		switch (method) {
+		case "Instance": return (Func<string, object[], object>)Device;
+		case "getUUID": case "getRandomUUID": case "getAndroidID": return Guid.NewGuid().ToString();
+		case "VersionName": return "1.0.0";
+		case "PackageName": return "local.game.client";
+		}
+		return null;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child;
+	}
+
+	public static void Set(object target, string field, object value)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType) {
+			FieldInfo f = t.GetField(field, kFields | BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(target, value); return; }
+		}
+		throw new MissingFieldException(target.GetType().Name, field);
+	}
+
+	/// <summary>Blank placeholders for the serialized references a prefab holds: a child object with the
+	/// component (or a bare child object) for each empty field, as deep as given.</summary>
+	static T Fill<T>(T target, int depth) where T : class
+	{
+		if (depth <= 0) return target;
+		Component owner = target as Component;
+		for (Type t = target.GetType(); t != null && t.Assembly != typeof(MonoBehaviour).Assembly; t = t.BaseType) {
+			foreach (FieldInfo f in t.GetFields(kFields | BindingFlags.DeclaredOnly)) {
+				if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+				object value = f.GetValue(target);
+				if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && value == null && owner != null) {
+					GameObject child = Child(owner.gameObject, f.Name.Trim('_'));
+					f.SetValue(target, Fill(child.AddComponent(f.FieldType), depth - 1));
+				} else if (f.FieldType == typeof(GameObject) && value == null && owner != null) {
+					f.SetValue(target, Child(owner.gameObject, f.Name.Trim('_')));
+				} else if (value != null && f.FieldType.IsClass && f.FieldType.IsSerializable && f.FieldType.Namespace == null && !f.FieldType.IsArray) {
+					Fill(value, depth - 1);
+				}
+			}
+		}
+		return target;
+	}
+}

@@ -1,0 +1,28 @@
+// The start: plays Unity's part for the first scene (see GameHost.cs) and runs the frame loop until the
+// boot asks for the next scene or fails.
+//   dotnet run --project host -- --server 127.0.0.1:8800 [--frames 3000]
+// The game server stand-in must be listening there (dotnet run --project stubs/GameServer -- --port 8800).
+using System;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		string server = null;
+		int frames = 3000;
+		for (int i = 0; i + 1 < args.Length; i++) {
+			if (args[i] == "--server") server = args[++i];
+			else if (args[i] == "--frames") frames = int.Parse(args[++i]);
+		}
+		if (server == null) {
+			Console.Error.WriteLine("usage: Host --server 127.0.0.1:PORT [--frames N]");
+			return 2;
+		}
+		GameHost.RegisterAssets();
+		GameHost.CreateBootScene(server);
+		bool asked = GameHost.RunBoot(frames);
+		Console.WriteLine(asked ? "boot asked for the scene \"" + Application.requestedLevelName + "\"" : "boot ended without asking for a scene: " + GameHost.BootState);
+		return asked ? 0 : 1;
+	}
+}
