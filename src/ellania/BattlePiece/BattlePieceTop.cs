@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using BattlepieceMaterialData = MasterDataTable.BattlepieceMaterialData;
 
 namespace ellania.BattlePiece
 {

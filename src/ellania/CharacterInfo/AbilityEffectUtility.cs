@@ -1,6 +1,6 @@
 using UnityEngine;
 using ellania.Battle;
-using ellania.Battle.AbilityData;
+using static ellania.Battle.AbilityData;
 
 namespace ellania.CharacterInfo {
 	/** アビリティの効果量を算出する処理.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using GachaResponse;
 
 namespace ellania.Gasha
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using KeyValuePairList = System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<ellania.Gasha.PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>>;
+using KeyValuePairList = System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<ellania.PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>>;
 
 namespace ellania.Gasha{
 /// <summary>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using PlayerResponse;
-using GashaResponse;
 
 namespace ellania.Gasha
 {

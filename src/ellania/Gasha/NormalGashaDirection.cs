@@ -1,8 +1,4 @@
 using UnityEngine;
-using PlayerResponse;
-using GashaResponse;
-using CardEnhanceResponse;
-using PortalData;
 
 namespace ellania.Gasha
 {

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 
-using PlayerResponse;
-using GashaResponse;
 using HutongGames.PlayMaker;
 
 namespace ellania.Gasha

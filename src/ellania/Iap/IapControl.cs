@@ -1,10 +1,8 @@
-using App;
 using InAppPurchase;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using tk2dNative;
 using UnityEngine;
 using ellania.Iap;
 
@@ -168,7 +166,7 @@ namespace ellania.Iap {
 
             //プラットフォームによって分ける
             iap_config_.language = 0;
-            iap_config_.bundle_id = BundleVersion.GetBundleIdentifier();
+            iap_config_.bundle_id = BundleInfo.GetBundleIdentifier();
 
             // Platforms other than Android and iOS, such as the editor, use the Android ids, so
             // they take the Google request paths.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using systemdata;
 using ellania.Portal;
 
 namespace ellania.InviteCode

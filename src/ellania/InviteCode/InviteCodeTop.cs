@@ -1,6 +1,5 @@
 using UnityEngine;
 using ellania.Portal;
-using systemdata;
 
 namespace ellania.InviteCode
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using HutongGames.PlayMaker;
-using systemdata;
 
 namespace ellania.Items
 {

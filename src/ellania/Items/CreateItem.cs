@@ -1,5 +1,4 @@
 using UnityEngine;
-using systemdata;
 using System.Collections.Generic;
 
 namespace ellania.Items

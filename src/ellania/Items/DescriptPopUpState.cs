@@ -1,6 +1,5 @@
 using UnityEngine;
 using HutongGames.PlayMaker;
-using systemdata;
 using System.Collections.Generic;
 using ellania.Portal;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using HutongGames.PlayMaker;
-using systemdata;
 using ellania.Portal;
 
 namespace ellania.Items

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DownloadManager;
 using ellania.Home;
 using ellania.Tutorial;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using HutongGames.PlayMaker;
 using MiniJSON;
 using ellania;
-using ellania.FPE;
 
 using ellania.State;
 

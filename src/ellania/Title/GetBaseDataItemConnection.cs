@@ -3,10 +3,8 @@ using HutongGames.PlayMaker;
 using MiniJSON;
 using ellania;
 
-using ellania.FPE;
 
 using ellania.State;
-using ellania.Response;
 
 namespace ellania.Title
 {

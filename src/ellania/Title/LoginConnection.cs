@@ -3,8 +3,6 @@ using HutongGames.PlayMaker;
 using MiniJSON;
 using ellania;
 
-using ellania.FPE;
-using SampleWWW;
 using ellania.State;
 
 namespace ellania.Title

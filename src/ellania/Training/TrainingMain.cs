@@ -1,5 +1,4 @@
 using UnityEngine;
-using ellania.CommonParts;
 using ellania.Portal;
 
 namespace ellania.Training

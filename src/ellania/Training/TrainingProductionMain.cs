@@ -38,7 +38,7 @@ namespace ellania.Training
 			get { return skip_type_; }
 		}
 		
-		public ellania.TrainingResultData training_data { get; set; }
+		public TrainingResultData training_data { get; set; }
 		
 		[SerializeField]
 		private PlayMakerFSM production_fsm_;

@@ -1,4 +1,3 @@
-using PlayerDataConv;
 
 namespace ellania.Training {
 	/// <summary>

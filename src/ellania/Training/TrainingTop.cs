@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using PlayerDataConv;
 
 using ellania.TrainingAwakeningCommon;
 
