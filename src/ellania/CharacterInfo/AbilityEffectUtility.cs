@@ -112,11 +112,11 @@ namespace ellania.CharacterInfo {
 				
 				switch (effect.effect_type)
 				{
-				case AbilityEffectType.STATUS_UP_FIXED:
+				case GameDef.ABILITY_EFFECT_TYPE_STATUS_UP_FIXED:
 					EffectStatusUpFixed(parameters, status_fixed);
 					break;
 					
-				case AbilityEffectType.STATUS_UP_RATE:
+				case GameDef.ABILITY_EFFECT_TYPE_STATUS_UP_RATE:
 					EffectStatusUpRate(parameters, status_rate);
 					break;
 				}

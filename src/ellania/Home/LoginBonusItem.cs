@@ -16,7 +16,7 @@ namespace ellania.Home
 			var item_data = in_item;
 			
 			string item_sentence_data = string.Empty;
-			if (item_data.type == (int)PrizeData.Type.Item) {
+			if (item_data.type == GameDef.PRIZE_TYPE_ITEM) {
 				item_sentence_data = GameSystem.master_storage.getItem(item_data.id).text;
 
 				getNameTextMesh.anchor = TextAnchor.LowerCenter;
@@ -33,7 +33,7 @@ namespace ellania.Home
 		}
 
 		private bool isPrizeTypeCharacterCard(int in_type) {
-			return in_type == (int)PrizeData.Type.Character || in_type == (int)PrizeData.Type.CharacterMaterial;
+			return in_type == GameDef.PRIZE_TYPE_CHARACTER || in_type == GameDef.PRIZE_TYPE_CHARACTER_GROWTH;
 		}
 	}
 }

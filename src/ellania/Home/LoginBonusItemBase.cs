@@ -22,15 +22,15 @@ namespace ellania.Home
 			string title = string.Empty;
 			// Character material rewards use a fixed title; plain characters use the master
 			// character name.
-			if (item_data.type == (int)PrizeData.Type.Character || item_data.type == (int)PrizeData.Type.CharacterMaterial) {
-				if (item_data.type == (int)PrizeData.Type.CharacterMaterial) {
+			if (item_data.type == GameDef.PRIZE_TYPE_CHARACTER || item_data.type == GameDef.PRIZE_TYPE_CHARACTER_GROWTH) {
+				if (item_data.type == GameDef.PRIZE_TYPE_CHARACTER_GROWTH) {
 					title = "育成用キャラクター";
 				} else {
 					title = GameSystem.master_storage.getCharacter(item_data.id).name;
 				}
-			} else if (item_data.type == (int)PrizeData.Type.Item) {
+			} else if (item_data.type == GameDef.PRIZE_TYPE_ITEM) {
 				title = GameSystem.master_storage.getItem(item_data.id).name;
-			} else if (item_data.type == (int)PrizeData.Type.Mary) {
+			} else if (item_data.type == GameDef.PRIZE_TYPE_CP) {
 				title = "マリアピース";
 			} else {
 				// Any other prize type only logs an error and leaves the name empty.

@@ -29,7 +29,7 @@ namespace ellania.Portal
 			// The party array must not be longer than member_item_list_, or indexing throws.
 			for (int i = 0; i < in_party_data_list.Length; ++i) {
 				member_item_list_[i].icon_.SetActive(true);
-				member_item_list_[i].item_icon_.setItem(ItemIcon.Type.Character, in_party_data_list[i]);
+				member_item_list_[i].item_icon_.setItem(GameDef.PRIZE_TYPE_CHARACTER, in_party_data_list[i]);
 				party_member_count_++;
 			}
 			// Icons were only queued by setItem; this starts their download.

@@ -138,10 +138,10 @@ public class PresentMainState : HutongGames.PlayMaker.FsmStateAction {
 	/// <param name="in_present_item_type">In present item type.</param>
 	private bool _presentItemTypeCheck(int in_present_item_type){
 		//　プレゼントの受け取り形
-		if (in_present_item_type == (int)PresentDefine.PresentItemType.Card ||
-			in_present_item_type == (int)PresentDefine.PresentItemType.CharacterFragment ||
-			in_present_item_type == (int)PresentDefine.PresentItemType.Weapon ||
-			in_present_item_type == (int)PresentDefine.PresentItemType.WeaponFragment) {
+		if (in_present_item_type == GameDef.PRIZE_TYPE_CHARACTER ||
+			in_present_item_type == GameDef.PRIZE_TYPE_CHARACTER_GROWTH ||
+			in_present_item_type == GameDef.PRIZE_TYPE_ABILITY ||
+			in_present_item_type == GameDef.PRIZE_TYPE_BATTLEPIECE) {
 			return true;
 		}
 

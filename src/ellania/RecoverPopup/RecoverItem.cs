@@ -48,7 +48,7 @@ namespace ellania.RecoverPopup
 		{
 			item_data_ = in_item;
 
-			icon_.setItem( (int)ItemIcon.Type.ITEM, item_data_.item_id );
+			icon_.setItem( GameDef.PRIZE_TYPE_ITEM, item_data_.item_id );
 			item_name_.text 	= item_data_.name;
 			item_count_.text	= "×" + item_data_.num;
 
