@@ -1,6 +1,6 @@
 using UnityEngine;
 using ellania.Battle;
-using ellania.Battle.AbilityData;
+using static ellania.Battle.AbilityData;
 
 namespace ellania.CharacterInfo {
 	/** アビリティの効果量を算出する処理.
@@ -112,11 +112,11 @@ namespace ellania.CharacterInfo {
 				
 				switch (effect.effect_type)
 				{
-				case AbilityEffectType.STATUS_UP_FIXED:
+				case GameDef.ABILITY_EFFECT_TYPE_STATUS_UP_FIXED:
 					EffectStatusUpFixed(parameters, status_fixed);
 					break;
 					
-				case AbilityEffectType.STATUS_UP_RATE:
+				case GameDef.ABILITY_EFFECT_TYPE_STATUS_UP_RATE:
 					EffectStatusUpRate(parameters, status_rate);
 					break;
 				}
