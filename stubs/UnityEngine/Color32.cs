@@ -1,9 +1,23 @@
-// Stand-in for the Unity engine (UnityEngine): written from the callers in src/, not the real library.
+// Stand-in for the Unity engine (UnityEngine): Color32, RGBA as bytes; converts to and from Color (a float
+// channel is clamped to 0..1 and scaled by 255, the fraction dropped).
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-public struct Color32 { public byte r, g, b, a; }
+public struct Color32
+{
+	public byte r, g, b, a;
+	public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+
+	public static Color32 Lerp(Color32 a, Color32 b, float t)
+	{
+		t = Mathf.Clamp01(t);
+		return new Color32((byte)(a.r + (b.r - a.r) * t), (byte)(a.g + (b.g - a.g) * t), (byte)(a.b + (b.b - a.b) * t), (byte)(a.a + (b.a - a.a) * t));
+	}
+	public static implicit operator Color32(Color c) { return new Color32(B(c.r), B(c.g), B(c.b), B(c.a)); }
+	public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
+	static byte B(float f) { return (byte)(Mathf.Clamp01(f) * 255f); }
+
+	public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
+}
 }
