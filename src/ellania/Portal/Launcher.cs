@@ -4,11 +4,6 @@ using System.Collections.Generic;
 namespace ellania.Portal
 {
     /// <summary>
-    /// 押下時のイベント
-    /// </summary>
-    public delegate void PushEventHandler(string in_scene_name);
-    
-    /// <summary>
     /// Bottom launcher bar. The button for the current screen is disabled; the others report
     /// presses through push_event.
     /// </summary>
