@@ -1,4 +1,5 @@
 using UnityEngine;
+using OptionType = ellania.Option.OptionMain.OptionType;
 
 namespace ellania.Option
 {

@@ -84,15 +84,15 @@ namespace ellania.Option
 		/// </summary>
 		public enum OptionType
 		{
-			eBgm	= 1,
-			eSe		= 2,
-			eVoice	= 3,
-			eAp		= 4,
-			eRaid	= 5,
-			eSpirit	= 6,
-			eManage	= 7,
-			eBoss	= 8,
-			eTournament = 9,
+			kBGM	= 1,
+			kSE		= 2,
+			kVOICE	= 3,
+			kACTIVE_PASS	= 4,
+			kHELP	= 5,
+			kPERSONAL_SPIRIT	= 6,
+			kSQUAD_MANAGEMENT	= 7,
+			kBOSS_RANKING	= 8,
+			kTOURNAMENT = 9,
 		}
 		
 		//! @~english

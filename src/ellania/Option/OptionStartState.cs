@@ -1,4 +1,5 @@
 using UnityEngine;
+using OptionType = ellania.Option.OptionMain.OptionType;
 
 namespace ellania.Option
 {
@@ -56,7 +57,7 @@ namespace ellania.Option
 
 
 		//	取得したデータを入れる
-		private void _setOptionData( OptionData[] in_option_data_array )
+		private void _setOptionData( global::OptionData[] in_option_data_array )
 		{
 			var option_main =  Singleton<OptionMain>.instance;
 
