@@ -121,7 +121,9 @@ public class tk2dUICamera : MonoBehaviour
 {
 	public enum tk2dRaycastType { Physics3D, Physics2D }
 	// Set by src/Target2DCameraClipper.cs through reflection under this name.
+#pragma warning disable 414
 	[SerializeField] tk2dRaycastType raycastType = tk2dRaycastType.Physics3D;
+#pragma warning restore 414
 	internal int raycastLayerMask = -1;
 
 	public void AssignRaycastLayerMask(int mask) { raycastLayerMask = mask; }
