@@ -18,4 +18,6 @@ public class EventSystem : UIBehaviour
 	void OnEnable() { if (current == null) current = this; }
 	void OnDisable() { if (current == this) current = null; }
 }
+public class StandaloneInputModule : UIBehaviour { }
+public class TouchInputModule : UIBehaviour { }
 }

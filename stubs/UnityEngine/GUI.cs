@@ -28,6 +28,11 @@ public class GUIContent
 	public static GUIContent none { get { return new GUIContent(); } }
 }
 public sealed class GUILayoutOption { }
+public static class GUIUtility
+{
+	// The system clipboard: kept here, nothing leaves the process.
+	public static string systemCopyBuffer { get; set; } = "";
+}
 
 public static class GUI
 {

@@ -37,6 +37,10 @@ public class CriManaPlayer
 	public Status status { get; internal set; }
 	public float volume { get; set; } = 1.0f;
 	public string moviePath { get; internal set; }
+	public bool paused { get; private set; }
+
+	/// <summary>A paused movie does not run on to its end.</summary>
+	public void Pause(bool sw) { paused = sw; }
 }
 
 /// <summary>A movie screen: Init keeps the file, Play and Stop set the player's status. Nothing is
@@ -45,6 +49,8 @@ public class CriMovie : MonoBehaviour
 {
 	public CriManaPlayer mana_player { get; private set; }
 	public bool full_screen { get; private set; }
+	/// <summary>True once Stop has stopped the player (or there is none).</summary>
+	public bool is_stop { get { return mana_player == null || mana_player.status == CriManaPlayer.Status.Stop; } }
 
 	public void Init(string path, object material)
 	{
@@ -59,6 +65,11 @@ public class CriMovie : MonoBehaviour
 		if (mana_player != null) mana_player.status = CriManaPlayer.Status.Playing;
 	}
 
+	public void Pause(bool sw)
+	{
+		if (mana_player != null) mana_player.Pause(sw);
+	}
+
 	public void Stop()
 	{
 		if (mana_player != null) mana_player.status = CriManaPlayer.Status.Stop;
@@ -66,6 +77,6 @@ public class CriMovie : MonoBehaviour
 
 	private void Update()
 	{
-		if (mana_player != null && mana_player.status == CriManaPlayer.Status.Playing) mana_player.status = CriManaPlayer.Status.PlayEnd;
+		if (mana_player != null && mana_player.status == CriManaPlayer.Status.Playing && !mana_player.paused) mana_player.status = CriManaPlayer.Status.PlayEnd;
 	}
 }

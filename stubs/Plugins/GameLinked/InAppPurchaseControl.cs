@@ -114,3 +114,9 @@ public class InAppPurchaseControl : SingletonBase<InAppPurchaseControl>
 		return products_.Find(p => p.productID == productID);
 	}
 }
+
+/// <summary>The store sample's bundle helper: the package name, read as the game's BundleInfo reads it.</summary>
+public static class BundleVersion
+{
+	public static string GetBundleIdentifier() { return BundleInfo.GetBundleIdentifier(); }
+}

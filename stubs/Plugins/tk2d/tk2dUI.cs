@@ -66,6 +66,9 @@ public class tk2dUIItem : MonoBehaviour
 		Raise(OnRelease, OnReleaseUIItem, SendMessageOnReleaseMethodName);
 	}
 
+	/// <summary>Lets go of a held press without a click (only OnRelease).</summary>
+	public void Exit() { SimulateRelease(false); }
+
 	public void SimulateClick()
 	{
 		SimulateDown(Touch.position);
@@ -137,6 +140,7 @@ public class tk2dUIScrollableArea : MonoBehaviour
 	public enum Axes { XAxis, YAxis }
 	public Axes scrollAxes = Axes.YAxis;
 	public tk2dUIItem backgroundUIItem;
+	public bool allowSwipeScrolling = true;
 	public event Action<tk2dUIScrollableArea> OnScroll;
 	[SerializeField] float contentLength, visibleAreaLength, value;
 
