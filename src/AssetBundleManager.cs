@@ -92,7 +92,7 @@ public class AssetBundleManager : SingletonBase<AssetBundleManager>
 	/// @return     bool    true : 処理終了。false : データロード。
 	/// @date       2017/05/13
 	/// ------------------------------------------------ /
-	public static bool Load(string scene, Dictionary<string, object> args, Action in_success_action, Action in_failure_action)
+	public static bool Load(string scene = null, Dictionary<string, object> args = null, Action in_success_action = null, Action in_failure_action = null)
     {
         // Callbacks are added before the switch, so an unknown scene name still leaves them
         // registered until a later batch completes.
