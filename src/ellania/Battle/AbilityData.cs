@@ -5,7 +5,7 @@ namespace ellania.Battle {
 public class AbilityData : ScriptableObject {
   public static AbilityData New() { return ScriptableObject.CreateInstance<AbilityData>(); }
   public enum ConditionType {
-    kAlways,
+    kNone,
     kHpGreaterThanOrEqualTo,
     kHpLessThanOrEqualTo,
     kFriendKnockoutCount,

@@ -37,7 +37,7 @@ namespace ellania.Battle
       scale_anim_ = clear_object_.GetComponent<ScaleAnimation>();
 
       // メダルならば
-      if ( in_mission.prize.type == (int)PrizeType.MEDAL )
+      if ( in_mission.prize.type == GameDef.PRIZE_TYPE_BATTLEPIECE )
       {
         // アイコンに応じたIDを配布品に登録
         int chara_id = GameSystem.master_storage.getBattlepiece( in_mission.prize.id ).icon_type;

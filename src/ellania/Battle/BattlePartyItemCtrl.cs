@@ -163,7 +163,7 @@ namespace ellania.Battle
         }
 
         //・クリアボーナス
-        BattleResultResponse l_response = BattleScene.instance.battle_result.response_data;
+        QuestResultResponse l_response = BattleScene.instance.battle_result.response_data;
         // Raid battles never queue the bond sequence, and both card snapshots are needed to
         // compare the bond levels.
         if (!BattleScene.instance.rule_data.raid_ && l_response.open_character_quest_list != null && after_card_data != null && before_card_data != null)

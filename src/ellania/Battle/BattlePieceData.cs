@@ -13,6 +13,12 @@ public class BattlePieceData : ScriptableObject {
   public int[] effect_value_ = new int[0];
   public int usage_;
 
+  // Kinds of usage_ (the piece's effect timing). Only a piece of usage_ 0 is used from its
+  // window; a passive piece never starts by itself at the player's turn start.
+  public static class Usage {
+    public const int PASSIVE = 1;
+  }
+
   public BattlePieceData Clone() {
     return Instantiate(this) as BattlePieceData;
   }

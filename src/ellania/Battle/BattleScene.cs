@@ -1356,7 +1356,7 @@ namespace ellania.Battle
 			float num = 1f;
 			// Class advantage: Attacker beats Grappler, Defender beats Attacker, and Grappler
 			// beats Defender, for 1.3 times. Every other pairing is 1.
-			if ((agent_class == CharacterClass.kAttacker && target_class == CharacterClass.kGrappler) || (agent_class == CharacterClass.kDefender && target_class == CharacterClass.kAttacker) || (agent_class == CharacterClass.kGrappler && target_class == CharacterClass.kDefender))
+			if ((agent_class == CharacterClass.kFencer && target_class == CharacterClass.kGrappler) || (agent_class == CharacterClass.kDefender && target_class == CharacterClass.kFencer) || (agent_class == CharacterClass.kGrappler && target_class == CharacterClass.kDefender))
 			{
 				num = 1.3f;
 			}

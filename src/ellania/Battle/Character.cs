@@ -415,7 +415,7 @@ namespace ellania.Battle
 			Initialize();
 
 			// インスタンスをプッシュ
-			Utility.PushInstance(lua, "ellania.Battle.Lua.Character", (object)new ellania.Battle.Lua.Character(this));
+			UniLuaHelper.Utility.PushInstance(lua, "ellania.Battle.Lua.Character", (object)new ellania.Battle.Lua.Character(this));
 
 			// Luaテーブル取得
 			this.lua_table_ = LuaTable.Pull(lua);
@@ -424,7 +424,7 @@ namespace ellania.Battle
 			InitializeCharacterEffect();
 
 			// バッファーリスト初期化
-			this.buffer_list_ = new CharacterBuffer[(int)CharacterBuffer.Kind.kNum];
+			this.buffer_list_ = new CharacterBuffer[(int)CharacterBuffer.Kind.kMax];
 			this.buffer_count_ = 0;
 
 			// 推定ダメージリスト初期化
@@ -717,7 +717,7 @@ namespace ellania.Battle
 				target.lua_table_.Push(action_coroutine_lua);
 				for (int i = 0; i < arguments.Length; ++i)
 				{
-					Utility.PushObject(action_coroutine_lua, arguments[i]);
+					UniLuaHelper.Utility.PushObject(action_coroutine_lua, arguments[i]);
 				}
 
 				// 実行
@@ -1036,7 +1036,7 @@ namespace ellania.Battle
 				if (character.is_valid && character.is_alive) {
 					// 防御かつガードされていない
 					if (character.data_.character_class_ == CharacterClass.kDefender) {
-						if (character.buffer_list_[(int)CharacterBuffer.Kind.kGuard] == null) {
+						if (character.buffer_list_[(int)CharacterBuffer.Kind.kCantBlock] == null) {
 							if ((character.party_area_flag_ & flag) != 0) {
 								block_count++;
 							}
@@ -1131,7 +1131,7 @@ namespace ellania.Battle
 					hp -= damage;
 
 					// プロテクト
-					if (hp <= 0 && this.buffer_list_[(int)CharacterBuffer.Kind.kProtect] != null) {
+					if (hp <= 0 && this.buffer_list_[(int)CharacterBuffer.Kind.kPersistence] != null) {
 						hp = 1;
 					}
 				}
@@ -1478,7 +1478,7 @@ namespace ellania.Battle
 		// バッファー効果対象キャラクターを取得
 		public Character GetBufferTargetCharacter() {
 			Character target_character = null;
-			if (this.buffer_list_[(int)CharacterBuffer.Kind.kTargetMark] != null) {
+			if (this.buffer_list_[(int)CharacterBuffer.Kind.kTarget] != null) {
 				target_character = this.buffer_target_character_;
 				if (target_character == null) {
 					Character[] characters = this.party_.opponent_party.GetCharacterArray(Party.CharacterIsAlive);
@@ -1806,7 +1806,7 @@ namespace ellania.Battle
 		}
 
 		private void BufferTargetCharacterOnDead() {
-			RemoveBuffer(this.buffer_list_[(int)CharacterBuffer.Kind.kTargetMark]);
+			RemoveBuffer(this.buffer_list_[(int)CharacterBuffer.Kind.kTarget]);
 		}
 		
 		// アクションテーブルを初期化
@@ -1931,7 +1931,7 @@ namespace ellania.Battle
 			string die_voice = battle_scene.settings.die_voice_;
 			AudioClip audio_clip = LoadAsset(die_voice, typeof(AudioClip)) as AudioClip;
 			if (audio_clip != null) {
-				ellania.GameSystem.instance.audio_system.PlayVoice(audio_clip);
+				GameSystem.instance.audio_system.PlayVoice(audio_clip);
 			}
 
 			// 瀕死の声を再生フラグをオフ

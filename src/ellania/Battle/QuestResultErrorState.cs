@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using HutongGames.PlayMaker;
+using ellania.Portal;
 
 namespace ellania.Battle {
 /// <summary>
@@ -27,7 +28,7 @@ public class QuestResultErrorState : FsmStateAction
 
         // The portal panel is disabled while the popup is open and re-enabled only once the
         // failure event has been handled.
-        LauncherControl l_launcher_controll	= GameSystem.portal_manager._launcher_ctrl;
+        LauncherController l_launcher_controll	= GameSystem.portal_manager._launcher_ctrl;
         if( l_launcher_controll != null )
         {
             //ポータル側の状態を制御
@@ -62,7 +63,7 @@ public class QuestResultErrorState : FsmStateAction
         {
             // The state finishes only when callFailureEvent reports it handled the server state;
             // otherwise the state stays active and the portal panel stays disabled.
-            LauncherControl l_launcher_controll	= GameSystem.portal_manager._launcher_ctrl;
+            LauncherController l_launcher_controll	= GameSystem.portal_manager._launcher_ctrl;
             if( l_launcher_controll != null )
             {
                 //ポータル側の状態を制御

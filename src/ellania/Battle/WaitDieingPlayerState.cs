@@ -64,7 +64,7 @@ public class WaitDieingPlayerState : FsmStateAction
             // 継続なし
             Fsm.Event("NO_CONTINUE");
         }
-        else if(game_data.battle_infomation_ != null && game_data.battle_infomation_.quest_pattern != QuestPattern.NORMAL)
+        else if(game_data.battle_infomation_ != null && game_data.battle_infomation_.quest_pattern != QuestData.QuestPattern.NORMAL)
         {
             //イベントへ遷移
             Fsm.Event("EVENT");
