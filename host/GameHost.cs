@@ -78,11 +78,19 @@ public static class GameHost
 		return initializer;
 	}
 
-	/// <summary>Ticks until the boot asks for the next scene, fails (an error state) or frames run out.</summary>
+	/// <summary>The scene the game has asked the scene manager for, once it has.</summary>
+	public static string RequestedScene {
+		get { return GameSystem.instance != null && GameSystem.instance.initialized ? GameSystem.scene_manager.current_scene.name_ : null; }
+	}
+
+	/// <summary>Ticks until the boot asks for the next scene or fails (an error state), then lets the
+	/// scene request play out for a few seconds; false when no scene was asked for.</summary>
 	public static bool RunBoot(int max_frames)
 	{
-		EngineLoop.RunUntil(() => Application.requestedLevelName != null || (BootState != null && BootState.EndsWith("Error")), max_frames);
-		return Application.requestedLevelName != null;
+		EngineLoop.RunUntil(() => !string.IsNullOrEmpty(RequestedScene) || (BootState != null && BootState.EndsWith("Error")), max_frames);
+		if (string.IsNullOrEmpty(RequestedScene)) return false;
+		EngineLoop.RunUntil(() => false, 150);
+		return true;
 	}
 
 	// The Java side of the device plug-in (bundle version, UUIDs): there is no Java here.

@@ -22,7 +22,11 @@ public static class Program
 		GameHost.RegisterAssets();
 		GameHost.CreateBootScene(server);
 		bool asked = GameHost.RunBoot(frames);
-		Console.WriteLine(asked ? "boot asked for the scene \"" + Application.requestedLevelName + "\"" : "boot ended without asking for a scene: " + GameHost.BootState);
+		if (GameSystem.instance != null && GameSystem.instance.initialized) {
+			SystemData data = GameSystem.instance.system_data;
+			Console.WriteLine("stored: asset url " + NetworkContext.assetURL + ", notice " + data.notice_url + ", help " + data.help_url + ", terms " + data.terms_web_url);
+		}
+		Console.WriteLine(asked ? "boot asked for the scene \"" + GameHost.RequestedScene + "\"" : "boot ended without asking for a scene, in state " + GameHost.BootState);
 		return asked ? 0 : 1;
 	}
 }

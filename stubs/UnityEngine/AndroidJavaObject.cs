@@ -2,7 +2,8 @@
 // There is no Java here: the host or a test registers each Java class it stands in for with
 // AndroidJavaObject.Register(className, handler), the handler answering (method, args) for static calls
 // and for objects of the class; an answer that is itself a handler comes back as an AndroidJavaObject.
-// A call on a class not registered is logged and answers the default value.
+// A handler registered as "*" answers for every class not registered by name. A call on a class not
+// registered is logged and answers the default value.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,11 +19,11 @@ public class AndroidJavaObject : IDisposable
 	internal Func<string, object[], object> handler_;
 
 	internal AndroidJavaObject() { }
-	internal static Func<string, object[], object> Lookup(string name) { Func<string, object[], object> h; classes_.TryGetValue(name, out h); return h; }
+	internal static Func<string, object[], object> Lookup(string name) { Func<string, object[], object> h; if (!classes_.TryGetValue(name, out h)) classes_.TryGetValue("*", out h); return h; }
 	public AndroidJavaObject(string className, params object[] args)
 	{
 		class_name_ = className;
-		classes_.TryGetValue(className, out handler_);
+		handler_ = Lookup(className);
 		if (handler_ != null && handler_("<init>", args) is Func<string, object[], object> h) handler_ = h;
 	}
 
