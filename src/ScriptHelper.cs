@@ -47,7 +47,7 @@ public static class ScriptHelper
     /// 渡したゲームオブジェクトのレイヤーを全て、渡したオブジェクトのレイヤーに変える
     /// 再起的に取得（孫オブジェクトも）
     /// </summary>
-    public static void SetLayerAllChildren(Transform trans)
+    public static void SetLayerAllChildren(this Transform trans)
     {
         // Only descendants change; the root's own layer is left as it is.
         SetLayerAllChildren(trans, trans.gameObject.layer, true);
@@ -59,7 +59,7 @@ public static class ScriptHelper
     /// </summary>
     /// <param name="trans">親</param>
     /// <param name="layer">子に設定するレイヤー名</param>
-    public static void SetLayerAllChildren(Transform trans, int layer)
+    public static void SetLayerAllChildren(this Transform trans, int layer)
     {
         SetLayerAllChildren(trans, layer, true);
     }

@@ -105,7 +105,7 @@ namespace ellania
 			/// </summary>
 			public void _sort_order()
 			{
-				friendmain_instance_.current_sort_order = friendmain_instance_.current_sort_order == SortOrder.ASC ? SortOrder.DESC : SortOrder.ASC;
+				friendmain_instance_.current_sort_order = friendmain_instance_.current_sort_order == SortOrder.Ascending ? SortOrder.Descending : SortOrder.Ascending;
 
 				System.Collections.Generic.List<FriendData> list_ = Singleton<FriendMain>.instance.friend_list.setSort( friendmain_instance_.current_sort, friendmain_instance_.current_sort_order, friendmain_instance_.friend_list.item_list );
 

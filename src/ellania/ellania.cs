@@ -257,7 +257,7 @@ namespace ellania.InheritingData
 {
   public enum ButtonType
   {
-    TouchMode,
+    OkButton,
     SingleButton,
     DoubleButton,
   }
@@ -393,6 +393,7 @@ namespace ellania.Training
 {
   public enum TrainingType
   {
+    None = -1,
     BaseSelect = 0,
     MaterialSelect,
   }

@@ -33,7 +33,7 @@ namespace ellania.Awakening
 			ListCharacterData new_icon = createListCharacterIcon(data);
 			
 			// 前回進化素材が作成されている場合の復元処理
-			if(data.restoration_scene_ == AwakeningMain.AwakeningScene.AWAKENING) {
+			if(data.restoration_scene_ == AwakeningMain.AwakeningSceneType.kAwakening) {
 
 				awakening_main.awakening_top.material_window_group.pattern_list.allDespawn();
 				// 画面上部のベースアイコンのスプライトを再作成

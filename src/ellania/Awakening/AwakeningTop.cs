@@ -145,7 +145,7 @@ namespace ellania.Awakening
 					}else {}
 				}
 
-				CharacterData character_data = master_storage.getCharacter(awakening_data_.base_card_data.base_id);
+				CharacterBase character_data = master_storage.getCharacter(awakening_data_.base_card_data.base_id);
 
 				// The base card must be at its maximum level; any lower level blocks awakening and
 				// shows the level warning.

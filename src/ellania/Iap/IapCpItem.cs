@@ -31,6 +31,17 @@ namespace ellania.Iap {
 
         private InAppPurchaseControl.ProductInfo item_;
 
+        public void setItem(IapCpList in_owner, InAppPurchaseControl.ProductInfo in_item) {
+            owner_ = in_owner;
+            item_ = in_item;
+            // 購入ＣＰ、値段、フリーＣＰ(ボーナス)。アイコンはリスト内の並び順
+            peace_num_.number = in_item.addCpBuy;
+            peace_money_.text = in_item.price;
+            bonus_num_.text = in_item.addCpFree.ToString();
+            event_obj_.SetActive(in_item.addCpFree > 0);
+            _setIcon(in_owner.prduct_list.IndexOf(in_item));
+        }
+
         void _push() {
             owner_.pushItem(item_);
         }

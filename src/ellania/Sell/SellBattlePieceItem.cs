@@ -41,7 +41,7 @@ namespace ellania.Sell
 		{
 			piece_data_ = in_item;
 			var master = GameSystem.master_storage.getBattlepiece(in_item.base_.base_id);
-			item_icon_.setItem(CardItem.Type.BP, master.icon_type);
+			item_icon_.setItem(GameDef.PRIZE_TYPE_BATTLEPIECE, master.icon_type);
 			item_name_.text = master.name;
 			item_now_level_.text = piece_data_.base_.level.ToString();
 			item_max_level_.text = master.max_level.ToString(); 

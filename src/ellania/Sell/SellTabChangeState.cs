@@ -71,7 +71,7 @@ public class SellTabChangeState : HutongGames.PlayMaker.FsmStateAction
 		}
 		
 		sell_main.guard_collider.SetActive(false);
-		sell_main.card_list_counter.setCardListCounterPosition(CardListCounter.CardListCounterPoint.kIn);
+		sell_main.card_list_counter.setCardListCounterPosition(ellania.CardList.CardListCounter.CardListCounterPoint.kIn);
 		this.Finish();
 	}
 	#endregion

@@ -25,13 +25,13 @@ namespace ellania.Title
 			GetBaseDataResponse response = in_response as GetBaseDataResponse;
 
 			MasterStorage master_storage = GameSystem.master_storage;
-			Character[] character = response.character_base;
+			CharacterBase[] character = response.character_base;
 			master_storage.character_ = character;
 
-			Skill[] skill = response.skill_base;
+			SkillBase[] skill = response.skill_base;
 			master_storage.skill_ = skill;
 
-			Evolve[] evolve = response.evolve_base;
+			EvolveBase[] evolve = response.evolve_base;
 			master_storage.evolve_ = evolve;
 
 			TutorialSequence[] tutorial_sequences = new TutorialSequence[]{

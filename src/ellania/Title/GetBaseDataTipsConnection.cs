@@ -21,7 +21,7 @@ namespace ellania.Title
 			GetBaseDataResponse response = in_response as GetBaseDataResponse;
 
 			MasterStorage master_storage = GameSystem.master_storage;
-			Tips[] tips = response.tips_base;
+			TipsBase[] tips = response.tips_base;
 			master_storage.tips_ = tips;
 
 			Finish();
