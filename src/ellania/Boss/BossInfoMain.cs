@@ -8,6 +8,11 @@ namespace ellania.Boss {
 	/// </summary>
 	public class BossInfoMain : SceneMain<BossInfoMain> {
 
+		/// <summary>Indexes into the scene's BGM list, for playBgm(int).</summary>
+		public static class BGM_ID {
+			public const int MENU = 0;
+		}
+
 		#region フィールド変数 ----------------------------------
 
 		/// <summary>状態遷移のはコンポーネント</summary>

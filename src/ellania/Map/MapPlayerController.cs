@@ -67,7 +67,7 @@ namespace ellania.Map
                 return;
             }
 
-            GameObject character = character_prefab.InstantiatePrefab() as GameObject;
+            GameObject character = ScriptHelper.InstantiatePrefab(character_prefab) as GameObject;
             leader_character_ = character;
 
             Transform character_transform = character.transform;
