@@ -3,6 +3,7 @@
 // the first scene (a GameSystemInitializer whose scene object carries BootMain and the Boot state
 // machine) and runs the frame loop. Art is blank: placeholder objects stand where the prefab names them.
 using System;
+using System.IO;
 using System.Reflection;
 using HutongGames.PlayMaker;
 using UnityEngine;
@@ -20,6 +21,7 @@ public static class GameHost
 	/// <summary>Registers what Resources.Load and the plug-ins' Java classes give the start path.</summary>
 	public static void RegisterAssets()
 	{
+		CopyFolder(Path.Combine(AppContext.BaseDirectory, "Assets"), Application.dataFolder);
 		AndroidJavaObject.Register("*", Device);
 
 		GameObject camera = Resources.NewPrefab("tk2dCamera");
@@ -103,6 +105,16 @@ public static class GameHost
 		case "PackageName": return "local.game.client";
 		}
 		return null;
+	}
+
+	static void CopyFolder(string from, string to)
+	{
+		if (!Directory.Exists(from)) return;
+		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories)) {
+			string target = Path.Combine(to, Path.GetRelativePath(from, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(target));
+			File.Copy(file, target, true);
+		}
 	}
 
 	static GameObject Child(GameObject parent, string name)
