@@ -106,7 +106,7 @@ public class AtomManagerSampleApp : AtomManager
 		if (success && res.IsSuccess())
 		{
 
-			var response = res as ellania.AtomAtomRewardResponse;
+			var response = res as AtomAtomRewardResponse;
 
 			prizepackID = response.prizepack_id;
 			infoMsg = response.msg;

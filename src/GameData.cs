@@ -16,17 +16,6 @@ public class GameData : ScriptableObject
 		public const int WIN	= 1;
 	}
 
-	/// <summary>The boss battle chosen on the boss screens, kept over the battle.</summary>
-	public class BossCacheData
-	{
-		public bool battle		= false;
-		public int score		= 0;
-		public int quest_id		= 0;
-		public int ap			= 0;
-		public int rank_id		= 0;
-		public int select_id	= 0;
-	}
-
 	public UserData					user_data						= new UserData();
 	public CardData[]				card_list_						= null;
 	public PartyData[]				party_							= null;
@@ -47,7 +36,7 @@ public class GameData : ScriptableObject
 	public ResultEventData[]		result_event_data_				= null;
 	public bool						is_appear_raid_boss_			= false;
 
-	public BossCacheData			boss_cache_data_				= new BossCacheData();
+	public ellania.Boss.BossSystemCacheData	boss_cache_data_	= new ellania.Boss.BossSystemCacheData();	// the boss battle chosen on the boss screens, kept over the battle
 
 	public bool						raid_battle_flag_				= false;
 	public RaidSupportAttackData[]	raid_pursuit_					= null;

@@ -85,7 +85,7 @@ public static class ScriptHelper
     /// </summary>
     /// <param name="prefab"></param>
     /// <returns></returns>
-    public static Object InstantiatePrefab(Object prefab)
+    public static Object InstantiatePrefab(this Object prefab)
     {
         return Object.Instantiate(prefab);
     }

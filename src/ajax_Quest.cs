@@ -21,6 +21,11 @@ public class QuestData {
 	public long end;					//期間限定クエストの終了時間
 	public Mission[] mission;			//ミッション
 	public PrizeData prize;				//報酬情報
+
+	public static class QuestPattern {	// BattleInformation.quest_pattern
+		public const int NORMAL = GameDef.QUEST_PATTERN_NORMAL;
+		public const int ALERT = GameDef.QUEST_PATTERN_PVP + 1;	// GameDef has no alert pattern: the next free value
+	}
 }
 
 /*

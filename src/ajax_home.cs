@@ -73,6 +73,10 @@ public class MapData
 	/*
 	* プレイスごとのデータの配列
 	*/
+
+	public static class QuestListData {	// QuestData.type as the quest list sorts it (GameDef.QUEST_TYPE_*; PlacePoint counts 0 and 1 as character quests)
+		public const int CHARACTER = 0, XSSQUEST = GameDef.QUEST_TYPE_CALTAVAN, MAINSTORY = GameDef.QUEST_TYPE_MAIN, EVENT = GameDef.QUEST_TYPE_EVENT;
+	}
 }
 
 /// <summary>

@@ -7,6 +7,8 @@ namespace ellania
 	/// </summary>
 	public class AdventureImageObject : AssetbundleImageObject
 	{
+		public static class LoadType { public const int Bundle = 0; }	// the key of load() for an image found by path only (backgrounds)
+
 		public int key { get { return key_; } }
 		
 		public tk2dSprite sprite { get { return sprite_; } }

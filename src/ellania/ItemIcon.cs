@@ -4,6 +4,8 @@ namespace ellania
 {
 	public class ItemIcon : BaseIcon
 	{
+		public enum IconTypes { Character = 1 }	// the in_type of setItem (1: a character's icon)
+
 		[SerializeField] tk2dSprite item_main_ = null;
 		[SerializeField] tk2dSprite rarity_number_ = null;
 

@@ -309,6 +309,7 @@ namespace ellania.Scenario
     eScenarioSection,
     eScenarioChapter,
   }
+  public enum ScenarioType { eScenario, eInformation, ePack } // ScenarioMain.select_scenario_type: main story, information, pack
   public delegate void backBottonClickEventHandler ();
 }
 namespace ellania.Sell
@@ -440,7 +441,7 @@ namespace ellania.Tutorial
     Training,
     Slot,
     Gasha,
-    Friend,
+    Friends,
     BossBattle,
   };
   /// <summary>
@@ -494,6 +495,8 @@ namespace ellania.Tutorial
     TutorialEnd,
     End,
     BattlePiece,
+    // Other names the callers read for steps above (no new step: addSequence walks the values)
+    Start = PrologueMovie, InputName = NameInput, Friend = Menu_Setting, TutorialWindowSelectMap = Launcher_Gasha, QuestList_55 = End,
   };
   /// <summary>
   /// The points in the game at which a tutorial step is allowed to start.

@@ -8,6 +8,7 @@ using ellania.Battle.Lua;
 
 namespace UniLuaGlue.Battle
 {
+	using Utility = UniLuaHelper.Utility;
 	public class BattlePieceData
 		: UniLuaBinder.BindInterface
 	{

@@ -7,6 +7,7 @@ using Convert = UniLuaHelper.UnityClasses.Convert;
 
 namespace UniLuaGlue.Battle
 {
+    using Utility = UniLuaHelper.Utility;
     /// <summary>
     /// Lua library that exposes the scripting-side character visual wrapper. Every instance method
     /// reads its target from field "_this" of the table passed as the first argument.

@@ -7,6 +7,7 @@ using Convert = UniLuaHelper.UnityClasses.Convert;
 
 namespace UniLuaGlue.Battle
 {
+    using Utility = UniLuaHelper.Utility;
     /// <summary>
     /// Lua library that exposes the scripting-side effect wrapper. It follows the same "_this"
     /// lookup and getter/setter conventions as the character bindings.

@@ -6,6 +6,7 @@ using ellania.Battle.Lua;
 
 namespace UniLuaGlue.Battle
 {
+    using Utility = UniLuaHelper.Utility;
     /// <summary>
     /// Exposes ellania.Battle.Lua.FadeObject to Lua as the library "Battle.FadeObject"; instance
     /// methods expect the wrapper table, holding the object under "_this", as their first argument.

@@ -5,6 +5,7 @@ using ellania.Battle.Lua;
 
 namespace UniLuaGlue.Battle
 {
+    using Utility = UniLuaHelper.Utility;
     /// <summary>
     /// Exposes ellania.Battle.Lua.MessageWindow to Lua as "Battle.MessageWindow"; each method
     /// needs the wrapper table with "_this" as its first argument.

@@ -6,6 +6,7 @@ using ellania.Battle.Lua;
 
 namespace UniLuaGlue.Battle
 {
+    using Utility = UniLuaHelper.Utility;
     /// <summary>
     /// Exposes ellania.Battle.Lua.Move2DCamera to Lua as "Battle.Move2DCamera"; every function is
     /// an instance method needing the wrapper table with "_this" first.

@@ -81,7 +81,7 @@ public class BossInfoBoss : MonoBehaviour {
 		// before loading starts.
 		AssetBundleManager.Abort();
 		boss_.setCharacterCallBack(in_characer_id);
-		AssetBundleManager.Load();
+		AssetBundleManager.Load(null, null, null, null);
 		AssetBundleManager.LoadStorageOrDownloadStart();
 		boss_.LoadWait();
 	}

@@ -8,6 +8,9 @@ namespace ellania.Boss {
 	/// </summary>
 	public class BossInfoMain : SceneMain<BossInfoMain> {
 
+		/// <summary>Indices into the scene's BGM list for playBgm (the boss menu track first, as BossSelectConnection plays it).</summary>
+		public static class BGM_ID { public const int MENU = 0; }
+
 		#region フィールド変数 ----------------------------------
 
 		/// <summary>状態遷移のはコンポーネント</summary>

@@ -11,8 +11,8 @@ namespace ellania.CharacterInfo
         public enum Type : int
         {
             NotClearQuest = 0,
-            AbilityLock1 = 1,
-            AbilityLock2 = 2,
+            AbilityLock = 1,
+            AwakeningLock = 2,
             FriendLock = 3,
             FreeLock = 4
         }

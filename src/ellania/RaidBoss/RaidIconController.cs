@@ -81,7 +81,7 @@ namespace ellania.RaidBoss
     /// </summary>
     void _setLayer()
     {
-      foreach(var spirit in spirit_list_.stack.ToArray())
+      foreach(System.Collections.Generic.KeyValuePair<int, Transform> spirit in spirit_list_.stack.ToArray())
       {
         spirit.Value.gameObject.layer = gameObject.layer;
       }

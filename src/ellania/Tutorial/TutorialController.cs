@@ -10,6 +10,10 @@ namespace ellania.Tutorial
     /// </summary>
     static public class TutorialController
     {
+        static public class Sequence { // steps named after their story scene
+            public const TutorialSequence ADV_2005004_END_FIRST_STORY = TutorialSequence.BattleC_ResultAdv;
+        }
+
         static TutorialScene scene_id_;
 
         static private TutorialSequence sequential_id_ = TutorialSequence.End;

@@ -17,7 +17,7 @@ public class TutorialRashButtonEnable : TutorialEvent
 	public override void init()
 	{
 		BattleScene scene = BattleScene.instance;
-		PartyData party_data = scene.player_party.data;
+		ellania.Battle.PartyData party_data = scene.player_party.data;
 		Party party = scene.player_party;
 
 		switch(param_)
