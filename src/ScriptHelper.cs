@@ -70,7 +70,7 @@ public static class ScriptHelper
     /// </summary>
     /// <param name="trans">親</param>
     /// <param name="layer">子に設定するレイヤー名</param>
-    public static void SetLayerAllChildren(Transform trans, int layer, bool recursive)
+    public static void SetLayerAllChildren(this Transform trans, int layer, bool recursive)
     {
         foreach (Transform child in trans)
         {
@@ -85,7 +85,7 @@ public static class ScriptHelper
     /// </summary>
     /// <param name="prefab"></param>
     /// <returns></returns>
-    public static Object InstantiatePrefab(this Object prefab)
+    public static Object InstantiatePrefab(Object prefab)
     {
         return Object.Instantiate(prefab);
     }

@@ -309,7 +309,6 @@ namespace ellania.Scenario
     eScenarioSection,
     eScenarioChapter,
   }
-  public enum ScenarioType { eScenario, eInformation, ePack } // ScenarioMain.select_scenario_type: main story, information, pack
   public delegate void backBottonClickEventHandler ();
 }
 namespace ellania.Sell
