@@ -440,7 +440,7 @@ namespace ellania.Tutorial
     Training,
     Slot,
     Gasha,
-    Friend,
+    Friends,
     BossBattle,
   };
   /// <summary>
@@ -494,6 +494,8 @@ namespace ellania.Tutorial
     TutorialEnd,
     End,
     BattlePiece,
+    // Other names the callers read for steps above (no new step: addSequence walks the values)
+    Start = PrologueMovie, InputName = NameInput, Friend = Menu_Setting, TutorialWindowSelectMap = Launcher_Gasha, QuestList_55 = End,
   };
   /// <summary>
   /// The points in the game at which a tutorial step is allowed to start.
