@@ -35,17 +35,28 @@ public static class GameHost
 		GameObject system = Resources.NewPrefab("GameSystem");
 		GameObject frame = Child(system, "Frame"), fade = Child(system, "Fade"), loading = Child(system, "Loading");
 		GameObject touch = Child(system, "Touch"), comm = Child(system, "ClientComm"), popup = Child(system, "PopupWindow");
+		Child(system, "ServerWebAccessInitializer").AddComponent<ServerWebAccessInitializer>();
 		GameSystem game_system = system.AddComponent<GameSystem>();
 		system.AddComponent<AssetProxy>();
 		system.AddComponent<ServerComm>();
+		// Their Awake sets the instances that the boot and the loading screen use.
+		system.AddComponent<AssetBundleData>();
+		AssetBundleDownload download = system.AddComponent<AssetBundleDownload>();
+		system.AddComponent<AssetBundleLoad>();
 		Set(game_system, "tk2d_camera_prefab_", camera);
 		Set(game_system, "portal_manager_prefab_", portal);
 		Set(game_system, "frame_", Fill(frame.AddComponent<FillImageSpace>(), 2));
 		Set(game_system, "fade_", Fill(fade.AddComponent<FadeQuad>(), 2));
-		Set(game_system, "loading_", Fill(loading.AddComponent<LoadingAnime>(), 2));
+		LoadingAnime loading_anime = loading.AddComponent<LoadingAnime>();
+		Set(loading_anime, "asset_download_", download);
+		Set(game_system, "loading_", Fill(loading_anime, 2));
 		Set(game_system, "touch_", Fill(touch.AddComponent<TouchEffect>(), 2));
 		Set(game_system, "client_comm_", Fill(comm.AddComponent<ClientComm>(), 2));
-		Set(game_system, "popup_window_", Fill(popup.AddComponent<PopupWindow>(), 3));
+		PopupWindow popup_window = popup.AddComponent<PopupWindow>();
+		GameObject window = Child(popup, "window");
+		window.AddComponent<tk2dSlicedSprite>();
+		Set(popup_window, "window_object_", window);
+		Set(game_system, "popup_window_", Fill(popup_window, 3));
 		Resources.Register("Prefabs/GameSystem", system);
 
 		GameData game_data = ScriptableObject.CreateInstance<GameData>();
@@ -89,6 +100,7 @@ public static class GameHost
 	/// scene request play out for a few seconds; false when no scene was asked for.</summary>
 	public static bool RunBoot(int max_frames)
 	{
+		if (EngineLoop.RunUntil(() => GameSystem.instance != null && GameSystem.instance.initialized, max_frames)) Debug.Log("GameSystem initialized");
 		EngineLoop.RunUntil(() => !string.IsNullOrEmpty(RequestedScene) || (BootState != null && BootState.EndsWith("Error")), max_frames);
 		if (string.IsNullOrEmpty(RequestedScene)) return false;
 		EngineLoop.RunUntil(() => false, 150);
@@ -133,23 +145,32 @@ public static class GameHost
 		throw new MissingFieldException(target.GetType().Name, field);
 	}
 
-	/// <summary>Blank placeholders for the serialized references a prefab holds: a child object with the
-	/// component (or a bare child object) for each empty field, as deep as given.</summary>
+	/// <summary>What Unity's loader gives a prefab's serialized fields that the scene file leaves empty:
+	/// empty lists, arrays and strings, and curves; blank placeholders for the references (a child object
+	/// with the component, or a bare child object), as deep as given.</summary>
 	static T Fill<T>(T target, int depth) where T : class
 	{
-		if (depth <= 0) return target;
 		Component owner = target as Component;
 		for (Type t = target.GetType(); t != null && t.Assembly != typeof(MonoBehaviour).Assembly; t = t.BaseType) {
 			foreach (FieldInfo f in t.GetFields(kFields | BindingFlags.DeclaredOnly)) {
 				if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+				if (f.IsInitOnly || f.IsLiteral) continue;
+				Type type = f.FieldType;
 				object value = f.GetValue(target);
-				if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && value == null && owner != null) {
+				if (value != null) {
+					if (depth > 1 && type.IsClass && type.IsSerializable && type.Namespace == null && !type.IsArray && !typeof(UnityEngine.Object).IsAssignableFrom(type)) Fill(value, depth - 1);
+					continue;
+				}
+				if (type == typeof(string)) f.SetValue(target, string.Empty);
+				else if (type.IsArray) f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+				else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) f.SetValue(target, Activator.CreateInstance(type));
+				else if (type == typeof(AnimationCurve)) f.SetValue(target, AnimationCurve.EaseInOut(0f, 0f, 0.2f, 1f));
+				else if (depth <= 0 || owner == null) continue;
+				else if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) {
 					GameObject child = Child(owner.gameObject, f.Name.Trim('_'));
-					f.SetValue(target, Fill(child.AddComponent(f.FieldType), depth - 1));
-				} else if (f.FieldType == typeof(GameObject) && value == null && owner != null) {
+					f.SetValue(target, Fill(child.AddComponent(type), depth - 1));
+				} else if (type == typeof(GameObject)) {
 					f.SetValue(target, Child(owner.gameObject, f.Name.Trim('_')));
-				} else if (value != null && f.FieldType.IsClass && f.FieldType.IsSerializable && f.FieldType.Namespace == null && !f.FieldType.IsArray) {
-					Fill(value, depth - 1);
 				}
 			}
 		}

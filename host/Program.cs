@@ -26,6 +26,8 @@ public static class Program
 			SystemData data = GameSystem.instance.system_data;
 			Console.WriteLine("stored: asset url " + NetworkContext.assetURL + ", notice " + data.notice_url + ", help " + data.help_url + ", terms " + data.terms_web_url);
 		}
+		foreach (string list in System.IO.Directory.GetFiles(Application.persistentDataPath, "DownloadAssetBundleFiles*.txt", System.IO.SearchOption.AllDirectories))
+			Console.WriteLine("asset list downloaded: " + list + " (" + System.IO.File.ReadAllLines(list).Length + " lines)");
 		Console.WriteLine(asked ? "boot asked for the scene \"" + GameHost.RequestedScene + "\"" : "boot ended without asking for a scene, in state " + GameHost.BootState);
 		return asked ? 0 : 1;
 	}

@@ -1,0 +1,56 @@
+// One started game for the whole test run, as on a device: the game server stand-in on a free port of
+// 127.0.0.1, the engine's data folder in a temporary folder, and the game started from its own start
+// (host/GameHost: GameSystemInitializer, GameSystem, the Boot machine) up to the request for the next
+// scene. Job tests then run the game's state actions in a machine of their own inside this GameSystem.
+using System;
+using System.IO;
+using HutongGames.PlayMaker;
+using UnityEngine;
+using Xunit;
+
+public sealed class Booted : IDisposable
+{
+	public readonly GameServer Server = new GameServer();
+	public readonly string DataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+	public readonly bool AskedForNextScene;
+
+	public Booted()
+	{
+		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", DataFolder);
+		Server.Start(0);
+		GameHost.RegisterAssets();
+		GameHost.CreateBootScene("127.0.0.1:" + Server.Port);
+		AskedForNextScene = GameHost.RunBoot(3000);
+	}
+
+	/// <summary>Runs the actions as the states of one machine, in order (each FINISHED goes to the
+	/// next; "Error" ends in a state named Error), until the machine has finished or failed.</summary>
+	public string Run(params FsmStateAction[] actions)
+	{
+		Fsm fsm = new Fsm("Test");
+		for (int i = 0; i < actions.Length; i++) {
+			FsmState state = fsm.AddState("S" + i, actions[i]).AddTransition("Error", "Error");
+			if (i + 1 < actions.Length) state.AddTransition("FINISHED", "S" + (i + 1));
+			else state.AddTransition("FINISHED", "Done");
+		}
+		fsm.AddState("Done");
+		fsm.AddState("Error");
+		GameObject owner = new GameObject("TestMachine");
+		PlayMakerFSM component = owner.AddComponent<PlayMakerFSM>();
+		component.SetFsm(fsm);
+		EngineLoop.RunUntil(() => component.ActiveStateName == "Done" || component.ActiveStateName == "Error", 1500);
+		string end = component.ActiveStateName;
+		UnityEngine.Object.Destroy(owner);
+		EngineLoop.Tick();
+		return end;
+	}
+
+	public void Dispose()
+	{
+		Server.Stop();
+		try { Directory.Delete(DataFolder, true); } catch (IOException) { }
+	}
+}
+
+[CollectionDefinition("game")]
+public class GameCollection : ICollectionFixture<Booted> { }
