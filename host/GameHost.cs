@@ -97,13 +97,26 @@ public static class GameHost
 	}
 
 	/// <summary>Ticks until the boot asks for the next scene or fails (an error state), then lets the
-	/// scene request play out for a few seconds; false when no scene was asked for.</summary>
-	public static bool RunBoot(int max_frames)
+	/// scene request play out for a moment; false when no scene was asked for.</summary>
+	public static bool RunBoot(double seconds)
 	{
-		if (EngineLoop.RunUntil(() => GameSystem.instance != null && GameSystem.instance.initialized, max_frames)) Debug.Log("GameSystem initialized");
-		EngineLoop.RunUntil(() => !string.IsNullOrEmpty(RequestedScene) || (BootState != null && BootState.EndsWith("Error")), max_frames);
+		if (RunFor(() => GameSystem.instance != null && GameSystem.instance.initialized, seconds)) Debug.Log("GameSystem initialized");
+		RunFor(() => !string.IsNullOrEmpty(RequestedScene) || (BootState != null && BootState.EndsWith("Error")), seconds);
 		if (string.IsNullOrEmpty(RequestedScene)) return false;
-		EngineLoop.RunUntil(() => false, 150);
+		RunFor(() => false, 1.0);
+		return true;
+	}
+
+	/// <summary>Runs frames until done() holds or the seconds (wall clock) have passed. Server answers
+	/// come on the wall clock, so frames are not counted: each frame lets a millisecond pass.</summary>
+	public static bool RunFor(Func<bool> done, double seconds)
+	{
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		while (!done()) {
+			if (clock.Elapsed.TotalSeconds > seconds) return false;
+			EngineLoop.Tick();
+			System.Threading.Thread.Sleep(1);
+		}
 		return true;
 	}
 

@@ -1,6 +1,6 @@
 // The start: plays Unity's part for the first scene (see GameHost.cs) and runs the frame loop until the
 // boot asks for the next scene or fails.
-//   dotnet run --project host -- --server 127.0.0.1:8800 [--frames 3000]
+//   dotnet run --project host -- --server 127.0.0.1:8800 [--seconds 60]
 // The game server stand-in must be listening there (dotnet run --project stubs/GameServer -- --port 8800).
 using System;
 using UnityEngine;
@@ -10,18 +10,18 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		string server = null;
-		int frames = 3000;
+		double seconds = 60;
 		for (int i = 0; i + 1 < args.Length; i++) {
 			if (args[i] == "--server") server = args[++i];
-			else if (args[i] == "--frames") frames = int.Parse(args[++i]);
+			else if (args[i] == "--seconds") seconds = double.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		if (server == null) {
-			Console.Error.WriteLine("usage: Host --server 127.0.0.1:PORT [--frames N]");
+			Console.Error.WriteLine("usage: Host --server 127.0.0.1:PORT [--seconds N]");
 			return 2;
 		}
 		GameHost.RegisterAssets();
 		GameHost.CreateBootScene(server);
-		bool asked = GameHost.RunBoot(frames);
+		bool asked = GameHost.RunBoot(seconds);
 		if (GameSystem.instance != null && GameSystem.instance.initialized) {
 			SystemData data = GameSystem.instance.system_data;
 			Console.WriteLine("stored: asset url " + NetworkContext.assetURL + ", notice " + data.notice_url + ", help " + data.help_url + ", terms " + data.terms_web_url);

@@ -20,8 +20,13 @@ public sealed class Booted : IDisposable
 		Server.Start(0);
 		GameHost.RegisterAssets();
 		GameHost.CreateBootScene("127.0.0.1:" + Server.Port);
-		AskedForNextScene = GameHost.RunBoot(3000);
+		AskedForNextScene = GameHost.RunBoot(60);
+		// The title's account states (J3): every job after it runs as this user.
+		LoggedIn = Run(new ellania.Title.RegistAccountConnection(), new ellania.Title.LoginConnection());
 	}
+
+	/// <summary>How the title's RegistAccount and Login states ended ("Done" or "Error").</summary>
+	public readonly string LoggedIn;
 
 	/// <summary>Runs the actions as the states of one machine, in order (each FINISHED goes to the
 	/// next; "Error" ends in a state named Error), until the machine has finished or failed.</summary>
@@ -38,7 +43,7 @@ public sealed class Booted : IDisposable
 		GameObject owner = new GameObject("TestMachine");
 		PlayMakerFSM component = owner.AddComponent<PlayMakerFSM>();
 		component.SetFsm(fsm);
-		EngineLoop.RunUntil(() => component.ActiveStateName == "Done" || component.ActiveStateName == "Error", 1500);
+		GameHost.RunFor(() => component.ActiveStateName == "Done" || component.ActiveStateName == "Error", 30);
 		string end = component.ActiveStateName;
 		UnityEngine.Object.Destroy(owner);
 		EngineLoop.Tick();

@@ -23,4 +23,14 @@ public class StartTests
 		Assert.Single(Directory.GetFiles(Application.persistentDataPath, "DownloadAssetBundleFilesAndroid.txt", SearchOption.AllDirectories));
 		Assert.True(PlayerPrefs.HasKey("UUID"));
 	}
+
+	[Fact]
+	public void Title_registers_an_account_and_logs_in_with_it()
+	{
+		Assert.Equal("Done", game.LoggedIn);
+		string account = PlayerPrefs.GetString("AccountID");
+		Assert.False(string.IsNullOrEmpty(account));
+		Assert.Equal(account, ServerComm.GetAccountID());
+		Assert.Equal(ServerComm.STATE.SUCCESS, GameSystem.instance.cliant_comm.server_state);
+	}
 }
