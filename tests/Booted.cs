@@ -21,6 +21,7 @@ public sealed class Booted : IDisposable
 		GameHost.RegisterAssets();
 		GameHost.CreateBootScene("127.0.0.1:" + Server.Port);
 		AskedForNextScene = GameHost.RunBoot(60);
+		EventScene.CompletePortal();
 		// The title's account states (J3): every job after it runs as this user.
 		LoggedIn = Run(new ellania.Title.RegistAccountConnection(), new ellania.Title.LoginConnection());
 	}

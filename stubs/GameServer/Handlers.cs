@@ -830,7 +830,7 @@ public static class Handlers
 		["TournamentPartySet"] = c => {
 			var member = new JsonArray(); var ai = new JsonArray(); var order = new JsonArray();
 			for (int i = 0; i < 6; i++) {
-				long id = c.Long("card_" + i);
+				long id = Math.Max(0, c.Long("card_" + i)); // the client sends -1 for an empty slot
 				if (id != 0) c.Card(id);
 				member.Add(id);
 				ai.Add(c.Params.TryGetValue("ai_" + i, out var v) && v.Count > 0 ? v[0] : "");

@@ -65,9 +65,8 @@ namespace ellania.Tournament
 			
 			GameSystem.instance.game_data.party_ = in_response.quest_party_list;
 
-			// The record is created empty on every detail load, so earlier counts and rank are
-			// dropped.
-			tournament_user_record_ = new TournamentUserRecord();
+			// The player's record (battle counts, rank) comes with the detail.
+			tournament_user_record_ = tournament_detail_.tournament_record;
 
 			if ( tournament_party_data_.ai != null )
 			{

@@ -1,0 +1,518 @@
+// J20-J24: shop and in-app purchase, raid boss, boss battle, PvP, tournament. Each test places the
+// screen's *Main as its scene holds it (a GameObject with the component, blank placeholders for the
+// serialized parts) and runs the screen's own connection states against the game server stand-in.
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using HutongGames.PlayMaker;
+using UnityEngine;
+using Xunit;
+using ellania;
+
+/// <summary>Scene parts for the event screens' tests.</summary>
+static class EventScene
+{
+	static readonly MethodInfo fill = typeof(GameHost).GetMethod("Fill", BindingFlags.Static | BindingFlags.NonPublic);
+
+	/// <summary>A scene object with the component, its serialized parts filled with blank placeholders
+	/// before its Awake runs, as the scene file would give them.</summary>
+	public static T Place<T>(int depth = 3) where T : Component
+	{
+		GameObject go = new GameObject(typeof(T).Name);
+		go.SetActive(false);
+		T c = Fill(go.AddComponent<T>(), depth);
+		// The scene's music: one blank clip.
+		FieldInfo bgm = typeof(T).BaseType.IsGenericType && typeof(T).BaseType.GetGenericTypeDefinition() == typeof(SceneMain<>) ? typeof(T).BaseType.GetField("bgm_list_", BindingFlags.Instance | BindingFlags.NonPublic) : null;
+		if (bgm != null) ((System.Collections.Generic.List<AudioClip>)bgm.GetValue(c)).Add(AudioClip.Create("bgm", 1, 1, 44100, false));
+		go.SetActive(true);
+		EngineLoop.Tick();
+		return c;
+	}
+
+	static T Fill<T>(T c, int depth) where T : Component
+	{
+		fill.MakeGenericMethod(c.GetType()).Invoke(null, new object[] { c, depth });
+		// What the placeholders' prefabs carry beside them: moving parts have their two points, sprite
+		// animations and icons a sprite, sprites an atlas, regulation rows their icon and title names,
+		// text meshes a renderer.
+		foreach (PointMoveAnimation m in c.GetComponentsInChildren<PointMoveAnimation>(true)) {
+			var points = (System.Collections.Generic.List<int>)typeof(PointMoveAnimation).GetField("point_position_", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m);
+			if (points.Count == 0) points.AddRange(new[] { 0, 0 });
+		}
+		foreach (tk2dSpriteAlphaAnimation a in c.GetComponentsInChildren<tk2dSpriteAlphaAnimation>(true))
+			if (a.GetComponent<tk2dBaseSprite>() == null) a.gameObject.AddComponent<tk2dSprite>();
+		foreach (BaseIcon i in c.GetComponentsInChildren<BaseIcon>(true)) {
+			var main = (GameObject)typeof(BaseIcon).GetField("main_object_", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(i);
+			if (main != null && main.GetComponent<tk2dSprite>() == null) main.AddComponent<tk2dSprite>();
+		}
+		foreach (ellania.Tournament.RegulationItem r in c.GetComponentsInChildren<ellania.Tournament.RegulationItem>(true)) {
+			var icon = (GameObject)typeof(ellania.Tournament.RegulationItem).GetField("icon_prefab_", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(r);
+			if (icon != null && icon.GetComponent<ellania.Tournament.RegulationIcon>() == null) Fill(icon.AddComponent<ellania.Tournament.RegulationIcon>(), 1);
+		}
+		foreach (ellania.Tournament.DetailTitle t in c.GetComponentsInChildren<ellania.Tournament.DetailTitle>(true))
+			GameHost.Set(t, "sprite_name_", new[] { "status", "regulation", "party" });
+		foreach (tk2dBaseSprite sprite in c.GetComponentsInChildren<tk2dBaseSprite>(true)) Atlas(sprite);
+		foreach (TextMesh t in c.GetComponentsInChildren<TextMesh>(true))
+			if (t.GetComponent<Renderer>() == null) t.gameObject.AddComponent<MeshRenderer>();
+		return c;
+	}
+
+	static tk2dSpriteCollectionData atlas_;
+	static readonly FieldInfo collection_ = typeof(tk2dBaseSprite).GetField("collection", BindingFlags.Instance | BindingFlags.NonPublic);
+
+	/// <summary>A blank atlas for a sprite that has none.</summary>
+	public static void Atlas(tk2dBaseSprite sprite)
+	{
+		if (atlas_ == null) atlas_ = Resources.NewPrefab("Atlas").AddComponent<tk2dSpriteCollectionData>();
+		if (collection_.GetValue(sprite) == null) collection_.SetValue(sprite, atlas_);
+	}
+
+	/// <summary>The title's base data state (J3, on its TitleMain) once: the master data the
+	/// regulation checks read.</summary>
+	public static void MasterData(Booted game)
+	{
+		if (GameSystem.master_storage.character_ != null) return;
+		var title = Place<ellania.Title.TitleMain>();
+		try { Assert.Equal("Done", game.Run(new ellania.Title.GetBaseDataConnection())); } finally { Remove(title); }
+	}
+
+	/// <summary>The home's connection state (J5, on its HomeMain) once, up to the user data it stores
+	/// first: the screens after the home read it (AP, BP and TP counters).</summary>
+	public static void UserData()
+	{
+		if (GameSystem.instance.game_data.user_data.time_recover != null) return;
+		var home = Place<ellania.Portal.HomeMain>();
+		GameSystem.portal_manager.Init();
+		PlayMakerFSM machine = Start(new ellania.Home.HomeConnectionState());
+		try {
+			Assert.True(GameHost.RunFor(() => GameSystem.instance.game_data.user_data.time_recover != null, 10));
+		} finally { UnityEngine.Object.Destroy(machine.gameObject); Remove(home); }
+	}
+
+	/// <summary>The icon atlas as if loaded (blank art): the asset list of the stand-in has no icon bundle.</summary>
+	public static void IconAtlas()
+	{
+		var icons = GameSystem.instance.icon_manager;
+		FieldInfo f = icons.GetType().GetField("icon_data_", BindingFlags.Instance | BindingFlags.NonPublic);
+		if (f.GetValue(icons) == null) f.SetValue(icons, Resources.NewPrefab("Icon").AddComponent<tk2dSpriteCollectionData>());
+	}
+
+	/// <summary>A prefab's component filled as Place fills a scene object's (prefab parts do not wake).</summary>
+	public static T FillPrefab<T>(T c, int depth) where T : Component { return Fill(c, depth); }
+
+	/// <summary>The portal prefab's header and launcher with their controllers (the host gives blank
+	/// objects), so that the screens' PortalManager.Init finds them. Called once by Booted.</summary>
+	public static void CompletePortal()
+	{
+		foreach (var (field, type, depth) in new[] { ("_header_ctrl_prefab", typeof(ellania.Portal.HeaderController), 4), ("_launcher_ctrl_prefab", typeof(ellania.Portal.LauncherController), 2) }) {
+			var prefab = (Transform)typeof(ellania.Portal.PortalManager).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameSystem.portal_manager);
+			if (prefab.GetComponent(type) != null) continue;
+			prefab.gameObject.SetActive(false);
+			Fill(prefab.gameObject.AddComponent(type), depth);
+		}
+	}
+
+	public static void Remove(Component c)
+	{
+		UnityEngine.Object.Destroy(c.gameObject);
+		EngineLoop.Tick();
+	}
+
+	/// <summary>The logged-in account as the server stand-in holds it.</summary>
+	public static JsonObject Account(Booted game) { return game.Server.State.Accounts[PlayerPrefs.GetString("AccountID")]; }
+
+	public static int Int(JsonNode n) { return (int)n; }
+
+	/// <summary>The popup prefab's two buttons (the host leaves its button list empty).</summary>
+	public static PopupWindow Popup()
+	{
+		PopupWindow popup = GameSystem.instance.popup_window;
+		while (popup.button_list_.Count < 2) {
+			GameObject b = new GameObject("button" + popup.button_list_.Count);
+			b.transform.parent = popup.transform;
+			Atlas(b.AddComponent<tk2dSprite>());
+			popup.button_list_.Add(b.AddComponent<tk2dButton>());
+			b.SetActive(false);
+		}
+		return popup;
+	}
+
+	/// <summary>A machine of the actions (as Booted.Run builds it) left running, for tests that act
+	/// on the screen while it runs.</summary>
+	public static PlayMakerFSM Start(params FsmStateAction[] actions)
+	{
+		Fsm fsm = new Fsm("Test");
+		for (int i = 0; i < actions.Length; i++) {
+			FsmState state = fsm.AddState("S" + i, actions[i]).AddTransition("Error", "Error");
+			state.AddTransition("FINISHED", i + 1 < actions.Length ? "S" + (i + 1) : "Done");
+		}
+		fsm.AddState("Done");
+		fsm.AddState("Error");
+		PlayMakerFSM component = new GameObject("TestMachine").AddComponent<PlayMakerFSM>();
+		component.SetFsm(fsm);
+		return component;
+	}
+}
+
+[Collection("game")]
+public class ShopTests
+{
+	readonly Booted game;
+	public ShopTests(Booted game) { this.game = game; }
+
+	[Fact]
+	public void Shop_lists_its_items_and_buys_one_for_cp()
+	{
+		var shop = EventScene.Place<ellania.Shop.ShopMain>();
+		try {
+			JsonObject acc = EventScene.Account(game);
+			Assert.Equal("Done", game.Run(new ellania.Shop.ItemConectionState()));
+			Assert.Equal(2, shop.l_item_list.Count);
+			shop.select_data = shop.l_item_list.First(i => i.shopitem_effect == 1);
+			int cp = EventScene.Int(acc["user"]["cp_num"]), potions = game.Server.State.ItemCount(acc, 1);
+			Assert.Equal("Done", game.Run(new ellania.Shop.ShopItemBuyConectionState()));
+			Assert.Equal(cp - shop.select_data.price, EventScene.Int(acc["user"]["cp_num"]));
+			Assert.Equal(cp - shop.select_data.price, GameSystem.instance.game_data.user_data.cp_num);
+			Assert.Equal(potions + 3, game.Server.State.ItemCount(acc, 1));
+		} finally { EventScene.Remove(shop); }
+	}
+
+	[Fact]
+	public void Shop_extends_the_card_box_and_refuses_an_unknown_item()
+	{
+		var shop = EventScene.Place<ellania.Shop.ShopMain>();
+		try {
+			JsonObject acc = EventScene.Account(game);
+			int max = EventScene.Int(acc["user"]["character_card_max"]);
+			shop.shop_id_ = 102;
+			Assert.Equal("Done", game.Run(new ellania.Shop.ExtentionPossibleConection()));
+			Assert.Equal(max + 5, shop.extention_num);
+			Assert.Equal(max + 5, EventScene.Int(acc["user"]["character_card_max"]));
+
+			int cp = EventScene.Int(acc["user"]["cp_num"]);
+			shop.select_data = new ShopItemData { shopitem_id = 999 };
+			Assert.Equal("Error", game.Run(new ellania.Shop.ShopItemBuyConectionState()));
+			Assert.Equal(cp, EventScene.Int(acc["user"]["cp_num"]));
+		} finally { EventScene.Remove(shop); }
+	}
+}
+
+[Collection("game")]
+public class IapTests
+{
+	readonly Booted game;
+	public IapTests(Booted game) { this.game = game; }
+
+	static ellania.Iap.IapFacade facade_prefab_;
+
+	/// <summary>Prefabs/Iap as IapState loads it: the facade with its two product lists of one slot
+	/// each, the age popup and the back key.</summary>
+	static void RegisterIapPrefab()
+	{
+		if (facade_prefab_ != null) return;
+		GameObject prefab = Resources.NewPrefab("Iap");
+		facade_prefab_ = prefab.AddComponent<ellania.Iap.IapFacade>();
+		EventScene.FillPrefab(facade_prefab_, 3);
+		var lists = (System.Collections.Generic.List<ellania.Iap.IapCpList>)Field(facade_prefab_, "cp_list_");
+		for (int i = 0; i < 2; i++) {
+			GameObject child = new GameObject("cp_list" + i);
+			child.transform.parent = prefab.transform;
+			var list = EventScene.FillPrefab(child.AddComponent<ellania.Iap.IapCpList>(), 2);
+			GameObject slot = new GameObject("slot");
+			slot.transform.parent = child.transform;
+			((System.Collections.Generic.List<ellania.Iap.IapCpItem>)Field(list, "cp_item_list_")).Add(EventScene.FillPrefab(slot.AddComponent<ellania.Iap.IapCpItem>(), 2));
+			lists.Add(list);
+		}
+		Resources.Register("Prefabs/Iap", prefab);
+	}
+
+	static object Field(object o, string name)
+	{
+		return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+	}
+
+	[Fact]
+	public void Iap_asks_the_age_then_buys_nothing_because_the_store_does_not_pay()
+	{
+		EventScene.UserData();
+		RegisterIapPrefab();
+		PopupWindow popup = EventScene.Popup();
+		var control = EventScene.Place<ellania.Iap.IapControl>();
+		PlayMakerFSM machine = EventScene.Start(new ellania.State.IapState());
+		try {
+			JsonObject acc = EventScene.Account(game);
+			int cp = EventScene.Int(acc["user"]["cp_num"]);
+			ellania.Iap.IapFacade facade = null;
+			Assert.True(GameHost.RunFor(() => (facade = UnityEngine.Object.FindObjectOfType<ellania.Iap.IapFacade>()) != null, 10));
+			// The server's product list (iap/CpProductList) is shown in list 1 (group 1).
+			var list = ((System.Collections.Generic.List<ellania.Iap.IapCpList>)Field(facade, "cp_list_"))[1];
+			Assert.True(GameHost.RunFor(() => list.gameObject.activeSelf && list.prduct_list != null && list.prduct_list.Count == 1, 10));
+			var product = list.prduct_list[0];
+			Assert.Equal("cp_100", product.productID);
+
+			// No birth date yet: the server refuses the purchase (50208); OK opens the age popup, and
+			// the age goes to iap/UserAgeChangeExec.
+			list.pushItem(product);
+			var age = (ellania.Iap.AgeVerificationPopUpObject)Field(facade, "age_popup_");
+			Assert.True(GameHost.RunFor(() => popup.button_list_[0].gameObject.activeSelf && Field(control, "input_age_") is true, 10));
+			popup.button_list_[0].SimulateClick();
+			Assert.True(age.gameObject.activeSelf);
+			age.year = "1990";
+			age.mouth = "6";
+			age.SendMessage("_pushOK");
+			Assert.True(GameHost.RunFor(() => acc["birth"] != null, 10));
+			Assert.Equal(199006, EventScene.Int(acc["birth"]));
+
+			// Now the server opens the purchase, but the store stand-in answers unpaid: nothing is
+			// completed and nothing credited.
+			popup.button_list_[0].SimulateClick();
+			list.pushItem(product);
+			Assert.True(GameHost.RunFor(() => acc["purchase"] != null, 10));
+			GameHost.RunFor(() => false, 0.2);
+			Assert.Equal(cp, EventScene.Int(acc["user"]["cp_num"]));
+
+			// Even a paid result set by the test credits nothing: the server cannot verify a receipt.
+			control.SetPaidResultForTest("T-1", "receipt");
+			list.pushItem(product);
+			Assert.True(GameHost.RunFor(() => acc["purchase"] == null, 10));
+			GameHost.RunFor(() => false, 0.2);
+			Assert.Equal(cp, EventScene.Int(acc["user"]["cp_num"]));
+			popup.button_list_[0].SimulateClick();
+
+			// Back closes the list; IapState stores the unchanged cp and finishes.
+			facade.android_back_key.manualEventStart();
+			Assert.True(GameHost.RunFor(() => machine.ActiveStateName == "Done", 10));
+			Assert.Equal(cp, GameSystem.instance.game_data.user_data.cp_num);
+		} finally {
+			popup.Close();
+			UnityEngine.Object.Destroy(machine.gameObject);
+			EventScene.Remove(control);
+		}
+	}
+}
+
+[Collection("game")]
+public class RaidTests
+{
+	readonly Booted game;
+	public RaidTests(Booted game) { this.game = game; }
+
+	[Fact]
+	public void Raid_lists_the_bosses_sets_the_limit_and_enters_a_battle_for_bp()
+	{
+		EventScene.UserData();
+		var raid = EventScene.Place<ellania.RaidBoss.RaidBossMain>();
+		PlayMakerFSM machine = null;
+		try {
+			JsonObject acc = EventScene.Account(game);
+			List(raid);
+			Assert.Equal(7001, raid.getRaidBossDataList().Single().raid_boss_id);
+			Assert.Equal(new[] { 1, 3, 5 }, raid.raid_event_data.event_info.limit_list);
+
+			raid.limit_type = 1;
+			raid.limit_select = 3;
+			Assert.Equal("Done", game.Run(new ellania.RaidBoss.RaidLimitConnectionState()));
+			Assert.Equal(3, EventScene.Int(acc["raid_event_info"]["limit_select"]));
+
+			raid.setSelectRaidBossData(raid.getRaidBossDataList()[0]);
+			raid.friend_list.current_friend_data = new FriendData();
+			raid.select_spirit_num = 1;
+			int bp = GameSystem.instance.game_data.user_data.time_recover[1].val;
+			machine = EventScene.Start(new ellania.RaidBoss.RaidEntryState());
+			Assert.True(GameHost.RunFor(() => GameSystem.instance.game_data.raid_battle_flag_, 10));
+			Assert.Equal("raid", (string)acc["battle"]["kind"]);
+			Assert.Equal(bp - 1, GameSystem.instance.game_data.user_data.time_recover[1].val);
+			Assert.Equal(bp - 1, EventScene.Int(acc["user"]["time_recover"][1]["val"]));
+			Assert.NotNull(GameSystem.instance.game_data.battle_infomation_);
+		} finally {
+			if (machine != null) UnityEngine.Object.Destroy(machine.gameObject);
+			acc_cleanup();
+			EventScene.Remove(raid);
+		}
+	}
+
+	/// <summary>RaidList through RaidQuestConnectionState, up to the stored boss list: the state then
+	/// loads the event banner, which the stand-in's asset list does not hold (J26), and stops there.</summary>
+	static void List(ellania.RaidBoss.RaidBossMain raid)
+	{
+		PlayMakerFSM machine = EventScene.Start(new ellania.RaidBoss.RaidQuestConnectionState());
+		try {
+			Assert.True(GameHost.RunFor(() => raid.getRaidBossDataList().Count > 0, 10));
+		} finally { UnityEngine.Object.Destroy(machine.gameObject); EngineLoop.Tick(); }
+	}
+
+	void acc_cleanup()
+	{
+		JsonObject acc = EventScene.Account(game);
+		acc.Remove("battle");
+		GameSystem.instance.game_data.raid_battle_flag_ = false;
+	}
+
+	[Fact]
+	public void Raid_refuses_an_entry_without_bp_and_a_reward_for_a_living_boss()
+	{
+		var raid = EventScene.Place<ellania.RaidBoss.RaidBossMain>();
+		try {
+			List(raid);
+			raid.setSelectRaidBossData(raid.getRaidBossDataList()[0]);
+			raid.friend_list.current_friend_data = new FriendData();
+			raid.select_spirit_num = 99;
+			Assert.Equal("Error", game.Run(new ellania.RaidBoss.RaidEntryState()));
+			Assert.Equal("RaidBoss", raid.next_scene_name);
+			Assert.False(GameSystem.instance.game_data.raid_battle_flag_);
+
+			raid.reward_raid_boss_data = raid.getRaidBossDataList()[0];
+			Assert.Equal("Error", game.Run(new ellania.RaidBoss.RaidRewardConnectionState()));
+			Assert.Empty(EventScene.Account(game)["raid_rewarded"].AsArray());
+		} finally { EventScene.Remove(raid); }
+	}
+}
+
+[Collection("game")]
+public class BossTests
+{
+	readonly Booted game;
+	public BossTests(Booted game) { this.game = game; }
+
+	[Fact]
+	public void Boss_lists_the_areas_loads_a_boss_quest_and_recovers_tp_with_an_item()
+	{
+		EventScene.UserData();
+		var select = EventScene.Place<ellania.Boss.BossSelectMain>();
+		ellania.Boss.BossInfoMain info = null;
+		PlayMakerFSM machine = null;
+		try {
+			JsonObject acc = EventScene.Account(game);
+			Assert.Equal("Done", game.Run(new ellania.Boss.BossSelectConnection()));
+			var areas = (System.Collections.Generic.List<BossBattleAreaData>)typeof(ellania.Boss.BossAreaMenu).GetField("area_data_", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(select.area_menu);
+			Assert.Equal("Dragon", areas.Single().boss_list.Single().boss_name);
+
+			info = EventScene.Place<ellania.Boss.BossInfoMain>();
+			GameSystem.instance.game_data.boss_cache_data_.quest_id = 30001;
+			// BossBattleGetQuestData up to the stored boss: the info menu then shows the boss's
+			// character, which neither the stand-in's master data nor its asset list holds.
+			machine = EventScene.Start(new ellania.Boss.BossInfoConnection());
+			Assert.True(GameHost.RunFor(() => info.battle_data != null, 10));
+			Assert.Equal("Dragon", info.battle_data.boss_name);
+			Assert.Equal(30001, info.recovery_data.battle_data_.quest_list[0].quest.quest_id);
+			UnityEngine.Object.Destroy(machine.gameObject);
+
+			PopupWindow popup = EventScene.Popup();
+			EventScene.Account(game)["user"]["time_recover"][2]["val"] = 0;
+			int potions = game.Server.State.ItemCount(acc, 3);
+			machine = EventScene.Start(new ellania.Boss.BossInfoItemConnection());
+			Assert.True(GameHost.RunFor(() => game.Server.State.ItemCount(acc, 3) == potions - 1, 10));
+			Assert.True(GameHost.RunFor(() => popup.button_list_[0].gameObject.activeSelf, 10));
+			Assert.Equal("S0", machine.ActiveStateName);
+			popup.button_list_[0].SimulateClick();
+			Assert.True(GameHost.RunFor(() => machine.ActiveStateName == "Done", 10));
+			Assert.Equal(5, GameSystem.instance.game_data.user_data.time_recover[2].val);
+			Assert.Equal(5, EventScene.Int(acc["user"]["time_recover"][2]["val"]));
+			popup.Close();
+		} finally {
+			if (machine != null) UnityEngine.Object.Destroy(machine.gameObject);
+			if (info != null) EventScene.Remove(info);
+			EventScene.Remove(select);
+		}
+	}
+
+	[Fact]
+	public void Boss_info_of_an_unknown_quest_is_refused()
+	{
+		var info = EventScene.Place<ellania.Boss.BossInfoMain>();
+		try {
+			GameSystem.instance.game_data.boss_cache_data_.quest_id = 12345;
+			Assert.Equal("Error", game.Run(new ellania.Boss.BossInfoConnection()));
+			Assert.Null(info.battle_data);
+		} finally { EventScene.Remove(info); }
+	}
+}
+
+[Collection("game")]
+public class PvpTests
+{
+	readonly Booted game;
+	public PvpTests(Booted game) { this.game = game; }
+
+	static T With<T>(T action, Action<T> set) { set(action); return action; }
+
+	[Fact]
+	public void Pvp_finds_a_rival_enters_the_battle_and_gets_medals_for_the_win()
+	{
+		EventScene.IconAtlas();
+		var pvp = EventScene.Place<ellania.PvP.PvPMain>();
+		try {
+			JsonObject acc = EventScene.Account(game);
+			GameObject panel = new GameObject("panel");
+			var search = With(new ellania.PvP.SearchConnectionState(), s => {
+				s.active_object_ = panel; s.popupmask_ = panel.AddComponent<FadeQuad>();
+				s.player_user_name_ = s.player_rank_num_ = s.player_battle_rank_num_ = s.enemy_user_name_ = s.enemy_rank_num_ = s.enemy_battle_rank_num_ = panel.AddComponent<TextMesh>();
+			});
+			Assert.Equal("Done", game.Run(new ellania.PvP.InitConnectionState(), search,
+				With(new ellania.PvP.SearchBattleConnectionState(), s => s.active_object_ = panel)));
+			Assert.Equal(EventScene.Int(acc["rival"]), pvp.search_user_id_);
+			Assert.True(GameSystem.instance.game_data.pvp_battle_flag_);
+			Assert.Equal("Battle", pvp.next_scene_name);
+
+			int medals = EventScene.Int(acc["medal_num"]);
+			Assert.Equal("Done", game.Run(new ellania.PvP.ResultConnectionState()));
+			Assert.Equal(10, pvp.result_data_.get_medal);
+			Assert.Equal(medals + 10, EventScene.Int(acc["medal_num"]));
+			GameSystem.instance.game_data.pvp_battle_flag_ = false;
+
+			// The medal shop lists the exchange, which the medals do not yet pay for.
+			Assert.Equal("Done", game.Run(With(new ellania.PvP.MedalConnectionState(), s => s.active_object_ = panel)));
+			Assert.Equal((medals + 10).ToString(), pvp.medal_coin_num_.text);
+			pvp.medal_shop_id_ = 1;
+			Assert.Equal("Error", game.Run(With(new ellania.PvP.MedalExChangeConnectionState(), s => s.active_object_ = panel)));
+			Assert.Equal(medals + 10, EventScene.Int(acc["medal_num"]));
+			UnityEngine.Object.Destroy(panel);
+		} finally { EventScene.Remove(pvp); }
+	}
+}
+
+[Collection("game")]
+public class TournamentTests
+{
+	readonly Booted game;
+	public TournamentTests(Booted game) { this.game = game; }
+
+	[Fact]
+	public void Tournament_sets_the_party_enters_gets_a_battle_and_counts_the_round_from_the_record()
+	{
+		var setting = EventScene.Place<ellania.Tournament.Setting.SettingMain>();
+		ellania.Tournament.TournamentMain main = null;
+		try {
+			EventScene.MasterData(game);
+			JsonObject acc = EventScene.Account(game);
+			Assert.Equal("Done", game.Run(new ellania.Tournament.Setting.TournamentPartyGetConnection()));
+			Assert.Equal(-1L, setting.party_data.member[0]);
+			long card = GameSystem.instance.game_data.card_list_[0].card_id;
+			setting.party_data.member[0] = card;
+			Assert.Equal("Done", game.Run(new ellania.Tournament.Setting.TournamentPartySetConnection()));
+			Assert.Equal(card, (long)acc["tournament"]["party"]["member"][0]);
+
+			main = EventScene.Place<ellania.Tournament.TournamentMain>(6);
+			Assert.Equal("Done", game.Run(new ellania.Tournament.TournamentDetailConnection(), new ellania.Tournament.TournamentEntryConnection(),
+				new ellania.Tournament.TournamentBattleConnection()));
+			Assert.Equal(1, main.tournament_detail.is_entry);
+			Assert.Equal(1, EventScene.Int(acc["tournament"]["is_entry"]));
+			Assert.True(GameSystem.instance.game_data.tournament_battle_flag_);
+			Assert.Equal((long)acc["tournament"]["unfinished"]["id"], GameSystem.instance.game_data.tournament_battle_id_);
+
+			// The detail carries the player's record: the round's battles are counted from it.
+			acc["tournament"]["record"]["lose_num"] = 5;
+			Assert.Equal("Done", game.Run(new ellania.Tournament.TournamentDetailConnection()));
+			Assert.True(main.isBattleLimit());
+			acc["tournament"]["record"]["lose_num"] = 0;
+
+			// One battle at a time: a second is refused while this one is unfinished.
+			Assert.Equal("Error", game.Run(new ellania.Tournament.TournamentBattleConnection()));
+		} finally {
+			GameSystem.instance.game_data.tournament_battle_flag_ = false;
+			if (main != null) EventScene.Remove(main);
+			EventScene.Remove(setting);
+		}
+	}
+}
