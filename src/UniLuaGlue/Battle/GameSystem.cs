@@ -6,6 +6,7 @@ using ellania.Battle.Lua;
 
 namespace UniLuaGlue.Battle
 {
+    using Utility = UniLuaHelper.Utility;
     /// <summary>
     /// Exposes static battle helpers as "Battle.GameSystem"; none of them take a self table, so
     /// both dot and colon calls reach the same code, though a colon call shifts every argument by
