@@ -2,7 +2,7 @@
 // It listens on 127.0.0.1 only and answers http and https on the same port (a first byte of 0x16 is a
 // TLS ClientHello; the certificate is self-signed and made at start). The client's calls are
 // GET /socialsv/NAME.do?form (or ?param=... when the client encrypts its form with ServerParamsUtil);
-// answers are flat JSON (res_code 0, else a msg). The asset list is served under /assets/.
+// answers are flat JSON (res_code 0, else a msg). The asset list and the files it lists are served under /assets/.
 // The state is seeded from seed.json beside the program; the endpoint handlers are in Handlers.cs.
 using System;
 using System.Collections.Generic;

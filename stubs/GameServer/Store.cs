@@ -26,19 +26,28 @@ public class Store
 
 	public JsonNode M(string name) => Seed[name];
 
-	// Asset list at LANG/PLATFORM/VERSION/DownloadAssetBundleFilesPLATFORM.txt: a version line, the
-	// [pack] sections with their "type|file|ext|path|category|md5|loader|tags" entries, then [EOF].
+	// Asset server under LANG/PLATFORM/VERSION/: the list DownloadAssetBundleFilesPLATFORM.txt (a version
+	// line, the [pack] sections with their "type|file|ext|path|category|md5|loader|tags" entries, then
+	// [EOF]), and the files it lists. Each scene of the seed's "scenes" is listed as the scene bundle
+	// Assets/Scenes/NAME.unity(.unity3d); a bundle of the engine stand-in is text naming what it holds.
 	public string AssetList(string path)
 	{
 		var list = Seed["asset_list"];
-		var p = path.Split('/');
+		var p = path.Split('/', 4);
 		if (p.Length != 4 || !list["languages"].AsArray().Any(l => (string)l == p[0])) return null;
 		string version = (string)list["version"];
 		var v = p[2].Split('.');
 		var sv = version.Split('.');
-		if (v.Length < 2 || v[0] != sv[0] || v[1] != sv[1] || p[3] != "DownloadAssetBundleFiles" + p[1] + ".txt") return null;
+		if (v.Length < 2 || v[0] != sv[0] || v[1] != sv[1]) return null;
+		var scenes = list["scenes"].AsArray().Select(n => (string)n).ToList();
+		if (p[3] != "DownloadAssetBundleFiles" + p[1] + ".txt") {
+			string scene = p[3].StartsWith("Assets/Scenes/") && p[3].EndsWith(".unity.unity3d") ? p[3].Substring(14, p[3].Length - 28) : null;
+			return scenes.Contains(scene) ? scene : null;
+		}
 		var sb = new StringBuilder(version).Append('\n');
 		foreach (var l in list["lines"].AsArray()) sb.Append((string)l).Append('\n');
+		foreach (var n in scenes)
+			sb.Append("scene|").Append(n).Append("|unity|Assets/Scenes/|scene|").Append(Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(n)))).Append("|0|scene\n");
 		return sb.Append("[EOF]\n").ToString();
 	}
 

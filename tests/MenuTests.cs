@@ -1,0 +1,218 @@
+// J25: the menu's screens that talk to the server: options (OptionGet, OptionSet), change name
+// (UserRename), account hand-over out (common/GetAccountTransferInfo, common/AccountTransferPasswordRegist)
+// and the invite code (atom/AtomInvite). Each screen's *Main is placed as its scene holds it.
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using HutongGames.PlayMaker;
+using UnityEngine;
+using Xunit;
+using ellania;
+using ellania.ChangeName;
+using ellania.InheritingData;
+using ellania.InviteCode;
+using ellania.Option;
+
+/// <summary>Scene objects for the menu, asset and debug tests: a screen's component on an object of its
+/// own, its serialized references filled with blank placeholders (GameHost's filler) and blank art, set
+/// up before it wakes; and a machine whose named events lead on to the next state.</summary>
+static class MenuScene
+{
+	const BindingFlags kFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+	public static T Place<T>(int depth, Action<T> setup = null) where T : Component
+	{
+		GameObject owner = new GameObject(typeof(T).Name);
+		owner.SetActive(false);
+		T main = owner.AddComponent<T>();
+		Fill(main, depth);
+		setup?.Invoke(main);
+		BlankArt(owner);
+		owner.SetActive(true);
+		EngineLoop.Tick();
+		return main;
+	}
+
+	public static T Fill<T>(T target, int depth) where T : Component
+	{
+		typeof(GameHost).GetMethod("Fill", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).MakeGenericMethod(typeof(T)).Invoke(null, new object[] { target, depth });
+		return target;
+	}
+
+	/// <summary>Blank art: the sprites that have none get a collection holding no sprites.</summary>
+	public static void BlankArt(GameObject owner)
+	{
+		tk2dSpriteCollectionData art = new GameObject("Art").AddComponent<tk2dSpriteCollectionData>();
+		art.transform.parent = owner.transform;
+		foreach (tk2dBaseSprite sprite in owner.GetComponentsInChildren<tk2dBaseSprite>(true))
+			if (sprite.Collection == null) sprite.Collection = art;
+	}
+
+	public static object Get(object target, string field)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType) {
+			FieldInfo f = t.GetField(field, kFields | BindingFlags.DeclaredOnly);
+			if (f != null) return f.GetValue(target);
+		}
+		throw new MissingFieldException(target.GetType().Name, field);
+	}
+
+	public static void Remove(Component main)
+	{
+		UnityEngine.Object.Destroy(main.gameObject);
+		EngineLoop.Tick();
+	}
+
+	/// <summary>Like Booted.Run, with more events than FINISHED leading to the next state.</summary>
+	public static string Run(string[] forward, params FsmStateAction[] actions)
+	{
+		Fsm fsm = new Fsm("Test");
+		for (int i = 0; i < actions.Length; i++) {
+			FsmState state = fsm.AddState("S" + i, actions[i]).AddTransition("Error", "Error");
+			foreach (string e in forward.Append("FINISHED")) state.AddTransition(e, i + 1 < actions.Length ? "S" + (i + 1) : "Done");
+		}
+		fsm.AddState("Done");
+		fsm.AddState("Error");
+		GameObject owner = new GameObject("TestMachine");
+		PlayMakerFSM component = owner.AddComponent<PlayMakerFSM>();
+		component.SetFsm(fsm);
+		GameHost.RunFor(() => component.ActiveStateName == "Done" || component.ActiveStateName == "Error", 30);
+		string end = component.ActiveStateName;
+		UnityEngine.Object.Destroy(owner);
+		EngineLoop.Tick();
+		return end;
+	}
+
+	public static JsonObject Account(Booted game) { return game.Server.State.Accounts[ServerComm.GetAccountID()]; }
+}
+
+[Collection("game")]
+public class OptionTests
+{
+	readonly Booted game;
+	public OptionTests(Booted game) { this.game = game; }
+
+	[Fact]
+	public void Options_show_the_servers_switches_and_send_a_changed_one_back()
+	{
+		JsonArray options = MenuScene.Account(game)["options"].AsArray();
+		options.Add(new JsonObject { ["type"] = (int)OptionMain.OptionType.kBOSS_RANKING, ["val"] = 0 });
+		// The sound settings' Start loads the option voice sample, which the asset list does not hold.
+		OptionMain main = MenuScene.Place<OptionMain>(3, m => m.option_set.gameObject.SetActive(false));
+		try {
+			Assert.Equal("Done", game.Run(new OptionStartState()));
+			SwitchSetting boss = (SwitchSetting)MenuScene.Get(main.option_setting, "switch_boss_");
+			Assert.False(boss.swith_flag);
+			Assert.True(main.option_setting.option_data.info_help);
+
+			boss.setButtonMode(true);
+			Assert.Equal("Done", MenuScene.Run(new[] { "Connect" }, new OptionConnectCheckState(), new OptionConnectState()));
+			Assert.Equal(1, (int)options.Single(o => (int)o["type"] == (int)OptionMain.OptionType.kBOSS_RANKING)["val"]);
+			Assert.Equal(1, (int)options.Single(o => (int)o["type"] == (int)OptionMain.OptionType.kTOURNAMENT)["val"]);
+		} finally {
+			MenuScene.Remove(main);
+		}
+	}
+}
+
+[Collection("game")]
+public class NameTests
+{
+	readonly Booted game;
+	public NameTests(Booted game) { this.game = game; }
+
+	[Fact]
+	public void Change_name_sends_the_new_name_and_profile_and_stores_the_servers_answer()
+	{
+		UserData user = GameSystem.instance.game_data.user_data;
+		JsonNode server_user = MenuScene.Account(game)["user"];
+		user.name = (string)server_user["name"];
+		user.message = (string)server_user["message"];
+		ChangeNameMain main = MenuScene.Place<ChangeNameMain>(3, m => {
+			foreach (PopupWindow popup in new PopupWindow[] { m.confirm_popup, m.decide_popup })
+				((GameObject)MenuScene.Get(popup, "window_object_")).AddComponent<tk2dSlicedSprite>();
+		});
+		try {
+			Assert.Equal("Done", game.Run(new ChangeNameStartState()));
+			Assert.Equal(user.name, main.change_name_top.name_data.user_name);
+
+			// The input state shows a profile over 12 characters with a break after the 12th.
+			main.change_name_top.setName("Renamed");
+			main.change_name_top.setProfile("Hello from th\ne menu");
+			Assert.Equal("Done", game.Run(new ChangeNameConnectState()));
+			Assert.Equal("Renamed", (string)server_user["name"]);
+			Assert.Equal("Hello from the menu", (string)server_user["message"]);
+			Assert.Equal("Renamed", user.name);
+			Assert.Equal("Hello from the menu", user.message);
+			Assert.Equal("Hello from t\nhe menu", main.change_name_top.name_data.user_profile);
+
+			// The server refuses a name over 10 characters: the state fails and the game keeps the old name.
+			main.change_name_top.setName("Much too long a name");
+			Assert.Equal("Error", game.Run(new ChangeNameConnectState()));
+			Assert.Equal("Renamed", user.name);
+			Assert.Equal("Renamed", (string)server_user["name"]);
+		} finally {
+			MenuScene.Remove(main);
+		}
+	}
+}
+
+[Collection("game")]
+public class InheritTests
+{
+	readonly Booted game;
+	public InheritTests(Booted game) { this.game = game; }
+
+	[Fact]
+	public void Hand_over_shows_the_transfer_id_and_registers_the_password()
+	{
+		JsonObject account = MenuScene.Account(game);
+		InheritingDataMain main = MenuScene.Place<InheritingDataMain>(3, m => {
+			foreach (string area in new[] { "first_password_area_", "second_password_area_" })
+				((Component)MenuScene.Get(MenuScene.Get(m.inheriting_top, area), "password_area_")).gameObject.AddComponent<tk2dSprite>();
+			((Component)MenuScene.Get(m.inheriting_top, "decision_button_")).gameObject.AddComponent<tk2dSprite>();
+			m.keyboard.enabled = false;
+		});
+		try {
+			Assert.Equal("Done", game.Run(new InheritingDataGetConnectState()));
+			Assert.Equal((string)account["user"]["transfer_id"], main.inheriting_top.take_over_id_text);
+			Assert.False(main.password_configured_flg);
+
+			// The top state keeps the password once both entries match.
+			main.inheriting_top.password_data.password = "secret12";
+			Assert.Equal("Done", game.Run(new InheritingDataDecisionConnectState()));
+			Assert.Equal(ellania.Utility.md5("secret12"), (string)account["password"]);
+			Assert.True((long)account["transfer_limit"] > DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+			Assert.Equal(PopupState.Complete, main.display_popup_state);
+
+			main.password_configured_flg = false;
+			Assert.Equal("Done", game.Run(new InheritingDataGetConnectState()));
+			Assert.True(main.password_configured_flg);
+		} finally {
+			account["password"] = "";
+			MenuScene.Remove(main);
+		}
+	}
+}
+
+[Collection("game")]
+public class InviteTests
+{
+	readonly Booted game;
+	public InviteTests(Booted game) { this.game = game; }
+
+	[Fact]
+	public void Invite_opens_the_servers_invite_url_with_the_friend_code()
+	{
+		string opened = null;
+		Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("Application.OpenURL: ")) opened = text.Substring(21); };
+		Application.logMessageReceived += log;
+		try {
+			Assert.Equal("Done", game.Run(new InviteCodeConnectState()));
+		} finally {
+			Application.logMessageReceived -= log;
+		}
+		Assert.Equal("http://127.0.0.1:" + game.Server.Port + "/invite/" + MenuScene.Account(game)["user"]["friend_code"], opened);
+	}
+}
