@@ -36,6 +36,11 @@ public class AssetTests
 	{
 		PlayerPrefs.DeleteKey("APP_VERSION");
 		LoadingScreenArt();
+		// As in the game, the download scene is entered through the scene manager, which lets go of the
+		// scene bundle held before.
+		GameHost.RunFor(SceneChangeDone, 10);
+		GameSystem.scene_manager.setScene("Download");
+		Assert.True(GameHost.RunFor(() => Application.requestedLevelName == "Download" && SceneChangeDone(), 10));
 		DownloadMain main = MenuScene.Place<DownloadMain>(1);
 		try {
 			Assert.True(GameHost.RunFor(() => PlayerPrefs.GetString("APP_VERSION") == NetworkContext.clDataVer, 30), "the download did not finish");

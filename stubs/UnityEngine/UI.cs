@@ -21,13 +21,13 @@ public class Image : Graphic { }
 
 public class Button : MonoBehaviour
 {
-	public class ButtonClickedEvent : UnityEvent { }
+	[Serializable] public class ButtonClickedEvent : UnityEvent { }
 	public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 }
 
 public class Slider : MonoBehaviour
 {
-	public class SliderEvent : UnityEvent<float> { }
+	[Serializable] public class SliderEvent : UnityEvent<float> { }
 	float value_;
 	public float minValue { get; set; }
 	public float maxValue { get; set; } = 1f;
