@@ -30,7 +30,11 @@ public static class GameHost
 		camera.AddComponent<tk2dUICamera>();
 
 		GameObject portal = Resources.NewPrefab("PortalManager");
-		Fill(portal.AddComponent<PortalManager>(), 2);
+		PortalManager portal_manager = portal.AddComponent<PortalManager>();
+		// The header and launcher overlays the screens update (stone, money, ring counts; panels).
+		Set(portal_manager, "_header_ctrl_prefab", Fill(Child(portal, "Header").AddComponent<HeaderController>(), 2).gameObject.transform);
+		Set(portal_manager, "_launcher_ctrl_prefab", Fill(Child(portal, "Launcher").AddComponent<LauncherController>(), 2).gameObject.transform);
+		Fill(portal_manager, 2);
 
 		GameObject system = Resources.NewPrefab("GameSystem");
 		GameObject frame = Child(system, "Frame"), fade = Child(system, "Fade"), loading = Child(system, "Loading");
@@ -161,7 +165,7 @@ public static class GameHost
 	/// <summary>What Unity's loader gives a prefab's serialized fields that the scene file leaves empty:
 	/// empty lists, arrays and strings, and curves; blank placeholders for the references (a child object
 	/// with the component, or a bare child object), as deep as given.</summary>
-	static T Fill<T>(T target, int depth) where T : class
+	public static T Fill<T>(T target, int depth) where T : class
 	{
 		Component owner = target as Component;
 		for (Type t = target.GetType(); t != null && t.Assembly != typeof(MonoBehaviour).Assembly; t = t.BaseType) {

@@ -538,8 +538,9 @@ public static class Handlers
 			var g = c.S.M("gacha");
 			long id = c.Long("gacha_id");
 			var pack = Find(g["packs"], "id", id, "gacha");
-			int lot = c.Int("c");
-			if (lot != 1 && lot != 2) throw new Fail(1, "bad parameter c");
+			// c is the number of draws (the client's gasha_count): the option drawing that many.
+			int n = c.Int("c"), lot = (int)pack["g1_multi_num"] == n ? 1 : (int)pack["g2_multi_num"] == n ? 2 : 0;
+			if (lot == 0) throw new Fail(1, "bad parameter c");
 			bool first = c.Int("first") == 1;
 			string k = "g" + lot + "_";
 			int type = (int)pack[k + "type"], price = (int)pack[k + "point"], count = (int)pack[k + "multi_num"];

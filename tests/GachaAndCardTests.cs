@@ -1,0 +1,287 @@
+// J9-J13: the gacha and the card screens (card list and lock, character info, dictionary, training,
+// awakening, sell). Each test places its screen's *Main the way the scene holds it (blank art), runs the
+// screen's connection states in a machine of the started game against the server stand-in, and looks at
+// what the game and the server stored.
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+using HutongGames.PlayMaker;
+using UnityEngine;
+using Xunit;
+using ellania;
+using ellania.Gasha;
+
+static class Scene
+{
+	/// <summary>The screen's scene object: a GameObject with the component, its serialized fields
+	/// filled with blank placeholders as deep as given, awake.</summary>
+	public static T Place<T>(int depth) where T : Component
+	{
+		GameObject obj = new GameObject(typeof(T).Name);
+		obj.SetActive(false);
+		T main = GameHost.Fill(obj.AddComponent<T>(), depth);
+		obj.SetActive(true);
+		return main;
+	}
+
+	public static void Remove(Component main)
+	{
+		UnityEngine.Object.Destroy(main.gameObject);
+		EngineLoop.Tick();
+	}
+
+	/// <summary>The logged-in account on the server.</summary>
+	public static JsonObject Account(Booted game)
+	{
+		lock (game.Server.State) return game.Server.State.Sessions.Values.Last();
+	}
+
+	/// <summary>A new card (or battle piece, prize type 8) of the base id given to the account on the
+	/// server; its id.</summary>
+	public static long Give(Booted game, int baseId, int type = 1)
+	{
+		lock (game.Server.State) {
+			JsonObject acc = Account(game);
+			game.Server.State.Grant(acc, type, baseId, 1);
+			return type == 8 ? (long)acc["battlepieces"].AsArray().Last()["battlepiece_id"] : (long)acc["cards"].AsArray().Last()["card_id"];
+		}
+	}
+
+	/// <summary>The card on the server, or null when the account has it no more.</summary>
+	public static JsonNode ServerCard(Booted game, long id)
+	{
+		lock (game.Server.State) return Account(game)["cards"].AsArray().FirstOrDefault(c => (long)c["card_id"] == id)?.DeepClone();
+	}
+}
+
+/// <summary>A user's tap: once ready() holds, tap() runs (in a frame, as a touch would).</summary>
+public class UserTap : MonoBehaviour
+{
+	public Func<bool> ready;
+	public Action tap;
+	void Update() { if (ready != null && ready()) { ready = null; tap(); } }
+}
+
+[Collection("game")]
+public class GachaTests
+{
+	readonly Booted game;
+	public GachaTests(Booted game) { this.game = game; }
+
+	[Fact]
+	public void Gacha_lists_the_packs_draws_ten_and_hands_the_cards_to_the_direction()
+	{
+		GashaMain main = Scene.Place<GashaMain>(2);
+		try {
+			JsonObject acc = Scene.Account(game);
+			int cards;
+			lock (game.Server.State) { acc["user"]["cp_num"] = 100; cards = acc["cards"].AsArray().Count; }
+			GameSystem.instance.game_data.user_data.cp_num = 100;
+			Assert.Equal("Done", game.Run(new GashaConnection(), new RingConnection()));
+			Assert.Equal("Standard Gacha", main.gacha_response.packs[0].name);
+			Assert.Equal(201, main.ring_response.list[0].shopitem_id);
+
+			main.gacha_pack = main.gacha_response.packs[0];
+			main.gasha_type = GashaUtility.getGashaType(main.gacha_pack);
+			main.gasha_count = main.getLotNum(main.gacha_pack);
+			Assert.Equal(10, main.gasha_count);
+			Assert.Equal("Done", game.Run(new SubGashaExecConnection()));
+
+			Assert.Equal(10, main.gasha_exec_response.card_list.Length);
+			Assert.Equal(55, GameSystem.instance.game_data.user_data.cp_num);
+			lock (game.Server.State) Assert.Equal(cards + 10, acc["cards"].AsArray().Count);
+			Assert.Equal("NormalGashaDirection", main.substate_controller.next_scene);
+			Assert.Same(main.gasha_exec_response, ((GashaResultData)main.substate_controller.next_param).gasha_exec_response_);
+		} finally { Scene.Remove(main); }
+	}
+
+	[Fact]
+	public void Gacha_animated_direction_draws_once_more_from_the_same_pack()
+	{
+		GashaMain main = Scene.Place<GashaMain>(2);
+		Assert.Equal("Done", game.Run(new GashaConnection()));
+		GachaPack pack = main.gacha_response.packs[0];
+		Scene.Remove(main);
+		GachaExecResponse first = new GachaExecResponse { card_list = new[] { new GachaPrize { base_id = 1001 } } };
+		object param = GameSystem.scene_manager.getParameter();
+		GameSystem.scene_manager.setParamater(new GashaResultData { gasha_pack_ = pack, gasha_type_ = GashaDef.GashaType.Animation, gasha_exec_response_ = first });
+		AnimGashaDirection direction = Scene.Place<AnimGashaDirection>(1);
+		try {
+			lock (game.Server.State) Scene.Account(game)["user"]["cp_num"] = 20;
+			Assert.Equal("Done", game.Run(new GashaDirecExecConnection()));
+			Assert.Equal(2, direction.card_list.Count);
+			Assert.Equal(15, GameSystem.instance.game_data.user_data.cp_num);
+			Assert.NotSame(first, direction.result_data.gasha_exec_response_);
+		} finally {
+			Scene.Remove(direction);
+			GameSystem.scene_manager.setParamater(param);
+			GameSystem.portal_manager.Init();
+		}
+	}
+}
+
+[Collection("game")]
+public class CardListTests
+{
+	readonly Booted game;
+	public CardListTests(Booted game) { this.game = game; }
+
+	[Fact]
+	public void Card_list_is_stored_and_a_card_is_locked_on_the_server()
+	{
+		long id = Scene.Give(game, 1002);
+		Assert.Equal("Done", game.Run(new ellania.State.CardListConnection()));
+		Assert.NotNull(GameSystem.instance.game_data.getCard(id));
+		Assert.Equal(5, GameSystem.instance.game_data.party_.Length);
+
+		ellania.CardList.CardListMain main = Scene.Place<ellania.CardList.CardListMain>(2);
+		try {
+			main.card_list_holder.lock_list.Add(id);
+			Assert.Equal("Done", game.Run(new ellania.CardList.CardLockConnection()));
+			Assert.Equal(1, (int)Scene.ServerCard(game, id)["is_lock"]);
+		} finally { Scene.Remove(main); }
+	}
+
+	[Fact]
+	public void Card_dictionary_gets_the_album_of_the_owned_characters()
+	{
+		Scene.Give(game, 1003);
+		var main = Scene.Place<ellania.CharacterDictionary.CharacterDictionaryMain>(2);
+		try {
+			Assert.Equal("Done", game.Run(new ellania.CharacterDictionary.CharacterDictionaryConnectionState()));
+			Assert.Contains(main.character_album_data, a => a.base_id == 1003);
+		} finally { Scene.Remove(main); }
+	}
+}
+
+[Collection("game")]
+public class TrainingTests
+{
+	readonly Booted game;
+	public TrainingTests(Booted game) { this.game = game; }
+
+	[Fact]
+	public void Training_previews_then_composes_two_materials_into_the_base_card()
+	{
+		long baseCard = Scene.Give(game, 1001), m1 = Scene.Give(game, 1002), m2 = Scene.Give(game, 1002);
+		Assert.Equal("Done", game.Run(new ellania.State.CardListConnection()));
+		var main = Scene.Place<ellania.Training.TrainingMain>(2);
+		try {
+			var data = main.training_top.training_data;
+			data.base_instance_id = baseCard;
+			data.material_instance_id_list = new System.Collections.Generic.List<long> { m1, m2 };
+			Assert.Equal("Done", game.Run(new ellania.Training.TrainingConnectReadyState()));
+			Assert.Equal(120, main.training_top.training_ready_data.get_experience);
+			Assert.Equal(10000, main.training_top.training_ready_data.exp_after_);
+
+			Assert.Equal("Done", game.Run(new ellania.Training.TrainingConnectState()));
+			Assert.Equal(2, GameSystem.instance.game_data.getCard(baseCard).level);
+			Assert.Equal(2, main.training_top.training_result_data.after_data.level);
+			Assert.Null(Scene.ServerCard(game, m1));
+			Assert.Equal(2, (int)Scene.ServerCard(game, baseCard)["level"]);
+			lock (game.Server.State) Assert.Equal((int)Scene.Account(game)["user"]["gold_num"], GameSystem.instance.game_data.user_data.gold_num);
+		} finally { Scene.Remove(main); }
+	}
+}
+
+[Collection("game")]
+public class AwakeningTests
+{
+	readonly Booted game;
+	public AwakeningTests(Booted game) { this.game = game; }
+
+	[Fact]
+	public void Awakening_evolves_the_card_and_asks_for_the_production()
+	{
+		long baseCard = Scene.Give(game, 1001);
+		Scene.Give(game, 1002);
+		Assert.Equal("Done", game.Run(new ellania.State.CardListConnection()));
+		var main = Scene.Place<ellania.Awakening.AwakeningMain>(2);
+		try {
+			ellania.Awakening.AwakeningData data = main.awakening_top.awakening_data;
+			data.base_card_data = GameSystem.instance.game_data.getCard(baseCard);
+			data.select_evolve_id = 1;
+			Assert.Equal("Done", game.Run(new ellania.Awakening.AwakeningConnectState()));
+			Assert.Equal(1004, (int)Scene.ServerCard(game, baseCard)["base_id"]);
+			Assert.Equal(1004, GameSystem.instance.game_data.getCard(baseCard).base_id);
+			Assert.Equal("Awakening", GameSystem.scene_manager.next_scene.name_);
+		} finally { Scene.Remove(main); GameSystem.scene_manager.clearNextScene(); }
+	}
+}
+
+[Collection("game")]
+public class SellTests
+{
+	readonly Booted game;
+	public SellTests(Booted game) { this.game = game; }
+
+	static ellania.Sell.SellMain Place()
+	{
+		var main = Scene.Place<ellania.Sell.SellMain>(3);
+		// The sell button's collider, which the scene gives the button sprite.
+		var info = main.sell_list_holder.sell_infomation;
+		var button = (tk2dSprite)info.GetType().GetField("sell_button_sprite_", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(info);
+		button.gameObject.AddComponent<BoxCollider2D>();
+		// The "sold" popup's OK button.
+		GameObject ok = new GameObject("ok");
+		ok.transform.parent = main.sell_sold_window.transform;
+		main.sell_sold_window.button_list_.Add(ok.AddComponent<tk2dButton>());
+		return main;
+	}
+
+	static ListCharacterData Listed(long id)
+	{
+		return new ListCharacterData { card_entity = new CardEntity(GameSystem.instance.game_data.getCard(id)) };
+	}
+
+	[Fact]
+	public void Sell_sells_the_chosen_card_and_a_locked_one_is_refused()
+	{
+		long sold = Scene.Give(game, 1003), locked = Scene.Give(game, 1002);
+		lock (game.Server.State) Scene.Account(game)["cards"].AsArray().Last()["is_lock"] = 1;
+		Assert.Equal("Done", game.Run(new ellania.State.CardListConnection()));
+		var main = Place();
+		try {
+			main.sell_list_holder.sell_infomation.setInfomation(new System.Collections.Generic.List<ListCharacterData> { Listed(locked) });
+			Assert.Equal("Error", game.Run(new ellania.Sell.SellConnectState()));
+			Assert.NotNull(Scene.ServerCard(game, locked));
+
+			int gold;
+			lock (game.Server.State) gold = (int)Scene.Account(game)["user"]["gold_num"];
+			main.sell_list_holder.sell_infomation.setInfomation(new System.Collections.Generic.List<ListCharacterData> { Listed(sold) });
+			// The user closes the "sold" popup with the back key.
+			UserTap user = main.gameObject.AddComponent<UserTap>();
+			user.ready = () => GameSystem.instance.game_data.getCard(sold) == null;
+			user.tap = () => main.android_back_key.manualEventStart();
+			Assert.Equal("Done", game.Run(new ellania.Sell.SellConnectState()));
+			Assert.Null(Scene.ServerCard(game, sold));
+			Assert.Equal(gold + 200, GameSystem.instance.game_data.user_data.gold_num);
+		} finally { Scene.Remove(main); }
+	}
+
+	[Fact]
+	public void Sell_lists_the_battle_pieces_and_sells_one()
+	{
+		// The battle piece master data the title loads before this screen opens.
+		Assert.Equal("Done", game.Run(new ellania.Title.GetBaseDataBattlepieceConnection()));
+		var main = Place();
+		try {
+			// The list is asked for while the box is empty (a listed piece would need its icon's art).
+			lock (game.Server.State) Scene.Account(game)["battlepieces"].AsArray().Clear();
+			Assert.Equal("Done", game.Run(new ellania.Sell.SellPieceConnectState()));
+			Assert.Empty(main.battlepiece_data_list);
+			Assert.NotNull(main.battlepiece_equip_list);
+
+			long piece = Scene.Give(game, 1, 8);
+			int gold;
+			lock (game.Server.State) gold = (int)Scene.Account(game)["user"]["gold_num"];
+			main.sell_battlepiece_list.Add(new BattlePieceCustomData { base_ = new BattlepieceData { battlepiece_id = piece, base_id = 1 } });
+			UserTap user = main.gameObject.AddComponent<UserTap>();
+			user.ready = () => GameSystem.instance.game_data.user_data.gold_num == gold + 50;
+			user.tap = () => main.android_back_key.manualEventStart();
+			Assert.Equal("Done", game.Run(new ellania.Sell.SellBattlePieceState()));
+			lock (game.Server.State) Assert.Empty(Scene.Account(game)["battlepieces"].AsArray());
+			Assert.Equal(gold + 50, GameSystem.instance.game_data.user_data.gold_num);
+		} finally { Scene.Remove(main); }
+	}
+}
