@@ -30,7 +30,16 @@ public static class GameHost
 		camera.AddComponent<tk2dUICamera>();
 
 		GameObject portal = Resources.NewPrefab("PortalManager");
-		Fill(portal.AddComponent<PortalManager>(), 2);
+		PortalManager portal_manager = portal.AddComponent<PortalManager>();
+		// The header and launcher overlays that Init spawns from the pool.
+		GameObject header = Child(portal, "Header"), finals = Child(header, "StrongestFinals");
+		Set(finals.AddComponent<StrongestFinalsController>(), "manager_", Child(finals, "Emblem").AddComponent<StrongestFinalsEmblemManager>());
+		Set(header.AddComponent<HeaderController>(), "_strongest_finals_ctrl", finals.GetComponent<StrongestFinalsController>());
+		Set(portal_manager, "_header_ctrl_prefab", header.transform);
+		GameObject launcher = Child(portal, "Launcher");
+		launcher.AddComponent<LauncherController>();
+		Set(portal_manager, "_launcher_ctrl_prefab", launcher.transform);
+		Fill(portal_manager, 2);
 
 		GameObject system = Resources.NewPrefab("GameSystem");
 		GameObject frame = Child(system, "Frame"), fade = Child(system, "Fade"), loading = Child(system, "Loading");

@@ -59,6 +59,7 @@ public class Store
 		a.Remove("start_cards");
 		var member = new JsonArray();
 		foreach (var c in cards.Take(3)) member.Add((long)c["card_id"]);
+		while (member.Count < 6) member.Add(0L);
 		a["parties"][0]["member"] = member;
 		Accounts[accountId] = a;
 		return a;
