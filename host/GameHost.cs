@@ -34,7 +34,9 @@ public static class GameHost
 		// The header and launcher overlays that Init spawns from the pool.
 		GameObject header = Child(portal, "Header"), finals = Child(header, "StrongestFinals");
 		Set(finals.AddComponent<StrongestFinalsController>(), "manager_", Child(finals, "Emblem").AddComponent<StrongestFinalsEmblemManager>());
-		Set(header.AddComponent<HeaderController>(), "_strongest_finals_ctrl", finals.GetComponent<StrongestFinalsController>());
+		HeaderController header_ctrl = header.AddComponent<HeaderController>();
+		Set(header_ctrl, "_strongest_finals_ctrl", finals.GetComponent<StrongestFinalsController>());
+		Fill(header_ctrl, 1);
 		Set(portal_manager, "_header_ctrl_prefab", header.transform);
 		GameObject launcher = Child(portal, "Launcher");
 		launcher.AddComponent<LauncherController>();

@@ -445,15 +445,21 @@ public static class Handlers
 			return R(("card_data", C(b)));
 		},
 		["AbilitySlotTypeChange"] = c => {
+			// item_id is what the draw costs (slot_items: friend ring, all-slot ticket, single-slot ticket);
+			// slot_no is the slot of a single draw, -1 for all slots.
 			var b = c.Card(c.Long("card_id"));
-			var slot = b["slot"].AsArray().ElementAtOrDefault(c.Int("slot_no")) ?? throw new Fail(1, "unknown slot");
-			int item = c.Int("item_id");
-			if (item == 0) c.Pay("ring_num", (int)c.S.M("recover")["slot_ring"]);
-			else if (item == (int)c.S.M("recover")["slot_single_item"]) {
-				if ((int)c.A["slot_lot_single_ticket"] < 1) throw new Fail(1, "no ticket");
-				c.A["slot_lot_single_ticket"] = (int)c.A["slot_lot_single_ticket"] - 1;
+			var r = c.S.M("recover");
+			int no = c.Int("slot_no"), item = c.Int("item_id");
+			var slots = b["slot"].AsArray().Where((s, i) => no < 0 || i == no).ToList();
+			bool single = item == (int)r["slot_items"][2];
+			if (slots.Count == 0 || single != (no >= 0)) throw new Fail(1, "unknown slot");
+			if (item == (int)r["slot_items"][0]) c.Pay("ring_num", (int)r["slot_ring"]);
+			else if (single || item == (int)r["slot_items"][1]) {
+				string k = single ? "slot_lot_single_ticket" : "slot_lot_all_ticket";
+				if ((int)c.A[k] < 1) throw new Fail(1, "no ticket");
+				c.A[k] = (int)c.A[k] - 1;
 			} else throw new Fail(1, "unknown item " + item);
-			slot["type"] = 1 + c.S.Rng.Next((int)c.S.M("recover")["slot_types"]);
+			foreach (var slot in slots) slot["type"] = 1 + c.S.Rng.Next((int)r["slot_types"]);
 			return R(("card_data", C(b)), ("ring_num", C(c.U["ring_num"])), ("slot_lot_all_ticket", C(c.A["slot_lot_all_ticket"])), ("slot_lot_single_ticket", C(c.A["slot_lot_single_ticket"])));
 		},
 		["PartyList"] = c => R(("cost_max", C(c.U["cost_max"])), ("main_party", C(c.A["main_party"])), ("party_list", C(c.A["parties"])),
