@@ -621,10 +621,11 @@ public static class Handlers
 		// --- battle pieces ---
 		["BattlepieceList"] = c => R(("battlepiece_list", C(c.A["battlepieces"])), ("material_list", C(c.A["materials"])), ("campaign_type", 0), ("equip_list", C(c.A["equip"]))),
 		["UserBattlepiece"] = c => {
+			// The client sends its whole state (bp: the equip slots, 0 an empty one) and leaves out an
+			// empty list: no bp means nothing equipped.
 			var eq = c.Longs("bp");
-			foreach (var id in eq.Concat(c.Longs("lk"))) Find(c.A["battlepieces"], "battlepiece_id", id, "battle piece");
-			if (eq.Count > (int)c.U["battlepiece_open"]) throw new Fail(1, "too many battle pieces");
-			// The client sends its whole state and leaves out an empty list: no bp means nothing equipped.
+			foreach (var id in eq.Where(x => x != 0).Concat(c.Longs("lk"))) Find(c.A["battlepieces"], "battlepiece_id", id, "battle piece");
+			if (eq.Count(x => x != 0) > (int)c.U["battlepiece_open"]) throw new Fail(1, "too many battle pieces");
 			c.A["equip"] = new JsonArray(eq.Select(x => (JsonNode)x).ToArray());
 			var lk = c.Longs("lk");
 			foreach (var p in c.A["battlepieces"].AsArray()) p["is_lock"] = lk.Contains((long)p["battlepiece_id"]) ? 1 : 0;
