@@ -31,7 +31,7 @@ public static class GameHost
 
 		GameObject portal = Resources.NewPrefab("PortalManager");
 		PortalManager portal_manager = portal.AddComponent<PortalManager>();
-		// The header and launcher overlays that Init spawns from the pool.
+		// The header and launcher overlays that Init spawns from the pool and the screens update.
 		GameObject header = Child(portal, "Header"), finals = Child(header, "StrongestFinals");
 		Set(finals.AddComponent<StrongestFinalsController>(), "manager_", Child(finals, "Emblem").AddComponent<StrongestFinalsEmblemManager>());
 		HeaderController header_ctrl = header.AddComponent<HeaderController>();
@@ -39,7 +39,7 @@ public static class GameHost
 		Fill(header_ctrl, 1);
 		Set(portal_manager, "_header_ctrl_prefab", header.transform);
 		GameObject launcher = Child(portal, "Launcher");
-		launcher.AddComponent<LauncherController>();
+		Fill(launcher.AddComponent<LauncherController>(), 2);
 		Set(portal_manager, "_launcher_ctrl_prefab", launcher.transform);
 		Fill(portal_manager, 2);
 
