@@ -31,9 +31,16 @@ public static class GameHost
 
 		GameObject portal = Resources.NewPrefab("PortalManager");
 		PortalManager portal_manager = portal.AddComponent<PortalManager>();
-		// The header and launcher overlays the screens update (stone, money, ring counts; panels).
-		Set(portal_manager, "_header_ctrl_prefab", Fill(Child(portal, "Header").AddComponent<HeaderController>(), 2).gameObject.transform);
-		Set(portal_manager, "_launcher_ctrl_prefab", Fill(Child(portal, "Launcher").AddComponent<LauncherController>(), 2).gameObject.transform);
+		// The header and launcher overlays that Init spawns from the pool and the screens update.
+		GameObject header = Child(portal, "Header"), finals = Child(header, "StrongestFinals");
+		Set(finals.AddComponent<StrongestFinalsController>(), "manager_", Child(finals, "Emblem").AddComponent<StrongestFinalsEmblemManager>());
+		HeaderController header_ctrl = header.AddComponent<HeaderController>();
+		Set(header_ctrl, "_strongest_finals_ctrl", finals.GetComponent<StrongestFinalsController>());
+		Fill(header_ctrl, 1);
+		Set(portal_manager, "_header_ctrl_prefab", header.transform);
+		GameObject launcher = Child(portal, "Launcher");
+		Fill(launcher.AddComponent<LauncherController>(), 2);
+		Set(portal_manager, "_launcher_ctrl_prefab", launcher.transform);
 		Fill(portal_manager, 2);
 
 		GameObject system = Resources.NewPrefab("GameSystem");

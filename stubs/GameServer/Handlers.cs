@@ -445,15 +445,21 @@ public static class Handlers
 			return R(("card_data", C(b)));
 		},
 		["AbilitySlotTypeChange"] = c => {
+			// item_id is what the draw costs (slot_items: friend ring, all-slot ticket, single-slot ticket);
+			// slot_no is the slot of a single draw, -1 for all slots.
 			var b = c.Card(c.Long("card_id"));
-			var slot = b["slot"].AsArray().ElementAtOrDefault(c.Int("slot_no")) ?? throw new Fail(1, "unknown slot");
-			int item = c.Int("item_id");
-			if (item == 0) c.Pay("ring_num", (int)c.S.M("recover")["slot_ring"]);
-			else if (item == (int)c.S.M("recover")["slot_single_item"]) {
-				if ((int)c.A["slot_lot_single_ticket"] < 1) throw new Fail(1, "no ticket");
-				c.A["slot_lot_single_ticket"] = (int)c.A["slot_lot_single_ticket"] - 1;
+			var r = c.S.M("recover");
+			int no = c.Int("slot_no"), item = c.Int("item_id");
+			var slots = b["slot"].AsArray().Where((s, i) => no < 0 || i == no).ToList();
+			bool single = item == (int)r["slot_items"][2];
+			if (slots.Count == 0 || single != (no >= 0)) throw new Fail(1, "unknown slot");
+			if (item == (int)r["slot_items"][0]) c.Pay("ring_num", (int)r["slot_ring"]);
+			else if (single || item == (int)r["slot_items"][1]) {
+				string k = single ? "slot_lot_single_ticket" : "slot_lot_all_ticket";
+				if ((int)c.A[k] < 1) throw new Fail(1, "no ticket");
+				c.A[k] = (int)c.A[k] - 1;
 			} else throw new Fail(1, "unknown item " + item);
-			slot["type"] = 1 + c.S.Rng.Next((int)c.S.M("recover")["slot_types"]);
+			foreach (var slot in slots) slot["type"] = 1 + c.S.Rng.Next((int)r["slot_types"]);
 			return R(("card_data", C(b)), ("ring_num", C(c.U["ring_num"])), ("slot_lot_all_ticket", C(c.A["slot_lot_all_ticket"])), ("slot_lot_single_ticket", C(c.A["slot_lot_single_ticket"])));
 		},
 		["PartyList"] = c => R(("cost_max", C(c.U["cost_max"])), ("main_party", C(c.A["main_party"])), ("party_list", C(c.A["parties"])),
@@ -538,8 +544,9 @@ public static class Handlers
 			var g = c.S.M("gacha");
 			long id = c.Long("gacha_id");
 			var pack = Find(g["packs"], "id", id, "gacha");
-			int lot = c.Int("c");
-			if (lot != 1 && lot != 2) throw new Fail(1, "bad parameter c");
+			// c is the number of draws (the client's gasha_count): the option drawing that many.
+			int n = c.Int("c"), lot = (int)pack["g1_multi_num"] == n ? 1 : (int)pack["g2_multi_num"] == n ? 2 : 0;
+			if (lot == 0) throw new Fail(1, "bad parameter c");
 			bool first = c.Int("first") == 1;
 			string k = "g" + lot + "_";
 			int type = (int)pack[k + "type"], price = (int)pack[k + "point"], count = (int)pack[k + "multi_num"];
@@ -615,10 +622,11 @@ public static class Handlers
 		// --- battle pieces ---
 		["BattlepieceList"] = c => R(("battlepiece_list", C(c.A["battlepieces"])), ("material_list", C(c.A["materials"])), ("campaign_type", 0), ("equip_list", C(c.A["equip"]))),
 		["UserBattlepiece"] = c => {
+			// The client sends its whole state (bp: the equip slots, 0 an empty one) and leaves out an
+			// empty list: no bp means nothing equipped.
 			var eq = c.Longs("bp");
-			foreach (var id in eq.Concat(c.Longs("lk"))) Find(c.A["battlepieces"], "battlepiece_id", id, "battle piece");
-			if (eq.Count > (int)c.U["battlepiece_open"]) throw new Fail(1, "too many battle pieces");
-			// The client sends its whole state and leaves out an empty list: no bp means nothing equipped.
+			foreach (var id in eq.Where(x => x != 0).Concat(c.Longs("lk"))) Find(c.A["battlepieces"], "battlepiece_id", id, "battle piece");
+			if (eq.Count(x => x != 0) > (int)c.U["battlepiece_open"]) throw new Fail(1, "too many battle pieces");
 			c.A["equip"] = new JsonArray(eq.Select(x => (JsonNode)x).ToArray());
 			var lk = c.Longs("lk");
 			foreach (var p in c.A["battlepieces"].AsArray()) p["is_lock"] = lk.Contains((long)p["battlepiece_id"]) ? 1 : 0;
