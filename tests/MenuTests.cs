@@ -36,7 +36,7 @@ static class MenuScene
 
 	public static T Fill<T>(T target, int depth) where T : Component
 	{
-		typeof(GameHost).GetMethod("Fill", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).MakeGenericMethod(typeof(T)).Invoke(null, new object[] { target, depth });
+		GameHost.Fill(target, depth);
 		return target;
 	}
 
