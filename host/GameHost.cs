@@ -30,7 +30,18 @@ public static class GameHost
 		camera.AddComponent<tk2dUICamera>();
 
 		GameObject portal = Resources.NewPrefab("PortalManager");
-		Fill(portal.AddComponent<PortalManager>(), 2);
+		PortalManager portal_manager = portal.AddComponent<PortalManager>();
+		// The header and launcher overlays that Init spawns from the pool and the screens update.
+		GameObject header = Child(portal, "Header"), finals = Child(header, "StrongestFinals");
+		Set(finals.AddComponent<StrongestFinalsController>(), "manager_", Child(finals, "Emblem").AddComponent<StrongestFinalsEmblemManager>());
+		HeaderController header_ctrl = header.AddComponent<HeaderController>();
+		Set(header_ctrl, "_strongest_finals_ctrl", finals.GetComponent<StrongestFinalsController>());
+		Fill(header_ctrl, 1);
+		Set(portal_manager, "_header_ctrl_prefab", header.transform);
+		GameObject launcher = Child(portal, "Launcher");
+		Fill(launcher.AddComponent<LauncherController>(), 2);
+		Set(portal_manager, "_launcher_ctrl_prefab", launcher.transform);
+		Fill(portal_manager, 2);
 
 		GameObject system = Resources.NewPrefab("GameSystem");
 		GameObject frame = Child(system, "Frame"), fade = Child(system, "Fade"), loading = Child(system, "Loading");
@@ -161,7 +172,7 @@ public static class GameHost
 	/// <summary>What Unity's loader gives a prefab's serialized fields that the scene file leaves empty:
 	/// empty lists, arrays and strings, and curves; blank placeholders for the references (a child object
 	/// with the component, or a bare child object), as deep as given.</summary>
-	static T Fill<T>(T target, int depth) where T : class
+	public static T Fill<T>(T target, int depth) where T : class
 	{
 		Component owner = target as Component;
 		for (Type t = target.GetType(); t != null && t.Assembly != typeof(MonoBehaviour).Assembly; t = t.BaseType) {
