@@ -13,6 +13,8 @@ public sealed class Booted : IDisposable
 	public readonly GameServer Server = new GameServer();
 	public readonly string DataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 	public readonly bool AskedForNextScene;
+	/// <summary>The scene the boot asked for (later tests move the game on to other scenes).</summary>
+	public readonly string SceneAskedFor;
 
 	public Booted()
 	{
@@ -21,6 +23,7 @@ public sealed class Booted : IDisposable
 		GameHost.RegisterAssets();
 		GameHost.CreateBootScene("127.0.0.1:" + Server.Port);
 		AskedForNextScene = GameHost.RunBoot(60);
+		SceneAskedFor = GameHost.RequestedScene;
 		// The title's account states (J3): every job after it runs as this user.
 		LoggedIn = Run(new ellania.Title.RegistAccountConnection(), new ellania.Title.LoginConnection());
 	}

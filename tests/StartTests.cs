@@ -15,7 +15,7 @@ public class StartTests
 	public void Boot_stores_the_urls_downloads_the_asset_list_and_asks_for_the_introduction()
 	{
 		Assert.True(game.AskedForNextScene, "boot ended in state " + GameHost.BootState);
-		Assert.Equal("Introduction", GameHost.RequestedScene);
+		Assert.Equal("Introduction", game.SceneAskedFor);
 		Assert.True(GameSystem.instance.initialized);
 		string host = "127.0.0.1:" + game.Server.Port;
 		Assert.Equal("http://" + host + "/assets/", NetworkContext.assetURL);
