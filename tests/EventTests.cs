@@ -13,8 +13,6 @@ using ellania;
 /// <summary>Scene parts for the event screens' tests.</summary>
 static class EventScene
 {
-	static readonly MethodInfo fill = typeof(GameHost).GetMethod("Fill", BindingFlags.Static | BindingFlags.NonPublic);
-
 	/// <summary>A scene object with the component, its serialized parts filled with blank placeholders
 	/// before its Awake runs, as the scene file would give them.</summary>
 	public static T Place<T>(int depth = 3) where T : Component
@@ -32,7 +30,7 @@ static class EventScene
 
 	static T Fill<T>(T c, int depth) where T : Component
 	{
-		fill.MakeGenericMethod(c.GetType()).Invoke(null, new object[] { c, depth });
+		GameHost.Fill<object>(c, depth);
 		// What the placeholders' prefabs carry beside them: moving parts have their two points, sprite
 		// animations and icons a sprite, sprites an atlas, regulation rows their icon and title names,
 		// text meshes a renderer.
@@ -90,27 +88,36 @@ static class EventScene
 		} finally { UnityEngine.Object.Destroy(machine.gameObject); Remove(home); }
 	}
 
-	/// <summary>The icon atlas as if loaded (blank art): the asset list of the stand-in has no icon bundle.</summary>
-	public static void IconAtlas()
+	static readonly FieldInfo icon_data_ = typeof(IconManager).GetField("icon_data_", BindingFlags.Instance | BindingFlags.NonPublic);
+
+	/// <summary>The icon atlas as if loaded (blank art; the stand-in's asset list has no icon bundle);
+	/// gives the one before, for SetIconAtlas to put back.</summary>
+	public static object BlankIconAtlas()
 	{
-		var icons = GameSystem.instance.icon_manager;
-		FieldInfo f = icons.GetType().GetField("icon_data_", BindingFlags.Instance | BindingFlags.NonPublic);
-		if (f.GetValue(icons) == null) f.SetValue(icons, Resources.NewPrefab("Icon").AddComponent<tk2dSpriteCollectionData>());
+		object before = icon_data_.GetValue(GameSystem.instance.icon_manager);
+		if (before == null) SetIconAtlas(Resources.NewPrefab("Icon").AddComponent<tk2dSpriteCollectionData>());
+		return before;
 	}
+
+	public static void SetIconAtlas(object atlas) { icon_data_.SetValue(GameSystem.instance.icon_manager, atlas); }
 
 	/// <summary>A prefab's component filled as Place fills a scene object's (prefab parts do not wake).</summary>
 	public static T FillPrefab<T>(T c, int depth) where T : Component { return Fill(c, depth); }
 
-	/// <summary>The portal prefab's header and launcher with their controllers (the host gives blank
-	/// objects), so that the screens' PortalManager.Init finds them. Called once by Booted.</summary>
-	public static void CompletePortal()
+	/// <summary>A banner load of a name the stand-in's asset list does not hold (J26) throws in
+	/// AssetBundleManager before its batch starts, leaving its callbacks waiting for the next batch
+	/// (someone else's): they are dropped, as the failed load would have.</summary>
+	public static void DropBannerLoad()
 	{
-		foreach (var (field, type, depth) in new[] { ("_header_ctrl_prefab", typeof(ellania.Portal.HeaderController), 4), ("_launcher_ctrl_prefab", typeof(ellania.Portal.LauncherController), 2) }) {
-			var prefab = (Transform)typeof(ellania.Portal.PortalManager).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameSystem.portal_manager);
-			if (prefab.GetComponent(type) != null) continue;
-			prefab.gameObject.SetActive(false);
-			Fill(prefab.gameObject.AddComponent(type), depth);
-		}
+		foreach (string f in new[] { "m_SuccessDelegate", "m_FailureDelegate" })
+			typeof(AssetBundleManager).GetField(f, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+	}
+
+	/// <summary>Waits for a scene change the screen asked for to play out.</summary>
+	public static void SceneChangeDone()
+	{
+		FieldInfo f = typeof(SceneManager).GetField("coroutine_", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.True(GameHost.RunFor(() => f.GetValue(GameSystem.scene_manager) == null, 10));
 	}
 
 	public static void Remove(Component c)
@@ -167,6 +174,7 @@ public class ShopTests
 		var shop = EventScene.Place<ellania.Shop.ShopMain>();
 		try {
 			JsonObject acc = EventScene.Account(game);
+			acc["user"]["cp_num"] = 100; // as a new account has it (other tests spend it)
 			Assert.Equal("Done", game.Run(new ellania.Shop.ItemConectionState()));
 			Assert.Equal(2, shop.l_item_list.Count);
 			shop.select_data = shop.l_item_list.First(i => i.shopitem_effect == 1);
@@ -184,6 +192,7 @@ public class ShopTests
 		var shop = EventScene.Place<ellania.Shop.ShopMain>();
 		try {
 			JsonObject acc = EventScene.Account(game);
+			acc["user"]["cp_num"] = 100;
 			int max = EventScene.Int(acc["user"]["character_card_max"]);
 			shop.shop_id_ = 102;
 			Assert.Equal("Done", game.Run(new ellania.Shop.ExtentionPossibleConection()));
@@ -250,6 +259,7 @@ public class IapTests
 			Assert.True(GameHost.RunFor(() => list.gameObject.activeSelf && list.prduct_list != null && list.prduct_list.Count == 1, 10));
 			var product = list.prduct_list[0];
 			Assert.Equal("cp_100", product.productID);
+			EventScene.DropBannerLoad();
 
 			// No birth date yet: the server refuses the purchase (50208); OK opens the age popup, and
 			// the age goes to iap/UserAgeChangeExec.
@@ -325,6 +335,7 @@ public class RaidTests
 			Assert.Equal(bp - 1, GameSystem.instance.game_data.user_data.time_recover[1].val);
 			Assert.Equal(bp - 1, EventScene.Int(acc["user"]["time_recover"][1]["val"]));
 			Assert.NotNull(GameSystem.instance.game_data.battle_infomation_);
+			EventScene.SceneChangeDone();
 		} finally {
 			if (machine != null) UnityEngine.Object.Destroy(machine.gameObject);
 			acc_cleanup();
@@ -339,7 +350,7 @@ public class RaidTests
 		PlayMakerFSM machine = EventScene.Start(new ellania.RaidBoss.RaidQuestConnectionState());
 		try {
 			Assert.True(GameHost.RunFor(() => raid.getRaidBossDataList().Count > 0, 10));
-		} finally { UnityEngine.Object.Destroy(machine.gameObject); EngineLoop.Tick(); }
+		} finally { UnityEngine.Object.Destroy(machine.gameObject); EngineLoop.Tick(); EventScene.DropBannerLoad(); }
 	}
 
 	void acc_cleanup()
@@ -440,7 +451,7 @@ public class PvpTests
 	[Fact]
 	public void Pvp_finds_a_rival_enters_the_battle_and_gets_medals_for_the_win()
 	{
-		EventScene.IconAtlas();
+		object atlas = EventScene.BlankIconAtlas();
 		var pvp = EventScene.Place<ellania.PvP.PvPMain>();
 		try {
 			JsonObject acc = EventScene.Account(game);
@@ -468,7 +479,10 @@ public class PvpTests
 			Assert.Equal("Error", game.Run(With(new ellania.PvP.MedalExChangeConnectionState(), s => s.active_object_ = panel)));
 			Assert.Equal(medals + 10, EventScene.Int(acc["medal_num"]));
 			UnityEngine.Object.Destroy(panel);
-		} finally { EventScene.Remove(pvp); }
+		} finally {
+			EventScene.Remove(pvp);
+			EventScene.SetIconAtlas(atlas);
+		}
 	}
 }
 
@@ -509,6 +523,7 @@ public class TournamentTests
 
 			// One battle at a time: a second is refused while this one is unfinished.
 			Assert.Equal("Error", game.Run(new ellania.Tournament.TournamentBattleConnection()));
+			EventScene.SceneChangeDone();
 		} finally {
 			GameSystem.instance.game_data.tournament_battle_flag_ = false;
 			if (main != null) EventScene.Remove(main);
