@@ -36,7 +36,7 @@ public static class GameHost
 		Set(finals.AddComponent<StrongestFinalsController>(), "manager_", Child(finals, "Emblem").AddComponent<StrongestFinalsEmblemManager>());
 		HeaderController header_ctrl = header.AddComponent<HeaderController>();
 		Set(header_ctrl, "_strongest_finals_ctrl", finals.GetComponent<StrongestFinalsController>());
-		Fill(header_ctrl, 2);
+		Fill(header_ctrl, 3);
 		Set(portal_manager, "_header_ctrl_prefab", header.transform);
 		GameObject launcher = Child(portal, "Launcher");
 		Fill(launcher.AddComponent<LauncherController>(), 2);
