@@ -4,6 +4,7 @@
 // scene. Job tests then run the game's state actions in a machine of their own inside this GameSystem.
 using System;
 using System.IO;
+using System.Linq;
 using HutongGames.PlayMaker;
 using UnityEngine;
 using Xunit;
@@ -33,13 +34,15 @@ public sealed class Booted : IDisposable
 
 	/// <summary>Runs the actions as the states of one machine, in order (each FINISHED goes to the
 	/// next; "Error" ends in a state named Error), until the machine has finished or failed.</summary>
-	public string Run(params FsmStateAction[] actions)
+	public string Run(params FsmStateAction[] actions) { return RunMachine(new string[0], actions); }
+
+	/// <summary>As Run, with the events named in forward leading to the next state too.</summary>
+	public static string RunMachine(string[] forward, params FsmStateAction[] actions)
 	{
 		Fsm fsm = new Fsm("Test");
 		for (int i = 0; i < actions.Length; i++) {
 			FsmState state = fsm.AddState("S" + i, actions[i]).AddTransition("Error", "Error");
-			if (i + 1 < actions.Length) state.AddTransition("FINISHED", "S" + (i + 1));
-			else state.AddTransition("FINISHED", "Done");
+			foreach (string e in forward.Append("FINISHED")) state.AddTransition(e, i + 1 < actions.Length ? "S" + (i + 1) : "Done");
 		}
 		fsm.AddState("Done");
 		fsm.AddState("Error");

@@ -65,24 +65,7 @@ static class MenuScene
 	}
 
 	/// <summary>Like Booted.Run, with more events than FINISHED leading to the next state.</summary>
-	public static string Run(string[] forward, params FsmStateAction[] actions)
-	{
-		Fsm fsm = new Fsm("Test");
-		for (int i = 0; i < actions.Length; i++) {
-			FsmState state = fsm.AddState("S" + i, actions[i]).AddTransition("Error", "Error");
-			foreach (string e in forward.Append("FINISHED")) state.AddTransition(e, i + 1 < actions.Length ? "S" + (i + 1) : "Done");
-		}
-		fsm.AddState("Done");
-		fsm.AddState("Error");
-		GameObject owner = new GameObject("TestMachine");
-		PlayMakerFSM component = owner.AddComponent<PlayMakerFSM>();
-		component.SetFsm(fsm);
-		GameHost.RunFor(() => component.ActiveStateName == "Done" || component.ActiveStateName == "Error", 30);
-		string end = component.ActiveStateName;
-		UnityEngine.Object.Destroy(owner);
-		EngineLoop.Tick();
-		return end;
-	}
+	public static string Run(string[] forward, params FsmStateAction[] actions) { return Booted.RunMachine(forward, actions); }
 
 	public static JsonObject Account(Booted game) { return game.Server.State.Accounts[ServerComm.GetAccountID()]; }
 }
