@@ -20,11 +20,11 @@
 // starts the state's hosted sub-machines. Each tick calls OnUpdate (OnLateUpdate on LateUpdate) of the
 // enabled actions not yet finished, then ticks the running sub-machines. When every enabled action has
 // called Finish() and every hosted sub-machine has finished (Stop), FINISHED is sent once. Event(name)
-// takes the active state's transition of that name, else a global one, else does nothing; it runs at
-// once: OnExit on the actions that were entered, hosted sub-machines stop, then the new state is entered.
-// An event sent from OnEnter/OnUpdate therefore leaves the state right away, and the remaining actions
-// of the left state get no OnEnter/OnUpdate. Events sent during OnExit, or to a machine that is not
-// running, are dropped. Stop() leaves the active state and sets Finished; Start() on a stopped machine
+// takes the active state's transition of that name, else a global one, else does nothing: OnExit on the
+// actions that were entered, hosted sub-machines stop, then the new state is entered. An event sent while
+// one of the machine's actions runs (OnEnter, OnUpdate, OnLateUpdate, and what they call) waits until that
+// call has returned, then switches the state; the remaining actions of the left state get no
+// OnEnter/OnUpdate. Events sent during OnExit, or to a machine that is not running, are dropped. Stop() leaves the active state and sets Finished; Start() on a stopped machine
 // enters the start state again. More than MaxLoopCount transitions in one tick stop the chain.
 using System;
 using System.Collections.Generic;
@@ -84,7 +84,8 @@ public class Fsm
 	private Fsm parent_;
 	private string host_;
 	private bool running_, exiting_, awoken_, finishedSent_;
-	private int entry_, loopCount_;
+	private int entry_, loopCount_, inAction_;
+	private readonly Queue<string> pending_ = new Queue<string>();
 
 	public Fsm() : this("FSM") { }
 	public Fsm(string name) { Name = name; Variables = new FsmVariables(); }
@@ -175,6 +176,7 @@ public class Fsm
 	public void Event(string eventName)
 	{
 		if (!running_ || exiting_ || string.IsNullOrEmpty(eventName)) return;
+		if (inAction_ > 0) { pending_.Enqueue(eventName); return; }
 		string to = ActiveState != null ? ActiveState.TransitionFor(eventName) : null;
 		if (to == null && !globals_.TryGetValue(eventName, out to)) return;
 		var target = GetState(to);
@@ -202,7 +204,7 @@ public class Fsm
 		if (state != null) {
 			foreach (var a in state.Actions) {
 				if (!a.Enabled || a.Finished) continue;
-				if (late) a.OnLateUpdate(); else a.OnUpdate();
+				if (late) Call(a.OnLateUpdate); else Call(a.OnUpdate);
 				if (entry != entry_ || !running_) break;
 			}
 		}
@@ -219,7 +221,7 @@ public class Fsm
 		foreach (var a in state.Actions) {
 			if (!a.Enabled) continue;
 			a.Entered = true;
-			a.OnEnter();
+			Call(a.OnEnter);
 			if (entry != entry_ || !running_) return;
 		}
 		foreach (var sub in state.hosted_.ToArray()) {
@@ -228,6 +230,18 @@ public class Fsm
 			if (entry != entry_ || !running_) return;
 		}
 		CheckFinished(entry);
+	}
+
+	/// <summary>Runs an action's callback; the events it sent are taken once it has returned.</summary>
+	private void Call(Action callback)
+	{
+		inAction_++;
+		try {
+			callback();
+		} finally {
+			inAction_--;
+			while (inAction_ == 0 && pending_.Count > 0) Event(pending_.Dequeue());
+		}
 	}
 
 	private void ExitState()
