@@ -524,6 +524,15 @@ public class TournamentTests
 			// One battle at a time: a second is refused while this one is unfinished.
 			Assert.Equal("Error", game.Run(new ellania.Tournament.TournamentBattleConnection()));
 			EventScene.SceneChangeDone();
+
+			// The battle is won: its result state sends it, and the server counts a win.
+			var battle = Stage.Place<ellania.Battle.BattleScene>("Battle", 0, s => Stage.Parts(s, "player_party_"));
+			battle.win = true;
+			try {
+				Assert.Equal("Done", game.Run(new ellania.Battle.State.StrongestPlayoff_ResultConnectionState()));
+			} finally { Stage.Remove(battle); }
+			Assert.Equal(1, EventScene.Int(acc["tournament"]["record"]["win_num"]));
+			Assert.Equal(0, EventScene.Int(acc["tournament"]["record"]["lose_num"]));
 		} finally {
 			GameSystem.instance.game_data.tournament_battle_flag_ = false;
 			if (main != null) EventScene.Remove(main);

@@ -874,9 +874,10 @@ public static class Handlers
 			int res = c.Int("result");
 			c.Str("battle_log");
 			var rec = t["record"];
-			string k = res == 1 ? "win_num" : res == 2 ? "draw_num" : "lose_num";
+			// The client sends 0 for a win (or a time-up) and 1 for a loss.
+			string k = res == 0 ? "win_num" : "lose_num";
 			rec[k] = (int)rec[k] + 1;
-			rec["win_point"] = (int)rec["win_point"] + (res == 1 ? 3 : res == 2 ? 1 : 0);
+			rec["win_point"] = (int)rec["win_point"] + (res == 0 ? 3 : 0);
 			rec["turn_num"] = (int)rec["turn_num"] + c.Int("turn_num");
 			rec["alive_num"] = (int)rec["alive_num"] + c.Int("alive_num");
 			t["round_battle_num"] = (int)t["round_battle_num"] + 1;
