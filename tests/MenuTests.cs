@@ -172,6 +172,11 @@ public class InheritTests
 			main.password_configured_flg = false;
 			Assert.Equal("Done", game.Run(new InheritingDataGetConnectState()));
 			Assert.True(main.password_configured_flg);
+
+			// The popup and the top show the limit as a date of the device's time zone.
+			string limit = DateTimeOffset.FromUnixTimeSeconds((long)account["transfer_limit"]).LocalDateTime.ToString("yyyy年MM月dd日HH:mm");
+			Assert.Equal(limit, main.password_limit_time_text);
+			Assert.Contains(limit, ((TextMesh)MenuScene.Get(main.inheriting_top, "password_limit_text_")).text);
 		} finally {
 			account["password"] = "";
 			MenuScene.Remove(main);

@@ -192,7 +192,7 @@ public static class Handlers
 			a["password"] = "";
 			return R(("account_id", C(a["account_id"])));
 		},
-		["common/GetAccountTransferInfo"] = c => R(("transfer_id", C(c.U["transfer_id"])), ("is_enable_password", (string)c.A["password"] != "" ? 1 : 0), ("limit_time", C(c.A["transfer_limit"]))),
+		["common/GetAccountTransferInfo"] = c => R(("transfer_id", C(c.U["transfer_id"])), ("is_enable_password", (string)c.A["password"] != "" ? 1 : 0), ("limit_time", (long)c.A["transfer_limit"] * 1000)),
 		["common/AccountTransferPasswordRegist"] = c => {
 			c.Str("secure_id");
 			if (c.Str("transfer_id") != (string)c.U["transfer_id"] || ((string)c.A["uuid"] != null && c.Str("uuid") != (string)c.A["uuid"])) throw new Fail(1, "transfer id does not match");
@@ -200,7 +200,7 @@ public static class Handlers
 			if (pw.Length < 4) throw new Fail(1, "password too short");
 			c.A["password"] = pw;
 			c.A["transfer_limit"] = Now + 30 * 86400;
-			return R(("limit_time", C(c.A["transfer_limit"])));
+			return R(("limit_time", (long)c.A["transfer_limit"] * 1000)); // the client reads milliseconds
 		},
 		["RegistNoahId"] = c => { c.A["noah_id"] = c.Str("noah_id"); return R(); },
 		["GetBaseData"] = c => {
