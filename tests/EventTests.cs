@@ -390,6 +390,7 @@ public class BossTests
 	public void Boss_lists_the_areas_loads_a_boss_quest_and_recovers_tp_with_an_item()
 	{
 		EventScene.UserData();
+		EventScene.MasterData(game);
 		var select = EventScene.Place<ellania.Boss.BossSelectMain>();
 		ellania.Boss.BossInfoMain info = null;
 		PlayMakerFSM machine = null;
@@ -399,26 +400,29 @@ public class BossTests
 			var areas = (System.Collections.Generic.List<BossBattleAreaData>)typeof(ellania.Boss.BossAreaMenu).GetField("area_data_", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(select.area_menu);
 			Assert.Equal("Dragon", areas.Single().boss_list.Single().boss_name);
 
-			info = EventScene.Place<ellania.Boss.BossInfoMain>();
-			GameSystem.instance.game_data.boss_cache_data_.quest_id = 30001;
-			// BossBattleGetQuestData up to the stored boss: the info menu then shows the boss's
-			// character, which neither the stand-in's master data nor its asset list holds.
-			machine = EventScene.Start(new ellania.Boss.BossInfoConnection());
-			Assert.True(GameHost.RunFor(() => info.battle_data != null, 10));
+			// The level the user picks in the list: its level (the rank), quest and AP are cached.
+			BossBattleQuestData level = areas.Single().boss_list.Single().quest_list[0];
+			select.cacheRankID(level.level);
+			select.cacheQuestID(level.quest.quest_id);
+			select.cacheQuestAP(level.quest.ap);
+			info = EventScene.Place<ellania.Boss.BossInfoMain>(5);
+			// BossBattleGetQuestData shows the boss, then ItemList counts the TP potions (item 4).
+			Assert.Equal("Done", game.Run(new ellania.Boss.BossInfoConnection(), new ellania.Boss.BossInfoItemCheckConnection()));
 			Assert.Equal("Dragon", info.battle_data.boss_name);
 			Assert.Equal(30001, info.recovery_data.battle_data_.quest_list[0].quest.quest_id);
-			UnityEngine.Object.Destroy(machine.gameObject);
+			Assert.Equal(1, info.item_count);
 
 			PopupWindow popup = EventScene.Popup();
 			EventScene.Account(game)["user"]["time_recover"][2]["val"] = 0;
-			int potions = game.Server.State.ItemCount(acc, 3);
+			GameSystem.instance.game_data.user_data.time_recover[2].val = 0;
+			int potions = game.Server.State.ItemCount(acc, 4);
 			machine = EventScene.Start(new ellania.Boss.BossInfoItemConnection());
-			Assert.True(GameHost.RunFor(() => game.Server.State.ItemCount(acc, 3) == potions - 1, 10));
-			Assert.True(GameHost.RunFor(() => popup.button_list_[0].gameObject.activeSelf, 10));
+			// The answer is stored and its popup opened; one TP potion is spent.
+			Assert.True(GameHost.RunFor(() => GameSystem.instance.game_data.user_data.time_recover[2].val == 5, 10));
+			Assert.Equal(potions - 1, game.Server.State.ItemCount(acc, 4));
 			Assert.Equal("S0", machine.ActiveStateName);
 			popup.button_list_[0].SimulateClick();
 			Assert.True(GameHost.RunFor(() => machine.ActiveStateName == "Done", 10));
-			Assert.Equal(5, GameSystem.instance.game_data.user_data.time_recover[2].val);
 			Assert.Equal(5, EventScene.Int(acc["user"]["time_recover"][2]["val"]));
 			popup.Close();
 		} finally {
