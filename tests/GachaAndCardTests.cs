@@ -285,3 +285,113 @@ public class SellTests
 		} finally { Scene.Remove(main); }
 	}
 }
+
+[Collection("game")]
+public class CharacterInfoTests
+{
+	readonly Booted game;
+	public CharacterInfoTests(Booted game) { this.game = game; }
+
+	/// <summary>The scene's machine on the object: states S0, S1, ... of the actions, and the
+	/// transitions "from event to" (state numbers).</summary>
+	static PlayMakerFSM Machine(GameObject owner, FsmStateAction[] actions, params string[] transitions)
+	{
+		Fsm fsm = new Fsm(owner.name);
+		for (int i = 0; i < actions.Length; i++) fsm.AddState("S" + i, actions[i]);
+		foreach (string[] t in transitions.Select(t => t.Split(' '))) fsm.GetState("S" + t[0]).AddTransition(t[1], "S" + t[2]);
+		PlayMakerFSM machine = owner.AddComponent<PlayMakerFSM>();
+		machine.SetFsm(fsm);
+		return machine;
+	}
+
+	static T Child<T>(Component parent, string name) where T : Component
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child.AddComponent<T>();
+	}
+
+	/// <summary>Parts the screen reads from the objects themselves: colliders, button sprites, and the
+	/// move animations (stopping at the curve's end) of the sliding windows.</summary>
+	static void With<T>(object owner, string field) where T : Component { ((GameObject)Stage.Get(owner, field)).AddComponent<T>(); }
+	static void Sliding(Component window)
+	{
+		GameHost.Set(GameHost.Fill(window.gameObject.AddComponent<TranslationAnimation>(), 1), "auto_stop_", true);
+		window.gameObject.AddComponent<ellania.MoveWindowController>();
+	}
+
+	/// <summary>The slot row's two buttons and frames.</summary>
+	static void SlotButtons(ellania.CharacterInfo.CharacterInfoFreeAbility row)
+	{
+		var buttons = new ellania.CharacterInfo.CharacterInfoFreeButton[2];
+		for (int i = 0; i < 2; i++) {
+			buttons[i] = GameHost.Fill(Child<ellania.CharacterInfo.CharacterInfoFreeButton>(row, "free" + i), 3);
+			GameHost.Set(buttons[i], "button_id_", i);
+			With<BoxCollider2D>(buttons[i], "object_");
+		}
+		GameHost.Set(row, "free_ability_button_", buttons);
+		GameHost.Set(row, "free_slot_", new[] { Child<Transform>(row, "slot0").gameObject, Child<Transform>(row, "slot1").gameObject });
+	}
+
+	[Fact]
+	public void Character_info_sets_an_ability_card_into_a_free_slot_and_the_server_stores_it()
+	{
+		EventScene.MasterData(game);
+		Assert.Equal("Done", game.Run(new ellania.Title.GetBaseDataAbilityConnection()));
+		long chara = Scene.Give(game, 1001), rune = Scene.Give(game, 2001, 7);
+		Assert.Equal("Done", game.Run(new ellania.State.CardListConnection()));
+		object param = GameSystem.scene_manager.getParameter();
+		GameSystem.scene_manager.setParamater(new ellania.CharacterInfo.CharacterInfoData { temp_card_data = GameSystem.instance.game_data.getCard(chara) });
+
+		// The screen as its scene holds it: its machine (start, main, ability window) and the ability
+		// list's (start, open, main, the equip popup, the slot set).
+		GameObject obj = new GameObject("CharacterInfo");
+		obj.SetActive(false);
+		PlayMakerFSM screen = Machine(obj, new FsmStateAction[] { new ellania.CharacterInfo.CharacterInfoStartState(),
+			new ellania.CharacterInfo.CharacterInfoMainState(), new ellania.CharacterInfo.CharacterInfoAbilityWindowState() },
+			"0 FINISHED 1", "1 AbilityWindow 2", "2 FINISHED 1");
+		var main = GameHost.Fill(obj.AddComponent<ellania.CharacterInfo.CharacterInfoMain>(), 5);
+		GameHost.Set(main.status, "status_num_", Enumerable.Range(0, 5).Select(i => Child<TextMesh>(main.status, "status" + i)).ToArray());
+		foreach (string f in new[] { "scroll_", "back_button_", "drama_button_" }) With<BoxCollider2D>(main, f);
+		main.card_object.gameObject.AddComponent<BoxCollider2D>();
+		main.status.player_controller.gameObject.AddComponent<BoxCollider2D>();
+		With<BoxCollider2D>(Stage.Get(main, "friend_ability_button_"), "object_");
+		SlotButtons(main.free_ability);
+		SlotButtons(main.ability_change);
+		Sliding(main.ability_change);
+		var holder = main.ability_list_holder;
+		Sliding(holder);
+		foreach (string f in new[] { "character_change_button_", "ability_change_button_", "unlock_button_" }) { With<tk2dSprite>(holder, f); With<BoxCollider2D>(holder, f); }
+		holder.gameObject.SetActive(false);
+		PlayMakerFSM list = Machine(holder.gameObject, new FsmStateAction[] { new ellania.CharacterInfo.CharacterInfoAbilityCardStartState(),
+			new ellania.CharacterInfo.CharacterInfoAbilityCardOpenState(), new ellania.CharacterInfo.CharacterInfoAbilityCardMainState(),
+			new ellania.CharacterInfo.CharacterInfoAbilityCardYesNoPopupState { popup_type_ = ellania.CharacterInfo.AbilityCardPopup.Type.Equip },
+			new ellania.CharacterInfo.CharacterInfoAbilitySlotSetConnection() },
+			"0 FINISHED 1", "1 FINISHED 2", "2 Equip 3", "3 Yes 4", "3 No 2", "4 FINISHED 2");
+		GameHost.Set(holder.popup, "message_", new[] { " is set.", "", "" });
+		GameHost.Set(GameHost.Fill(main.alpha_controller.gameObject.AddComponent<tk2dSpriteAlphaAnimation>(), 1), "auto_stop_", true);
+		EventScene.FillPrefab(main, 0);
+		PopupWindow popup = EventScene.Popup();
+		object atlas = EventScene.BlankIconAtlas();
+		obj.SetActive(true);
+		try {
+			Assert.True(GameHost.RunFor(() => screen.ActiveStateName == "S1", 10));
+			// The user taps the free slot 0, then the rune in the list, then Yes.
+			((ellania.CharacterInfo.CharacterInfoFreeButton[])Stage.Get(main.free_ability, "free_ability_button_"))[0].SendMessage("_pushFree");
+			Assert.True(GameHost.RunFor(() => list.ActiveStateName == "S2", 10));
+			var item = holder.GetComponentsInChildren<ellania.CharacterInfo.AbilityCardItem>().Single(i => i.data?.instance_id_ == rune);
+			((tk2dUIItem)Stage.Get(item, "ui_item_")).SimulateClick();
+			Assert.True(GameHost.RunFor(() => popup.button_list_[1].gameObject.activeSelf, 10));
+			popup.button_list_[1].SimulateClick();
+			Assert.True(GameHost.RunFor(() => list.ActiveStateName == "S2" && main.card_data.slot[0].card_id == rune, 10));
+			JsonNode stored = Scene.ServerCard(game, chara)["slot"][0];
+			Assert.Equal(rune, (long)stored["card_id"]);
+			Assert.Equal(2001, (int)stored["ability"]["ability_id"]);
+		} finally {
+			popup.Close();
+			EventScene.SetIconAtlas(atlas);
+			GameSystem.scene_manager.setParamater(param);
+			Scene.Remove(main);
+		}
+	}
+}

@@ -439,7 +439,8 @@ public static class Handlers
 				var add = TakeCards(c, new[] { addId }, (long)b["card_id"])[0];
 				if ((int)add["card_type"] == 0) throw new Fail(1, "not an ability card");
 				slot["card_id"] = addId;
-				slot["ability"] = R(("ability_id", C(c.S.CharacterBase((int)add["base_id"])["ability_id_1"])), ("ability_level", C(add["level"])));
+				// The client takes an ability card's base id as its ability id.
+				slot["ability"] = R(("ability_id", C(add["base_id"])), ("ability_level", C(add["level"])));
 			}
 			b["open_ability_num"] = b["slot"].AsArray().Count(s => (int)s["ability"]["ability_id"] != 0);
 			return R(("card_data", C(b)));
