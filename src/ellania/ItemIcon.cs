@@ -26,6 +26,9 @@ namespace ellania
 			if ( null == main_ ) {
 				main_ = main_object_.GetComponent<tk2dSprite>() ;
 			}
+			// Reset before the atlas callback is queued: with the atlas already loaded, the callback
+			// runs at once and sets the flag to true.
+			is_load_end_ = false ;
 			// Type 1 waits for the shared atlas before setting its character sprite, while type 2
 			// shows no icon and returns early.
 			if ( in_prize_data.type == 1 ||  in_prize_data.type == 2 ) {
@@ -41,9 +44,6 @@ namespace ellania
 			} else {
 				_setItem( in_prize_data.id );
 			}
-			// This runs after the atlas callback is queued; if the atlas was already loaded, the
-			// callback has set the flag to true and this resets it to false.
-			is_load_end_ = false ;
 		}
 
 		public void loadCallback( tk2dSpriteCollectionData in_data ) {

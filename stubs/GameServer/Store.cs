@@ -26,10 +26,14 @@ public class Store
 
 	public JsonNode M(string name) => Seed[name];
 
-	// Asset server under LANG/PLATFORM/VERSION/: the list DownloadAssetBundleFilesPLATFORM.txt (a version
-	// line, the [pack] sections with their "type|file|ext|path|category|md5|loader|tags" entries, then
-	// [EOF]), and the files it lists. Each scene of the seed's "scenes" is listed as the scene bundle
-	// Assets/Scenes/NAME.unity(.unity3d); a bundle of the engine stand-in is text naming what it holds.
+	// Asset server under LANG/PLATFORM/VERSION/: the list DownloadAssetBundleFilesPLATFORM.txt (a version line,
+	// the [main] section with its "type|file|ext|path|category|md5|loader|tags" entries, a "[PACK]" section
+	// for each pack with the entries it holds, then [EOF]), and each listed FILE as FILE.unity3d: a bundle of the
+	// engine stand-in, text naming what it holds. Each scene of asset_list's and asset_bundles' "scenes" is the
+	// scene bundle Assets/Scenes/NAME.unity (holding its name). Each of asset_bundles' "bundles" is one blank
+	// bundle, or one for each value that its "each" paths select in the seed ("a.*.b": a's every property's b,
+	// arrays walked through), formatted into its path; "holds" is its blank main asset ("Type Component..."),
+	// or a pack's entries by name (below the pack's path, or a full path), each a blank or "=resources/path".
 	public string AssetList(string path)
 	{
 		var list = Seed["asset_list"];
@@ -39,16 +43,57 @@ public class Store
 		var v = p[2].Split('.');
 		var sv = version.Split('.');
 		if (v.Length < 2 || v[0] != sv[0] || v[1] != sv[1]) return null;
-		var scenes = list["scenes"].AsArray().Select(n => (string)n).ToList();
-		if (p[3] != "DownloadAssetBundleFiles" + p[1] + ".txt") {
-			string scene = p[3].StartsWith("Assets/Scenes/") && p[3].EndsWith(".unity.unity3d") ? p[3].Substring(14, p[3].Length - 28) : null;
-			return scenes.Contains(scene) ? scene : null;
-		}
+		var files = AssetFiles();
+		if (p[3] != "DownloadAssetBundleFiles" + p[1] + ".txt")
+			return p[3].EndsWith(".unity3d") && files.TryGetValue(p[3][..^8], out var file) ? file.Text : null;
 		var sb = new StringBuilder(version).Append('\n');
 		foreach (var l in list["lines"].AsArray()) sb.Append((string)l).Append('\n');
-		foreach (var n in scenes)
-			sb.Append("scene|").Append(n).Append("|unity|Assets/Scenes/|scene|").Append(Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(n)))).Append("|0|scene\n");
+		foreach (var f in files.Values) ListLine(sb, f.Type, f.Path, f);
+		foreach (var f in files.Values.Where(f => f.Holds != null)) {
+			sb.Append('[').Append(f.Path).Append("]\n");
+			foreach (var h in f.Holds) ListLine(sb, f.Type, h, f);
+		}
 		return sb.Append("[EOF]\n").ToString();
+	}
+
+	record AssetFile(string Type, string Path, string Category, string Text, string[] Holds);
+
+	static void ListLine(StringBuilder sb, string type, string file, AssetFile f) =>
+		sb.Append(type).Append('|').Append(Path.GetFileNameWithoutExtension(file)).Append('|').Append(Path.GetExtension(file).TrimStart('.'))
+			.Append('|').Append(file[..(file.LastIndexOf('/') + 1)]).Append('|').Append(f.Category).Append('|')
+			.Append(Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(f.Text)))).Append("|0|").Append(f.Category).Append('\n');
+
+	Dictionary<string, AssetFile> AssetFiles()
+	{
+		var files = new Dictionary<string, AssetFile>();
+		var more = Seed["asset_bundles"];
+		foreach (var n in Seed["asset_list"]["scenes"].AsArray().Concat(more["scenes"].AsArray()))
+			files["Assets/Scenes/" + n + ".unity"] = new AssetFile("scene", "Assets/Scenes/" + n + ".unity", "scene", (string)n, null);
+		foreach (var b in more["bundles"].AsArray()) {
+			var values = b["each"]?.AsArray().SelectMany(e => Select(Seed, ((string)e).Split('.'))).Distinct() ?? new object[] { null };
+			foreach (var value in values) {
+				string file = string.Format(System.Globalization.CultureInfo.InvariantCulture, (string)b["path"], value);
+				var pack = b["holds"] as JsonObject;
+				var holds = pack?.Select(h => (h.Key.StartsWith("Assets/") ? h.Key : file + "/" + h.Key, (string)h.Value)).ToArray()
+					?? new[] { (file, (string)b["holds"]) };
+				string text = string.Concat(holds.Select(h => h.Item1 + (h.Item2.StartsWith("=") ? "" : ":") + h.Item2 + "\n"));
+				files[file] = new AssetFile("asset", file, (string)b["category"], text, pack == null ? null : holds.Select(h => h.Item1).ToArray());
+			}
+		}
+		return files;
+	}
+
+	// The values at a path of the seed: numbers as long, strings (not empty) as they are.
+	static IEnumerable<object> Select(JsonNode node, IEnumerable<string> path)
+	{
+		if (node is JsonArray a) return a.SelectMany(e => Select(e, path));
+		if (!path.Any()) {
+			if (node is not JsonValue v) return new object[0];
+			object o = v.TryGetValue(out long l) ? l : (string)v;
+			return o is "" ? new object[0] : new[] { o };
+		}
+		if (path.First() == "*") return node is JsonObject all ? all.SelectMany(kv => Select(kv.Value, path.Skip(1))) : new object[0];
+		return node is JsonObject obj ? Select(obj[path.First()], path.Skip(1)) : new object[0];
 	}
 
 	public JsonObject NewAccount(string accountId, string uuid)

@@ -1,7 +1,10 @@
 // Stand-in for the Unity engine (UnityEngine): AssetBundle. A bundle file is plain text naming the objects it
-// holds, one a line, the first being the main asset: "name" or "name=resources/path"; each object is taken
-// from the Resources registry (Resources.Register) by that path (default: the name). Scenes are not
-// written. AssetBundleRequest hands over one object once done.
+// holds, one a line, the first being the main asset: "name" or "name=resources/path", an object taken from
+// the Resources registry (Resources.Register) by that path (default: the name), or "name:Type Component...",
+// a blank object of that type made at its first load (a GameObject prefab holding the components named
+// after it, a 4x4 Texture2D, a one-sample AudioClip, an empty TextAsset or ScriptableObject); a load asking
+// for another type gets null, or the GameObject's component of that type. Scenes are not written.
+// AssetBundleRequest hands over one object once done.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,6 +16,7 @@ namespace UnityEngine
 public class AssetBundle : Object
 {
 	readonly List<KeyValuePair<string, string>> entries_ = new List<KeyValuePair<string, string>>();
+	readonly Dictionary<string, Object> blanks_ = new Dictionary<string, Object>();
 
 	public static AssetBundle CreateFromMemoryImmediate(byte[] binary)
 	{
@@ -21,9 +25,10 @@ public class AssetBundle : Object
 		foreach (string raw in text.Split('\n')) {
 			string line = raw.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) continue;
-			int eq = line.IndexOf('=');
-			string name = eq < 0 ? line : line.Substring(0, eq).Trim();
-			b.entries_.Add(new KeyValuePair<string, string>(name, eq < 0 ? name : line.Substring(eq + 1).Trim()));
+			int eq = line.IndexOf('='), colon = line.IndexOf(':');
+			int cut = eq >= 0 ? eq : colon;
+			string name = cut < 0 ? line : line.Substring(0, cut).Trim();
+			b.entries_.Add(new KeyValuePair<string, string>(name, cut < 0 ? name : eq >= 0 ? line.Substring(eq + 1).Trim() : line.Substring(colon)));
 		}
 		return b;
 	}
@@ -36,16 +41,39 @@ public class AssetBundle : Object
 	public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? CreateFromMemoryImmediate(File.ReadAllBytes(path)) : null; }
 	public static AssetBundle LoadFromFile(string path) { return CreateFromFile(path); }
 
-	public Object mainAsset { get { return entries_.Count > 0 ? Resources.Load(entries_[0].Value) : null; } }
-	string Find(string name)
+	public Object mainAsset { get { return entries_.Count > 0 ? Get(entries_[0], typeof(Object)) : null; } }
+	KeyValuePair<string, string>? Find(string name)
 	{
 		foreach (var e in entries_)
-			if (e.Key == name || Path.GetFileNameWithoutExtension(e.Key) == name || Path.GetFileName(e.Key) == name) return e.Value;
+			if (e.Key == name || Path.GetFileNameWithoutExtension(e.Key) == name || Path.GetFileName(e.Key) == name) return e;
 		return null;
 	}
+	Object Get(KeyValuePair<string, string> e, Type type)
+	{
+		if (!e.Value.StartsWith(":")) return Resources.Load(e.Value, type);
+		Object o;
+		if (!blanks_.TryGetValue(e.Key, out o)) blanks_[e.Key] = o = Blank(Path.GetFileNameWithoutExtension(e.Key), e.Value.Substring(1).Split(' ', StringSplitOptions.RemoveEmptyEntries));
+		return Resources.Fit(o, type);
+	}
+	static Object Blank(string name, string[] types)
+	{
+		Type type = TypeNamed(types[0]);
+		Object o;
+		if (type == typeof(GameObject)) {
+			GameObject g = Resources.NewPrefab(name);
+			for (int i = 1; i < types.Length; i++) g.AddComponent(TypeNamed(types[i]));
+			o = g;
+		} else if (type == typeof(Texture2D)) o = new Texture2D(4, 4);
+		else if (type == typeof(AudioClip)) o = AudioClip.Create(name, 1, 1, 44100, false);
+		else if (typeof(ScriptableObject).IsAssignableFrom(type)) o = ScriptableObject.CreateInstance(type);
+		else o = (Object)Activator.CreateInstance(type, true);
+		o.name = name;
+		return o;
+	}
+	static Type TypeNamed(string name) { return typeof(Object).Assembly.GetType("UnityEngine." + name) ?? EngineLoop.FindType(name); }
 	public bool Contains(string name) { return Find(name) != null; }
 	public Object Load(string name) { return Load(name, typeof(Object)); }
-	public Object Load(string name, Type type) { string p = Find(name); return p == null ? null : Resources.Load(p, type); }
+	public Object Load(string name, Type type) { var e = Find(name); return e == null ? null : Get(e.Value, type); }
 	public T Load<T>(string name) where T : Object { return (T)Load(name, typeof(T)); }
 	public Object LoadAsset(string name) { return Load(name, typeof(Object)); }
 	public Object LoadAsset(string name, Type type) { return Load(name, type); }
@@ -54,7 +82,7 @@ public class AssetBundle : Object
 	public Object[] LoadAll(Type type)
 	{
 		var list = new List<Object>();
-		foreach (var e in entries_) { Object o = Resources.Load(e.Value, type); if (o != null) list.Add(o); }
+		foreach (var e in entries_) { Object o = Get(e, type); if (o != null) list.Add(o); }
 		return list.ToArray();
 	}
 	public Object[] LoadAllAssets() { return LoadAll(); }

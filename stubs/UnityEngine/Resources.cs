@@ -38,7 +38,7 @@ public static class Resources
 		if (!assets_.TryGetValue(path, out o) || o == null) o = ReadText(path);
 		return Fit(o, systemTypeInstance);
 	}
-	static Object Fit(Object o, Type type)
+	internal static Object Fit(Object o, Type type)
 	{
 		if (o == null || type == null || type.IsInstanceOfType(o)) return o;
 		if (o is GameObject g && typeof(Component).IsAssignableFrom(type)) return g.GetComponent(type);
