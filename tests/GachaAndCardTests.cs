@@ -347,9 +347,10 @@ public class CharacterInfoTests
 		// list's (start, open, main, the equip popup, the slot set).
 		GameObject obj = new GameObject("CharacterInfo");
 		obj.SetActive(false);
-		PlayMakerFSM screen = Machine(obj, new FsmStateAction[] { new ellania.CharacterInfo.CharacterInfoStartState(),
+		PlayMakerFSM screen = Machine(obj, new FsmStateAction[] { new ellania.CharacterInfo.CharacterInfoLoadCardState(),
+			new ellania.CharacterInfo.CharacterInfoLoadState(), new ellania.CharacterInfo.CharacterInfoStartState(),
 			new ellania.CharacterInfo.CharacterInfoMainState(), new ellania.CharacterInfo.CharacterInfoAbilityWindowState() },
-			"0 FINISHED 1", "1 AbilityWindow 2", "2 FINISHED 1");
+			"0 FINISHED 1", "1 FINISHED 2", "2 FINISHED 3", "3 AbilityWindow 4", "4 FINISHED 3");
 		var main = GameHost.Fill(obj.AddComponent<ellania.CharacterInfo.CharacterInfoMain>(), 5);
 		GameHost.Set(main.status, "status_num_", Enumerable.Range(0, 5).Select(i => Child<TextMesh>(main.status, "status" + i)).ToArray());
 		foreach (string f in new[] { "scroll_", "back_button_", "drama_button_" }) With<BoxCollider2D>(main, f);
@@ -372,10 +373,9 @@ public class CharacterInfoTests
 		GameHost.Set(GameHost.Fill(main.alpha_controller.gameObject.AddComponent<tk2dSpriteAlphaAnimation>(), 1), "auto_stop_", true);
 		EventScene.FillPrefab(main, 0);
 		PopupWindow popup = EventScene.Popup();
-		object atlas = EventScene.BlankIconAtlas();
 		obj.SetActive(true);
 		try {
-			Assert.True(GameHost.RunFor(() => screen.ActiveStateName == "S1", 10));
+			Assert.True(GameHost.RunFor(() => screen.ActiveStateName == "S3", 10));
 			// The user taps the free slot 0, then the rune in the list, then Yes.
 			((ellania.CharacterInfo.CharacterInfoFreeButton[])Stage.Get(main.free_ability, "free_ability_button_"))[0].SendMessage("_pushFree");
 			Assert.True(GameHost.RunFor(() => list.ActiveStateName == "S2", 10));
@@ -389,7 +389,6 @@ public class CharacterInfoTests
 			Assert.Equal(2001, (int)stored["ability"]["ability_id"]);
 		} finally {
 			popup.Close();
-			EventScene.SetIconAtlas(atlas);
 			GameSystem.scene_manager.setParamater(param);
 			Scene.Remove(main);
 		}
