@@ -60,14 +60,15 @@ public static class GameHost
 		Set(game_system, "fade_", Fill(fade.AddComponent<FadeQuad>(), 2));
 		LoadingAnime loading_anime = loading.AddComponent<LoadingAnime>();
 		Set(loading_anime, "asset_download_", download);
+		// The two backgrounds fade in and out.
+		Set(loading_anime, "bg1_", Fading<tk2dSprite, tk2dSpriteAlphaAnimation>(loading, "bg1").Item1);
+		Set(loading_anime, "bg2_", Fading<tk2dSprite, tk2dSpriteAlphaAnimation>(loading, "bg2").Item1);
 		Set(game_system, "loading_", Fill(loading_anime, 2));
 		Set(game_system, "touch_", Fill(touch.AddComponent<TouchEffect>(), 2));
 		Set(game_system, "client_comm_", Fill(comm.AddComponent<ClientComm>(), 2));
-		PopupWindow popup_window = popup.AddComponent<PopupWindow>();
-		GameObject window = Child(popup, "window");
-		window.AddComponent<tk2dSlicedSprite>();
-		Set(popup_window, "window_object_", window);
-		Set(game_system, "popup_window_", Fill(popup_window, 3));
+		// The popup starts hidden: Open shows it, Close hides it once its window has scaled down.
+		Set(game_system, "popup_window_", Fill(popup.AddComponent<PopupWindow>(), 3));
+		popup.SetActive(false);
 		Resources.Register("Prefabs/GameSystem", system);
 
 		GameData game_data = ScriptableObject.CreateInstance<GameData>();
@@ -107,15 +108,35 @@ public static class GameHost
 		get { return GameSystem.instance != null && GameSystem.instance.initialized ? GameSystem.scene_manager.current_scene.name_ : null; }
 	}
 
-	/// <summary>Ticks until the boot asks for the next scene or fails (an error state), then lets the
-	/// scene request play out for a moment; false when no scene was asked for.</summary>
+	/// <summary>Ticks until the boot asks for the next scene, shows a popup that waits for a press (an
+	/// error state) or fails without one, then lets the scene request play out for a moment; false when
+	/// no scene was asked for.</summary>
 	public static bool RunBoot(double seconds)
 	{
 		if (RunFor(() => GameSystem.instance != null && GameSystem.instance.initialized, seconds)) Debug.Log("GameSystem initialized");
-		RunFor(() => !string.IsNullOrEmpty(RequestedScene) || (BootState != null && BootState.EndsWith("Error")), seconds);
+		RunFor(() => !string.IsNullOrEmpty(RequestedScene) || PopupButtons().Length > 0
+			|| (BootState != null && BootState.EndsWith("Error") && !GameSystem.instance.popup_window.gameObject.activeSelf), seconds);
+		// The popup itself sees the end of its opening a frame later.
+		if (PopupButtons().Length > 0) EngineLoop.Tick();
 		if (string.IsNullOrEmpty(RequestedScene)) return false;
 		RunFor(() => false, 1.0);
 		return true;
+	}
+
+	/// <summary>The popup's buttons that wait for a press: those shown once it has opened (none while it
+	/// opens, closes or is hidden).</summary>
+	public static tk2dButton[] PopupButtons()
+	{
+		PopupWindow popup = GameSystem.instance.popup_window;
+		ScaleAnimation scale = popup.GetComponentInChildren<ScaleAnimation>();
+		if (!popup.gameObject.activeSelf || !scale.isEnd() || scale.transform.localScale.x == 0f) return new tk2dButton[0];
+		return popup.button_list_.FindAll(b => b.gameObject.activeSelf).ToArray();
+	}
+
+	/// <summary>The text that the popup shows.</summary>
+	public static string PopupText()
+	{
+		return string.Join(" ", Array.ConvertAll(GameSystem.instance.popup_window.GetComponentsInChildren<TextMesh>(), t => t.text));
 	}
 
 	/// <summary>Runs frames until done() holds or the seconds (wall clock) have passed. Server answers
@@ -153,6 +174,33 @@ public static class GameHost
 		}
 	}
 
+	// The popup prefab's parts: its window (a sliced sprite that Open scales up and Close down), two
+	// buttons, hidden until Open shows and places those it uses, and its sound.
+	static void Popup(PopupWindow popup)
+	{
+		var window = Fading<tk2dSlicedSprite, ScaleAnimation>(popup.gameObject, "window");
+		Set(popup, "window_object_", window.Item1.gameObject);
+		Set(popup, "scale_animation_", window.Item2);
+		popup.button_list_ = new System.Collections.Generic.List<tk2dButton>();
+		for (int i = 0; i < 2; i++) {
+			GameObject button = Child(window.Item1.gameObject, "button" + i);
+			Fill(button.AddComponent<tk2dSprite>(), 1);
+			popup.button_list_.Add(button.AddComponent<tk2dButton>());
+			button.SetActive(false);
+		}
+		Set(popup.popup_window_common_setting, "se_list_", new[] { AudioClip.Create("select", 1, 1, 44100, false) });
+	}
+
+	// A sprite (blank art) with an animation that stops at its end, as the prefab's fading parts are.
+	static (S, A) Fading<S, A>(GameObject parent, string name) where S : tk2dBaseSprite where A : BaseAnimation
+	{
+		GameObject part = Child(parent, name);
+		S sprite = Fill(part.AddComponent<S>(), 1);
+		A animation = Fill(part.AddComponent<A>(), 0);
+		Set(animation, "auto_stop_", true);
+		return (sprite, animation);
+	}
+
 	static GameObject Child(GameObject parent, string name)
 	{
 		GameObject child = new GameObject(name);
@@ -170,11 +218,18 @@ public static class GameHost
 	}
 
 	/// <summary>What Unity's loader gives a prefab's serialized fields that the scene file leaves empty:
-	/// empty lists, arrays and strings, and curves; blank placeholders for the references (a child object
-	/// with the component, or a bare child object), as deep as given.</summary>
+	/// empty lists, arrays and strings, curves, and the game's serializable classes; blank placeholders
+	/// for the references (a child object with the component, or a bare child object), as deep as given.
+	/// A popup has the parts of the popup prefab.</summary>
 	public static T Fill<T>(T target, int depth) where T : class
 	{
-		Component owner = target as Component;
+		Fill(target, (target as Component)?.gameObject, depth);
+		return target;
+	}
+
+	static object Fill(object target, GameObject owner, int depth)
+	{
+		if (target is PopupWindow popup && popup.button_list_ == null) Popup(popup);
 		for (Type t = target.GetType(); t != null && t.Assembly != typeof(MonoBehaviour).Assembly; t = t.BaseType) {
 			foreach (FieldInfo f in t.GetFields(kFields | BindingFlags.DeclaredOnly)) {
 				if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
@@ -182,22 +237,31 @@ public static class GameHost
 				Type type = f.FieldType;
 				object value = f.GetValue(target);
 				if (value != null) {
-					if (depth > 1 && type.IsClass && type.IsSerializable && type.Namespace == null && !type.IsArray && !typeof(UnityEngine.Object).IsAssignableFrom(type)) Fill(value, depth - 1);
+					if (depth > 0 && Nested(type)) Fill(value, owner, depth - 1);
 					continue;
 				}
 				if (type == typeof(string)) f.SetValue(target, string.Empty);
 				else if (type.IsArray) f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
 				else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) f.SetValue(target, Activator.CreateInstance(type));
 				else if (type == typeof(AnimationCurve)) f.SetValue(target, AnimationCurve.EaseInOut(0f, 0f, 0.2f, 1f));
-				else if (depth <= 0 || owner == null) continue;
+				else if (depth <= 0) continue;
+				else if (Nested(type) && type.GetConstructor(kFields, Type.EmptyTypes) != null) f.SetValue(target, Fill(Activator.CreateInstance(type, true), owner, depth - 1));
+				else if (owner == null) continue;
 				else if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) {
-					GameObject child = Child(owner.gameObject, f.Name.Trim('_'));
+					GameObject child = Child(owner, f.Name.Trim('_'));
 					f.SetValue(target, Fill(child.AddComponent(type), depth - 1));
 				} else if (type == typeof(GameObject)) {
-					f.SetValue(target, Child(owner.gameObject, f.Name.Trim('_')));
+					f.SetValue(target, Child(owner, f.Name.Trim('_')));
 				}
 			}
 		}
 		return target;
+	}
+
+	// The serializable classes that the loader creates and fills: the game's own and those of no namespace.
+	static bool Nested(Type type)
+	{
+		return type.IsClass && !type.IsAbstract && !type.IsGenericType && !type.IsArray && type.IsDefined(typeof(SerializableAttribute), false)
+			&& !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type) && (type.Namespace == null || type.Assembly == typeof(GameSystem).Assembly);
 	}
 }
