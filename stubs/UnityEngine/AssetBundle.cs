@@ -2,7 +2,7 @@
 // holds, one a line, the first being the main asset: "name" or "name=resources/path", an object taken from
 // the Resources registry (Resources.Register) by that path (default: the name), or "name:Type Component...",
 // a blank object of that type made at its first load (a GameObject prefab holding the components named
-// after it, a 4x4 Texture2D, a one-sample AudioClip, an empty TextAsset or ScriptableObject); a load asking
+// after it and a child object for each "Name/", a 4x4 Texture2D, a one-sample AudioClip, an empty TextAsset or ScriptableObject); a load asking
 // for another type gets null, or the GameObject's component of that type. Scenes are not written.
 // AssetBundleRequest hands over one object once done.
 using System;
@@ -61,7 +61,9 @@ public class AssetBundle : Object
 		Object o;
 		if (type == typeof(GameObject)) {
 			GameObject g = Resources.NewPrefab(name);
-			for (int i = 1; i < types.Length; i++) g.AddComponent(TypeNamed(types[i]));
+			for (int i = 1; i < types.Length; i++)
+				if (types[i].EndsWith("/")) new GameObject(types[i].TrimEnd('/')).transform.parent = g.transform;
+				else g.AddComponent(TypeNamed(types[i]));
 			o = g;
 		} else if (type == typeof(Texture2D)) o = new Texture2D(4, 4);
 		else if (type == typeof(AudioClip)) o = AudioClip.Create(name, 1, 1, 44100, false);
