@@ -2,9 +2,9 @@
 // holds, one a line, the first being the main asset: "name" or "name=resources/path", an object taken from
 // the Resources registry (Resources.Register) by that path (default: the name), or "name:Type Component...",
 // a blank object of that type made at its first load (a GameObject prefab holding the components named
-// after it and a child object for each "Name/", a 4x4 Texture2D, a one-sample AudioClip, an empty TextAsset or ScriptableObject); a load asking
-// for another type gets null, or the GameObject's component of that type. Scenes are not written.
-// AssetBundleRequest hands over one object once done.
+// after it and a child object for each "Name/", a 4x4 Texture2D, a one-sample AudioClip, an empty TextAsset
+// or ScriptableObject); a load asking for another type gets null, or the GameObject's component of that
+// type. Scenes are not written. AssetBundleRequest hands over one object once done.
 using System;
 using System.Collections;
 using System.Collections.Generic;
