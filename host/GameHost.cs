@@ -86,14 +86,7 @@ public static class GameHost
 		Set(boot, "fsm_", BootFsm);
 		Set(boot, "server_name_style_", new GUIStyle());
 		Set(boot, "product_server_path_", server_path);
-
-		Fsm fsm = new Fsm("Boot");
-		fsm.AddState("ServerSelect", new ServerSelectState()).AddTransition("FINISHED", "GetUrl");
-		fsm.AddState("GetUrl", new BootGetUrlConnection()).AddTransition("FINISHED", "Connect").AddTransition("Error", "GetUrlError");
-		fsm.AddState("Connect", new BootConnectState()).AddTransition("Error", "ConnectError");
-		fsm.AddState("GetUrlError", new BootGetUrlErrorState()).AddTransition("FINISHED", "GetUrl");
-		fsm.AddState("ConnectError", new BootErrorState()).AddTransition("FINISHED", "Connect");
-		BootFsm.SetFsm(fsm);
+		BootFsm.SetFsm(BootGraph());
 
 		GameObject initializer_object = new GameObject("GameSystemInitializer");
 		initializer_object.SetActive(false);
@@ -101,6 +94,18 @@ public static class GameHost
 		Set(initializer, "scene_object_", scene);
 		initializer_object.SetActive(true);
 		return initializer;
+	}
+
+	/// <summary>The Boot machine of the first scene.</summary>
+	public static Fsm BootGraph()
+	{
+		Fsm fsm = new Fsm("Boot");
+		fsm.AddState("ServerSelect", new ServerSelectState()).AddTransition("FINISHED", "GetUrl");
+		fsm.AddState("GetUrl", new BootGetUrlConnection()).AddTransition("FINISHED", "Connect").AddTransition("Error", "GetUrlError");
+		fsm.AddState("Connect", new BootConnectState()).AddTransition("Error", "ConnectError");
+		fsm.AddState("GetUrlError", new BootGetUrlErrorState()).AddTransition("FINISHED", "GetUrl");
+		fsm.AddState("ConnectError", new BootErrorState()).AddTransition("FINISHED", "Connect");
+		return fsm;
 	}
 
 	/// <summary>The scene the game has asked the scene manager for, once it has.</summary>
@@ -116,8 +121,7 @@ public static class GameHost
 		if (RunFor(() => GameSystem.instance != null && GameSystem.instance.initialized, seconds)) Debug.Log("GameSystem initialized");
 		RunFor(() => !string.IsNullOrEmpty(RequestedScene) || PopupButtons().Length > 0
 			|| (BootState != null && BootState.EndsWith("Error") && !GameSystem.instance.popup_window.gameObject.activeSelf), seconds);
-		// The popup itself sees the end of its opening a frame later.
-		if (PopupButtons().Length > 0) EngineLoop.Tick();
+		if (PopupButtons().Length > 0) WaitForPopup(0);
 		if (string.IsNullOrEmpty(RequestedScene)) return false;
 		RunFor(() => false, 1.0);
 		return true;
@@ -131,6 +135,14 @@ public static class GameHost
 		ScaleAnimation scale = popup.GetComponentInChildren<ScaleAnimation>();
 		if (!popup.gameObject.activeSelf || !scale.isEnd() || scale.transform.localScale.x == 0f) return new tk2dButton[0];
 		return popup.button_list_.FindAll(b => b.gameObject.activeSelf).ToArray();
+	}
+
+	/// <summary>Runs frames until the popup waits for a press, and one more, in which the popup itself sees
+	/// that it has opened; its buttons (none when the seconds have passed first).</summary>
+	public static tk2dButton[] WaitForPopup(double seconds)
+	{
+		if (RunFor(() => PopupButtons().Length > 0, seconds)) EngineLoop.Tick();
+		return PopupButtons();
 	}
 
 	/// <summary>The text that the popup shows.</summary>

@@ -18,24 +18,12 @@ public class AssetTests
 	readonly Booted game;
 	public AssetTests(Booted game) { this.game = game; }
 
-	// The loading screen's long download view, as its prefab holds it: art, and the fading backgrounds.
-	static void LoadingScreenArt()
-	{
-		LoadingAnime loading = GameSystem.instance.loading;
-		MenuScene.BlankArt(loading.gameObject);
-		foreach (string bg in new[] { "bg1_", "bg2_" }) {
-			GameObject sprite = ((Component)MenuScene.Get(loading, bg)).gameObject;
-			if (sprite.GetComponent<tk2dSpriteAlphaAnimation>() == null) MenuScene.Fill(sprite.AddComponent<tk2dSpriteAlphaAnimation>(), 0);
-		}
-	}
-
 	static bool SceneChangeDone() { return MenuScene.Get(GameSystem.scene_manager, "coroutine_") == null; }
 
 	[Fact]
 	public void Download_scene_fetches_every_listed_scene_bundle_and_records_the_data_version()
 	{
 		PlayerPrefs.DeleteKey("APP_VERSION");
-		LoadingScreenArt();
 		// As in the game, the download scene is entered through the scene manager, which lets go of the
 		// scene bundle held before.
 		GameHost.RunFor(SceneChangeDone, 10);

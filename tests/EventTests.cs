@@ -131,20 +131,6 @@ static class EventScene
 
 	public static int Int(JsonNode n) { return (int)n; }
 
-	/// <summary>The popup prefab's two buttons (the host leaves its button list empty).</summary>
-	public static PopupWindow Popup()
-	{
-		PopupWindow popup = GameSystem.instance.popup_window;
-		while (popup.button_list_.Count < 2) {
-			GameObject b = new GameObject("button" + popup.button_list_.Count);
-			b.transform.parent = popup.transform;
-			Atlas(b.AddComponent<tk2dSprite>());
-			popup.button_list_.Add(b.AddComponent<tk2dButton>());
-			b.SetActive(false);
-		}
-		return popup;
-	}
-
 	/// <summary>A machine of the actions (as Booted.Run builds it) left running, for tests that act
 	/// on the screen while it runs.</summary>
 	public static PlayMakerFSM Start(params FsmStateAction[] actions)
@@ -246,7 +232,7 @@ public class IapTests
 	{
 		EventScene.UserData();
 		RegisterIapPrefab();
-		PopupWindow popup = EventScene.Popup();
+		PopupWindow popup = GameSystem.instance.popup_window;
 		var control = EventScene.Place<ellania.Iap.IapControl>();
 		PlayMakerFSM machine = EventScene.Start(new ellania.State.IapState());
 		try {
@@ -265,7 +251,7 @@ public class IapTests
 			// the age goes to iap/UserAgeChangeExec.
 			list.pushItem(product);
 			var age = (ellania.Iap.AgeVerificationPopUpObject)Field(facade, "age_popup_");
-			Assert.True(GameHost.RunFor(() => popup.button_list_[0].gameObject.activeSelf && Field(control, "input_age_") is true, 10));
+			Assert.True(GameHost.RunFor(() => GameHost.PopupButtons().Length > 0 && Field(control, "input_age_") is true, 10));
 			popup.button_list_[0].SimulateClick();
 			Assert.True(age.gameObject.activeSelf);
 			age.year = "1990";
@@ -409,12 +395,12 @@ public class BossTests
 			Assert.Equal(30001, info.recovery_data.battle_data_.quest_list[0].quest.quest_id);
 			UnityEngine.Object.Destroy(machine.gameObject);
 
-			PopupWindow popup = EventScene.Popup();
+			PopupWindow popup = GameSystem.instance.popup_window;
 			EventScene.Account(game)["user"]["time_recover"][2]["val"] = 0;
 			int potions = game.Server.State.ItemCount(acc, 3);
 			machine = EventScene.Start(new ellania.Boss.BossInfoItemConnection());
 			Assert.True(GameHost.RunFor(() => game.Server.State.ItemCount(acc, 3) == potions - 1, 10));
-			Assert.True(GameHost.RunFor(() => popup.button_list_[0].gameObject.activeSelf, 10));
+			Assert.NotEmpty(GameHost.WaitForPopup(10));
 			Assert.Equal("S0", machine.ActiveStateName);
 			popup.button_list_[0].SimulateClick();
 			Assert.True(GameHost.RunFor(() => machine.ActiveStateName == "Done", 10));

@@ -222,10 +222,6 @@ public class SellTests
 		var info = main.sell_list_holder.sell_infomation;
 		var button = (tk2dSprite)info.GetType().GetField("sell_button_sprite_", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(info);
 		button.gameObject.AddComponent<BoxCollider2D>();
-		// The "sold" popup's OK button.
-		GameObject ok = new GameObject("ok");
-		ok.transform.parent = main.sell_sold_window.transform;
-		main.sell_sold_window.button_list_.Add(ok.AddComponent<tk2dButton>());
 		return main;
 	}
 

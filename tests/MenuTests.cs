@@ -112,10 +112,7 @@ public class NameTests
 		JsonNode server_user = MenuScene.Account(game)["user"];
 		user.name = (string)server_user["name"];
 		user.message = (string)server_user["message"];
-		ChangeNameMain main = MenuScene.Place<ChangeNameMain>(3, m => {
-			foreach (PopupWindow popup in new PopupWindow[] { m.confirm_popup, m.decide_popup })
-				((GameObject)MenuScene.Get(popup, "window_object_")).AddComponent<tk2dSlicedSprite>();
-		});
+		ChangeNameMain main = MenuScene.Place<ChangeNameMain>(3);
 		try {
 			Assert.Equal("Done", game.Run(new ChangeNameStartState()));
 			Assert.Equal(user.name, main.change_name_top.name_data.user_name);

@@ -1,9 +1,12 @@
 // J1: the start. The engine boots the first scene, GameSystemInitializer creates GameSystem, the Boot
 // machine picks the server, gets the URLs (common/GetUrl), downloads the asset list and asks for the
-// "Introduction" scene.
+// "Introduction" scene. While the server does not answer, the boot shows the error popup, whose OK asks again.
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
+using ellania.Boot;
 
 [Collection("game")]
 public class StartTests
@@ -32,5 +35,40 @@ public class StartTests
 		Assert.False(string.IsNullOrEmpty(account));
 		Assert.Equal(account, ServerComm.GetAccountID());
 		Assert.Equal(ServerComm.STATE.SUCCESS, GameSystem.instance.cliant_comm.server_state);
+	}
+
+	[Fact]
+	public void A_refused_GetUrl_shows_its_popup_and_OK_asks_again_once_the_server_answers()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		IPEndPoint late_end = (IPEndPoint)probe.LocalEndpoint;
+		probe.Stop();
+		GameServer late = new GameServer();
+		GameHost.RunFor(() => MenuScene.Get(GameSystem.scene_manager, "coroutine_") == null, 10);
+		// The first scene goes, as the level load of the introduction would have removed it.
+		if (GameHost.BootFsm != null) MenuScene.Remove(GameHost.BootFsm);
+		BootMain boot = MenuScene.Place<BootMain>(0, m => GameHost.Set(m, "product_server_path_", late_end.ToString()));
+		PlayMakerFSM machine = boot.gameObject.AddComponent<PlayMakerFSM>();
+		try {
+			machine.SetFsm(GameHost.BootGraph());
+			tk2dButton[] buttons = GameHost.WaitForPopup(10);
+			Assert.Equal("GetUrlError", machine.ActiveStateName);
+			Assert.Contains(late_end.ToString(), GameHost.PopupText());
+			late.Start(late_end.Port);
+			Assert.Single(buttons).SimulateClick();
+			Assert.True(GameHost.RunFor(() => machine.ActiveStateName == "Connect" && machine.Fsm.ActiveState.Actions[0].Finished, 20));
+			Assert.Equal("http://" + late_end + "/assets/", NetworkContext.assetURL);
+			Assert.Equal("Introduction", GameSystem.scene_manager.current_scene.name_);
+			Assert.True(GameHost.RunFor(() => MenuScene.Get(GameSystem.scene_manager, "coroutine_") == null, 10));
+			Assert.False(GameSystem.instance.popup_window.gameObject.activeSelf);
+		} finally {
+			late.Stop();
+			MenuScene.Remove(boot);
+			// Back to the test server, as its boot left the game.
+			BootMain back = MenuScene.Place<BootMain>(0, m => GameHost.Set(m, "product_server_path_", "127.0.0.1:" + game.Server.Port));
+			game.Run(new ServerSelectState(), new BootGetUrlConnection());
+			MenuScene.Remove(back);
+		}
 	}
 }
