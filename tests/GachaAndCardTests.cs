@@ -222,10 +222,6 @@ public class SellTests
 		var info = main.sell_list_holder.sell_infomation;
 		var button = (tk2dSprite)info.GetType().GetField("sell_button_sprite_", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(info);
 		button.gameObject.AddComponent<BoxCollider2D>();
-		// The "sold" popup's OK button.
-		GameObject ok = new GameObject("ok");
-		ok.transform.parent = main.sell_sold_window.transform;
-		main.sell_sold_window.button_list_.Add(ok.AddComponent<tk2dButton>());
 		return main;
 	}
 
@@ -372,7 +368,7 @@ public class CharacterInfoTests
 		GameHost.Set(holder.popup, "message_", new[] { " is set.", "", "" });
 		GameHost.Set(GameHost.Fill(main.alpha_controller.gameObject.AddComponent<tk2dSpriteAlphaAnimation>(), 1), "auto_stop_", true);
 		EventScene.FillPrefab(main, 0);
-		PopupWindow popup = EventScene.Popup();
+		PopupWindow popup = GameSystem.instance.popup_window;
 		obj.SetActive(true);
 		try {
 			Assert.True(GameHost.RunFor(() => screen.ActiveStateName == "S3", 10));
@@ -381,7 +377,7 @@ public class CharacterInfoTests
 			Assert.True(GameHost.RunFor(() => list.ActiveStateName == "S2", 10));
 			var item = holder.GetComponentsInChildren<ellania.CharacterInfo.AbilityCardItem>().Single(i => i.data?.instance_id_ == rune);
 			((tk2dUIItem)Stage.Get(item, "ui_item_")).SimulateClick();
-			Assert.True(GameHost.RunFor(() => popup.button_list_[1].gameObject.activeSelf, 10));
+			Assert.Equal(2, GameHost.WaitForPopup(10).Length);
 			popup.button_list_[1].SimulateClick();
 			Assert.True(GameHost.RunFor(() => list.ActiveStateName == "S2" && main.card_data.slot[0].card_id == rune, 10));
 			JsonNode stored = Scene.ServerCard(game, chara)["slot"][0];
