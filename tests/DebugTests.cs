@@ -1,8 +1,8 @@
 // J27: the debug tools. Nothing in the game creates the debug menu or the GUI console: the tests place
 // them as a debug scene would (the uGUI prefabs in Resources at Debug/GUIObjectCreater) and press their
 // buttons. The drama test logs in at the server path its scene sets (127.0.0.1 and the test server's
-// port, not a fixed address) and plays the first drama of its list; dbg/DbgRegistAccount makes an
-// account under a chosen name.
+// port, not a fixed address) and plays the first drama of its list; the drama test scene hands the drama
+// its scene holds to the adventure; dbg/DbgRegistAccount makes an account under a chosen name.
 using System.Linq;
 using HutongGames.PlayMaker;
 using UnityEngine;
@@ -114,6 +114,28 @@ public class DebugTests
 		Assert.Equal(sessions + 1, game.Server.State.Sessions.Count);
 		Assert.Equal("Adventure", GameSystem.scene_manager.current_scene.name_);
 		Assert.Equal(5L, GameSystem.scene_manager.getParameter());
+	}
+
+	[Fact]
+	public void Drama_test_scene_hands_its_drama_to_the_adventure_it_starts()
+	{
+		DramaTestMain main = MenuScene.Place<DramaTestMain>(1, m => {
+			((GameObject)MenuScene.Get(m, "adventure_controller_")).SetActive(false);
+			DebugDramaData drama = (DebugDramaData)MenuScene.Get(m, "debug_drama_data_");
+			drama.characters = "3,,12";
+			drama.bgms = "bgm_a,bgm_b";
+			drama.script = new TextAsset("script");
+		});
+		try {
+			Assert.True(((GameObject)MenuScene.Get(main, "adventure_controller_")).activeSelf);
+			DramaData drama = (DramaData)GameSystem.scene_manager.getParameter();
+			Assert.Equal(new[] { 3, 12 }, drama.characters);
+			Assert.Equal(new[] { "bgm_a", "bgm_b" }, drama.bgms);
+			Assert.Equal("script", drama.script);
+		} finally {
+			GameSystem.scene_manager.clearParamater();
+			MenuScene.Remove(main);
+		}
 	}
 
 	[Fact]

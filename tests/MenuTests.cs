@@ -196,3 +196,38 @@ public class InviteTests
 		Assert.Equal("http://127.0.0.1:" + game.Server.Port + "/invite/" + MenuScene.Account(game)["user"]["friend_code"], opened);
 	}
 }
+
+[Collection("game")]
+public class HelpTests
+{
+	[Fact]
+	public void Help_item_opens_its_page_in_the_menus_web_view()
+	{
+		ellania.Menu.MenuMain main = MenuScene.Place<ellania.Menu.MenuMain>(2);
+		// A help item of the menu scene: its button sends _open to the opener, whose page loads into the menu's web view.
+		var opener = MenuScene.Place<ellania.Menu.MenuOtherMenuWebViewOpener>(1, o => {
+			WebViewConnecter page = (WebViewConnecter)MenuScene.Get(o, "webview_connecter_");
+			GameHost.Set(page, "web_view_control_", main.webview_control);
+			GameHost.Set(page, "is_load_streaming_assets_", true);
+			page.url_path = "help";
+			tk2dUIItem button = o.gameObject.AddComponent<tk2dUIItem>();
+			button.sendMessageTarget = o.gameObject;
+			button.SendMessageOnClickMethodName = "_open";
+		});
+		Fsm fsm = new Fsm("Menu");
+		fsm.AddState("Help", new ellania.Menu.MenuHelpState());
+		PlayMakerFSM machine = new GameObject("MenuMachine").AddComponent<PlayMakerFSM>();
+		try {
+			machine.SetFsm(fsm);
+			opener.GetComponent<tk2dUIItem>().SimulateClick();
+			Assert.True(GameHost.RunFor(() => !main.webview_control.is_close, 5));
+			UniWebView view = main.webview_control.GetComponent<UniWebView>();
+			Assert.True(view.visible);
+			Assert.Equal("file:///android_asset/WebView/help.html", view.url);
+		} finally {
+			MenuScene.Remove(machine);
+			MenuScene.Remove(opener);
+			MenuScene.Remove(main);
+		}
+	}
+}
