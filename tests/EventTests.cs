@@ -88,30 +88,8 @@ static class EventScene
 		} finally { UnityEngine.Object.Destroy(machine.gameObject); Remove(home); }
 	}
 
-	static readonly FieldInfo icon_data_ = typeof(IconManager).GetField("icon_data_", BindingFlags.Instance | BindingFlags.NonPublic);
-
-	/// <summary>The icon atlas as if loaded (blank art; the stand-in's asset list has no icon bundle);
-	/// gives the one before, for SetIconAtlas to put back.</summary>
-	public static object BlankIconAtlas()
-	{
-		object before = icon_data_.GetValue(GameSystem.instance.icon_manager);
-		if (before == null) SetIconAtlas(Resources.NewPrefab("Icon").AddComponent<tk2dSpriteCollectionData>());
-		return before;
-	}
-
-	public static void SetIconAtlas(object atlas) { icon_data_.SetValue(GameSystem.instance.icon_manager, atlas); }
-
 	/// <summary>A prefab's component filled as Place fills a scene object's (prefab parts do not wake).</summary>
 	public static T FillPrefab<T>(T c, int depth) where T : Component { return Fill(c, depth); }
-
-	/// <summary>A banner load of a name the stand-in's asset list does not hold (J26) throws in
-	/// AssetBundleManager before its batch starts, leaving its callbacks waiting for the next batch
-	/// (someone else's): they are dropped, as the failed load would have.</summary>
-	public static void DropBannerLoad()
-	{
-		foreach (string f in new[] { "m_SuccessDelegate", "m_FailureDelegate" })
-			typeof(AssetBundleManager).GetField(f, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-	}
 
 	/// <summary>Waits for a scene change the screen asked for to play out.</summary>
 	public static void SceneChangeDone()
@@ -259,7 +237,6 @@ public class IapTests
 			Assert.True(GameHost.RunFor(() => list.gameObject.activeSelf && list.prduct_list != null && list.prduct_list.Count == 1, 10));
 			var product = list.prduct_list[0];
 			Assert.Equal("cp_100", product.productID);
-			EventScene.DropBannerLoad();
 
 			// No birth date yet: the server refuses the purchase (50208); OK opens the age popup, and
 			// the age goes to iap/UserAgeChangeExec.
@@ -343,14 +320,11 @@ public class RaidTests
 		}
 	}
 
-	/// <summary>RaidList through RaidQuestConnectionState, up to the stored boss list: the state then
-	/// loads the event banner, which the stand-in's asset list does not hold (J26), and stops there.</summary>
-	static void List(ellania.RaidBoss.RaidBossMain raid)
+	/// <summary>RaidList through RaidQuestConnectionState: the boss list, then the event banner's load.</summary>
+	void List(ellania.RaidBoss.RaidBossMain raid)
 	{
-		PlayMakerFSM machine = EventScene.Start(new ellania.RaidBoss.RaidQuestConnectionState());
-		try {
-			Assert.True(GameHost.RunFor(() => raid.getRaidBossDataList().Count > 0, 10));
-		} finally { UnityEngine.Object.Destroy(machine.gameObject); EngineLoop.Tick(); EventScene.DropBannerLoad(); }
+		Assert.Equal("Done", game.Run(new ellania.RaidBoss.RaidQuestConnectionState()));
+		Assert.True(GameHost.RunFor(() => AssetBundleManager.IsDone, 10));
 	}
 
 	void acc_cleanup()
@@ -451,7 +425,6 @@ public class PvpTests
 	[Fact]
 	public void Pvp_finds_a_rival_enters_the_battle_and_gets_medals_for_the_win()
 	{
-		object atlas = EventScene.BlankIconAtlas();
 		var pvp = EventScene.Place<ellania.PvP.PvPMain>();
 		try {
 			JsonObject acc = EventScene.Account(game);
@@ -481,7 +454,6 @@ public class PvpTests
 			UnityEngine.Object.Destroy(panel);
 		} finally {
 			EventScene.Remove(pvp);
-			EventScene.SetIconAtlas(atlas);
 		}
 	}
 }

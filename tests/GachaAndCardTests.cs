@@ -14,12 +14,13 @@ using ellania.Gasha;
 static class Scene
 {
 	/// <summary>The screen's scene object: a GameObject with the component, its serialized fields
-	/// filled with blank placeholders as deep as given, awake.</summary>
-	public static T Place<T>(int depth) where T : Component
+	/// filled with blank placeholders as deep as given (then setup's parts), awake.</summary>
+	public static T Place<T>(int depth, Action<T> setup = null) where T : Component
 	{
 		GameObject obj = new GameObject(typeof(T).Name);
 		obj.SetActive(false);
 		T main = GameHost.Fill(obj.AddComponent<T>(), depth);
+		setup?.Invoke(main);
 		obj.SetActive(true);
 		return main;
 	}
@@ -93,6 +94,26 @@ public class GachaTests
 			Assert.Equal("NormalGashaDirection", main.substate_controller.next_scene);
 			Assert.Same(main.gasha_exec_response, ((GashaResultData)main.substate_controller.next_param).gasha_exec_response_);
 		} finally { Scene.Remove(main); }
+	}
+
+	[Fact]
+	public void Gacha_direction_loads_the_art_of_the_drawn_card()
+	{
+		EventScene.MasterData(game);
+		object param = GameSystem.scene_manager.getParameter();
+		GameSystem.scene_manager.setParamater(new GashaResultData { gasha_exec_response_ = new GachaExecResponse { card_list = new[] { new GachaPrize { base_id = 1002, is_new = 1 } } } });
+		// The direction's card loader with its card prefab, and the result view with its skip button.
+		var chara = Scene.Place<GashaResultLoadChara>(2, c => TitleScene.Blank(GameHost.Fill(((GameObject)TitleScene.Get(c, "card_prefab_")).AddComponent<CardObject>(), 1)));
+		var result = Scene.Place<GashaDirecResult>(2, r => r.skip_button.AddComponent<BoxCollider2D>());
+		try {
+			Assert.Equal("Done", game.Run(new GashaResultLoadCurrentCharaState { result_load_chara_ = chara, direc_result_ = result }));
+			Assert.True(result.card_object.is_load);
+			Assert.True(result.card_object.gameObject.activeSelf);
+		} finally {
+			Scene.Remove(chara);
+			Scene.Remove(result);
+			GameSystem.scene_manager.setParamater(param);
+		}
 	}
 
 	[Fact]
@@ -191,12 +212,15 @@ public class AwakeningTests
 	public AwakeningTests(Booted game) { this.game = game; }
 
 	[Fact]
-	public void Awakening_evolves_the_card_and_asks_for_the_production()
+	public void Awakening_evolves_the_card_and_its_production_loads_the_card_before_and_after()
 	{
+		EventScene.MasterData(game);
 		long baseCard = Scene.Give(game, 1001);
 		Scene.Give(game, 1002);
 		Assert.Equal("Done", game.Run(new ellania.State.CardListConnection()));
+		using IDisposable scene = TitleScene.KeepScene();
 		var main = Scene.Place<ellania.Awakening.AwakeningMain>(2);
+		ellania.AwakeningProduction.AwakeningProductionMain production = null;
 		try {
 			ellania.Awakening.AwakeningData data = main.awakening_top.awakening_data;
 			data.base_card_data = GameSystem.instance.game_data.getCard(baseCard);
@@ -205,7 +229,20 @@ public class AwakeningTests
 			Assert.Equal(1004, (int)Scene.ServerCard(game, baseCard)["base_id"]);
 			Assert.Equal(1004, GameSystem.instance.game_data.getCard(baseCard).base_id);
 			Assert.Equal("Awakening", GameSystem.scene_manager.next_scene.name_);
-		} finally { Scene.Remove(main); GameSystem.scene_manager.clearNextScene(); }
+
+			// The production scene, its card drawn by a renderer, loads the card's art before and after.
+			EventScene.SceneChangeDone();
+			production = Scene.Place<ellania.AwakeningProduction.AwakeningProductionMain>(2, m => m.card_object.gameObject.AddComponent<MeshRenderer>());
+			TitleScene.Blank(production);
+			Assert.Equal("Done", game.Run(new ellania.AwakeningProduction.CardLoadState { before_after_ = true }));
+			Assert.True(production.card_object.is_load);
+			Assert.Equal("Done", game.Run(new ellania.AwakeningProduction.CardLoadState { before_after_ = false }));
+			Assert.True(production.card_object.is_load);
+		} finally {
+			if (production != null) Scene.Remove(production);
+			Scene.Remove(main);
+			GameSystem.scene_manager.clearNextScene();
+		}
 	}
 }
 
@@ -217,10 +254,17 @@ public class SellTests
 
 	static ellania.Sell.SellMain Place()
 	{
-		var main = Scene.Place<ellania.Sell.SellMain>(3);
+		const System.Reflection.BindingFlags kFields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+		// The battle piece row's prefab: a sprite on its icon's main object, blank art.
+		var main = Scene.Place<ellania.Sell.SellMain>(3, m => {
+			var row = (BattlePieceItem)typeof(ellania.Sell.SellMain).GetField("battle_piece_master_object_", kFields).GetValue(m);
+			var icon = typeof(BattlePieceItem).GetField("item_icon_", kFields).GetValue(row);
+			((GameObject)typeof(BaseIcon).GetField("main_object_", kFields).GetValue(icon)).AddComponent<tk2dSprite>();
+			TitleScene.Blank(row);
+		});
 		// The sell button's collider, which the scene gives the button sprite.
 		var info = main.sell_list_holder.sell_infomation;
-		var button = (tk2dSprite)info.GetType().GetField("sell_button_sprite_", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(info);
+		var button = (tk2dSprite)info.GetType().GetField("sell_button_sprite_", kFields).GetValue(info);
 		button.gameObject.AddComponent<BoxCollider2D>();
 		// The "sold" popup's OK button.
 		GameObject ok = new GameObject("ok");
@@ -266,21 +310,19 @@ public class SellTests
 		Assert.Equal("Done", game.Run(new ellania.Title.GetBaseDataBattlepieceConnection()));
 		var main = Place();
 		try {
-			// The list is asked for while the box is empty (a listed piece would need its icon's art).
-			lock (game.Server.State) Scene.Account(game)["battlepieces"].AsArray().Clear();
-			Assert.Equal("Done", game.Run(new ellania.Sell.SellPieceConnectState()));
-			Assert.Empty(main.battlepiece_data_list);
-			Assert.NotNull(main.battlepiece_equip_list);
-
 			long piece = Scene.Give(game, 1, 8);
+			Assert.Equal("Done", game.Run(new ellania.Sell.SellPieceConnectState()));
+			BattlepieceData listed = main.battlepiece_data_list.Single(p => p.battlepiece_id == piece);
+			Assert.Equal(main.battlepiece_data_list.Length, main.battle_piece_list.item_list.Count);
+
 			int gold;
 			lock (game.Server.State) gold = (int)Scene.Account(game)["user"]["gold_num"];
-			main.sell_battlepiece_list.Add(new BattlePieceCustomData { base_ = new BattlepieceData { battlepiece_id = piece, base_id = 1 } });
+			main.sell_battlepiece_list.Add(new BattlePieceCustomData { base_ = listed });
 			UserTap user = main.gameObject.AddComponent<UserTap>();
 			user.ready = () => GameSystem.instance.game_data.user_data.gold_num == gold + 50;
 			user.tap = () => main.android_back_key.manualEventStart();
 			Assert.Equal("Done", game.Run(new ellania.Sell.SellBattlePieceState()));
-			lock (game.Server.State) Assert.Empty(Scene.Account(game)["battlepieces"].AsArray());
+			lock (game.Server.State) Assert.DoesNotContain(Scene.Account(game)["battlepieces"].AsArray(), p => (long)p["battlepiece_id"] == piece);
 			Assert.Equal(gold + 50, GameSystem.instance.game_data.user_data.gold_num);
 		} finally { Scene.Remove(main); }
 	}

@@ -81,10 +81,14 @@ public class OptionTests
 	{
 		JsonArray options = MenuScene.Account(game)["options"].AsArray();
 		options.Add(new JsonObject { ["type"] = (int)OptionMain.OptionType.kBOSS_RANKING, ["val"] = 0 });
-		// The sound settings' Start loads the option voice sample, which the asset list does not hold.
-		OptionMain main = MenuScene.Place<OptionMain>(3, m => m.option_set.gameObject.SetActive(false));
+		// The volume sliders point back at their sound settings, as the scene wires them.
+		OptionMain main = MenuScene.Place<OptionMain>(3, m => {
+			foreach (string v in new[] { "volume_bgm_", "volume_se_", "volume_voice_" }) GameHost.Set(MenuScene.Get(m.option_set, v), "sound_set_", m.option_set);
+		});
 		try {
 			Assert.Equal("Done", game.Run(new OptionStartState()));
+			// The sliders are unlocked once the option voice sample has loaded.
+			Assert.True(GameHost.RunFor(() => (bool)MenuScene.Get(main.option_set, "is_download_"), 10));
 			SwitchSetting boss = (SwitchSetting)MenuScene.Get(main.option_setting, "switch_boss_");
 			Assert.False(boss.swith_flag);
 			Assert.True(main.option_setting.option_data.info_help);

@@ -32,7 +32,8 @@ public class Store
 	// engine stand-in, text naming what it holds. Each scene of asset_list's and asset_bundles' "scenes" is the
 	// scene bundle Assets/Scenes/NAME.unity (holding its name). Each of asset_bundles' "bundles" is one blank
 	// bundle, or one for each value that its "each" paths select in the seed ("a.*.b": a's every property's b,
-	// arrays walked through), formatted into its path; "holds" is its blank main asset ("Type Component..."),
+	// arrays walked through) and each of its "names" (names that the client itself asks for), formatted into
+	// its path; "holds" is its blank main asset ("Type Component..."),
 	// or a pack's entries by name (below the pack's path, or a full path), each a blank or "=resources/path".
 	public string AssetList(string path)
 	{
@@ -70,7 +71,8 @@ public class Store
 		foreach (var n in Seed["asset_list"]["scenes"].AsArray().Concat(more["scenes"].AsArray()))
 			files["Assets/Scenes/" + n + ".unity"] = new AssetFile("scene", "Assets/Scenes/" + n + ".unity", "scene", (string)n, null);
 		foreach (var b in more["bundles"].AsArray()) {
-			var values = b["each"]?.AsArray().SelectMany(e => Select(Seed, ((string)e).Split('.'))).Distinct() ?? new object[] { null };
+			var values = (b["each"]?.AsArray().SelectMany(e => Select(Seed, ((string)e).Split('.'))) ?? new object[0])
+				.Concat(b["names"]?.AsArray().Select(n => (object)(string)n) ?? new object[0]).Distinct().DefaultIfEmpty(null);
 			foreach (var value in values) {
 				string file = string.Format(System.Globalization.CultureInfo.InvariantCulture, (string)b["path"], value);
 				var pack = b["holds"] as JsonObject;
