@@ -149,35 +149,83 @@ public class InheritTests
 	public InheritTests(Booted game) { this.game = game; }
 
 	[Fact]
-	public void Hand_over_shows_the_transfer_id_and_registers_the_password()
+	public void Hand_over_refuses_a_short_and_an_unmatched_password_then_registers_the_matched_one()
 	{
 		JsonObject account = MenuScene.Account(game);
 		InheritingDataMain main = MenuScene.Place<InheritingDataMain>(3, m => {
-			foreach (string area in new[] { "first_password_area_", "second_password_area_" })
-				((Component)MenuScene.Get(MenuScene.Get(m.inheriting_top, area), "password_area_")).gameObject.AddComponent<tk2dSprite>();
-			((Component)MenuScene.Get(m.inheriting_top, "decision_button_")).gameObject.AddComponent<tk2dSprite>();
+			// The scene's parts: the areas and the decision button send their taps to the screen, the
+			// popups' texts, and the screen's machine.
+			foreach (var (area, tap) in new[] { ("first_password_area_", "_firstInput"), ("second_password_area_", "_secondInput") }) {
+				tk2dUIItem item = (tk2dUIItem)MenuScene.Get(MenuScene.Get(m.inheriting_top, area), "password_area_");
+				item.gameObject.AddComponent<tk2dSprite>();
+				item.sendMessageTarget = m.gameObject;
+				item.SendMessageOnClickMethodName = tap;
+			}
+			tk2dUIItem decision = (tk2dUIItem)MenuScene.Get(m.inheriting_top, "decision_button_");
+			decision.gameObject.AddComponent<tk2dSprite>();
+			decision.sendMessageTarget = m.gameObject;
+			decision.SendMessageOnClickMethodName = "_PasswordSetConnect";
+			var texts = (System.Collections.Generic.List<InheritingDataMain.PopupData>)MenuScene.Get(m, "popup_comment_list_");
+			foreach (PopupState state in new[] { PopupState.MismatchCount, PopupState.NoMatchError, PopupState.Complete })
+				texts.Add(new InheritingDataMain.PopupData { state = state, title = state + " title", message = "Set." });
 			m.keyboard.enabled = false;
+			Fsm fsm = new Fsm("InheritingData");
+			fsm.AddState("Start", new InheritingDataStartState()).AddTransition("FINISHED", "Get");
+			fsm.AddState("Get", new InheritingDataGetConnectState()).AddTransition("FINISHED", "Top");
+			fsm.AddState("Top", new InheritingDataTopState()).AddTransition("PushArea", "Input").AddTransition("PopUp", "Popup").AddTransition("Send", "Decision");
+			fsm.AddState("Input", new InheritingDataInputState()).AddTransition("FINISHED", "Top");
+			fsm.AddState("Popup", new InheritingDataPopupState()).AddTransition("Cancel", "Top").AddTransition("FINISHED", "Done");
+			fsm.AddState("Decision", new InheritingDataDecisionConnectState()).AddTransition("FINISHED", "End");
+			fsm.AddState("End", new InheritingDataConnectionEndState()).AddTransition("FINISHED", "Popup");
+			fsm.AddState("Done");
+			m.gameObject.AddComponent<PlayMakerFSM>().SetFsm(fsm);
 		});
+		InheritingDataTop top = main.inheriting_top;
+		Func<string> state = () => main.main_fsm.ActiveStateName;
+		Action<InheritingPasswordArea, string> type = (area, password) => {
+			((tk2dUIItem)MenuScene.Get(area, "password_area_")).SimulateClick();
+			Assert.Equal("Input", state());
+			TouchScreenKeyboard.Type(password);
+			Assert.True(GameHost.RunFor(() => state() != "Input", 5));
+		};
+		Action<PopupState> shown = popup => {
+			Assert.Equal("Popup", state());
+			Assert.Equal(popup, main.display_popup_state);
+			Assert.Contains(popup + " title", GameHost.PopupText());
+			GameHost.WaitForPopup(5)[0].SimulateClick();
+			Assert.True(GameHost.RunFor(() => state() != "Popup", 5));
+		};
 		try {
-			Assert.Equal("Done", game.Run(new InheritingDataGetConnectState()));
-			Assert.Equal((string)account["user"]["transfer_id"], main.inheriting_top.take_over_id_text);
+			Assert.True(GameHost.RunFor(() => state() == "Top", 10));
+			Assert.Equal((string)account["user"]["transfer_id"], top.take_over_id_text);
 			Assert.False(main.password_configured_flg);
 
-			// The top state keeps the password once both entries match.
-			main.inheriting_top.password_data.password = "secret12";
-			Assert.Equal("Done", game.Run(new InheritingDataDecisionConnectState()));
+			// Fewer than 6 characters, then a repeat that does not match: each shows its popup and the
+			// screen goes back to the top.
+			type(top.first_password_area, "abc");
+			shown(PopupState.MismatchCount);
+			type(top.first_password_area, "secret12");
+			Assert.Equal("Top", state());
+			type(top.second_password_area, "secret13");
+			shown(PopupState.NoMatchError);
+			Assert.Equal("Top", state());
+			Assert.Null(top.password_data.password);
+
+			// The matched repeat is kept and sent; the popup and the top show its limit as a date of the
+			// device's time zone.
+			type(top.second_password_area, "secret12");
+			Assert.Equal("secret12", top.password_data.password);
+			((tk2dUIItem)MenuScene.Get(top, "decision_button_")).SimulateClick();
+			Assert.True(GameHost.RunFor(() => state() == "Popup", 10));
 			Assert.Equal(ellania.Utility.md5("secret12"), (string)account["password"]);
-			Assert.True((long)account["transfer_limit"] > DateTimeOffset.UtcNow.ToUnixTimeSeconds());
-			Assert.Equal(PopupState.Complete, main.display_popup_state);
-
-			main.password_configured_flg = false;
-			Assert.Equal("Done", game.Run(new InheritingDataGetConnectState()));
-			Assert.True(main.password_configured_flg);
-
-			// The popup and the top show the limit as a date of the device's time zone.
 			string limit = DateTimeOffset.FromUnixTimeSeconds((long)account["transfer_limit"]).LocalDateTime.ToString("yyyy年MM月dd日HH:mm");
 			Assert.Equal(limit, main.password_limit_time_text);
-			Assert.Contains(limit, ((TextMesh)MenuScene.Get(main.inheriting_top, "password_limit_text_")).text);
+			shown(PopupState.Complete);
+			Assert.Equal("Done", state());
+			Assert.True(main.password_configured_flg);
+
+			Assert.Equal("Done", game.Run(new InheritingDataGetConnectState()));
+			Assert.Contains(limit, ((TextMesh)MenuScene.Get(top, "password_limit_text_")).text);
 		} finally {
 			account["password"] = "";
 			MenuScene.Remove(main);
