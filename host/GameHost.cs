@@ -66,9 +66,7 @@ public static class GameHost
 		Set(game_system, "loading_", Fill(loading_anime, 2));
 		Set(game_system, "touch_", Fill(touch.AddComponent<TouchEffect>(), 2));
 		Set(game_system, "client_comm_", Fill(comm.AddComponent<ClientComm>(), 2));
-		// The popup starts hidden: Open shows it, Close hides it once its window has scaled down.
 		Set(game_system, "popup_window_", Fill(popup.AddComponent<PopupWindow>(), 3));
-		popup.SetActive(false);
 		Resources.Register("Prefabs/GameSystem", system);
 
 		GameData game_data = ScriptableObject.CreateInstance<GameData>();
@@ -132,9 +130,15 @@ public static class GameHost
 	public static tk2dButton[] PopupButtons()
 	{
 		PopupWindow popup = GameSystem.instance.popup_window;
-		ScaleAnimation scale = popup.GetComponentInChildren<ScaleAnimation>();
-		if (!popup.gameObject.activeSelf || !scale.isEnd() || scale.transform.localScale.x == 0f) return new tk2dButton[0];
+		if (!Shown(popup)) return new tk2dButton[0];
 		return popup.button_list_.FindAll(b => b.gameObject.activeSelf).ToArray();
+	}
+
+	/// <summary>Whether the popup is shown and its window has scaled up (not opening, closing or hidden).</summary>
+	public static bool Shown(PopupWindow popup)
+	{
+		ScaleAnimation scale = popup.GetComponentInChildren<ScaleAnimation>();
+		return popup.gameObject.activeSelf && scale.isEnd() && scale.transform.localScale.x != 0f;
 	}
 
 	/// <summary>Runs frames until the popup waits for a press, and one more, in which the popup itself sees
@@ -187,7 +191,8 @@ public static class GameHost
 	}
 
 	// The popup prefab's parts: its window (a sliced sprite that Open scales up and Close down), two
-	// buttons, hidden until Open shows and places those it uses, and its sound.
+	// buttons, hidden until Open shows and places those it uses, and its sound. The popup starts
+	// hidden: Open shows it, Close hides it once its window has scaled down.
 	static void Popup(PopupWindow popup)
 	{
 		var window = Fading<tk2dSlicedSprite, ScaleAnimation>(popup.gameObject, "window");
@@ -201,6 +206,7 @@ public static class GameHost
 			button.SetActive(false);
 		}
 		Set(popup.popup_window_common_setting, "se_list_", new[] { AudioClip.Create("select", 1, 1, 44100, false) });
+		popup.gameObject.SetActive(false);
 	}
 
 	// A sprite (blank art) with an animation that stops at its end, as the prefab's fading parts are.
