@@ -239,6 +239,7 @@ public class IapTests
 
 			// Now the server opens the purchase, but the store stand-in answers unpaid: nothing is
 			// completed and nothing credited.
+			Assert.NotEmpty(GameHost.WaitForPopup(10));
 			popup.button_list_[0].SimulateClick();
 			list.pushItem(product);
 			Assert.True(GameHost.RunFor(() => acc["purchase"] != null, 10));
@@ -251,6 +252,7 @@ public class IapTests
 			Assert.True(GameHost.RunFor(() => acc["purchase"] == null, 10));
 			GameHost.RunFor(() => false, 0.2);
 			Assert.Equal(cp, EventScene.Int(acc["user"]["cp_num"]));
+			Assert.NotEmpty(GameHost.WaitForPopup(10));
 			popup.button_list_[0].SimulateClick();
 
 			// Back closes the list; IapState stores the unchanged cp and finishes.
