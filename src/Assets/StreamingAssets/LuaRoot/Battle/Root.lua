@@ -26,12 +26,15 @@ function Battle.CalculateDamage(agent, target, rate)
 	return math.max(1, math.floor(damage))
 end
 
--- One hit from agent on target.
+-- One hit from agent on target. The target is locked by the agent while the hit lands, and a
+-- target left at 0 HP is knocked out when the agent unlocks it (Character.UnlockCheck).
 function Battle.Hit(agent, target, rate)
+	target:Lock(agent)
 	agent:OnStartAttack(target)
 	target:Damage(Battle.CalculateDamage(agent, target, rate), agent, Battle.DamageStyle.kDamage, false)
 	target:OnDamage(agent)
 	agent:OnAttack(target)
+	target:Unlock(agent)
 end
 
 -- Actions a character's own attack.lua or skill.lua does not replace (Character.InitializeActionTable).
