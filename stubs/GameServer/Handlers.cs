@@ -365,7 +365,8 @@ public static class Handlers
 				("card_before", cardsBefore), ("card_after", Arr(members)), ("mission_reward", missionReward), ("drop_card_list", new JsonArray()),
 				("drop_battlepiece_list", new JsonArray()), ("drop_prize_list", drops), ("clear_reward", clearReward), ("is_appear_raid_boss", 0),
 				("open_character_quest_list", new JsonArray()), ("result_event", new JsonArray()), ("quest_character_id", C(c.S.M("quests").AsArray().First(q => (int)q["quest_id"] == qid)["character_id"])),
-				("open_ability_id", 0), ("is_present", c.A["presents"].AsArray().Count > 0 ? 1 : 0));
+				// is_present: prizes over the limits sent to the present box; every prize goes to the account here.
+				("open_ability_id", 0), ("is_present", 0));
 		},
 
 		// --- cards, parties ---
