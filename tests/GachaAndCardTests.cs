@@ -266,10 +266,6 @@ public class SellTests
 		var info = main.sell_list_holder.sell_infomation;
 		var button = (tk2dSprite)info.GetType().GetField("sell_button_sprite_", kFields).GetValue(info);
 		button.gameObject.AddComponent<BoxCollider2D>();
-		// The "sold" popup's OK button.
-		GameObject ok = new GameObject("ok");
-		ok.transform.parent = main.sell_sold_window.transform;
-		main.sell_sold_window.button_list_.Add(ok.AddComponent<tk2dButton>());
 		return main;
 	}
 
