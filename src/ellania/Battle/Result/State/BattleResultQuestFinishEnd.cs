@@ -10,14 +10,14 @@ namespace ellania.Battle.Result.State
   [ActionCategory("BattleResultQuestFinish")]
   public class BattleResultQuestFinishEnd : FsmStateAction
   {
-    BattleResultBase result_quest_finish_;
+    public BattleResultBase result_quest_finish_;
 
     /// <summary>
     /// 入場
     /// </summary>
     public override void OnEnter()
     {
-      // This state reads the field without assigning it here.
+      // The quest panel is the state's parameter, which the graph sets.
       this.result_quest_finish_.Reset();
 
       // Deactivating hides the quest panel after Reset.

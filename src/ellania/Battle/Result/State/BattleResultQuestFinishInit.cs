@@ -10,7 +10,7 @@ namespace ellania.Battle.Result.State
   [ActionCategory("BattleResultQuestFinish")]
   public class BattleResultQuestFinishInit : FsmStateAction
   {
-    BattleQuestFinishResult result_quest_finish_;
+    public BattleQuestFinishResult result_quest_finish_;
 
     /// <summary>
     /// 入場

@@ -9,7 +9,7 @@ namespace ellania.Battle.State.Result
   [ActionCategory("BattleResultQuestFinish")]
   public class BattleResultQuestFinishSlideOut : FsmStateAction
   {
-    BattleResultBase result_quest_finish_;
+    public BattleResultBase result_quest_finish_;
 
     /// <summary>
     /// 入場

@@ -9,7 +9,7 @@ namespace ellania.Battle.State.Result
   [ActionCategory("BattleResultQuestFinish")]
   public class BattleResultQuestFinishWait : FsmStateAction
   {
-    BattleQuestFinishResult result_quest_finish_;
+    public BattleQuestFinishResult result_quest_finish_;
 
     /// <summary>
     /// 入場
