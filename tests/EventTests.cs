@@ -57,13 +57,12 @@ static class EventScene
 	}
 
 	static tk2dSpriteCollectionData atlas_;
-	static readonly FieldInfo collection_ = typeof(tk2dBaseSprite).GetField("collection", BindingFlags.Instance | BindingFlags.NonPublic);
 
 	/// <summary>A blank atlas for a sprite that has none.</summary>
 	public static void Atlas(tk2dBaseSprite sprite)
 	{
 		if (atlas_ == null) atlas_ = Resources.NewPrefab("Atlas").AddComponent<tk2dSpriteCollectionData>();
-		if (collection_.GetValue(sprite) == null) collection_.SetValue(sprite, atlas_);
+		if (sprite.Collection == null) sprite.Collection = atlas_;
 	}
 
 	/// <summary>The title's base data state (J3, on its TitleMain) once: the master data the
