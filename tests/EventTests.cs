@@ -273,13 +273,15 @@ public class RaidTests
 	public RaidTests(Booted game) { this.game = game; }
 
 	[Fact]
-	public void Raid_lists_the_bosses_sets_the_limit_and_enters_a_battle_for_bp()
+	public void Raid_lists_the_bosses_sets_the_limit_enters_a_battle_for_bp_and_the_win_gets_the_reward()
 	{
 		EventScene.UserData();
-		var raid = EventScene.Place<ellania.RaidBoss.RaidBossMain>();
+		using IDisposable kept = TitleScene.KeepScene();
+		var raid = Place();
+		JsonObject acc = EventScene.Account(game), before = (JsonObject)acc.DeepClone();
+		JsonNode boss = game.Server.State.M("raid")["bosses"][0], boss_before = boss.DeepClone();
 		PlayMakerFSM machine = null;
 		try {
-			JsonObject acc = EventScene.Account(game);
 			List(raid);
 			Assert.Equal(7001, raid.getRaidBossDataList().Single().raid_boss_id);
 			Assert.Equal(new[] { 1, 3, 5 }, raid.raid_event_data.event_info.limit_list);
@@ -300,11 +302,85 @@ public class RaidTests
 			Assert.Equal(bp - 1, EventScene.Int(acc["user"]["time_recover"][1]["val"]));
 			Assert.NotNull(GameSystem.instance.game_data.battle_infomation_);
 			EventScene.SceneChangeDone();
+			UnityEngine.Object.Destroy(machine.gameObject);
+
+			// The battle is won: its result state sends RaidResult (the boss's whole HP as damage), and
+			// its end asks for the raid screen again with the defeated boss.
+			var battle = Stage.Place<ellania.Battle.BattleScene>("Battle", 0, s => {
+				Stage.Parts(s, "player_party_", "enemy_party_", "battle_result_");
+				// The scene's rule: a raid, as the battle's Initialize takes it from the entry's flag.
+				var rule = ellania.Battle.RuleData.New();
+				rule.raid_ = GameSystem.instance.game_data.raid_battle_flag_;
+				GameHost.Set(s, "rule_data_", rule);
+			});
+			battle.win = true;
+			machine = EventScene.Start(new ellania.Battle.QuestResultConnection(), new ellania.Battle.State.EndState());
+			Assert.True(GameHost.RunFor(() => GameSystem.scene_manager.current_scene.name_ == "RaidBoss", 10));
+			EventScene.SceneChangeDone();
+			UnityEngine.Object.Destroy(machine.gameObject);
+			Stage.Remove(battle);
+			Assert.Equal(0, EventScene.Int(boss["raid_boss_hp"]));
+
+			// The reward states: RaidGetReward, then the result popup, which shows the reward and waits
+			// for its OK, then the defeat reward notice (none: the boss is another user's).
+			machine = EventScene.Start(new ellania.RaidBoss.RaidRewardCheckState(), new ellania.RaidBoss.RaidRewardConnectionState(),
+				new ellania.RaidBoss.RaidResultPopUpState(), new ellania.RaidBoss.RaidPresntInState());
+			machine.Fsm.GetState("S0").AddTransition("Reward", "S1");
+			tk2dButton ok = raid.popup_window.button_data_list_[0].button_;
+			Assert.True(GameHost.RunFor(() => ok.gameObject.activeSelf && raid.popup_window.is_end, 10));
+			EngineLoop.Tick();
+			int coin = EventScene.Int(game.Server.State.M("raid")["entry_coin"]), points = EventScene.Int(before["event_point"]) + coin;
+			Assert.Contains(acc["raid_rewarded"].AsArray(), id => (long)id == 7001);
+			Assert.Equal(points, EventScene.Int(acc["event_point"]));
+			Assert.Equal(points, raid.raid_reward_data.total_coin_event_num);
+			Assert.Equal("×" + points, BattleStage.Text(raid, "total_reward_num_"));
+			Assert.Equal("×<color=#e5db00>" + coin + "</color>", BattleStage.Text(raid, "participation_reward_num_"));
+			Assert.Equal((string)acc["user"]["name"] + " <color=#f19147>" + boss_before["raid_boss_hp"] + "</color>ダメージ", raid.participant_list[1].text);
+			Assert.Equal("S2", machine.ActiveStateName);
+			ok.SimulateClick();
+			Assert.True(GameHost.RunFor(() => machine.ActiveStateName == "Done", 10));
+			// The reward is not checked again: the scene's parameter is cleared.
+			Assert.Null(GameSystem.scene_manager.getParameter());
 		} finally {
 			if (machine != null) UnityEngine.Object.Destroy(machine.gameObject);
 			acc_cleanup();
+			foreach (string key in new[] { "cards", "raid_rewarded", "event_point", "raid_defeat_count" }) acc[key] = before[key].DeepClone();
+			acc["user"]["gold_num"] = before["user"]["gold_num"].DeepClone();
+			foreach (string key in new[] { "raid_boss_hp", "helper_list" }) boss[key] = boss_before[key].DeepClone();
 			EventScene.Remove(raid);
 		}
+	}
+
+	/// <summary>The raid screen as its scene holds it: beside the placeholders, the result's four
+	/// participant rows, the popup's buttons (one per ButtonType, in its order, hidden until it opens),
+	/// their places in each window type, and the popup's scale animation, which stops at its end.</summary>
+	static ellania.RaidBoss.RaidBossMain Place()
+	{
+		var raid = EventScene.Place<ellania.RaidBoss.RaidBossMain>();
+		for (int i = 0; i < 4; i++) raid.participant_list.Add(Part<TextMesh>(raid, "participant" + i));
+		ellania.RaidBoss.RaidPopUpWindow popup = raid.popup_window;
+		popup.button_data_list_ = new System.Collections.Generic.List<ellania.RaidBoss.RaidPopUpWindow.PopupButtonDataList>();
+		foreach (var type in Enum.GetValues<ellania.RaidBoss.RaidPopUpWindow.ButtonType>()) {
+			tk2dButton button = Part<tk2dButton>(popup, type.ToString());
+			popup.button_data_list_.Add(new ellania.RaidBoss.RaidPopUpWindow.PopupButtonDataList { button_ = button, sprite_ = button.gameObject.AddComponent<tk2dSprite>() });
+			button.gameObject.SetActive(false);
+		}
+		var places = new System.Collections.Generic.List<ellania.RaidBoss.PopUpButtonPosition>();
+		foreach (var type in Enum.GetValues<ellania.RaidBoss.RaidPopUpWindow.PopUpWindowType>()) {
+			places.Add(Part<ellania.RaidBoss.PopUpButtonPosition>(popup, type.ToString()));
+			places[places.Count - 1].button_position_list.AddRange(new[] { Vector3.zero, Vector3.zero });
+		}
+		GameHost.Set(popup, "popup_button_position_list_", places);
+		GameHost.Set(Stage.Get(popup, "scale_animation_"), "auto_stop_", true);
+		popup.window_object.AddComponent<tk2dSlicedSprite>(); // #21
+		return raid;
+	}
+
+	static T Part<T>(Component parent, string name) where T : Component
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child.AddComponent<T>();
 	}
 
 	/// <summary>RaidList through RaidQuestConnectionState: the boss list, then the event banner's load.</summary>
