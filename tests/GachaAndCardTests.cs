@@ -300,11 +300,12 @@ public class SellTests
 	}
 
 	[Fact]
-	public void Sell_lists_the_battle_pieces_and_sells_one()
+	public void Sell_lists_the_battle_pieces_sells_one_and_the_sold_popup_closes_on_OK()
 	{
 		// The battle piece master data the title loads before this screen opens.
 		Assert.Equal("Done", game.Run(new ellania.Title.GetBaseDataBattlepieceConnection()));
 		var main = Place();
+		PlayMakerFSM machine = null;
 		try {
 			long piece = Scene.Give(game, 1, 8);
 			Assert.Equal("Done", game.Run(new ellania.Sell.SellPieceConnectState()));
@@ -314,13 +315,21 @@ public class SellTests
 			int gold;
 			lock (game.Server.State) gold = (int)Scene.Account(game)["user"]["gold_num"];
 			main.sell_battlepiece_list.Add(new BattlePieceCustomData { base_ = listed });
-			UserTap user = main.gameObject.AddComponent<UserTap>();
-			user.ready = () => GameSystem.instance.game_data.user_data.gold_num == gold + 50;
-			user.tap = () => main.android_back_key.manualEventStart();
-			Assert.Equal("Done", game.Run(new ellania.Sell.SellBattlePieceState()));
+			machine = EventScene.Start(new ellania.Sell.SellBattlePieceState());
+			// The "sold" popup shows the gold the sale gave and waits for its OK.
+			ellania.Sell.SellSoldPopupWindow sold = main.sell_sold_window;
+			Assert.True(GameHost.RunFor(() => GameHost.Shown(sold) && sold.button_list_[0].gameObject.activeSelf, 10));
+			EngineLoop.Tick();
 			lock (game.Server.State) Assert.DoesNotContain(Scene.Account(game)["battlepieces"].AsArray(), p => (long)p["battlepiece_id"] == piece);
 			Assert.Equal(gold + 50, GameSystem.instance.game_data.user_data.gold_num);
-		} finally { Scene.Remove(main); }
+			Assert.Equal("50", BattleStage.Text(sold, "gren_num_"));
+			Assert.Equal("S0", machine.ActiveStateName);
+			sold.button_list_[0].SimulateClick();
+			Assert.True(GameHost.RunFor(() => machine.ActiveStateName == "Done" && !sold.gameObject.activeSelf, 10));
+		} finally {
+			if (machine != null) UnityEngine.Object.Destroy(machine.gameObject);
+			Scene.Remove(main);
+		}
 	}
 }
 
