@@ -71,7 +71,7 @@ public static class Handlers
 			("position_idx", pos), ("size_x", 1), ("size_y", 1), ("drop_type", new JsonArray()), ("gold", 0), ("boss", 0));
 	}
 	static JsonArray Fighters(Call c, JsonObject acc, JsonNode party) => new JsonArray(party["member"].AsArray().Select((m, i) => (m, i))
-		.Where(x => (long)x.m != 0).Select(x => (JsonNode)Fighter(c, acc["cards"].AsArray().First(k => (long)k["card_id"] == (long)x.m), x.i)).ToArray());
+		.Where(x => (long)x.m > 0).Select(x => (JsonNode)Fighter(c, acc["cards"].AsArray().First(k => (long)k["card_id"] == (long)x.m), x.i)).ToArray());
 	static JsonNode Party(Call c, long pt) => pt >= 0 && pt < c.A["parties"].AsArray().Count ? c.A["parties"][(int)pt] : throw new Fail(1, "unknown party " + pt);
 
 	static JsonArray Quests(Call c, int areaId)
@@ -231,7 +231,7 @@ public static class Handlers
 			var t = c.S.M("tournament");
 			return R(("user_data", C(c.U)), ("present_num", c.A["presents"].AsArray().Count), ("area", C(c.S.M("areas"))),
 				("login_bonus", C(h["login_bonus"])), ("help_bonus", C(h["help_bonus"])),
-				("party", new JsonArray(c.Main["member"].AsArray().Select((m, i) => (m, i)).Where(x => (long)x.m != 0).OrderBy(x => x.i != (int)c.Main["leader_index"])
+				("party", new JsonArray(c.Main["member"].AsArray().Select((m, i) => (m, i)).Where(x => (long)x.m > 0).OrderBy(x => x.i != (int)c.Main["leader_index"])
 					.Select(x => (JsonNode)(int)c.Card((long)x.m)["base_id"]).ToArray())),
 				("next_map_area_id", C(c.A["next_map_area_id"])), ("last_clear_episode", C(c.A["last_clear_episode"])),
 				("slot_lot_all_ticket", C(c.A["slot_lot_all_ticket"])), ("slot_lot_single_ticket", C(c.A["slot_lot_single_ticket"])),
@@ -326,7 +326,7 @@ public static class Handlers
 			if (damage > ((int?)c.A["boss_scores"][sk] ?? 0)) c.A["boss_scores"][sk] = damage;
 			var rule = Rule(c, qid);
 			var before = C(c.U);
-			var members = b["party"]["member"].AsArray().Where(m => (long)m != 0).Select(m => c.Card((long)m)).ToList();
+			var members = b["party"]["member"].AsArray().Where(m => (long)m > 0).Select(m => c.Card((long)m)).ToList();
 			var cardsBefore = Arr(members);
 			var drops = new JsonArray();
 			var missionReward = new JsonArray();
@@ -466,6 +466,7 @@ public static class Handlers
 		},
 		["PartyList"] = c => R(("cost_max", C(c.U["cost_max"])), ("main_party", C(c.A["main_party"])), ("party_list", C(c.A["parties"])),
 			("card_list", C(c.Cards)), ("is_tutorial", (int)c.A["tutorial_step"] < 5 ? 1 : 0)),
+		// A party member is a card id, -1 for an empty slot or 0 for the helper's slot.
 		["PartySet"] = c => {
 			int main = c.Int("main_party");
 			var parties = new JsonArray();
@@ -473,11 +474,12 @@ public static class Handlers
 				var member = new JsonArray();
 				for (int i = 0; i < 6; i++) {
 					long id = c.Long("party" + p + "_" + i);
-					if (id != 0) c.Card(id);
+					if (id > 0) c.Card(id);
+					else if (id < -1) throw new Fail(1, "unknown card " + id);
 					member.Add(id);
 				}
 				int leader = c.Int("party" + p + "_leader");
-				if (leader < 0 || leader > 5 || (p == main && (long)member[leader] == 0)) throw new Fail(1, "bad leader in party " + p);
+				if (leader < 0 || leader > 5 || (p == main && (long)member[leader] <= 0)) throw new Fail(1, "bad leader in party " + p);
 				parties.Add(R(("member", member), ("leader_index", leader)));
 			}
 			if (main < 0 || main > 4) throw new Fail(1, "bad main_party");
@@ -711,7 +713,7 @@ public static class Handlers
 			int dmg = Math.Max(0, c.Int("damage"));
 			c.Int("result");
 			var before = C(c.U);
-			var members = b["party"]["member"].AsArray().Where(m => (long)m != 0).Select(m => c.Card((long)m)).ToList();
+			var members = b["party"]["member"].AsArray().Where(m => (long)m > 0).Select(m => c.Card((long)m)).ToList();
 			var cardsBefore = Arr(members);
 			boss["raid_boss_hp"] = Math.Max(0, (int)boss["raid_boss_hp"] - dmg);
 			var helpers = boss["helper_list"].AsArray();
@@ -760,7 +762,7 @@ public static class Handlers
 		},
 
 		// --- PvP ---
-		["PvpMenu"] = c => R(("card_data", Arr(c.Main["member"].AsArray().Where(m => (long)m != 0).Select(m => c.Card((long)m)))), ("party_data", C(c.Main)),
+		["PvpMenu"] = c => R(("card_data", Arr(c.Main["member"].AsArray().Where(m => (long)m > 0).Select(m => c.Card((long)m)))), ("party_data", C(c.Main)),
 			("rule_url", ((string)c.S.M("pvp")["rule_url"]).Replace("{host}", c.Host)), ("pvp_data", C(c.A["pvp"])), ("medal_num", C(c.A["medal_num"])), ("mission", C(c.S.M("pvp")["mission"]))),
 		["PvpFindBattleRival"] = c => {
 			var others = Others(c).ToList();

@@ -113,10 +113,10 @@ public class Store
 		foreach (var b in a["start_cards"].AsArray()) cards.Add(NewCard((int)b, 0));
 		a["cards"] = cards;
 		a.Remove("start_cards");
-		var member = new JsonArray();
-		foreach (var c in cards.Take(3)) member.Add((long)c["card_id"]);
-		while (member.Count < 6) member.Add(0L);
-		a["parties"][0]["member"] = member;
+		// The first cards fill the main party; its other slots stay as the seed gives them (-1 empty, 0 the helper's).
+		var member = a["parties"][0]["member"].AsArray();
+		int i = 0;
+		foreach (var c in cards.Take(3)) member[i++] = (long)c["card_id"];
 		Accounts[accountId] = a;
 		return a;
 	}
