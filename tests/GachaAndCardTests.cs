@@ -371,18 +371,11 @@ public class CharacterInfoTests
 		GameHost.Set(row, "free_slot_", new[] { Child<Transform>(row, "slot0").gameObject, Child<Transform>(row, "slot1").gameObject });
 	}
 
-	[Fact]
-	public void Character_info_sets_an_ability_card_into_a_free_slot_and_the_server_stores_it()
+	/// <summary>The character info screen of a card as its scene holds it: its machine (start, main, ability
+	/// window) and the ability list's (start, open, main, the equip and snatch popups, the slot set).</summary>
+	static (ellania.CharacterInfo.CharacterInfoMain, PlayMakerFSM) Screen(long card)
 	{
-		EventScene.MasterData(game);
-		Assert.Equal("Done", game.Run(new ellania.Title.GetBaseDataAbilityConnection()));
-		long chara = Scene.Give(game, 1001), rune = Scene.Give(game, 2001, 7);
-		Assert.Equal("Done", game.Run(new ellania.State.CardListConnection()));
-		object param = GameSystem.scene_manager.getParameter();
-		GameSystem.scene_manager.setParamater(new ellania.CharacterInfo.CharacterInfoData { temp_card_data = GameSystem.instance.game_data.getCard(chara) });
-
-		// The screen as its scene holds it: its machine (start, main, ability window) and the ability
-		// list's (start, open, main, the equip popup, the slot set).
+		GameSystem.scene_manager.setParamater(new ellania.CharacterInfo.CharacterInfoData { temp_card_data = GameSystem.instance.game_data.getCard(card) });
 		GameObject obj = new GameObject("CharacterInfo");
 		obj.SetActive(false);
 		PlayMakerFSM screen = Machine(obj, new FsmStateAction[] { new ellania.CharacterInfo.CharacterInfoLoadCardState(),
@@ -405,30 +398,71 @@ public class CharacterInfoTests
 		PlayMakerFSM list = Machine(holder.gameObject, new FsmStateAction[] { new ellania.CharacterInfo.CharacterInfoAbilityCardStartState(),
 			new ellania.CharacterInfo.CharacterInfoAbilityCardOpenState(), new ellania.CharacterInfo.CharacterInfoAbilityCardMainState(),
 			new ellania.CharacterInfo.CharacterInfoAbilityCardYesNoPopupState { popup_type_ = ellania.CharacterInfo.AbilityCardPopup.Type.Equip },
-			new ellania.CharacterInfo.CharacterInfoAbilitySlotSetConnection() },
-			"0 FINISHED 1", "1 FINISHED 2", "2 Equip 3", "3 Yes 4", "3 No 2", "4 FINISHED 2");
-		GameHost.Set(holder.popup, "message_", new[] { " is set.", "", "" });
+			new ellania.CharacterInfo.CharacterInfoAbilitySlotSetConnection(),
+			new ellania.CharacterInfo.CharacterInfoAbilityCardYesNoPopupState { popup_type_ = ellania.CharacterInfo.AbilityCardPopup.Type.Snatch } },
+			"0 FINISHED 1", "1 FINISHED 2", "2 Equip 3", "3 Yes 4", "3 No 2", "4 FINISHED 2", "2 Snatch 5", "5 Yes 4", "5 No 2");
+		GameHost.Set(holder.popup, "message_", new[] { " is set.", "", " is taken from its character." });
 		GameHost.Set(GameHost.Fill(main.alpha_controller.gameObject.AddComponent<tk2dSpriteAlphaAnimation>(), 1), "auto_stop_", true);
 		EventScene.FillPrefab(main, 0);
-		PopupWindow popup = GameSystem.instance.popup_window;
 		obj.SetActive(true);
+		Assert.True(GameHost.RunFor(() => screen.ActiveStateName == "S3", 10));
+		return (main, list);
+	}
+
+	/// <summary>The user taps the free slot 0 (once, to open the list), then the card in the list, then Yes;
+	/// the list waits again once the slot holds the card.</summary>
+	static void SetSlot(ellania.CharacterInfo.CharacterInfoMain main, PlayMakerFSM list, long card, bool open = true)
+	{
+		if (open) ((ellania.CharacterInfo.CharacterInfoFreeButton[])Stage.Get(main.free_ability, "free_ability_button_"))[0].SendMessage("_pushFree");
+		var holder = main.ability_list_holder;
+		ellania.CharacterInfo.AbilityCardItem item = null;
+		Assert.True(GameHost.RunFor(() => list.ActiveStateName == "S2"
+			&& (item = holder.GetComponentsInChildren<ellania.CharacterInfo.AbilityCardItem>().SingleOrDefault(i => i.data?.instance_id_ == card)) != null, 10));
+		((tk2dUIItem)Stage.Get(item, "ui_item_")).SimulateClick();
+		Assert.Equal(2, GameHost.WaitForPopup(10).Length);
+		GameSystem.instance.popup_window.button_list_[1].SimulateClick();
+		Assert.True(GameHost.RunFor(() => list.ActiveStateName == "S2" && main.card_data.slot[0].card_id == card, 10));
+	}
+
+	[Fact]
+	public void Character_info_sets_ability_cards_moves_one_from_another_character_and_sets_a_character_card()
+	{
+		EventScene.MasterData(game);
+		Assert.Equal("Done", game.Run(new ellania.Title.GetBaseDataAbilityConnection()));
+		long first = Scene.Give(game, 1001), second = Scene.Give(game, 1001), rune = Scene.Give(game, 2001, 7), bond = Scene.Give(game, 1002);
+		// The Archer's bond is at its limit, so it can give its friendship ability to a slot.
+		lock (game.Server.State) Scene.Account(game)["cards"].AsArray().Last()["friendship_level"] = 5;
+		Assert.Equal("Done", game.Run(new ellania.State.CardListConnection()));
+		object param = GameSystem.scene_manager.getParameter();
+		ellania.CharacterInfo.CharacterInfoMain main = null;
 		try {
-			Assert.True(GameHost.RunFor(() => screen.ActiveStateName == "S3", 10));
-			// The user taps the free slot 0, then the rune in the list, then Yes.
-			((ellania.CharacterInfo.CharacterInfoFreeButton[])Stage.Get(main.free_ability, "free_ability_button_"))[0].SendMessage("_pushFree");
-			Assert.True(GameHost.RunFor(() => list.ActiveStateName == "S2", 10));
-			var item = holder.GetComponentsInChildren<ellania.CharacterInfo.AbilityCardItem>().Single(i => i.data?.instance_id_ == rune);
-			((tk2dUIItem)Stage.Get(item, "ui_item_")).SimulateClick();
-			Assert.Equal(2, GameHost.WaitForPopup(10).Length);
-			popup.button_list_[1].SimulateClick();
-			Assert.True(GameHost.RunFor(() => list.ActiveStateName == "S2" && main.card_data.slot[0].card_id == rune, 10));
-			JsonNode stored = Scene.ServerCard(game, chara)["slot"][0];
-			Assert.Equal(rune, (long)stored["card_id"]);
-			Assert.Equal(2001, (int)stored["ability"]["ability_id"]);
-		} finally {
-			popup.Close();
-			GameSystem.scene_manager.setParamater(param);
+			// The rune into the first card's slot: stored, and the card's opened abilities stay as they were.
+			(main, var list) = Screen(first);
+			SetSlot(main, list, rune);
+			JsonNode stored = Scene.ServerCard(game, first);
+			Assert.Equal(rune, (long)stored["slot"][0]["card_id"]);
+			Assert.Equal(2001, (int)stored["slot"][0]["ability"]["ability_id"]);
+			Assert.Equal(0, (int)stored["open_ability_num"]);
+			GameSystem.instance.popup_window.Close();
 			Scene.Remove(main);
+
+			// The same rune into the second card's slot (it is taken from the first), then in Character mode
+			// the Archer in its place.
+			(main, list) = Screen(second);
+			SetSlot(main, list, rune);
+			Assert.Equal(rune, (long)Scene.ServerCard(game, second)["slot"][0]["card_id"]);
+			Assert.Equal(0L, (long)Scene.ServerCard(game, first)["slot"][0]["card_id"]);
+			Assert.Equal(0, (int)Scene.ServerCard(game, first)["slot"][0]["ability"]["ability_id"]);
+			Assert.Equal(0L, GameSystem.instance.game_data.getCard(first).slot[0].card_id);
+			main.ability_list_holder.SendMessage("_pushChara");
+			SetSlot(main, list, bond, false);
+			stored = Scene.ServerCard(game, second)["slot"][0];
+			Assert.Equal(bond, (long)stored["card_id"]);
+			Assert.Equal(1, (int)stored["ability"]["ability_id"]);
+		} finally {
+			GameSystem.instance.popup_window.Close();
+			GameSystem.scene_manager.setParamater(param);
+			if (main != null) Scene.Remove(main);
 		}
 	}
 }

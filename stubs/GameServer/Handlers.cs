@@ -433,17 +433,23 @@ public static class Handlers
 			var slot = b["slot"].AsArray().ElementAtOrDefault(c.Int("slot_no")) ?? throw new Fail(1, "unknown slot");
 			if ((int)slot["is_slot_open"] != 1) throw new Fail(1, "slot is closed");
 			long addId = c.Long("add_id");
-			if (addId == 0) {
-				slot["card_id"] = 0L;
-				slot["ability"] = R(("ability_id", 0), ("ability_level", 0));
-			} else {
-				var add = TakeCards(c, new[] { addId }, (long)b["card_id"])[0];
-				if ((int)add["card_type"] == 0) throw new Fail(1, "not an ability card");
-				slot["card_id"] = addId;
-				// The client takes an ability card's base id as its ability id.
-				slot["ability"] = R(("ability_id", C(add["base_id"])), ("ability_level", C(add["level"])));
+			JsonNode ability = R(("ability_id", 0), ("ability_level", 0));
+			if (addId != 0) {
+				var add = c.Card(addId);
+				if (addId == (long)b["card_id"] || ((int)add["card_type"] == 0 && c.InParty(addId))) throw new Fail(1, "card " + addId + " cannot be used");
+				// The client takes an ability card's base id as its ability id, and a character card's
+				// friendship ability at its skill level (the list's Character mode).
+				ability = (int)add["card_type"] == 0
+					? R(("ability_id", C(c.S.CharacterBase((int)add["base_id"])["friendship_ability_id"])), ("ability_level", C(add["skill_lv"])))
+					: R(("ability_id", C(add["base_id"])), ("ability_level", C(add["level"])));
+				// A card moved from another slot leaves it.
+				foreach (var old in c.Cards.SelectMany(k => k["slot"].AsArray()).Where(s => (long)s["card_id"] == addId).ToList()) {
+					old["card_id"] = 0L;
+					old["ability"] = R(("ability_id", 0), ("ability_level", 0));
+				}
 			}
-			b["open_ability_num"] = b["slot"].AsArray().Count(s => (int)s["ability"]["ability_id"] != 0);
+			slot["card_id"] = addId;
+			slot["ability"] = ability;
 			return R(("card_data", C(b)));
 		},
 		["AbilitySlotTypeChange"] = c => {
