@@ -430,8 +430,13 @@ public class CharacterInfoTests
 		EventScene.MasterData(game);
 		Assert.Equal("Done", game.Run(new ellania.Title.GetBaseDataAbilityConnection()));
 		long first = Scene.Give(game, 1001), second = Scene.Give(game, 1001), rune = Scene.Give(game, 2001, 7), bond = Scene.Give(game, 1002);
-		// The Archer's bond is at its limit, so it can give its friendship ability to a slot.
-		lock (game.Server.State) Scene.Account(game)["cards"].AsArray().Last()["friendship_level"] = 5;
+		// The rune is locked (the list offers it all the same); the Archer's bond is at its limit, so it can
+		// give its friendship ability to a slot.
+		lock (game.Server.State) {
+			JsonArray cards = Scene.Account(game)["cards"].AsArray();
+			cards.First(c => (long)c["card_id"] == rune)["is_lock"] = 1;
+			cards.First(c => (long)c["card_id"] == bond)["friendship_level"] = 5;
+		}
 		Assert.Equal("Done", game.Run(new ellania.State.CardListConnection()));
 		object param = GameSystem.scene_manager.getParameter();
 		ellania.CharacterInfo.CharacterInfoMain main = null;
