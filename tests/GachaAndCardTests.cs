@@ -116,8 +116,10 @@ public class GachaTests
 		}
 	}
 
+	/// <summary>The animated direction draws again from the same pack, and its movie part loads a movie that
+	/// its scene's start list names (its machine waits for "Ok").</summary>
 	[Fact]
-	public void Gacha_animated_direction_draws_once_more_from_the_same_pack()
+	public void Gacha_animated_direction_draws_once_more_from_the_same_pack_and_loads_its_movie()
 	{
 		GashaMain main = Scene.Place<GashaMain>(2);
 		Assert.Equal("Done", game.Run(new GashaConnection()));
@@ -126,13 +128,25 @@ public class GachaTests
 		GachaExecResponse first = new GachaExecResponse { card_list = new[] { new GachaPrize { base_id = 1001 } } };
 		object param = GameSystem.scene_manager.getParameter();
 		GameSystem.scene_manager.setParamater(new GashaResultData { gasha_pack_ = pack, gasha_type_ = GashaDef.GashaType.Animation, gasha_exec_response_ = first });
-		AnimGashaDirection direction = Scene.Place<AnimGashaDirection>(1);
+		PlayMakerFSM movie = null;
+		AnimGashaDirection direction = Scene.Place<AnimGashaDirection>(2, d => {
+			GameHost.Fill((Component)Stage.Get(d.animation_gasha, "movie_"), 1);
+			Fsm fsm = new Fsm("AnimationGasha");
+			fsm.AddState("Movie").AddTransition("Ok", "Loaded");
+			fsm.AddState("Loaded");
+			movie = d.animation_gasha.gameObject.AddComponent<PlayMakerFSM>();
+			movie.SetFsm(fsm);
+			foreach (var (list, name) in new[] { ("movies_01_", "gasha_start"), ("movies_02_", "gasha_after_win"), ("movies_03_", "gasha_win") })
+				GameHost.Set(d.animation_gasha, list, new[] { name });
+		});
 		try {
 			lock (game.Server.State) Scene.Account(game)["user"]["cp_num"] = 20;
 			Assert.Equal("Done", game.Run(new GashaDirecExecConnection()));
 			Assert.Equal(2, direction.card_list.Count);
 			Assert.Equal(15, GameSystem.instance.game_data.user_data.cp_num);
 			Assert.NotSame(first, direction.result_data.gasha_exec_response_);
+			direction.animation_gasha.SendMessage("_load_rand_movie", 1);
+			Assert.True(GameHost.RunFor(() => movie.ActiveStateName == "Loaded", 10));
 		} finally {
 			Scene.Remove(direction);
 			GameSystem.scene_manager.setParamater(param);
