@@ -87,6 +87,21 @@ public static class Handlers
 		}
 		return list;
 	}
+	// A quest of the map (the master "quests") or a level of a boss area ("boss").
+	static JsonNode Quest(Call c, long qid) => c.S.M("quests").AsArray().Concat(BossQuests(c.S.M("boss"))).FirstOrDefault(q => (long)q["quest_id"] == qid)
+		?? throw new Fail(1, "unknown quest " + qid);
+	static IEnumerable<JsonNode> BossQuests(JsonNode areas) => areas.AsArray().SelectMany(a => a["boss_list"].AsArray()).SelectMany(b => b["quest_list"].AsArray()).Select(l => l["quest"]);
+	// The boss areas as the account sees them: a level cleared is no longer new.
+	static JsonNode BossAreas(Call c)
+	{
+		var areas = C(c.S.M("boss"));
+		foreach (var q in BossQuests(areas)) {
+			bool clear = c.A["cleared"].AsArray().Any(x => (int)x == (int)q["quest_id"]);
+			q["is_clear"] = clear ? 1 : 0;
+			q["is_new"] = clear ? 0 : 1;
+		}
+		return areas;
+	}
 	static JsonNode Rule(Call c, long qid) => c.S.M("quest_rules")[qid.ToString()] ?? throw new Fail(1, "unknown quest " + qid);
 
 	static JsonObject Battle(Call c, long qid, JsonNode party)
@@ -295,7 +310,7 @@ public static class Handlers
 		},
 		["QuestEntry"] = c => {
 			long qid = c.Long("qid");
-			var quest = Find(c.S.M("quests"), "quest_id", qid, "quest");
+			var quest = Quest(c, qid);
 			var rule = Rule(c, qid);
 			c.Int("type");
 			long fid = c.Long("fid");
@@ -303,7 +318,12 @@ public static class Handlers
 			var party = Party(c, c.Long("pt"));
 			var ap = TimeRecover(c, 1);
 			if ((int)ap["val"] < (int)quest["ap"]) throw new Fail(1, "not enough AP");
+			// A boss quest takes one of the boss tries (TP) too.
+			var tp = TimeRecover(c, 3);
+			bool boss = (int)quest["type"] == 3;
+			if (boss && (int)tp["val"] < 1) throw new Fail(1, "no boss tries left");
 			ap["val"] = (int)ap["val"] - (int)quest["ap"];
+			if (boss) tp["val"] = (int)tp["val"] - 1;
 			c.A["battle"] = R(("kind", "quest"), ("id", qid), ("party", C(party)), ("fid", fid));
 			return R(("battle_information", Battle(c, qid, party)), ("drama", C(c.S.M("dramas")[(string)rule["drama_ids"][0]])), ("cp_num", C(c.U["cp_num"])),
 				("revive_item_num", c.S.ItemCount(c.A, (int)c.S.M("recover")["continue_item"])), ("time_recover", C(c.U["time_recover"])), ("title", C(rule["title"])));
@@ -351,7 +371,7 @@ public static class Handlers
 					GrantAll(c, rule["clear_reward"]);
 					c.A["next_map_area_id"] = C(rule["next_map_area_id"]);
 				}
-				var qm = Find(c.S.M("quests"), "quest_id", qid, "quest")["mission"].AsArray();
+				var qm = Quest(c, qid)["mission"].AsArray();
 				for (int i = 0; i < qm.Count && i < 3; i++)
 					if (missions[i] == 1) { missionReward.Add(R(("mission_id", C(qm[i]["mission_id"])), ("prize", C(qm[i]["prize"])))); c.S.Grant(c.A, (int)qm[i]["prize"]["type"], (int)qm[i]["prize"]["id"], (int)qm[i]["prize"]["num"]); }
 				int step = (int)c.A["tutorial_step"];
@@ -364,7 +384,7 @@ public static class Handlers
 				("next_map_area_id", C(c.A["next_map_area_id"])), ("drama", C(c.S.M("dramas")[(string)rule["drama_ids"][0]])),
 				("card_before", cardsBefore), ("card_after", Arr(members)), ("mission_reward", missionReward), ("drop_card_list", new JsonArray()),
 				("drop_battlepiece_list", new JsonArray()), ("drop_prize_list", drops), ("clear_reward", clearReward), ("is_appear_raid_boss", 0),
-				("open_character_quest_list", new JsonArray()), ("result_event", new JsonArray()), ("quest_character_id", C(c.S.M("quests").AsArray().First(q => (int)q["quest_id"] == qid)["character_id"])),
+				("open_character_quest_list", new JsonArray()), ("result_event", new JsonArray()), ("quest_character_id", C(Quest(c, qid)["character_id"])),
 				// is_present: prizes over the limits sent to the present box; every prize goes to the account here.
 				("open_ability_id", 0), ("is_present", 0));
 		},
@@ -667,10 +687,10 @@ public static class Handlers
 		},
 
 		// --- boss battle ---
-		["BossBattleList"] = c => R(("area_list", C(c.S.M("boss")))),
+		["BossBattleList"] = c => R(("area_list", BossAreas(c))),
 		["BossBattleGetQuestData"] = c => {
 			long qid = c.Long("quest_id");
-			var boss = c.S.M("boss").AsArray().SelectMany(a => a["boss_list"].AsArray()).FirstOrDefault(b => b["quest_list"].AsArray().Any(q => (long)q["quest"]["quest_id"] == qid))
+			var boss = BossAreas(c).AsArray().SelectMany(a => a["boss_list"].AsArray()).FirstOrDefault(b => b["quest_list"].AsArray().Any(q => (long)q["quest"]["quest_id"] == qid))
 				?? throw new Fail(110, "unknown boss quest " + qid);
 			var rank = c.S.Accounts.Values.Where(a => a["cards"].AsArray().Count > 0).Select(a => (a, s: (int?)a["boss_scores"][qid.ToString()] ?? 0)).Where(x => x.s > 0)
 				.OrderByDescending(x => x.s).Select((x, i) => (JsonNode)R(("score", x.s), ("ranking", i + 1), ("user_data", Friend(c, x.a)))).ToArray();
