@@ -15,11 +15,12 @@ static class EventScene
 {
 	/// <summary>A scene object with the component, its serialized parts filled with blank placeholders
 	/// before its Awake runs, as the scene file would give them.</summary>
-	public static T Place<T>(int depth = 3) where T : Component
+	public static T Place<T>(int depth = 3, Action<T> set = null) where T : Component
 	{
 		GameObject go = new GameObject(typeof(T).Name);
 		go.SetActive(false);
 		T c = Fill(go.AddComponent<T>(), depth);
+		set?.Invoke(c);
 		// The scene's music: one blank clip.
 		FieldInfo bgm = typeof(T).BaseType.IsGenericType && typeof(T).BaseType.GetGenericTypeDefinition() == typeof(SceneMain<>) ? typeof(T).BaseType.GetField("bgm_list_", BindingFlags.Instance | BindingFlags.NonPublic) : null;
 		if (bgm != null) ((System.Collections.Generic.List<AudioClip>)bgm.GetValue(c)).Add(AudioClip.Create("bgm", 1, 1, 44100, false));
@@ -394,6 +395,126 @@ public class BossTests
 		}
 	}
 
+	/// <summary>The boss info from its start button to the boss battle (QuestEntry of the picked level
+	/// with the helper and the main party), the battle won to QuestResult and its result screens, and
+	/// back in the boss info, which shows the stored score.</summary>
+	[Fact]
+	public void Boss_quest_from_the_start_button_is_fought_to_QuestResult_and_its_score_shown_back_in_the_boss_info()
+	{
+		using IDisposable kept = TitleScene.KeepScene();
+		game.Home();
+		JsonObject acc = EventScene.Account(game);
+		JsonNode recover = acc["user"]["time_recover"].DeepClone(), cleared = acc["cleared"].DeepClone();
+		int ap = (int)acc["user"]["time_recover"][0]["val"], tp = (int)acc["user"]["time_recover"][2]["val"];
+		var select = EventScene.Place<ellania.Boss.BossSelectMain>();
+		ellania.Boss.BossInfoMain info = null;
+		ellania.Battle.BattleScene battle = null;
+		try {
+			// The boss select's list and the level picked in it (its _pushLevel caches the level's rank, quest and AP).
+			Assert.Equal("Done", game.Run(new ellania.Boss.BossSelectConnection()));
+			select.cacheRankID(1);
+			select.cacheQuestID(30001);
+			select.cacheQuestAP(10);
+			EventScene.Remove(select);
+			select = null;
+			// The boss info: the start button, a helper, the battle button of the main party; the entry.
+			info = Info();
+			Fsm fsm = info.main_fsm.Fsm;
+			BattleStage.RunTo(fsm, "Main");
+			Assert.True(GameHost.RunFor(() => !info.info_menu.is_move, 10));
+			info.info_menu.start.GetComponent<tk2dUIItem>().SimulateClick();
+			BattleStage.RunTo(fsm, "Helper");
+			Assert.True(GameHost.RunFor(() => !info.friend_menu.is_move, 10));
+			FriendData helper = info.friend_list.current_friend_data_list[0];
+			((Component)Stage.Get(info.friend_list.item_object_list[0].Value.GetComponent<ellania.Map.FriendItem>(), "frame_collider_")).GetComponent<tk2dUIItem>().SimulateClick();
+			BattleStage.RunTo(fsm, "Party");
+			Assert.True(GameHost.RunFor(() => !info.party_menu.is_move, 10));
+			info.party_menu.button_battle.GetComponent<tk2dUIItem>().SimulateClick();
+			BattleStage.RunTo(fsm, "Battle");
+			// QuestEntry took the boss quest with the helper and the main party, its AP and one try (TP).
+			Assert.Equal(30001L, (long)acc["battle"]["id"]);
+			Assert.Equal(helper.user_id, (long)acc["battle"]["fid"]);
+			Assert.Equal(acc["parties"][(int)acc["main_party"]]["member"].ToJsonString(), acc["battle"]["party"]["member"].ToJsonString());
+			Assert.Equal(new[] { ap - 10, tp - 1 }, new[] { (int)acc["user"]["time_recover"][0]["val"], (int)acc["user"]["time_recover"][2]["val"] });
+			Assert.Equal(tp - 1, GameSystem.instance.game_data.user_data.time_recover[2].val);
+			Assert.Equal(3, GameSystem.instance.game_data.battle_infomation_.battle_type);
+			EventScene.SceneChangeDone();
+			Assert.Equal("Battle", GameSystem.scene_manager.current_scene.name_);
+			EventScene.Remove(info);
+			info = null;
+
+			// The boss battle won: QuestResult stores the best turn's damage as the boss score and the
+			// clear; the battle's end goes back to the boss info.
+			battle = BattleStage.Place(game);
+			BattleStage.Fight(battle, () => BattleStage.State(battle) == "Result");
+			int score = GameSystem.instance.game_data.boss_cache_data_.score;
+			Assert.True(score > 0);
+			Assert.Equal(score, (int)acc["boss_scores"]["30001"]);
+			Assert.Contains(acc["cleared"].AsArray(), q => (int)q == 30001);
+			BattleStage.Results(battle);
+			EventScene.SceneChangeDone();
+			Assert.Equal("BossSystemInfo", GameSystem.scene_manager.current_scene.name_);
+			EventScene.Remove(battle);
+			battle = null;
+
+			// Back in the boss info: BossBattleGetQuestData reads the stored score back (the user's
+			// ranking) and the level cleared; the new score popup shows the damage and the ranking.
+			info = Info();
+			BattleStage.RunTo(info.main_fsm.Fsm, "NewScore");
+			Assert.Equal(1, info.battle_data.quest_list[0].quest.is_clear);
+			Assert.Equal(score.ToString(), info.result_popup.text_damage.text);
+			Component ranking = (Component)Stage.Get(info.result_popup, "ranking_item_");
+			Assert.Equal(score.ToString(), ((TextMesh)Stage.Get(ranking, "text_damage_")).text);
+			Assert.Equal((string)acc["user"]["name"], ((TextMesh)Stage.Get(ranking, "text_name_")).text);
+			Assert.Equal(1, info.getMyRankingData().ranking);
+			info.result_popup.button_list_[0].SimulateClick();
+			BattleStage.RunTo(info.main_fsm.Fsm, "Main");
+		} finally {
+			lock (game.Server.State) {
+				acc["user"]["time_recover"] = recover;
+				acc["cleared"] = cleared;
+				acc["boss_scores"].AsObject().Remove("30001");
+			}
+			if (battle != null) EventScene.Remove(battle);
+			if (info != null) EventScene.Remove(info);
+			if (select != null) EventScene.Remove(select);
+		}
+	}
+
+	/// <summary>The boss info scene: its machine (the boss info's states from the return to its menu
+	/// through the helper and the party to the entry and the battle) and the buttons that send their taps.</summary>
+	static ellania.Boss.BossInfoMain Info()
+	{
+		Fsm fsm = new Fsm("BossInfo");
+		BattleStage.Add(fsm, "Init", new ellania.Boss.BossInfoInit(), "FINISHED>Connect");
+		BattleStage.Add(fsm, "Connect", new ellania.Boss.BossInfoConnection(), "FINISHED>ItemCheck NewScore>NewScore");
+		BattleStage.Add(fsm, "NewScore", new ellania.Boss.BossInfoNewScoreState(), "FINISHED>ItemCheck");
+		BattleStage.Add(fsm, "ItemCheck", new ellania.Boss.BossInfoItemCheckConnection(), "FINISHED>Main");
+		BattleStage.Add(fsm, "Main", new ellania.Boss.BossInfoMainState(), "FINISHED>HelperConnect");
+		BattleStage.Add(fsm, "HelperConnect", new ellania.Boss.BossInfoHelperConnect(), "FINISHED>Helper");
+		BattleStage.Add(fsm, "Helper", new ellania.Boss.BossInfoHelperState(), "FINISHED>PartyConnect");
+		BattleStage.Add(fsm, "PartyConnect", new ellania.Boss.BossInfoPartyConnection(), "FINISHED>PartyInit");
+		BattleStage.Add(fsm, "PartyInit", new ellania.Boss.BossInfoPartyInitState(), "FINISHED>PartyMake");
+		BattleStage.Add(fsm, "PartyMake", new ellania.Boss.BossInfoPartyMakeState(), "FINISHED>BattleCheck");
+		BattleStage.Add(fsm, "BattleCheck", new ellania.Boss.BossInfoBattleCheck(), "FINISHED>Party");
+		BattleStage.Add(fsm, "Party", new ellania.Boss.BossInfoPartyState(), "FINISHED>APCheck");
+		BattleStage.Add(fsm, "APCheck", new ellania.Boss.BossInfoAPCheck(), "FINISHED>Entry");
+		BattleStage.Add(fsm, "Entry", new ellania.Boss.BossInfoEntryConnection(), "FINISHED>Battle");
+		BattleStage.Add(fsm, "Battle", new ellania.Boss.BossSystemNextScene { scene_name_ = "Battle" }, "");
+		fsm.AddState("Error");
+		fsm.AddGlobalTransition("Error", "Error");
+		return EventScene.Place<ellania.Boss.BossInfoMain>(7, m => {
+			m.main_fsm.SetFsm(fsm);
+			BattleStage.Parts(m.gameObject);
+			Stage.Party(m.party_menu.map_party);
+			BattleStage.Button(m.info_menu.start.gameObject, m.info_menu.start.gameObject, "", "_pushStart");
+			BattleStage.Button(m.party_menu.button_battle, m.gameObject, "", "_pushPartyBattle");
+			// A helper's row sends its tap (on its frame) to the scene object.
+			GameHost.Set(m.friend_spawn_item, "send_object_", m.gameObject);
+			GameHost.Set(m.friend_spawn_item, "ui_item_", ((Component)Stage.Get(m.friend_spawn_item, "frame_collider_")).gameObject.AddComponent<tk2dUIItem>());
+		});
+	}
+
 	[Fact]
 	public void Boss_info_of_an_unknown_quest_is_refused()
 	{
@@ -499,6 +620,7 @@ public class TournamentTests
 			Assert.Equal(0, EventScene.Int(acc["tournament"]["record"]["lose_num"]));
 		} finally {
 			GameSystem.instance.game_data.tournament_battle_flag_ = false;
+			GameSystem.instance.game_data.tournament_battle_infomation_ = null;
 			if (main != null) EventScene.Remove(main);
 			EventScene.Remove(setting);
 		}
