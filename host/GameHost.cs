@@ -1,15 +1,26 @@
 // The start's host: what Unity does before the game's own code runs. It registers the assets that the
-// start path loads (the GameSystem prefab, System/GameData, the Java side of the device plug-in), builds
-// the first scene (a GameSystemInitializer whose scene object carries BootMain and the Boot state
-// machine) and runs the frame loop. Art is blank: placeholder objects stand where the prefab names them.
+// code loads by path (the GameSystem prefab, System/GameData, the tutorial's overlays, the purchase screen,
+// the debug tools' uGUI prefabs, a material) and the Java side of the device plug-in, builds the first
+// scene (a GameSystemInitializer whose scene object carries BootMain and the Boot state machine) and runs
+// the frame loop. Art is blank: Fill gives a scene's or a prefab's parts what Unity's loader gives them,
+// placeholder objects where the fields name them, each with the sprites, colliders and renderers that the
+// code reads from it, a blank sprite collection and blank assets.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using HutongGames.PlayMaker;
 using UnityEngine;
+using DebugUGUI;
 using ellania;
+using ellania.Adventure;
 using ellania.Boot;
+using ellania.Iap;
 using ellania.Portal;
+using ellania.Tutorial;
 
 public static class GameHost
 {
@@ -36,7 +47,7 @@ public static class GameHost
 		Set(finals.AddComponent<StrongestFinalsController>(), "manager_", Child(finals, "Emblem").AddComponent<StrongestFinalsEmblemManager>());
 		HeaderController header_ctrl = header.AddComponent<HeaderController>();
 		Set(header_ctrl, "_strongest_finals_ctrl", finals.GetComponent<StrongestFinalsController>());
-		Fill(header_ctrl, 3);
+		Fill(header_ctrl, 6);
 		Set(portal_manager, "_header_ctrl_prefab", header.transform);
 		GameObject launcher = Child(portal, "Launcher");
 		Fill(launcher.AddComponent<LauncherController>(), 2);
@@ -71,6 +82,51 @@ public static class GameHost
 
 		GameData game_data = ScriptableObject.CreateInstance<GameData>();
 		Resources.Register("System/GameData", game_data);
+
+		foreach (var (path, part) in kPrefabs) {
+			GameObject prefab = Resources.NewPrefab(Path.GetFileName(path));
+			if (Fill(prefab.AddComponent(part), 2) is IapFacade facade) Iap(facade);
+			Resources.Register(path, prefab);
+		}
+		Resources.Register("Materials/VertexColorOnly", new Material());
+		Resources.Register("Debug/GUIObjectCreater", GUIObjects());
+	}
+
+	// The prefabs that the code loads from Resources by path, each with the part that its users read from
+	// it: the tutorial's overlays (TutorialController) and the purchase screen (IapState).
+	static readonly (string path, Type part)[] kPrefabs = {
+		("TutorialData/tutorial_arrow", typeof(TranslationAnimation)), ("TutorialData/tutorial_window", typeof(TutorialWindow)),
+		("TutorialData/tutorial_icon", typeof(TutorialIcon)), ("TutorialData/tutorial_accent_frame", typeof(TutorialAccentFrame)),
+		("TutorialData/tutorial_image", typeof(TutorialImage)), ("TutorialData/tutorial_popup_window", typeof(TutorialPopupWindow)),
+		("TutorialData/tutorial_caltavan_skill_icon", typeof(TutorialCaltavanIcon)), ("TutorialData/tutorial_adventure", typeof(AdventureController)),
+		("Prefabs/Iap", typeof(IapFacade)),
+	};
+
+	// The purchase screen's two product lists (the code shows group 0 in the first, the other groups in
+	// the second), of one row each.
+	static void Iap(IapFacade facade)
+	{
+		var lists = new List<IapCpList>();
+		for (int i = 0; i < 2; i++) {
+			IapCpList list = Fill(Child(facade.gameObject, "cp_list" + i).AddComponent<IapCpList>(), 2);
+			Set(list, "cp_item_list_", new List<IapCpItem> { Fill(Child(list.gameObject, "item").AddComponent<IapCpItem>(), 2) });
+			lists.Add(list);
+		}
+		Set(facade, "cp_list_", lists);
+	}
+
+	// The debug tools' uGUI prefabs (Debug/GUIObjectCreater), each with the component that the tools read.
+	static GUIObjectCreater GUIObjects()
+	{
+		GUIObjectCreater creater = ScriptableObject.CreateInstance<GUIObjectCreater>();
+		foreach (var (name, part) in new[] { ("canvas", typeof(Canvas)), ("panel", typeof(UnityEngine.UI.Image)), ("text", typeof(UnityEngine.UI.Text)),
+			("button", typeof(UnityEngine.UI.Button)), ("scrollbar", typeof(UnityEngine.UI.Scrollbar)), ("slider", typeof(UnityEngine.UI.Slider)) }) {
+			GameObject prefab = Resources.NewPrefab(name);
+			prefab.AddComponent<RectTransform>();
+			prefab.AddComponent(part);
+			Set(creater, name + "_prefab_", prefab);
+		}
+		return creater;
 	}
 
 	/// <summary>The first scene: its scene object (BootMain and the Boot machine) stays inactive until
@@ -191,7 +247,7 @@ public static class GameHost
 	}
 
 	// The popup prefab's parts: its window (a sliced sprite that Open scales up and Close down), two
-	// buttons, hidden until Open shows and places those it uses, and its sound. The popup starts
+	// buttons (each with its collider), hidden until Open shows and places those it uses, and its sound. The popup starts
 	// hidden: Open shows it, Close hides it once its window has scaled down.
 	static void Popup(PopupWindow popup)
 	{
@@ -202,6 +258,7 @@ public static class GameHost
 		for (int i = 0; i < 2; i++) {
 			GameObject button = Child(window.Item1.gameObject, "button" + i);
 			Fill(button.AddComponent<tk2dSprite>(), 1);
+			button.AddComponent<BoxCollider>();
 			popup.button_list_.Add(button.AddComponent<tk2dButton>());
 			button.SetActive(false);
 		}
@@ -236,9 +293,11 @@ public static class GameHost
 	}
 
 	/// <summary>What Unity's loader gives a prefab's serialized fields that the scene file leaves empty:
-	/// empty lists, arrays and strings, curves, and the game's serializable classes; blank placeholders
-	/// for the references (a child object with the component, or a bare child object), as deep as given.
-	/// A popup has the parts of the popup prefab.</summary>
+	/// empty lists, arrays and strings, curves, the game's serializable classes and blank assets (a list
+	/// of assets holds one: its first, which a scene's music plays); blank placeholders for the references
+	/// (a child object with the component, or a bare child object), as deep as given, each with the blank
+	/// sprites, colliders and renderers that the code reads from it. A sprite shows a blank collection; a
+	/// popup has the parts of the popup prefab.</summary>
 	public static T Fill<T>(T target, int depth) where T : class
 	{
 		Fill(target, (target as Component)?.gameObject, depth);
@@ -248,6 +307,8 @@ public static class GameHost
 	static object Fill(object target, GameObject owner, int depth)
 	{
 		if (target is PopupWindow popup && popup.button_list_ == null) Popup(popup);
+		if (target is tk2dBaseSprite sprite && sprite.Collection == null) sprite.Collection = BlankSprites;
+		if (target is Component self) Beside(self.gameObject, Reads(self.GetType()));
 		for (Type t = target.GetType(); t != null && t.Assembly != typeof(MonoBehaviour).Assembly; t = t.BaseType) {
 			foreach (FieldInfo f in t.GetFields(kFields | BindingFlags.DeclaredOnly)) {
 				if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
@@ -258,22 +319,123 @@ public static class GameHost
 					if (depth > 0 && Nested(type)) Fill(value, owner, depth - 1);
 					continue;
 				}
+				string name = f.Name.Trim('_');
 				if (type == typeof(string)) f.SetValue(target, string.Empty);
-				else if (type.IsArray) f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
-				else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) f.SetValue(target, Activator.CreateInstance(type));
+				else if (Asset(type)) f.SetValue(target, AssetBundle.Blank(type, name));
+				else if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))) {
+					Type item = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+					IList list = type.IsArray ? Array.CreateInstance(item, Asset(item) ? 1 : 0) : (IList)Activator.CreateInstance(type);
+					if (Asset(item)) {
+						if (type.IsArray) list[0] = AssetBundle.Blank(item, name);
+						else list.Add(AssetBundle.Blank(item, name));
+					}
+					f.SetValue(target, list);
+				}
 				else if (type == typeof(AnimationCurve)) f.SetValue(target, AnimationCurve.EaseInOut(0f, 0f, 0.2f, 1f));
 				else if (depth <= 0) continue;
 				else if (Nested(type) && type.GetConstructor(kFields, Type.EmptyTypes) != null) f.SetValue(target, Fill(Activator.CreateInstance(type, true), owner, depth - 1));
 				else if (owner == null) continue;
 				else if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) {
-					GameObject child = Child(owner, f.Name.Trim('_'));
+					GameObject child = Child(owner, name);
 					f.SetValue(target, Fill(child.AddComponent(type), depth - 1));
+					Beside(child, Reads(f));
 				} else if (type == typeof(GameObject)) {
-					f.SetValue(target, Child(owner, f.Name.Trim('_')));
+					f.SetValue(target, Beside(Child(owner, name), Reads(f)));
 				}
 			}
 		}
 		return target;
+	}
+
+	static tk2dSpriteCollectionData blank_sprites_;
+
+	// The sprite collection of blank art, holding no sprites, as a served bundle's blank atlas.
+	static tk2dSpriteCollectionData BlankSprites {
+		get { return blank_sprites_ ?? (blank_sprites_ = Resources.NewPrefab("BlankSprites").AddComponent<tk2dSpriteCollectionData>()); }
+	}
+
+	// The assets that a scene's fields refer to: text, sounds, textures and data assets.
+	static bool Asset(Type type)
+	{
+		return type == typeof(TextAsset) || type == typeof(AudioClip) || typeof(Texture).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type);
+	}
+
+	// What a part carries beside it: the sprites, colliders and renderers (of the kinds the scenes use)
+	// that the code reads from it, each blank.
+	static GameObject Beside(GameObject part, List<Type> reads)
+	{
+		foreach (Type read in reads)
+			if (part.GetComponent(read) == null) Fill(part.AddComponent(kKinds.TryGetValue(read, out Type kind) ? kind : read), 0);
+		return part;
+	}
+
+	static readonly Dictionary<Type, Type> kKinds = new Dictionary<Type, Type> {
+		{ typeof(tk2dBaseSprite), typeof(tk2dSprite) }, { typeof(Collider), typeof(BoxCollider) }, { typeof(Collider2D), typeof(BoxCollider2D) }, { typeof(Renderer), typeof(MeshRenderer) },
+	};
+
+	static Dictionary<(Module, int), List<Type>> reads_;
+
+	// The sprites, colliders and renderers that the game's code reads from a field's object (f.GetComponent<T>(),
+	// f.gameObject.GetComponent<T>(), f.renderer, also through a local or a copy that the engine makes of it), or,
+	// for a class, from its own object; read once from the code itself.
+	static List<Type> Reads(MemberInfo subject)
+	{
+		if (reads_ == null) ScanReads();
+		var reads = new List<Type>();
+		for (Type t = subject as Type; t != null; t = t.BaseType) reads.AddRange(Reads((t.Module, t.MetadataToken)));
+		if (subject is FieldInfo) reads.AddRange(Reads((subject.Module, subject.MetadataToken)));
+		return reads;
+	}
+
+	static List<Type> Reads((Module, int) key) { return reads_.TryGetValue(key, out var list) ? list : new List<Type>(); }
+
+	// Walks the IL of each method of the game: the object last loaded (this, a field, or a local holding one)
+	// stays the subject through the engine's calls that give an object of it (gameObject, transform, name,
+	// Instantiate, Spawn), and a GetComponent<T>, renderer or collider read on it is noted.
+	static void ScanReads()
+	{
+		reads_ = new Dictionary<(Module, int), List<Type>>();
+		var codes = new Dictionary<short, OpCode>();
+		foreach (FieldInfo f in typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static)) { OpCode o = (OpCode)f.GetValue(null); codes[o.Value] = o; }
+		const BindingFlags all = kFields | BindingFlags.Static | BindingFlags.DeclaredOnly;
+		Assembly game = typeof(GameSystem).Assembly;
+		foreach (Type t in game.GetTypes())
+			foreach (MethodBase m in t.GetMethods(all).Concat<MethodBase>(t.GetConstructors(all))) {
+				byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+				if (il == null) continue;
+				Type[] type_args = t.IsGenericType ? t.GetGenericArguments() : null, method_args = m.IsGenericMethod ? m.GetGenericArguments() : null;
+				(Module, int)? subject = null;
+				var locals = new Dictionary<int, (Module, int)?>();
+				for (int i = 0; i < il.Length; ) {
+					OpCode op = codes[il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i]];
+					i += op.Size;
+					int operand = op.OperandType switch {
+						OperandType.InlineNone => 0, OperandType.ShortInlineBrTarget or OperandType.ShortInlineI or OperandType.ShortInlineVar => 1,
+						OperandType.InlineVar => 2, OperandType.InlineI8 or OperandType.InlineR => 8,
+						OperandType.InlineSwitch => 4 + 4 * BitConverter.ToInt32(il, i), _ => 4,
+					};
+					int value = operand == 1 ? il[i] : operand == 2 ? BitConverter.ToUInt16(il, i) : operand == 4 ? BitConverter.ToInt32(il, i) : 0;
+					i += operand;
+					string name = op.Name;
+					if (name == "ldarg.0" && !m.IsStatic) subject = (t.Module, t.MetadataToken);
+					else if (name == "ldfld" || name == "ldsfld") { FieldInfo f = m.Module.ResolveField(value, type_args, method_args); subject = (f.Module, f.MetadataToken); }
+					else if (name.StartsWith("stloc")) { locals[name.Length > 6 && name[6] != 's' ? name[6] - '0' : value] = subject; subject = null; }
+					else if (name.StartsWith("ldloc") && !name.StartsWith("ldloca")) subject = locals.GetValueOrDefault(name.Length > 6 && name[6] != 's' ? name[6] - '0' : value);
+					else if (name == "call" || name == "callvirt") {
+						MethodBase called = m.Module.ResolveMethod(value, type_args, method_args);
+						Type read = called.Name == "GetComponent" && called.IsGenericMethod ? called.GetGenericArguments()[0]
+							: called.Name is "get_renderer" or "get_collider" or "get_collider2D" ? ((MethodInfo)called).ReturnType : null;
+						if (read != null && subject != null && !read.IsGenericParameter && Array.Exists(kKinds.Keys.ToArray(), k => k.IsAssignableFrom(read))) {
+							if (!reads_.TryGetValue(subject.Value, out var list)) reads_[subject.Value] = list = new List<Type>();
+							// One part of each kind: the most derived one read.
+							if (!list.Exists(r => read.IsAssignableFrom(r))) { list.RemoveAll(r => r.IsAssignableFrom(read)); list.Add(read); }
+						}
+						Type gives = (called as MethodInfo)?.ReturnType;
+						if (read != null || called.Module.Assembly == game || gives == null || !(gives == typeof(string) || typeof(UnityEngine.Object).IsAssignableFrom(gives))) subject = null;
+					}
+					else if (name != "dup" && name != "nop" && name != "castclass" && name != "isinst") subject = null;
+				}
+			}
 	}
 
 	// The serializable classes that the loader creates and fills: the game's own and those of no namespace.

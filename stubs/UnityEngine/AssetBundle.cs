@@ -4,7 +4,8 @@
 // a blank object of that type made at its first load (a GameObject prefab holding the components named
 // after it and a child object for each "Name/", a 4x4 Texture2D, a one-sample AudioClip, an empty TextAsset
 // or ScriptableObject); a load asking for another type gets null, or the GameObject's component of that
-// type. Scenes are not written. AssetBundleRequest hands over one object once done.
+// type. Scenes are not written. AssetBundleRequest hands over one object once done. Blank(type, name) makes
+// such a blank asset for the host too.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -58,14 +59,19 @@ public class AssetBundle : Object
 	static Object Blank(string name, string[] types)
 	{
 		Type type = TypeNamed(types[0]);
+		if (type != typeof(GameObject)) return Blank(type, name);
+		GameObject g = Resources.NewPrefab(name);
+		for (int i = 1; i < types.Length; i++)
+			if (types[i].EndsWith("/")) new GameObject(types[i].TrimEnd('/')).transform.parent = g.transform;
+			else g.AddComponent(TypeNamed(types[i]));
+		return g;
+	}
+	/// <summary>A blank asset of the type (not a GameObject), named, as a bundle makes it; the host's
+	/// placeholders for a scene's asset fields are made the same way.</summary>
+	public static Object Blank(Type type, string name)
+	{
 		Object o;
-		if (type == typeof(GameObject)) {
-			GameObject g = Resources.NewPrefab(name);
-			for (int i = 1; i < types.Length; i++)
-				if (types[i].EndsWith("/")) new GameObject(types[i].TrimEnd('/')).transform.parent = g.transform;
-				else g.AddComponent(TypeNamed(types[i]));
-			o = g;
-		} else if (type == typeof(Texture2D)) o = new Texture2D(4, 4);
+		if (typeof(Texture).IsAssignableFrom(type)) o = new Texture2D(4, 4);
 		else if (type == typeof(AudioClip)) o = AudioClip.Create(name, 1, 1, 44100, false);
 		else if (typeof(ScriptableObject).IsAssignableFrom(type)) o = ScriptableObject.CreateInstance(type);
 		else o = (Object)Activator.CreateInstance(type, true);

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): TextMesh, a state holder for 3D text (nothing is drawn). Its
 // renderer's bounds come from a plain measure of the text: one line is characterSize * fontSize / 10 high
 // (times lineSpacing), a full-width character as wide as a line is high and any other character half that,
-// placed by the anchor and scaled by the transform.
+// placed by the anchor and scaled by the transform. As in the engine, it comes with its MeshRenderer.
 using System;
 using System.Text.RegularExpressions;
 
@@ -9,6 +9,7 @@ namespace UnityEngine
 {
 public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
+[RequireComponent(typeof(MeshRenderer))]
 public class TextMesh : Component
 {
 	public string text { get; set; } = "";

@@ -1,7 +1,8 @@
 // Stand-in for 2D Toolkit (tk2d) sprites: written from the callers in src/, not the real library.
 // Sprites keep their collection, sprite id, color, scale, dimensions and clip rectangles and look
 // sprite names up in their collection's definitions. Nothing is drawn: the geometry hooks that
-// src/AngleClippedSprite.cs overrides do nothing here.
+// src/AngleClippedSprite.cs overrides do nothing here. A sprite comes with its MeshRenderer, as in
+// the library.
 using System;
 using UnityEngine;
 
@@ -72,6 +73,7 @@ public static class tk2dSpriteGeomGen
 	}
 }
 
+[RequireComponent(typeof(MeshRenderer))]
 public class tk2dBaseSprite : MonoBehaviour
 {
 	[SerializeField] protected tk2dSpriteCollectionData collection;
