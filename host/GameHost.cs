@@ -44,9 +44,10 @@ public static class GameHost
 		PortalManager portal_manager = portal.AddComponent<PortalManager>();
 		// The header and launcher overlays that Init spawns from the pool and the screens update.
 		GameObject header = Child(portal, "Header"), finals = Child(header, "StrongestFinals");
-		Set(finals.AddComponent<StrongestFinalsController>(), "manager_", Child(finals, "Emblem").AddComponent<StrongestFinalsEmblemManager>());
+		StrongestFinalsController finals_ctrl = finals.AddComponent<StrongestFinalsController>();
+		Set(finals_ctrl, "manager_", Fill(Child(finals, "Emblem").AddComponent<StrongestFinalsEmblemManager>(), 3));
 		HeaderController header_ctrl = header.AddComponent<HeaderController>();
-		Set(header_ctrl, "_strongest_finals_ctrl", finals.GetComponent<StrongestFinalsController>());
+		Set(header_ctrl, "_strongest_finals_ctrl", Fill(finals_ctrl, 3));
 		Fill(header_ctrl, 6);
 		Set(portal_manager, "_header_ctrl_prefab", header.transform);
 		GameObject launcher = Child(portal, "Launcher");
