@@ -103,7 +103,7 @@ public class GachaTests
 		object param = GameSystem.scene_manager.getParameter();
 		GameSystem.scene_manager.setParamater(new GashaResultData { gasha_exec_response_ = new GachaExecResponse { card_list = new[] { new GachaPrize { base_id = 1002, is_new = 1 } } } });
 		// The direction's card loader with its card prefab, and the result view with its skip button.
-		var chara = Scene.Place<GashaResultLoadChara>(2, c => TitleScene.Blank(GameHost.Fill(((GameObject)TitleScene.Get(c, "card_prefab_")).AddComponent<CardObject>(), 1)));
+		var chara = Scene.Place<GashaResultLoadChara>(2, c => GameHost.Fill(((GameObject)TitleScene.Get(c, "card_prefab_")).AddComponent<CardObject>(), 1));
 		var result = Scene.Place<GashaDirecResult>(2, r => r.skip_button.AddComponent<BoxCollider2D>());
 		try {
 			Assert.Equal("Done", game.Run(new GashaResultLoadCurrentCharaState { result_load_chara_ = chara, direc_result_ = result }));
@@ -233,7 +233,6 @@ public class AwakeningTests
 			// The production scene, its card drawn by a renderer, loads the card's art before and after.
 			EventScene.SceneChangeDone();
 			production = Scene.Place<ellania.AwakeningProduction.AwakeningProductionMain>(2, m => m.card_object.gameObject.AddComponent<MeshRenderer>());
-			TitleScene.Blank(production);
 			Assert.Equal("Done", game.Run(new ellania.AwakeningProduction.CardLoadState { before_after_ = true }));
 			Assert.True(production.card_object.is_load);
 			Assert.Equal("Done", game.Run(new ellania.AwakeningProduction.CardLoadState { before_after_ = false }));
@@ -260,7 +259,6 @@ public class SellTests
 			var row = (BattlePieceItem)typeof(ellania.Sell.SellMain).GetField("battle_piece_master_object_", kFields).GetValue(m);
 			var icon = typeof(BattlePieceItem).GetField("item_icon_", kFields).GetValue(row);
 			((GameObject)typeof(BaseIcon).GetField("main_object_", kFields).GetValue(icon)).AddComponent<tk2dSprite>();
-			TitleScene.Blank(row);
 		});
 		// The sell button's collider, which the scene gives the button sprite.
 		var info = main.sell_list_holder.sell_infomation;
