@@ -309,7 +309,7 @@ public static class GameHost
 	{
 		if (target is PopupWindow popup && popup.button_list_ == null) Popup(popup);
 		if (target is tk2dBaseSprite sprite && sprite.Collection == null) sprite.Collection = BlankSprites;
-		if (target is Component self) Beside(self.gameObject, Reads(self.GetType()));
+		if (target is Component self) Beside(self.gameObject, self.GetType(), 0);
 		for (Type t = target.GetType(); t != null && t.Assembly != typeof(MonoBehaviour).Assembly; t = t.BaseType) {
 			foreach (FieldInfo f in t.GetFields(kFields | BindingFlags.DeclaredOnly)) {
 				if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
@@ -339,9 +339,9 @@ public static class GameHost
 				else if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) {
 					GameObject child = Child(owner, name);
 					f.SetValue(target, Fill(child.AddComponent(type), depth - 1));
-					Beside(child, Reads(f));
+					Beside(child, f, depth - 1);
 				} else if (type == typeof(GameObject)) {
-					f.SetValue(target, Beside(Child(owner, name), Reads(f)));
+					f.SetValue(target, Beside(Child(owner, name), f, depth - 1));
 				}
 			}
 		}
@@ -361,12 +361,17 @@ public static class GameHost
 		return type == typeof(TextAsset) || type == typeof(AudioClip) || typeof(Texture).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type);
 	}
 
-	// What a part carries beside it: the sprites, colliders and renderers (of the kinds the scenes use)
-	// that the code reads from it, each blank.
-	static GameObject Beside(GameObject part, List<Type> reads)
+	// What a part carries beside it, blank: what the code reads from it. A bare object (a field that names
+	// a prefab or a part by its object) carries all that, but a state machine (the scene's graph); a part
+	// that a field names by a component, and a component's own object, the sprites, colliders and renderers.
+	static GameObject Beside(GameObject part, MemberInfo subject, int depth)
 	{
-		foreach (Type read in reads)
-			if (part.GetComponent(read) == null) Fill(part.AddComponent(kKinds.TryGetValue(read, out Type kind) ? kind : read), 0);
+		bool bare = subject is FieldInfo f && f.FieldType == typeof(GameObject);
+		foreach (Type read in Reads(subject)) {
+			Type kind = kKinds.TryGetValue(read, out Type k) ? k : read;
+			if (part.GetComponent(read) == null && !kind.IsAbstract && (bare ? read != typeof(PlayMakerFSM) : kKinds.Keys.Any(r => r.IsAssignableFrom(read))))
+				Fill(part.AddComponent(kind), depth);
+		}
 		return part;
 	}
 
@@ -376,7 +381,7 @@ public static class GameHost
 
 	static Dictionary<(Module, int), List<Type>> reads_;
 
-	// The sprites, colliders and renderers that the game's code reads from a field's object (f.GetComponent<T>(),
+	// The components that the game's code reads from a field's object (f.GetComponent<T>(),
 	// f.gameObject.GetComponent<T>(), f.renderer, also through a local or a copy that the engine makes of it), or,
 	// for a class, from its own object; read once from the code itself.
 	static List<Type> Reads(MemberInfo subject)
@@ -426,7 +431,7 @@ public static class GameHost
 						MethodBase called = m.Module.ResolveMethod(value, type_args, method_args);
 						Type read = called.Name == "GetComponent" && called.IsGenericMethod ? called.GetGenericArguments()[0]
 							: called.Name is "get_renderer" or "get_collider" or "get_collider2D" ? ((MethodInfo)called).ReturnType : null;
-						if (read != null && subject != null && !read.IsGenericParameter && Array.Exists(kKinds.Keys.ToArray(), k => k.IsAssignableFrom(read))) {
+						if (read != null && subject != null && !read.ContainsGenericParameters && typeof(Component).IsAssignableFrom(read)) {
 							if (!reads_.TryGetValue(subject.Value, out var list)) reads_[subject.Value] = list = new List<Type>();
 							// One part of each kind: the most derived one read.
 							if (!list.Exists(r => read.IsAssignableFrom(r))) { list.RemoveAll(r => r.IsAssignableFrom(read)); list.Add(read); }

@@ -20,9 +20,6 @@ static class EventScene
 		GameObject go = new GameObject(typeof(T).Name);
 		go.SetActive(false);
 		T c = Fill(go.AddComponent<T>(), depth);
-		// The scene's music: one blank clip.
-		FieldInfo bgm = typeof(T).BaseType.IsGenericType && typeof(T).BaseType.GetGenericTypeDefinition() == typeof(SceneMain<>) ? typeof(T).BaseType.GetField("bgm_list_", BindingFlags.Instance | BindingFlags.NonPublic) : null;
-		if (bgm != null) ((System.Collections.Generic.List<AudioClip>)bgm.GetValue(c)).Add(AudioClip.Create("bgm", 1, 1, 44100, false));
 		go.SetActive(true);
 		EngineLoop.Tick();
 		return c;
@@ -31,38 +28,14 @@ static class EventScene
 	static T Fill<T>(T c, int depth) where T : Component
 	{
 		GameHost.Fill<object>(c, depth);
-		// What the placeholders' prefabs carry beside them: moving parts have their two points, sprite
-		// animations and icons a sprite, sprites an atlas, regulation rows their icon and title names,
-		// text meshes a renderer.
+		// What only the scene holds: the moving parts' two points and the detail titles' sprite names.
 		foreach (PointMoveAnimation m in c.GetComponentsInChildren<PointMoveAnimation>(true)) {
 			var points = (System.Collections.Generic.List<int>)typeof(PointMoveAnimation).GetField("point_position_", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m);
 			if (points.Count == 0) points.AddRange(new[] { 0, 0 });
 		}
-		foreach (tk2dSpriteAlphaAnimation a in c.GetComponentsInChildren<tk2dSpriteAlphaAnimation>(true))
-			if (a.GetComponent<tk2dBaseSprite>() == null) a.gameObject.AddComponent<tk2dSprite>();
-		foreach (BaseIcon i in c.GetComponentsInChildren<BaseIcon>(true)) {
-			var main = (GameObject)typeof(BaseIcon).GetField("main_object_", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(i);
-			if (main != null && main.GetComponent<tk2dSprite>() == null) main.AddComponent<tk2dSprite>();
-		}
-		foreach (ellania.Tournament.RegulationItem r in c.GetComponentsInChildren<ellania.Tournament.RegulationItem>(true)) {
-			var icon = (GameObject)typeof(ellania.Tournament.RegulationItem).GetField("icon_prefab_", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(r);
-			if (icon != null && icon.GetComponent<ellania.Tournament.RegulationIcon>() == null) Fill(icon.AddComponent<ellania.Tournament.RegulationIcon>(), 1);
-		}
 		foreach (ellania.Tournament.DetailTitle t in c.GetComponentsInChildren<ellania.Tournament.DetailTitle>(true))
 			GameHost.Set(t, "sprite_name_", new[] { "status", "regulation", "party" });
-		foreach (tk2dBaseSprite sprite in c.GetComponentsInChildren<tk2dBaseSprite>(true)) Atlas(sprite);
-		foreach (TextMesh t in c.GetComponentsInChildren<TextMesh>(true))
-			if (t.GetComponent<Renderer>() == null) t.gameObject.AddComponent<MeshRenderer>();
 		return c;
-	}
-
-	static tk2dSpriteCollectionData atlas_;
-
-	/// <summary>A blank atlas for a sprite that has none.</summary>
-	public static void Atlas(tk2dBaseSprite sprite)
-	{
-		if (atlas_ == null) atlas_ = Resources.NewPrefab("Atlas").AddComponent<tk2dSpriteCollectionData>();
-		if (sprite.Collection == null) sprite.Collection = atlas_;
 	}
 
 	/// <summary>The title's base data state (J3, on its TitleMain) once: the master data the
@@ -176,29 +149,6 @@ public class IapTests
 	readonly Booted game;
 	public IapTests(Booted game) { this.game = game; }
 
-	static ellania.Iap.IapFacade facade_prefab_;
-
-	/// <summary>Prefabs/Iap as IapState loads it: the facade with its two product lists of one slot
-	/// each, the age popup and the back key.</summary>
-	static void RegisterIapPrefab()
-	{
-		if (facade_prefab_ != null) return;
-		GameObject prefab = Resources.NewPrefab("Iap");
-		facade_prefab_ = prefab.AddComponent<ellania.Iap.IapFacade>();
-		EventScene.FillPrefab(facade_prefab_, 3);
-		var lists = (System.Collections.Generic.List<ellania.Iap.IapCpList>)Field(facade_prefab_, "cp_list_");
-		for (int i = 0; i < 2; i++) {
-			GameObject child = new GameObject("cp_list" + i);
-			child.transform.parent = prefab.transform;
-			var list = EventScene.FillPrefab(child.AddComponent<ellania.Iap.IapCpList>(), 2);
-			GameObject slot = new GameObject("slot");
-			slot.transform.parent = child.transform;
-			((System.Collections.Generic.List<ellania.Iap.IapCpItem>)Field(list, "cp_item_list_")).Add(EventScene.FillPrefab(slot.AddComponent<ellania.Iap.IapCpItem>(), 2));
-			lists.Add(list);
-		}
-		Resources.Register("Prefabs/Iap", prefab);
-	}
-
 	static object Field(object o, string name)
 	{
 		return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
@@ -208,7 +158,6 @@ public class IapTests
 	public void Iap_asks_the_age_then_buys_nothing_because_the_store_does_not_pay()
 	{
 		EventScene.UserData();
-		RegisterIapPrefab();
 		PopupWindow popup = GameSystem.instance.popup_window;
 		var control = EventScene.Place<ellania.Iap.IapControl>();
 		PlayMakerFSM machine = EventScene.Start(new ellania.State.IapState());
