@@ -1,6 +1,6 @@
 // J27: the debug tools. Nothing in the game creates the debug menu or the GUI console: the tests place
-// them as a debug scene would (the uGUI prefabs in Resources at Debug/GUIObjectCreater) and press their
-// buttons. The drama test logs in at the server path its scene sets (127.0.0.1 and the test server's
+// them as a debug scene would (the host registers the uGUI prefabs at Debug/GUIObjectCreater) and press
+// their buttons. The drama test logs in at the server path its scene sets (127.0.0.1 and the test server's
 // port, not a fixed address) and plays the first drama of its list; the drama test scene hands the drama
 // its scene holds to the adventure; dbg/DbgRegistAccount makes an account under a chosen name.
 using System.Linq;
@@ -8,7 +8,6 @@ using HutongGames.PlayMaker;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using DebugUGUI;
 using ellania.AdvTest;
 
 [Collection("game")]
@@ -19,29 +18,6 @@ public class DebugTests
 
 	class Flags { public bool verbose; }
 
-	// The debug scenes' uGUI prefabs: canvas, panel, text, button, scrollbar and slider.
-	static void RegisterGUIObjectCreater()
-	{
-		if (Resources.Load<GUIObjectCreater>("Debug/GUIObjectCreater") != null) return;
-		GUIObjectCreater creater = ScriptableObject.CreateInstance<GUIObjectCreater>();
-		GameObject canvas = Resources.NewPrefab("Canvas"), panel = Resources.NewPrefab("Panel"), text = Resources.NewPrefab("Text");
-		GameObject button = Resources.NewPrefab("Button"), scrollbar = Resources.NewPrefab("Scrollbar"), slider = Resources.NewPrefab("Slider");
-		foreach (GameObject g in new[] { canvas, panel, text, button, scrollbar, slider }) g.AddComponent<RectTransform>();
-		canvas.AddComponent<Canvas>();
-		panel.AddComponent<Image>();
-		text.AddComponent<Text>();
-		button.AddComponent<Button>();
-		scrollbar.AddComponent<Scrollbar>();
-		slider.AddComponent<Slider>();
-		GameHost.Set(creater, "canvas_prefab_", canvas);
-		GameHost.Set(creater, "panel_prefab_", panel);
-		GameHost.Set(creater, "text_prefab_", text);
-		GameHost.Set(creater, "button_prefab_", button);
-		GameHost.Set(creater, "scrollbar_prefab_", scrollbar);
-		GameHost.Set(creater, "slider_prefab_", slider);
-		Resources.Register("Debug/GUIObjectCreater", creater);
-	}
-
 	static void Press(GameObject root, string name)
 	{
 		root.GetComponentsInChildren<Button>(true).Single(b => b.name == name).onClick.Invoke();
@@ -51,7 +27,6 @@ public class DebugTests
 	[Fact]
 	public void Debug_menu_buttons_run_their_items_and_the_console_page_lists_the_log()
 	{
-		RegisterGUIObjectCreater();
 		GameObject scene = new GameObject("DebugScene");
 		try {
 			GUIConsole console = scene.AddComponent<GUIConsole>();

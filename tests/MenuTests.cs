@@ -15,8 +15,8 @@ using ellania.InviteCode;
 using ellania.Option;
 
 /// <summary>Scene objects for the menu, asset and debug tests: a screen's component on an object of its
-/// own, its serialized references filled with blank placeholders (GameHost's filler) and blank art, set
-/// up before it wakes; and a machine whose named events lead on to the next state.</summary>
+/// own, its serialized references filled with blank placeholders (GameHost's filler), set up before it
+/// wakes; and a machine whose named events lead on to the next state.</summary>
 static class MenuScene
 {
 	const BindingFlags kFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -28,7 +28,6 @@ static class MenuScene
 		T main = owner.AddComponent<T>();
 		Fill(main, depth);
 		setup?.Invoke(main);
-		BlankArt(owner);
 		owner.SetActive(true);
 		EngineLoop.Tick();
 		return main;
@@ -38,15 +37,6 @@ static class MenuScene
 	{
 		GameHost.Fill(target, depth);
 		return target;
-	}
-
-	/// <summary>Blank art: the sprites that have none get a collection holding no sprites.</summary>
-	public static void BlankArt(GameObject owner)
-	{
-		tk2dSpriteCollectionData art = new GameObject("Art").AddComponent<tk2dSpriteCollectionData>();
-		art.transform.parent = owner.transform;
-		foreach (tk2dBaseSprite sprite in owner.GetComponentsInChildren<tk2dBaseSprite>(true))
-			if (sprite.Collection == null) sprite.Collection = art;
 	}
 
 	public static object Get(object target, string field)
@@ -157,12 +147,10 @@ public class InheritTests
 			// popups' texts, and the screen's machine.
 			foreach (var (area, tap) in new[] { ("first_password_area_", "_firstInput"), ("second_password_area_", "_secondInput") }) {
 				tk2dUIItem item = (tk2dUIItem)MenuScene.Get(MenuScene.Get(m.inheriting_top, area), "password_area_");
-				item.gameObject.AddComponent<tk2dSprite>();
 				item.sendMessageTarget = m.gameObject;
 				item.SendMessageOnClickMethodName = tap;
 			}
 			tk2dUIItem decision = (tk2dUIItem)MenuScene.Get(m.inheriting_top, "decision_button_");
-			decision.gameObject.AddComponent<tk2dSprite>();
 			decision.sendMessageTarget = m.gameObject;
 			decision.SendMessageOnClickMethodName = "_PasswordSetConnect";
 			var texts = (System.Collections.Generic.List<InheritingDataMain.PopupData>)MenuScene.Get(m, "popup_comment_list_");
@@ -245,10 +233,14 @@ public class InviteTests
 		string opened = null;
 		Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("Application.OpenURL: ")) opened = text.Substring(21); };
 		Application.logMessageReceived += log;
+		InviteCodeMain main = MenuScene.Place<InviteCodeMain>(3);
 		try {
-			Assert.Equal("Done", game.Run(new InviteCodeConnectState()));
+			Assert.Equal("Done", game.Run(new InviteCodeStartState(), new InviteCodeConnectState()));
+			// No code is typed yet: the decision button is off.
+			Assert.Equal(Vector2.zero, main.invite_code_top.decide_button.button_collider.size);
 		} finally {
 			Application.logMessageReceived -= log;
+			MenuScene.Remove(main);
 		}
 		Assert.Equal("http://127.0.0.1:" + game.Server.Port + "/invite/" + MenuScene.Account(game)["user"]["friend_code"], opened);
 	}
