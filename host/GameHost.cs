@@ -361,15 +361,17 @@ public static class GameHost
 		return type == typeof(TextAsset) || type == typeof(AudioClip) || typeof(Texture).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type);
 	}
 
-	// What a part carries beside it, blank: what the code reads from it. A bare object (a field that names
-	// a prefab or a part by its object) carries all that, but a state machine (the scene's graph); a part
-	// that a field names by a component, and a component's own object, the sprites, colliders and renderers.
+	// What a part carries beside it, blank: the sprites, colliders and renderers (of the kinds the scenes
+	// use) that the code reads from it. A bare object (a field that names a prefab or a part by its object)
+	// carries the game's parts read from it too, where the placement goes deeper (they would stand
+	// unfilled), but a state machine (the scene's graph).
 	static GameObject Beside(GameObject part, MemberInfo subject, int depth)
 	{
 		bool bare = subject is FieldInfo f && f.FieldType == typeof(GameObject);
 		foreach (Type read in Reads(subject)) {
 			Type kind = kKinds.TryGetValue(read, out Type k) ? k : read;
-			if (part.GetComponent(read) == null && !kind.IsAbstract && (bare ? read != typeof(PlayMakerFSM) : kKinds.Keys.Any(r => r.IsAssignableFrom(read))))
+			bool art = kKinds.Keys.Any(r => r.IsAssignableFrom(read));
+			if (part.GetComponent(read) == null && !kind.IsAbstract && (art || (bare && depth > 0 && read != typeof(PlayMakerFSM))))
 				Fill(part.AddComponent(kind), depth);
 		}
 		return part;
@@ -397,38 +399,24 @@ public static class GameHost
 
 	// Walks the IL of each method of the game: the object last loaded (this, a field, or a local holding one)
 	// stays the subject through the engine's calls that give an object of it (gameObject, transform, name,
-	// Instantiate, Spawn), and a GetComponent<T>, renderer or collider read on it is noted.
+	// Instantiate, Spawn) and through the game's getters that give a field as it is, and a GetComponent<T>,
+	// renderer or collider read on it is noted.
 	static void ScanReads()
 	{
 		reads_ = new Dictionary<(Module, int), List<Type>>();
-		var codes = new Dictionary<short, OpCode>();
-		foreach (FieldInfo f in typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static)) { OpCode o = (OpCode)f.GetValue(null); codes[o.Value] = o; }
 		const BindingFlags all = kFields | BindingFlags.Static | BindingFlags.DeclaredOnly;
 		Assembly game = typeof(GameSystem).Assembly;
 		foreach (Type t in game.GetTypes())
 			foreach (MethodBase m in t.GetMethods(all).Concat<MethodBase>(t.GetConstructors(all))) {
-				byte[] il = m.GetMethodBody()?.GetILAsByteArray();
-				if (il == null) continue;
-				Type[] type_args = t.IsGenericType ? t.GetGenericArguments() : null, method_args = m.IsGenericMethod ? m.GetGenericArguments() : null;
 				(Module, int)? subject = null;
 				var locals = new Dictionary<int, (Module, int)?>();
-				for (int i = 0; i < il.Length; ) {
-					OpCode op = codes[il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i]];
-					i += op.Size;
-					int operand = op.OperandType switch {
-						OperandType.InlineNone => 0, OperandType.ShortInlineBrTarget or OperandType.ShortInlineI or OperandType.ShortInlineVar => 1,
-						OperandType.InlineVar => 2, OperandType.InlineI8 or OperandType.InlineR => 8,
-						OperandType.InlineSwitch => 4 + 4 * BitConverter.ToInt32(il, i), _ => 4,
-					};
-					int value = operand == 1 ? il[i] : operand == 2 ? BitConverter.ToUInt16(il, i) : operand == 4 ? BitConverter.ToInt32(il, i) : 0;
-					i += operand;
-					string name = op.Name;
+				foreach (var (name, value) in Instructions(m)) {
 					if (name == "ldarg.0" && !m.IsStatic) subject = (t.Module, t.MetadataToken);
-					else if (name == "ldfld" || name == "ldsfld") { FieldInfo f = m.Module.ResolveField(value, type_args, method_args); subject = (f.Module, f.MetadataToken); }
+					else if (name == "ldfld" || name == "ldsfld") { FieldInfo f = Field(m, value); subject = (f.Module, f.MetadataToken); }
 					else if (name.StartsWith("stloc")) { locals[name.Length > 6 && name[6] != 's' ? name[6] - '0' : value] = subject; subject = null; }
 					else if (name.StartsWith("ldloc") && !name.StartsWith("ldloca")) subject = locals.GetValueOrDefault(name.Length > 6 && name[6] != 's' ? name[6] - '0' : value);
 					else if (name == "call" || name == "callvirt") {
-						MethodBase called = m.Module.ResolveMethod(value, type_args, method_args);
+						MethodBase called = m.Module.ResolveMethod(value, Args(m.DeclaringType), m.IsGenericMethod ? m.GetGenericArguments() : null);
 						Type read = called.Name == "GetComponent" && called.IsGenericMethod ? called.GetGenericArguments()[0]
 							: called.Name is "get_renderer" or "get_collider" or "get_collider2D" ? ((MethodInfo)called).ReturnType : null;
 						if (read != null && subject != null && !read.ContainsGenericParameters && typeof(Component).IsAssignableFrom(read)) {
@@ -437,11 +425,44 @@ public static class GameHost
 							if (!list.Exists(r => read.IsAssignableFrom(r))) { list.RemoveAll(r => r.IsAssignableFrom(read)); list.Add(read); }
 						}
 						Type gives = (called as MethodInfo)?.ReturnType;
-						if (read != null || called.Module.Assembly == game || gives == null || !(gives == typeof(string) || typeof(UnityEngine.Object).IsAssignableFrom(gives))) subject = null;
+						if (called.Module.Assembly == game) subject = subject != null && Getter(called) is FieldInfo f ? (f.Module, f.MetadataToken) : null;
+						else if (read != null || gives == null || !(gives == typeof(string) || typeof(UnityEngine.Object).IsAssignableFrom(gives))) subject = null;
 					}
 					else if (name != "dup" && name != "nop" && name != "castclass" && name != "isinst") subject = null;
 				}
 			}
+	}
+
+	// The field that a getter of the game gives as it is (get_x() { return x_; }), or null.
+	static FieldInfo Getter(MethodBase m)
+	{
+		if (!m.Name.StartsWith("get_") || m.IsStatic || m.GetParameters().Length > 0) return null;
+		var code = Instructions(m).Where(i => i.name is not ("nop" or "stloc.0" or "ldloc.0" or "br.s" or "ret")).ToList();
+		return code.Count == 2 && code[0].name == "ldarg.0" && code[1].name == "ldfld" ? Field(m, code[1].value) : null;
+	}
+
+	static FieldInfo Field(MethodBase m, int token) { return m.Module.ResolveField(token, Args(m.DeclaringType), m.IsGenericMethod ? m.GetGenericArguments() : null); }
+	static Type[] Args(Type t) { return t.IsGenericType ? t.GetGenericArguments() : null; }
+
+	static Dictionary<short, OpCode> codes_;
+
+	// A method's instructions: each opcode's name and its operand (a token, a local's number, or 0).
+	static IEnumerable<(string name, int value)> Instructions(MethodBase m)
+	{
+		if (codes_ == null) codes_ = typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static).Select(f => (OpCode)f.GetValue(null)).ToDictionary(o => o.Value);
+		byte[] il = m.GetMethodBody()?.GetILAsByteArray() ?? new byte[0];
+		for (int i = 0; i < il.Length; ) {
+			OpCode op = codes_[il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i]];
+			i += op.Size;
+			int size = op.OperandType switch {
+				OperandType.InlineNone => 0, OperandType.ShortInlineBrTarget or OperandType.ShortInlineI or OperandType.ShortInlineVar => 1,
+				OperandType.InlineVar => 2, OperandType.InlineI8 or OperandType.InlineR => 8,
+				OperandType.InlineSwitch => 4 + 4 * BitConverter.ToInt32(il, i), _ => 4,
+			};
+			int value = size == 1 ? il[i] : size == 2 ? BitConverter.ToUInt16(il, i) : size == 4 ? BitConverter.ToInt32(il, i) : 0;
+			i += size;
+			yield return (op.Name, value);
+		}
 	}
 
 	// The serializable classes that the loader creates and fills: the game's own and those of no namespace.
