@@ -102,9 +102,9 @@ public class GachaTests
 		EventScene.MasterData(game);
 		object param = GameSystem.scene_manager.getParameter();
 		GameSystem.scene_manager.setParamater(new GashaResultData { gasha_exec_response_ = new GachaExecResponse { card_list = new[] { new GachaPrize { base_id = 1002, is_new = 1 } } } });
-		// The direction's card loader with its card prefab, and the result view with its skip button.
-		var chara = Scene.Place<GashaResultLoadChara>(2, c => GameHost.Fill(((GameObject)TitleScene.Get(c, "card_prefab_")).AddComponent<CardObject>(), 1));
-		var result = Scene.Place<GashaDirecResult>(2, r => r.skip_button.AddComponent<BoxCollider2D>());
+		// The direction's card loader and the result view.
+		var chara = Scene.Place<GashaResultLoadChara>(2);
+		var result = Scene.Place<GashaDirecResult>(2);
 		try {
 			Assert.Equal("Done", game.Run(new GashaResultLoadCurrentCharaState { result_load_chara_ = chara, direc_result_ = result }));
 			Assert.True(result.card_object.is_load);
@@ -230,9 +230,9 @@ public class AwakeningTests
 			Assert.Equal(1004, GameSystem.instance.game_data.getCard(baseCard).base_id);
 			Assert.Equal("Awakening", GameSystem.scene_manager.next_scene.name_);
 
-			// The production scene, its card drawn by a renderer, loads the card's art before and after.
+			// The production scene loads the card's art before and after.
 			EventScene.SceneChangeDone();
-			production = Scene.Place<ellania.AwakeningProduction.AwakeningProductionMain>(2, m => m.card_object.gameObject.AddComponent<MeshRenderer>());
+			production = Scene.Place<ellania.AwakeningProduction.AwakeningProductionMain>(2);
 			Assert.Equal("Done", game.Run(new ellania.AwakeningProduction.CardLoadState { before_after_ = true }));
 			Assert.True(production.card_object.is_load);
 			Assert.Equal("Done", game.Run(new ellania.AwakeningProduction.CardLoadState { before_after_ = false }));
@@ -251,21 +251,7 @@ public class SellTests
 	readonly Booted game;
 	public SellTests(Booted game) { this.game = game; }
 
-	static ellania.Sell.SellMain Place()
-	{
-		const System.Reflection.BindingFlags kFields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-		// The battle piece row's prefab: a sprite on its icon's main object, blank art.
-		var main = Scene.Place<ellania.Sell.SellMain>(3, m => {
-			var row = (BattlePieceItem)typeof(ellania.Sell.SellMain).GetField("battle_piece_master_object_", kFields).GetValue(m);
-			var icon = typeof(BattlePieceItem).GetField("item_icon_", kFields).GetValue(row);
-			((GameObject)typeof(BaseIcon).GetField("main_object_", kFields).GetValue(icon)).AddComponent<tk2dSprite>();
-		});
-		// The sell button's collider, which the scene gives the button sprite.
-		var info = main.sell_list_holder.sell_infomation;
-		var button = (tk2dSprite)info.GetType().GetField("sell_button_sprite_", kFields).GetValue(info);
-		button.gameObject.AddComponent<BoxCollider2D>();
-		return main;
-	}
+	static ellania.Sell.SellMain Place() { return Scene.Place<ellania.Sell.SellMain>(3); }
 
 	static ListCharacterData Listed(long id)
 	{
@@ -347,9 +333,7 @@ public class CharacterInfoTests
 		return child.AddComponent<T>();
 	}
 
-	/// <summary>Parts the screen reads from the objects themselves: colliders, button sprites, and the
-	/// move animations (stopping at the curve's end) of the sliding windows.</summary>
-	static void With<T>(object owner, string field) where T : Component { ((GameObject)Stage.Get(owner, field)).AddComponent<T>(); }
+	/// <summary>The move animation (stopping at the curve's end) of a sliding window.</summary>
 	static void Sliding(Component window)
 	{
 		GameHost.Set(GameHost.Fill(window.gameObject.AddComponent<TranslationAnimation>(), 1), "auto_stop_", true);
@@ -363,7 +347,6 @@ public class CharacterInfoTests
 		for (int i = 0; i < 2; i++) {
 			buttons[i] = GameHost.Fill(Child<ellania.CharacterInfo.CharacterInfoFreeButton>(row, "free" + i), 3);
 			GameHost.Set(buttons[i], "button_id_", i);
-			With<BoxCollider2D>(buttons[i], "object_");
 		}
 		GameHost.Set(row, "free_ability_button_", buttons);
 		GameHost.Set(row, "free_slot_", new[] { Child<Transform>(row, "slot0").gameObject, Child<Transform>(row, "slot1").gameObject });
@@ -389,16 +372,11 @@ public class CharacterInfoTests
 			"0 FINISHED 1", "1 FINISHED 2", "2 FINISHED 3", "3 AbilityWindow 4", "4 FINISHED 3");
 		var main = GameHost.Fill(obj.AddComponent<ellania.CharacterInfo.CharacterInfoMain>(), 5);
 		GameHost.Set(main.status, "status_num_", Enumerable.Range(0, 5).Select(i => Child<TextMesh>(main.status, "status" + i)).ToArray());
-		foreach (string f in new[] { "scroll_", "back_button_", "drama_button_" }) With<BoxCollider2D>(main, f);
-		main.card_object.gameObject.AddComponent<BoxCollider2D>();
-		main.status.player_controller.gameObject.AddComponent<BoxCollider2D>();
-		With<BoxCollider2D>(Stage.Get(main, "friend_ability_button_"), "object_");
 		SlotButtons(main.free_ability);
 		SlotButtons(main.ability_change);
 		Sliding(main.ability_change);
 		var holder = main.ability_list_holder;
 		Sliding(holder);
-		foreach (string f in new[] { "character_change_button_", "ability_change_button_", "unlock_button_" }) { With<tk2dSprite>(holder, f); With<BoxCollider2D>(holder, f); }
 		holder.gameObject.SetActive(false);
 		PlayMakerFSM list = Machine(holder.gameObject, new FsmStateAction[] { new ellania.CharacterInfo.CharacterInfoAbilityCardStartState(),
 			new ellania.CharacterInfo.CharacterInfoAbilityCardOpenState(), new ellania.CharacterInfo.CharacterInfoAbilityCardMainState(),
