@@ -1,6 +1,7 @@
 // J25: the menu's screens that talk to the server: options (OptionGet, OptionSet), change name
 // (UserRename), account hand-over out (common/GetAccountTransferInfo, common/AccountTransferPasswordRegist)
-// and the invite code (atom/AtomInvite). Each screen's *Main is placed as its scene holds it.
+// and the invite code (atom/AtomInvite); and the branch menu's buttons. Each screen's *Main is placed as
+// its scene holds it.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -243,6 +244,49 @@ public class InviteTests
 			MenuScene.Remove(main);
 		}
 		Assert.Equal("http://127.0.0.1:" + game.Server.Port + "/invite/" + MenuScene.Account(game)["user"]["friend_code"], opened);
+	}
+}
+
+[Collection("game")]
+public class BranchTests
+{
+	[Fact]
+	public void Branch_greys_out_the_battle_piece_button_before_pieces_open_and_a_button_opens_its_screen()
+	{
+		UserData user = GameSystem.instance.game_data.user_data;
+		int open = user.battlepiece_open;
+		user.battlepiece_open = 0;
+		// The branch scene's buttons, each with its label (its first child), its move and the screen it opens.
+		var buttons = new System.Collections.Generic.List<ellania.Branch.BranchButton>();
+		ellania.Branch.BranchMain main = MenuScene.Place<ellania.Branch.BranchMain>(2, m => {
+			System.Collections.IList rows = (System.Collections.IList)MenuScene.Get(m, "button_list_");
+			Type row = rows.GetType().GetGenericArguments()[0];
+			foreach (var (type, scene) in new[] { (ellania.Branch.BranchMain.BranchType.Party, "Setting"), (ellania.Branch.BranchMain.BranchType.BattlePiece, "BattlePiece") }) {
+				ellania.Branch.BranchButton button = TitleScene.Child<ellania.Branch.BranchButton>(m, type.ToString(), 0);
+				TitleScene.Child<tk2dSprite>(button, "label", 0);
+				PointMoveAnimation move = GameHost.Fill(button.gameObject.AddComponent<PointMoveAnimation>(), 0);
+				((System.Collections.Generic.List<int>)MenuScene.Get(move, "point_position_")).AddRange(new[] { 0, 0 });
+				object r = Activator.CreateInstance(row, true);
+				row.GetField("button").SetValue(r, button);
+				row.GetField("button_move_").SetValue(r, move);
+				row.GetField("type").SetValue(r, type);
+				row.GetField("next_scene_name").SetValue(r, scene);
+				rows.Add(r);
+				buttons.Add(button);
+			}
+		});
+		using IDisposable kept = TitleScene.KeepScene();
+		try {
+			Assert.Equal("Done", Booted.RunMachine(new string[0], new ellania.Branch.BranchInitState()));
+			Assert.Equal(Color.gray, buttons[1].GetComponent<tk2dSprite>().color);
+			Assert.False(buttons[1].GetComponent<BoxCollider2D>().enabled);
+			Assert.True(buttons[0].GetComponent<BoxCollider2D>().enabled);
+			// A tap on the party button opens the party screen.
+			Assert.True(TitleScene.AskFor("Setting", done => { buttons[0].SendMessage("push"); return GameHost.RunFor(done, 10); }));
+		} finally {
+			user.battlepiece_open = open;
+			MenuScene.Remove(main);
+		}
 	}
 }
 
