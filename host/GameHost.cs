@@ -6,7 +6,6 @@
 // placeholder objects where the fields name them, each with the sprites, colliders and renderers that the
 // code reads from it, a blank sprite collection and blank assets.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -29,7 +28,7 @@ public static class GameHost
 	public static PlayMakerFSM BootFsm { get; private set; }
 	public static string BootState { get { return BootFsm != null ? BootFsm.ActiveStateName : null; } }
 
-	/// <summary>Registers what Resources.Load and the plug-ins' Java classes give the start path.</summary>
+	/// <summary>Registers what Resources.Load and the plug-ins' Java classes give the game.</summary>
 	public static void RegisterAssets()
 	{
 		CopyFolder(Path.Combine(AppContext.BaseDirectory, "Assets"), Application.dataFolder);
@@ -325,12 +324,9 @@ public static class GameHost
 				else if (Asset(type)) f.SetValue(target, AssetBundle.Blank(type, name));
 				else if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))) {
 					Type item = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-					IList list = type.IsArray ? Array.CreateInstance(item, Asset(item) ? 1 : 0) : (IList)Activator.CreateInstance(type);
-					if (Asset(item)) {
-						if (type.IsArray) list[0] = AssetBundle.Blank(item, name);
-						else list.Add(AssetBundle.Blank(item, name));
-					}
-					f.SetValue(target, list);
+					Array items = Array.CreateInstance(item, Asset(item) ? 1 : 0);
+					if (items.Length > 0) items.SetValue(AssetBundle.Blank(item, name), 0);
+					f.SetValue(target, type.IsArray ? items : Activator.CreateInstance(type, items));
 				}
 				else if (type == typeof(AnimationCurve)) f.SetValue(target, AnimationCurve.EaseInOut(0f, 0f, 0.2f, 1f));
 				else if (depth <= 0) continue;
