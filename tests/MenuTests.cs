@@ -1,6 +1,7 @@
 // J25: the menu's screens that talk to the server: options (OptionGet, OptionSet), change name
 // (UserRename), account hand-over out (common/GetAccountTransferInfo, common/AccountTransferPasswordRegist)
-// and the invite code (atom/AtomInvite). Each screen's *Main is placed as its scene holds it.
+// and the invite code (atom/AtomInvite); and the branch menu's buttons. Each screen's *Main is placed as
+// its scene holds it.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -15,8 +16,8 @@ using ellania.InviteCode;
 using ellania.Option;
 
 /// <summary>Scene objects for the menu, asset and debug tests: a screen's component on an object of its
-/// own, its serialized references filled with blank placeholders (GameHost's filler) and blank art, set
-/// up before it wakes; and a machine whose named events lead on to the next state.</summary>
+/// own, its serialized references filled with blank placeholders (GameHost's filler), set up before it
+/// wakes; and a machine whose named events lead on to the next state.</summary>
 static class MenuScene
 {
 	const BindingFlags kFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -28,7 +29,6 @@ static class MenuScene
 		T main = owner.AddComponent<T>();
 		Fill(main, depth);
 		setup?.Invoke(main);
-		BlankArt(owner);
 		owner.SetActive(true);
 		EngineLoop.Tick();
 		return main;
@@ -38,15 +38,6 @@ static class MenuScene
 	{
 		GameHost.Fill(target, depth);
 		return target;
-	}
-
-	/// <summary>Blank art: the sprites that have none get a collection holding no sprites.</summary>
-	public static void BlankArt(GameObject owner)
-	{
-		tk2dSpriteCollectionData art = new GameObject("Art").AddComponent<tk2dSpriteCollectionData>();
-		art.transform.parent = owner.transform;
-		foreach (tk2dBaseSprite sprite in owner.GetComponentsInChildren<tk2dBaseSprite>(true))
-			if (sprite.Collection == null) sprite.Collection = art;
 	}
 
 	public static object Get(object target, string field)
@@ -157,12 +148,10 @@ public class InheritTests
 			// popups' texts, and the screen's machine.
 			foreach (var (area, tap) in new[] { ("first_password_area_", "_firstInput"), ("second_password_area_", "_secondInput") }) {
 				tk2dUIItem item = (tk2dUIItem)MenuScene.Get(MenuScene.Get(m.inheriting_top, area), "password_area_");
-				item.gameObject.AddComponent<tk2dSprite>();
 				item.sendMessageTarget = m.gameObject;
 				item.SendMessageOnClickMethodName = tap;
 			}
 			tk2dUIItem decision = (tk2dUIItem)MenuScene.Get(m.inheriting_top, "decision_button_");
-			decision.gameObject.AddComponent<tk2dSprite>();
 			decision.sendMessageTarget = m.gameObject;
 			decision.SendMessageOnClickMethodName = "_PasswordSetConnect";
 			var texts = (System.Collections.Generic.List<InheritingDataMain.PopupData>)MenuScene.Get(m, "popup_comment_list_");
@@ -245,12 +234,59 @@ public class InviteTests
 		string opened = null;
 		Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("Application.OpenURL: ")) opened = text.Substring(21); };
 		Application.logMessageReceived += log;
+		InviteCodeMain main = MenuScene.Place<InviteCodeMain>(3);
 		try {
-			Assert.Equal("Done", game.Run(new InviteCodeConnectState()));
+			Assert.Equal("Done", game.Run(new InviteCodeStartState(), new InviteCodeConnectState()));
+			// No code is typed yet: the decision button is off.
+			Assert.Equal(Vector2.zero, main.invite_code_top.decide_button.button_collider.size);
 		} finally {
 			Application.logMessageReceived -= log;
+			MenuScene.Remove(main);
 		}
 		Assert.Equal("http://127.0.0.1:" + game.Server.Port + "/invite/" + MenuScene.Account(game)["user"]["friend_code"], opened);
+	}
+}
+
+[Collection("game")]
+public class BranchTests
+{
+	[Fact]
+	public void Branch_greys_out_the_battle_piece_button_before_pieces_open_and_a_button_opens_its_screen()
+	{
+		UserData user = GameSystem.instance.game_data.user_data;
+		int open = user.battlepiece_open;
+		user.battlepiece_open = 0;
+		// The branch scene's buttons, each with its label (its first child), its move and the screen it opens.
+		var buttons = new System.Collections.Generic.List<ellania.Branch.BranchButton>();
+		ellania.Branch.BranchMain main = MenuScene.Place<ellania.Branch.BranchMain>(2, m => {
+			System.Collections.IList rows = (System.Collections.IList)MenuScene.Get(m, "button_list_");
+			Type row = rows.GetType().GetGenericArguments()[0];
+			foreach (var (type, scene) in new[] { (ellania.Branch.BranchMain.BranchType.Party, "Setting"), (ellania.Branch.BranchMain.BranchType.BattlePiece, "BattlePiece") }) {
+				ellania.Branch.BranchButton button = TitleScene.Child<ellania.Branch.BranchButton>(m, type.ToString(), 0);
+				TitleScene.Child<tk2dSprite>(button, "label", 0);
+				PointMoveAnimation move = GameHost.Fill(button.gameObject.AddComponent<PointMoveAnimation>(), 0);
+				((System.Collections.Generic.List<int>)MenuScene.Get(move, "point_position_")).AddRange(new[] { 0, 0 });
+				object r = Activator.CreateInstance(row, true);
+				row.GetField("button").SetValue(r, button);
+				row.GetField("button_move_").SetValue(r, move);
+				row.GetField("type").SetValue(r, type);
+				row.GetField("next_scene_name").SetValue(r, scene);
+				rows.Add(r);
+				buttons.Add(button);
+			}
+		});
+		using IDisposable kept = TitleScene.KeepScene();
+		try {
+			Assert.Equal("Done", Booted.RunMachine(new string[0], new ellania.Branch.BranchInitState()));
+			Assert.Equal(Color.gray, buttons[1].GetComponent<tk2dSprite>().color);
+			Assert.False(buttons[1].GetComponent<BoxCollider2D>().enabled);
+			Assert.True(buttons[0].GetComponent<BoxCollider2D>().enabled);
+			// A tap on the party button opens the party screen.
+			Assert.True(TitleScene.AskFor("Setting", done => { buttons[0].SendMessage("push"); return GameHost.RunFor(done, 10); }));
+		} finally {
+			user.battlepiece_open = open;
+			MenuScene.Remove(main);
+		}
 	}
 }
 
