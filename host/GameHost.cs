@@ -380,8 +380,8 @@ public static class GameHost
 	static Dictionary<(Module, int), List<Type>> reads_;
 
 	// The components that the game's code reads from a field's object (f.GetComponent<T>(),
-	// f.gameObject.GetComponent<T>(), f.renderer, also through a local or a copy that the engine makes of it), or,
-	// for a class, from its own object; read once from the code itself.
+	// f.gameObject.GetComponent<T>(), f.renderer, also through a local, a copy that the engine makes of it or a
+	// method of the game that returns it), or, for a class, from its own object; read once from the code itself.
 	static List<Type> Reads(MemberInfo subject)
 	{
 		if (reads_ == null) ScanReads();
@@ -393,40 +393,79 @@ public static class GameHost
 
 	static List<Type> Reads((Module, int) key) { return reads_.TryGetValue(key, out var list) ? list : new List<Type>(); }
 
-	// Walks the IL of each method of the game: the object last loaded (this, a field, or a local holding one)
-	// stays the subject through the engine's calls that give an object of it (gameObject, transform, name,
-	// Instantiate, Spawn) and through the game's getters that give a field as it is, and a GetComponent<T>,
-	// renderer or collider read on it is noted.
+	// Walks the IL of each method of the game (Walk).
 	static void ScanReads()
 	{
 		reads_ = new Dictionary<(Module, int), List<Type>>();
+		returns_ = new Dictionary<MethodBase, (Module, int)[]>();
 		const BindingFlags all = kFields | BindingFlags.Static | BindingFlags.DeclaredOnly;
+		foreach (Type t in typeof(GameSystem).Assembly.GetTypes())
+			foreach (MethodBase m in t.GetMethods(all).Concat<MethodBase>(t.GetConstructors(all))) Returns(m);
+	}
+
+	static Dictionary<MethodBase, (Module, int)[]> returns_;
+
+	// The subjects (fields, or the class itself) whose object a method of the game returns, walked once.
+	static (Module, int)[] Returns(MethodBase m)
+	{
+		if (!returns_.TryGetValue(m, out var subjects)) {
+			returns_[m] = null;
+			returns_[m] = subjects = Walk(m);
+		}
+		return subjects;
+	}
+
+	// Walks a method's IL: the objects last loaded (this, a field, or a local holding one) stay the subject
+	// through the engine's calls that give an object of them (gameObject, transform, name, Instantiate,
+	// Spawn), through the game's getters that give a field as it is and through the game's methods that
+	// return such an object (e.g. an Instantiate of a field, held in a local that any branch sets), and a
+	// GetComponent<T>, renderer or collider read on them is noted. Gives the subjects that the method returns.
+	static (Module, int)[] Walk(MethodBase m)
+	{
+		Type t = m.DeclaringType;
 		Assembly game = typeof(GameSystem).Assembly;
-		foreach (Type t in game.GetTypes())
-			foreach (MethodBase m in t.GetMethods(all).Concat<MethodBase>(t.GetConstructors(all))) {
-				(Module, int)? subject = null;
-				var locals = new Dictionary<int, (Module, int)?>();
-				foreach (var (name, value) in Instructions(m)) {
-					if (name == "ldarg.0" && !m.IsStatic) subject = (t.Module, t.MetadataToken);
-					else if (name == "ldfld" || name == "ldsfld") { FieldInfo f = Field(m, value); subject = (f.Module, f.MetadataToken); }
-					else if (name.StartsWith("stloc")) { locals[name.Length > 6 && name[6] != 's' ? name[6] - '0' : value] = subject; subject = null; }
-					else if (name.StartsWith("ldloc") && !name.StartsWith("ldloca")) subject = locals.GetValueOrDefault(name.Length > 6 && name[6] != 's' ? name[6] - '0' : value);
-					else if (name == "call" || name == "callvirt") {
-						MethodBase called = m.Module.ResolveMethod(value, Args(m.DeclaringType), m.IsGenericMethod ? m.GetGenericArguments() : null);
-						Type read = called.Name == "GetComponent" && called.IsGenericMethod ? called.GetGenericArguments()[0]
-							: called.Name is "get_renderer" or "get_collider" or "get_collider2D" ? ((MethodInfo)called).ReturnType : null;
-						if (read != null && subject != null && !read.ContainsGenericParameters && typeof(Component).IsAssignableFrom(read)) {
-							if (!reads_.TryGetValue(subject.Value, out var list)) reads_[subject.Value] = list = new List<Type>();
-							// One part of each kind: the most derived one read.
-							if (!list.Exists(r => read.IsAssignableFrom(r))) { list.RemoveAll(r => r.IsAssignableFrom(read)); list.Add(read); }
-						}
-						Type gives = (called as MethodInfo)?.ReturnType;
-						if (called.Module.Assembly == game) subject = subject != null && Getter(called) is FieldInfo f ? (f.Module, f.MetadataToken) : null;
-						else if (read != null || gives == null || !(gives == typeof(string) || typeof(UnityEngine.Object).IsAssignableFrom(gives))) subject = null;
-					}
-					else if (name != "dup" && name != "nop" && name != "castclass" && name != "isinst") subject = null;
-				}
+		(Module, int)[] subject = null, returned = null;
+		var locals = new Dictionary<int, (Module, int)[]>();
+		var stored = new Dictionary<int, (Module, int)[]>();
+		int loaded = -1;
+		foreach (var (name, value) in Instructions(m)) {
+			int local = name.Length > 6 && name[6] != 's' ? name[6] - '0' : value;
+			if (name == "ldarg.0" && !m.IsStatic) subject = new[] { (t.Module, t.MetadataToken) };
+			else if (name == "ldfld" || name == "ldsfld") { FieldInfo f = Field(m, value); subject = new[] { (f.Module, f.MetadataToken) }; }
+			else if (name.StartsWith("stloc")) {
+				locals[local] = subject;
+				stored[local] = Union(stored.GetValueOrDefault(local), Union(subject, loaded >= 0 ? stored.GetValueOrDefault(loaded) : null));
+				subject = null;
 			}
+			else if (name.StartsWith("ldloc") && !name.StartsWith("ldloca")) subject = locals.GetValueOrDefault(local);
+			else if (name == "ret") {
+				// A returned local (or a copy of one) gives what any branch stored in it.
+				returned = Union(returned, Union(subject, loaded >= 0 ? stored.GetValueOrDefault(loaded) : null));
+				subject = null;
+			}
+			else if (name == "call" || name == "callvirt") {
+				MethodBase called = m.Module.ResolveMethod(value, Args(t), m.IsGenericMethod ? m.GetGenericArguments() : null);
+				Type read = called.Name == "GetComponent" && called.IsGenericMethod ? called.GetGenericArguments()[0]
+					: called.Name is "get_renderer" or "get_collider" or "get_collider2D" ? ((MethodInfo)called).ReturnType : null;
+				if (read != null && subject != null && !read.ContainsGenericParameters && typeof(Component).IsAssignableFrom(read))
+					foreach (var key in subject) {
+						if (!reads_.TryGetValue(key, out var list)) reads_[key] = list = new List<Type>();
+						// One part of each kind: the most derived one read.
+						if (!list.Exists(r => read.IsAssignableFrom(r))) { list.RemoveAll(r => r.IsAssignableFrom(read)); list.Add(read); }
+					}
+				Type gives = (called as MethodInfo)?.ReturnType;
+				if (called.Module.Assembly == game) subject = subject != null && Getter(called) is FieldInfo f ? new[] { (f.Module, f.MetadataToken) } : Returns(called);
+				else if (read != null || gives == null || !(gives == typeof(string) || typeof(UnityEngine.Object).IsAssignableFrom(gives))) subject = null;
+			}
+			else if (name != "dup" && name != "nop" && name != "castclass" && name != "isinst") subject = null;
+			loaded = name.StartsWith("ldloc") && !name.StartsWith("ldloca") ? local : -1;
+		}
+		return returned;
+	}
+
+	static (Module, int)[] Union((Module, int)[] a, (Module, int)[] b)
+	{
+		return a == null ? b : b == null ? a : a.Union(b).ToArray();
 	}
 
 	// The field that a getter of the game gives as it is (get_x() { return x_; }), or null.
