@@ -317,6 +317,9 @@ public static class GameHost
 				object value = f.GetValue(target);
 				if (value != null) {
 					if (depth > 0 && Nested(type)) Fill(value, owner, depth - 1);
+					// A list's entries of the game's serializable classes are parts of the owner too.
+					else if (depth > 0 && value is System.Collections.IList entries)
+						foreach (object entry in entries) if (entry != null && Nested(entry.GetType())) Fill(entry, owner, depth - 1);
 					continue;
 				}
 				string name = f.Name.Trim('_');

@@ -312,9 +312,11 @@ public class RaidTests
 		popup.button_data_list_ = new System.Collections.Generic.List<ellania.RaidBoss.RaidPopUpWindow.PopupButtonDataList>();
 		foreach (var type in Enum.GetValues<ellania.RaidBoss.RaidPopUpWindow.ButtonType>()) {
 			tk2dButton button = Part<tk2dButton>(popup, type.ToString());
-			popup.button_data_list_.Add(new ellania.RaidBoss.RaidPopUpWindow.PopupButtonDataList { button_ = button, sprite_ = button.gameObject.AddComponent<tk2dSprite>() });
+			popup.button_data_list_.Add(new ellania.RaidBoss.RaidPopUpWindow.PopupButtonDataList { button_ = button });
 			button.gameObject.SetActive(false);
 		}
+		// The buttons' sprites are the host's.
+		GameHost.Fill(popup, 2);
 		var places = new System.Collections.Generic.List<ellania.RaidBoss.PopUpButtonPosition>();
 		foreach (var type in Enum.GetValues<ellania.RaidBoss.RaidPopUpWindow.PopUpWindowType>()) {
 			places.Add(Part<ellania.RaidBoss.PopUpButtonPosition>(popup, type.ToString()));
