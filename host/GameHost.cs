@@ -293,8 +293,9 @@ public static class GameHost
 	}
 
 	/// <summary>What Unity's loader gives a prefab's serialized fields that the scene file leaves empty:
-	/// empty lists, arrays and strings, curves, the game's serializable classes and blank assets (a list
-	/// of assets holds one: its first, which a scene's music plays); blank placeholders for the references
+	/// empty lists, arrays and strings, curves, the game's serializable classes (also a list's entries of
+	/// them) and blank assets (a list of assets holds one: its first, which a scene's music plays); blank
+	/// placeholders for the references
 	/// (a child object with the component, or a bare child object), as deep as given, each with the blank
 	/// sprites, colliders and renderers that the code reads from it. A sprite shows a blank collection; a
 	/// popup has the parts of the popup prefab.</summary>
