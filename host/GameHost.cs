@@ -361,8 +361,8 @@ public static class GameHost
 		return type == typeof(TextAsset) || type == typeof(AudioClip) || typeof(Texture).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type);
 	}
 
-	// What a part carries beside it, blank: the sprites, colliders and renderers (of the kinds the scenes
-	// use) that the code reads from it. A bare object (a field that names a prefab or a part by its object)
+	// What a part carries beside it, blank: the sprites, colliders, renderers and cameras (of the kinds the
+	// scenes use) that the code reads from it. A bare object (a field that names a prefab or a part by its object)
 	// carries the game's parts read from it too, where the placement goes deeper (they would stand
 	// unfilled), but a state machine (the scene's graph).
 	static GameObject Beside(GameObject part, MemberInfo subject, int depth)
@@ -379,6 +379,7 @@ public static class GameHost
 
 	static readonly Dictionary<Type, Type> kKinds = new Dictionary<Type, Type> {
 		{ typeof(tk2dBaseSprite), typeof(tk2dSprite) }, { typeof(Collider), typeof(BoxCollider) }, { typeof(Collider2D), typeof(BoxCollider2D) }, { typeof(Renderer), typeof(MeshRenderer) },
+		{ typeof(Camera), typeof(Camera) }, { typeof(tk2dCamera), typeof(tk2dCamera) },
 	};
 
 	static Dictionary<(Module, int), List<Type>> reads_;

@@ -1,6 +1,7 @@
 // Stand-in for 2D Toolkit (tk2d) cameras: written from the callers in src/, not the real library.
 // Plain settings; nothing is rendered. The native resolution defaults to the 640 x 1136 portrait
-// screen that src/ lays its full-screen colliders out for; a host may set it.
+// screen that src/ lays its full-screen colliders out for; a host may set it. A tk2dCamera comes with
+// the Camera that it drives, as in the library.
 using System;
 using UnityEngine;
 
@@ -11,6 +12,7 @@ public class tk2dCameraSettings
 	public Rect rect = new Rect(0f, 0f, 1f, 1f);
 }
 
+[RequireComponent(typeof(Camera))]
 public class tk2dCamera : MonoBehaviour
 {
 	public int nativeResolutionWidth = 640, nativeResolutionHeight = 1136;
