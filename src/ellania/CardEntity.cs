@@ -10,8 +10,10 @@ namespace ellania
 		public CharacterBase	chara_		= null;
 		public AbilityBase		ability_	= null;
 
+		// A blank entity holds a blank card (ids 0), so an empty slot's reads of base_ see no card.
 		public CardEntity()
 		{
+			base_ = new CardData();
 		}
 
 		public CardEntity(CardData in_data)
