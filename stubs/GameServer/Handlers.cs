@@ -104,10 +104,13 @@ public static class Handlers
 	}
 	static JsonNode Rule(Call c, long qid) => c.S.M("quest_rules")[qid.ToString()] ?? throw new Fail(1, "unknown quest " + qid);
 
-	static JsonObject Battle(Call c, long qid, JsonNode party)
+	// The chosen helper (fid, 0 for none) fights with its leader card, as UserHelp lists it, in the party's helper slot (member 0).
+	static JsonObject Battle(Call c, long qid, JsonNode party, long fid = 0)
 	{
 		var info = C(c.S.M("battles")[qid.ToString()] ?? throw new Fail(1, "unknown quest " + qid)).AsObject();
 		info["party"] = Fighters(c, c.A, party);
+		int slot = party["member"].AsArray().Select(m => (long)m).ToList().LastIndexOf(0);
+		if (fid != 0 && slot >= 0) info["party"].AsArray().Add(Fighter(c, c.Leader(ByUserId(c, fid)), slot));
 		return info;
 	}
 
@@ -325,7 +328,7 @@ public static class Handlers
 			ap["val"] = (int)ap["val"] - (int)quest["ap"];
 			if (boss) tp["val"] = (int)tp["val"] - 1;
 			c.A["battle"] = R(("kind", "quest"), ("id", qid), ("party", C(party)), ("fid", fid));
-			return R(("battle_information", Battle(c, qid, party)), ("drama", C(c.S.M("dramas")[(string)rule["drama_ids"][0]])), ("cp_num", C(c.U["cp_num"])),
+			return R(("battle_information", Battle(c, qid, party, fid)), ("drama", C(c.S.M("dramas")[(string)rule["drama_ids"][0]])), ("cp_num", C(c.U["cp_num"])),
 				("revive_item_num", c.S.ItemCount(c.A, (int)c.S.M("recover")["continue_item"])), ("time_recover", C(c.U["time_recover"])), ("title", C(rule["title"])));
 		},
 		["UserContinue"] = c => {
@@ -729,7 +732,7 @@ public static class Handlers
 			c.A["battle"] = R(("kind", "raid"), ("id", C(boss["raid_boss_id"])), ("party", C(party)), ("fid", fid));
 			var support = new JsonArray(c.A["follows"].AsArray().Take((int)c.S.M("raid")["support_max"]).Select(f => ByUserId(c, (int)f))
 				.Select(a => (JsonNode)R(("user_name", C(a["user"]["name"])), ("character_data", Fighter(c, c.Leader(a), 0)))).ToArray());
-			return R(("battle_information", Battle(c, (long)c.S.M("raid")["quest_id"], party)), ("support_attack_list", support));
+			return R(("battle_information", Battle(c, (long)c.S.M("raid")["quest_id"], party, fid)), ("support_attack_list", support));
 		},
 		["RaidResult"] = c => {
 			long id = c.Long("raid_boss_id");
