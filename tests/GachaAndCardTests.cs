@@ -55,14 +55,6 @@ static class Scene
 	}
 }
 
-/// <summary>A user's tap: once ready() holds, tap() runs (in a frame, as a touch would).</summary>
-public class UserTap : MonoBehaviour
-{
-	public Func<bool> ready;
-	public Action tap;
-	void Update() { if (ready != null && ready()) { ready = null; tap(); } }
-}
-
 [Collection("game")]
 public class GachaTests
 {
@@ -265,7 +257,7 @@ public class SellTests
 	readonly Booted game;
 	public SellTests(Booted game) { this.game = game; }
 
-	static ellania.Sell.SellMain Place() { return Scene.Place<ellania.Sell.SellMain>(3); }
+	static ellania.Sell.SellMain Place() { return Scene.Place<ellania.Sell.SellMain>(4); }
 
 	static ListCharacterData Listed(long id)
 	{
@@ -277,8 +269,11 @@ public class SellTests
 	{
 		long sold = Scene.Give(game, 1003), locked = Scene.Give(game, 1002);
 		lock (game.Server.State) Scene.Account(game)["cards"].AsArray().Last()["is_lock"] = 1;
+		// The character master data the title loads before this screen opens (the rebuilt list reads it).
+		EventScene.MasterData(game);
 		Assert.Equal("Done", game.Run(new ellania.State.CardListConnection()));
 		var main = Place();
+		PlayMakerFSM machine = null;
 		try {
 			main.sell_list_holder.sell_infomation.setInfomation(new System.Collections.Generic.List<ListCharacterData> { Listed(locked) });
 			Assert.Equal("Error", game.Run(new ellania.Sell.SellConnectState()));
@@ -287,14 +282,21 @@ public class SellTests
 			int gold;
 			lock (game.Server.State) gold = (int)Scene.Account(game)["user"]["gold_num"];
 			main.sell_list_holder.sell_infomation.setInfomation(new System.Collections.Generic.List<ListCharacterData> { Listed(sold) });
-			// The user closes the "sold" popup with the back key.
-			UserTap user = main.gameObject.AddComponent<UserTap>();
-			user.ready = () => GameSystem.instance.game_data.getCard(sold) == null;
-			user.tap = () => main.android_back_key.manualEventStart();
-			Assert.Equal("Done", game.Run(new ellania.Sell.SellConnectState()));
+			machine = EventScene.Start(new ellania.Sell.SellConnectState());
+			// The "sold" popup shows the gold the sale gave and waits for its OK.
+			ellania.Sell.SellSoldPopupWindow popup = main.sell_sold_window;
+			Assert.True(GameHost.RunFor(() => GameHost.Shown(popup) && popup.button_list_[0].gameObject.activeSelf, 10));
+			EngineLoop.Tick();
 			Assert.Null(Scene.ServerCard(game, sold));
 			Assert.Equal(gold + 200, GameSystem.instance.game_data.user_data.gold_num);
-		} finally { Scene.Remove(main); }
+			Assert.Equal("200", BattleStage.Text(popup, "gren_num_"));
+			Assert.Equal("S0", machine.ActiveStateName);
+			popup.button_list_[0].SimulateClick();
+			Assert.True(GameHost.RunFor(() => machine.ActiveStateName == "Done" && !popup.gameObject.activeSelf, 10));
+		} finally {
+			if (machine != null) UnityEngine.Object.Destroy(machine.gameObject);
+			Scene.Remove(main);
+		}
 	}
 
 	[Fact]
