@@ -44,7 +44,12 @@ public static class GameHost
 		// The header and launcher overlays that Init spawns from the pool and the screens update.
 		GameObject header = Child(portal, "Header"), finals = Child(header, "StrongestFinals");
 		StrongestFinalsController finals_ctrl = finals.AddComponent<StrongestFinalsController>();
-		Set(finals_ctrl, "manager_", Fill(Child(finals, "Emblem").AddComponent<StrongestFinalsEmblemManager>(), 3));
+		StrongestFinalsEmblemManager emblem = Child(finals, "Emblem").AddComponent<StrongestFinalsEmblemManager>();
+		// The emblem's frame fades out at the end of each of its cycles.
+		StrongestFinalsEmblemFrameAnimation frame_animation = Child(emblem.gameObject, "emblem_frame_animation").AddComponent<StrongestFinalsEmblemFrameAnimation>();
+		Set(frame_animation, "frame_", Fading<tk2dClippedSprite, tk2dSpriteAlphaAnimation>(frame_animation.gameObject, "frame").Item1);
+		Set(emblem, "emblem_frame_animation_", Fill(frame_animation, 2));
+		Set(finals_ctrl, "manager_", Fill(emblem, 3));
 		HeaderController header_ctrl = header.AddComponent<HeaderController>();
 		Set(header_ctrl, "_strongest_finals_ctrl", Fill(finals_ctrl, 3));
 		Fill(header_ctrl, 6);
@@ -85,7 +90,9 @@ public static class GameHost
 
 		foreach (var (path, part) in kPrefabs) {
 			GameObject prefab = Resources.NewPrefab(Path.GetFileName(path));
-			if (Fill(prefab.AddComponent(part), 2) is IapFacade facade) Iap(facade);
+			Component main = prefab.AddComponent(part);
+			if (main is TutorialPopupWindow window) TutorialPopup(window);
+			if (Fill(main, 2) is IapFacade facade) Iap(facade);
 			Resources.Register(path, prefab);
 		}
 		Resources.Register("Materials/VertexColorOnly", new Material());
@@ -101,6 +108,19 @@ public static class GameHost
 		("TutorialData/tutorial_caltavan_skill_icon", typeof(TutorialCaltavanIcon)), ("TutorialData/tutorial_adventure", typeof(AdventureController)),
 		("Prefabs/Iap", typeof(IapFacade)),
 	};
+
+	// The tutorial popup's window, which scales up on open and down on its button's tap (the window's
+	// _push), stopping at each end.
+	static void TutorialPopup(TutorialPopupWindow window)
+	{
+		ScaleAnimation scale = Fill(Child(window.gameObject, "scale_animation").AddComponent<ScaleAnimation>(), 0);
+		Set(scale, "auto_stop_", true);
+		Set(window, "scale_animation_", scale);
+		tk2dUIItem button = Child(window.gameObject, "button").AddComponent<tk2dUIItem>();
+		button.sendMessageTarget = window.gameObject;
+		button.SendMessageOnClickMethodName = "_push";
+		Set(window, "button_", button);
+	}
 
 	// The purchase screen's two product lists (the code shows group 0 in the first, the other groups in
 	// the second), of one row each.
