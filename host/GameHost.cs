@@ -297,8 +297,9 @@ public static class GameHost
 	/// them) and blank assets (a list of assets holds one: its first, which a scene's music plays); blank
 	/// placeholders for the references
 	/// (a child object with the component, or a bare child object), as deep as given, each with the blank
-	/// sprites, colliders and renderers that the code reads from it. A sprite shows a blank collection; a
-	/// popup has the parts of the popup prefab.</summary>
+	/// sprites, colliders, renderers and animations that the code reads from it. A sprite shows a blank
+	/// collection, an animation a blank clip that ends; a popup has the parts of the popup prefab, the effect
+	/// pool's prefabs those that an effect reads.</summary>
 	public static T Fill<T>(T target, int depth) where T : class
 	{
 		Fill(target, (target as Component)?.gameObject, depth);
@@ -309,6 +310,9 @@ public static class GameHost
 	{
 		if (target is PopupWindow popup && popup.button_list_ == null) Popup(popup);
 		if (target is tk2dBaseSprite sprite && sprite.Collection == null) sprite.Collection = BlankSprites;
+		if (target is Animation animation && animation.clip == null) animation.clip = (AnimationClip)AssetBundle.Blank(typeof(AnimationClip), animation.name);
+		// The pool clones each of its prefabs under an EffectObject: a prefab carries what the effect reads.
+		if (target is ellania.Battle.EffectPrefabList effects) foreach (GameObject prefab in effects.effects_) Beside(prefab, typeof(ellania.Battle.EffectObject), 0);
 		if (target is Component self) Beside(self.gameObject, self.GetType(), 0);
 		for (Type t = target.GetType(); t != null && t.Assembly != typeof(MonoBehaviour).Assembly; t = t.BaseType) {
 			foreach (FieldInfo f in t.GetFields(kFields | BindingFlags.DeclaredOnly)) {
@@ -361,7 +365,7 @@ public static class GameHost
 		return type == typeof(TextAsset) || type == typeof(AudioClip) || typeof(Texture).IsAssignableFrom(type) || typeof(ScriptableObject).IsAssignableFrom(type);
 	}
 
-	// What a part carries beside it, blank: the sprites, colliders, renderers and cameras (of the kinds the
+	// What a part carries beside it, blank: the sprites, colliders, renderers, cameras and animations (of the kinds the
 	// scenes use) that the code reads from it. A bare object (a field that names a prefab or a part by its object)
 	// carries the game's parts read from it too, where the placement goes deeper (they would stand
 	// unfilled), but a state machine (the scene's graph).
@@ -379,14 +383,15 @@ public static class GameHost
 
 	static readonly Dictionary<Type, Type> kKinds = new Dictionary<Type, Type> {
 		{ typeof(tk2dBaseSprite), typeof(tk2dSprite) }, { typeof(Collider), typeof(BoxCollider) }, { typeof(Collider2D), typeof(BoxCollider2D) }, { typeof(Renderer), typeof(MeshRenderer) },
-		{ typeof(Camera), typeof(Camera) }, { typeof(tk2dCamera), typeof(tk2dCamera) },
+		{ typeof(Camera), typeof(Camera) }, { typeof(tk2dCamera), typeof(tk2dCamera) }, { typeof(Animation), typeof(Animation) },
 	};
 
 	static Dictionary<(Module, int), List<Type>> reads_;
 
 	// The components that the game's code reads from a field's object (f.GetComponent<T>(),
-	// f.gameObject.GetComponent<T>(), f.renderer, also through a local, a copy that the engine makes of it or a
-	// method of the game that returns it), or, for a class, from its own object; read once from the code itself.
+	// f.gameObject.GetComponent<T>(), f.renderer, f.animation, also through a local, a copy that the engine makes
+	// of it, a method of the game that returns it or one that it is handed to), or, for a class, from its own
+	// object; read once from the code itself.
 	static List<Type> Reads(MemberInfo subject)
 	{
 		if (reads_ == null) ScanReads();
@@ -396,12 +401,27 @@ public static class GameHost
 		return reads;
 	}
 
-	static List<Type> Reads((Module, int) key) { return reads_.TryGetValue(key, out var list) ? list : new List<Type>(); }
+	// A subject's reads, and those of the game's parameters that it is handed to.
+	static List<Type> Reads((Module, int) key, HashSet<(Module, int)> seen = null)
+	{
+		var reads = new List<Type>(reads_.GetValueOrDefault(key) ?? new List<Type>());
+		if ((seen ??= new HashSet<(Module, int)>()).Add(key))
+			foreach (var parameter in passed_.GetValueOrDefault(key) ?? new List<(Module, int)>())
+				foreach (Type read in Reads(parameter, seen)) Note(reads, read);
+		return reads;
+	}
+
+	// One part of each kind: the most derived one read.
+	static void Note(List<Type> list, Type read)
+	{
+		if (!list.Exists(r => read.IsAssignableFrom(r))) { list.RemoveAll(r => r.IsAssignableFrom(read)); list.Add(read); }
+	}
 
 	// Walks the IL of each method of the game (Walk).
 	static void ScanReads()
 	{
 		reads_ = new Dictionary<(Module, int), List<Type>>();
+		passed_ = new Dictionary<(Module, int), List<(Module, int)>>();
 		returns_ = new Dictionary<MethodBase, (Module, int)[]>();
 		const BindingFlags all = kFields | BindingFlags.Static | BindingFlags.DeclaredOnly;
 		foreach (Type t in typeof(GameSystem).Assembly.GetTypes())
@@ -409,6 +429,8 @@ public static class GameHost
 	}
 
 	static Dictionary<MethodBase, (Module, int)[]> returns_;
+	// The parameters of the game's methods that each subject is handed to.
+	static Dictionary<(Module, int), List<(Module, int)>> passed_;
 
 	// The subjects (fields, or the class itself) whose object a method of the game returns, walked once.
 	static (Module, int)[] Returns(MethodBase m)
@@ -420,11 +442,13 @@ public static class GameHost
 		return subjects;
 	}
 
-	// Walks a method's IL: the objects last loaded (this, a field, or a local holding one) stay the subject
-	// through the engine's calls that give an object of them (gameObject, transform, name, Instantiate,
+	// Walks a method's IL: the objects last loaded (this, a parameter, a field, or a local holding one) stay the
+	// subject through the engine's calls that give an object of them (gameObject, transform, name, Instantiate,
 	// Spawn), through the game's getters that give a field as it is and through the game's methods that
 	// return such an object (e.g. an Instantiate of a field, held in a local that any branch sets), and a
-	// GetComponent<T>, renderer or collider read on them is noted. Gives the subjects that the method returns.
+	// GetComponent<T>, renderer, collider or animation read on them is noted; the subjects on the stack (lost at
+	// a branch) that a call of the game's method hands to its parameters too. Gives the subjects that the
+	// method returns.
 	static (Module, int)[] Walk(MethodBase m)
 	{
 		Type t = m.DeclaringType;
@@ -432,10 +456,29 @@ public static class GameHost
 		(Module, int)[] subject = null, returned = null;
 		var locals = new Dictionary<int, (Module, int)[]>();
 		var stored = new Dictionary<int, (Module, int)[]>();
+		var stack = new List<(Module, int)[]>();
 		int loaded = -1;
-		foreach (var (name, value) in Instructions(m)) {
+		foreach (var (name, value, op) in Instructions(m)) {
 			int local = name.Length > 6 && name[6] != 's' ? name[6] - '0' : value;
+			int pop = Count(op.StackBehaviourPop.ToString()), push = Count(op.StackBehaviourPush.ToString());
+			if (name == "ret") pop = m is MethodInfo mi && mi.ReturnType != typeof(void) ? 1 : 0;
+			MethodBase called = name is "call" or "callvirt" or "newobj" ? m.Module.ResolveMethod(value, Args(t), m.IsGenericMethod ? m.GetGenericArguments() : null) : null;
+			if (called != null) {
+				ParameterInfo[] parameters = called.GetParameters();
+				pop = parameters.Length + (name != "newobj" && !called.IsStatic ? 1 : 0);
+				push = name == "newobj" || (called is MethodInfo c && c.ReturnType != typeof(void)) ? 1 : 0;
+				for (int i = 0, at = stack.Count - parameters.Length; called.Module.Assembly == game && i < parameters.Length; i++)
+					if (at + i >= 0 && stack[at + i] != null)
+						foreach (var key in stack[at + i]) {
+							if (!passed_.TryGetValue(key, out var list)) passed_[key] = list = new List<(Module, int)>();
+							list.Add((called.Module, parameters[i].MetadataToken));
+						}
+			}
 			if (name == "ldarg.0" && !m.IsStatic) subject = new[] { (t.Module, t.MetadataToken) };
+			else if (name.StartsWith("ldarg") && !name.StartsWith("ldarga")) {
+				ParameterInfo p = m.GetParameters()[m.IsStatic ? local : local - 1];
+				subject = new[] { (m.Module, p.MetadataToken) };
+			}
 			else if (name == "ldfld" || name == "ldsfld") { FieldInfo f = Field(m, value); subject = new[] { (f.Module, f.MetadataToken) }; }
 			else if (name.StartsWith("stloc")) {
 				locals[local] = subject;
@@ -449,14 +492,12 @@ public static class GameHost
 				subject = null;
 			}
 			else if (name == "call" || name == "callvirt") {
-				MethodBase called = m.Module.ResolveMethod(value, Args(t), m.IsGenericMethod ? m.GetGenericArguments() : null);
 				Type read = called.Name == "GetComponent" && called.IsGenericMethod ? called.GetGenericArguments()[0]
-					: called.Name is "get_renderer" or "get_collider" or "get_collider2D" ? ((MethodInfo)called).ReturnType : null;
+					: called.Name is "get_renderer" or "get_collider" or "get_collider2D" or "get_animation" ? ((MethodInfo)called).ReturnType : null;
 				if (read != null && subject != null && !read.ContainsGenericParameters && typeof(Component).IsAssignableFrom(read))
 					foreach (var key in subject) {
 						if (!reads_.TryGetValue(key, out var list)) reads_[key] = list = new List<Type>();
-						// One part of each kind: the most derived one read.
-						if (!list.Exists(r => read.IsAssignableFrom(r))) { list.RemoveAll(r => r.IsAssignableFrom(read)); list.Add(read); }
+						Note(list, read);
 					}
 				Type gives = (called as MethodInfo)?.ReturnType;
 				if (called.Module.Assembly == game) subject = subject != null && Getter(called) is FieldInfo f ? new[] { (f.Module, f.MetadataToken) } : Returns(called);
@@ -464,9 +505,15 @@ public static class GameHost
 			}
 			else if (name != "dup" && name != "nop" && name != "castclass" && name != "isinst") subject = null;
 			loaded = name.StartsWith("ldloc") && !name.StartsWith("ldloca") ? local : -1;
+			stack.RemoveRange(Math.Max(0, stack.Count - pop), Math.Min(pop, stack.Count));
+			for (int i = 0; i < push; i++) stack.Add(subject);
+			if (op.FlowControl is FlowControl.Branch or FlowControl.Cond_Branch or FlowControl.Return or FlowControl.Throw) stack.Clear();
 		}
 		return returned;
 	}
+
+	// The values that a stack behaviour (Pop1_pop1, Pushi, Push0...) takes or gives.
+	static int Count(string behaviour) { return behaviour.EndsWith("0") ? 0 : behaviour.Split('_').Length; }
 
 	static (Module, int)[] Union((Module, int)[] a, (Module, int)[] b)
 	{
@@ -486,8 +533,8 @@ public static class GameHost
 
 	static Dictionary<short, OpCode> codes_;
 
-	// A method's instructions: each opcode's name and its operand (a token, a local's number, or 0).
-	static IEnumerable<(string name, int value)> Instructions(MethodBase m)
+	// A method's instructions: each opcode's name, its operand (a token, a local's number, or 0) and the opcode.
+	static IEnumerable<(string name, int value, OpCode op)> Instructions(MethodBase m)
 	{
 		if (codes_ == null) codes_ = typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static).Select(f => (OpCode)f.GetValue(null)).ToDictionary(o => o.Value);
 		byte[] il = m.GetMethodBody()?.GetILAsByteArray() ?? new byte[0];
@@ -501,7 +548,7 @@ public static class GameHost
 			};
 			int value = size == 1 ? il[i] : size == 2 ? BitConverter.ToUInt16(il, i) : size == 4 ? BitConverter.ToInt32(il, i) : 0;
 			i += size;
-			yield return (op.Name, value);
+			yield return (op.Name, value, op);
 		}
 	}
 
