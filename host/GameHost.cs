@@ -3,8 +3,8 @@
 // the debug tools' uGUI prefabs, a material) and the Java side of the device plug-in, builds the first
 // scene (a GameSystemInitializer whose scene object carries BootMain and the Boot state machine) and runs
 // the frame loop. Art is blank: Fill gives a scene's or a prefab's parts what Unity's loader gives them,
-// placeholder objects where the fields name them, each with the sprites, colliders and renderers that the
-// code reads from it, a blank sprite collection and blank assets.
+// placeholder objects where the fields name them, each with the sprites, colliders, renderers and animations
+// that the code reads from it, a blank sprite collection and blank assets.
 using System;
 using System.Collections.Generic;
 using System.IO;
