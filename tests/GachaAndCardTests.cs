@@ -273,28 +273,14 @@ public class SellTests
 		EventScene.MasterData(game);
 		Assert.Equal("Done", game.Run(new ellania.State.CardListConnection()));
 		var main = Place();
-		PlayMakerFSM machine = null;
 		try {
 			main.sell_list_holder.sell_infomation.setInfomation(new System.Collections.Generic.List<ListCharacterData> { Listed(locked) });
 			Assert.Equal("Error", game.Run(new ellania.Sell.SellConnectState()));
 			Assert.NotNull(Scene.ServerCard(game, locked));
 
-			int gold;
-			lock (game.Server.State) gold = (int)Scene.Account(game)["user"]["gold_num"];
 			main.sell_list_holder.sell_infomation.setInfomation(new System.Collections.Generic.List<ListCharacterData> { Listed(sold) });
-			machine = EventScene.Start(new ellania.Sell.SellConnectState());
-			// The "sold" popup shows the gold the sale gave and waits for its OK.
-			ellania.Sell.SellSoldPopupWindow popup = main.sell_sold_window;
-			Assert.True(GameHost.RunFor(() => GameHost.Shown(popup) && popup.button_list_[0].gameObject.activeSelf, 10));
-			EngineLoop.Tick();
-			Assert.Null(Scene.ServerCard(game, sold));
-			Assert.Equal(gold + 200, GameSystem.instance.game_data.user_data.gold_num);
-			Assert.Equal("200", BattleStage.Text(popup, "gren_num_"));
-			Assert.Equal("S0", machine.ActiveStateName);
-			popup.button_list_[0].SimulateClick();
-			Assert.True(GameHost.RunFor(() => machine.ActiveStateName == "Done" && !popup.gameObject.activeSelf, 10));
+			Sold(main, new ellania.Sell.SellConnectState(), 200, () => Assert.Null(Scene.ServerCard(game, sold)));
 		} finally {
-			if (machine != null) UnityEngine.Object.Destroy(machine.gameObject);
 			Scene.Remove(main);
 		}
 	}
@@ -305,30 +291,40 @@ public class SellTests
 		// The battle piece master data the title loads before this screen opens.
 		Assert.Equal("Done", game.Run(new ellania.Title.GetBaseDataBattlepieceConnection()));
 		var main = Place();
-		PlayMakerFSM machine = null;
 		try {
 			long piece = Scene.Give(game, 1, 8);
 			Assert.Equal("Done", game.Run(new ellania.Sell.SellPieceConnectState()));
 			BattlepieceData listed = main.battlepiece_data_list.Single(p => p.battlepiece_id == piece);
 			Assert.Equal(main.battlepiece_data_list.Length, main.battle_piece_list.item_list.Count);
 
-			int gold;
-			lock (game.Server.State) gold = (int)Scene.Account(game)["user"]["gold_num"];
 			main.sell_battlepiece_list.Add(new BattlePieceCustomData { base_ = listed });
-			machine = EventScene.Start(new ellania.Sell.SellBattlePieceState());
-			// The "sold" popup shows the gold the sale gave and waits for its OK.
-			ellania.Sell.SellSoldPopupWindow sold = main.sell_sold_window;
-			Assert.True(GameHost.RunFor(() => GameHost.Shown(sold) && sold.button_list_[0].gameObject.activeSelf, 10));
-			EngineLoop.Tick();
-			lock (game.Server.State) Assert.DoesNotContain(Scene.Account(game)["battlepieces"].AsArray(), p => (long)p["battlepiece_id"] == piece);
-			Assert.Equal(gold + 50, GameSystem.instance.game_data.user_data.gold_num);
-			Assert.Equal("50", BattleStage.Text(sold, "gren_num_"));
-			Assert.Equal("S0", machine.ActiveStateName);
-			sold.button_list_[0].SimulateClick();
-			Assert.True(GameHost.RunFor(() => machine.ActiveStateName == "Done" && !sold.gameObject.activeSelf, 10));
+			Sold(main, new ellania.Sell.SellBattlePieceState(), 50, () => {
+				lock (game.Server.State) Assert.DoesNotContain(Scene.Account(game)["battlepieces"].AsArray(), p => (long)p["battlepiece_id"] == piece);
+			});
 		} finally {
-			if (machine != null) UnityEngine.Object.Destroy(machine.gameObject);
 			Scene.Remove(main);
+		}
+	}
+
+	/// <summary>Runs a sale until the "sold" popup shows the gold that it gave and waits for its OK: the
+	/// sold thing is gone, the stored gold has the price; the OK closes the popup and ends the sale.</summary>
+	void Sold(ellania.Sell.SellMain main, FsmStateAction sale, int price, Action gone)
+	{
+		int gold;
+		lock (game.Server.State) gold = (int)Scene.Account(game)["user"]["gold_num"];
+		PlayMakerFSM machine = EventScene.Start(sale);
+		try {
+			ellania.Sell.SellSoldPopupWindow popup = main.sell_sold_window;
+			Assert.True(GameHost.RunFor(() => GameHost.Shown(popup) && popup.button_list_[0].gameObject.activeSelf, 10));
+			EngineLoop.Tick();
+			gone();
+			Assert.Equal(gold + price, GameSystem.instance.game_data.user_data.gold_num);
+			Assert.Equal(price.ToString(), BattleStage.Text(popup, "gren_num_"));
+			Assert.Equal("S0", machine.ActiveStateName);
+			popup.button_list_[0].SimulateClick();
+			Assert.True(GameHost.RunFor(() => machine.ActiveStateName == "Done" && !popup.gameObject.activeSelf, 10));
+		} finally {
+			UnityEngine.Object.Destroy(machine.gameObject);
 		}
 	}
 }
