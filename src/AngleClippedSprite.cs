@@ -350,6 +350,7 @@ public class AngleClippedSprite : tk2dBaseSprite
                 if( float.Epsilon < delta.sqrMagnitude )
                 {
                     angle = Mathf.Atan2( delta.y, delta.x );
+                    angle += Mathf.PI;
                 }
                 else
                 {
