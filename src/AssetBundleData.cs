@@ -122,7 +122,10 @@ public class AssetBundleData : MonoBehaviour
 
     void OnDestroy()
     {
-        UnloadAll();
+        if (m_Instance == this)
+        {
+            UnloadAll();
+        }
     }
 
     #region STATE_INIT
@@ -277,12 +280,15 @@ public class AssetBundleData : MonoBehaviour
                 // Reads only the last eof.Length + 1 bytes. A complete file ends with "[EOF]" plus
                 // one trailing byte, for example a newline: with 6 bytes read, text starts "[EOF]"
                 // and IndexOf returns 0.
-                fstream.Seek(-(eof.Length + 1), SeekOrigin.End);
-                string text = sr.ReadToEnd();
-
-                if (text.IndexOf(eof) == 0)
+                if (fstream.Length >= eof.Length + 1)
                 {
-                    is_eof = true;
+                    fstream.Seek(-(eof.Length + 1), SeekOrigin.End);
+                    string text = sr.ReadToEnd();
+
+                    if (text.IndexOf(eof) == 0)
+                    {
+                        is_eof = true;
+                    }
                 }
 
                 if (!is_eof)
