@@ -189,6 +189,7 @@ public class AssetBundleDownload : MonoBehaviour {
 	
 	public void Abort() {
 		EndProcess();
+		m_DownloadDelegate = null;
 	}
 	
 	private void EndProcess() {
@@ -247,7 +248,7 @@ public class AssetBundleDownload : MonoBehaviour {
 
 		if( data.NeedDownload ) {
 			Debug.Log ("dl.");
-			data.immediate = immediate;
+			data.immediate = data.immediate || immediate;
 			if( immediate ) {
 				data.refcount ++;
 			}
@@ -260,7 +261,7 @@ public class AssetBundleDownload : MonoBehaviour {
 			return true;
 		}
 		else if( data.Downloading ) {
-			data.immediate = immediate;
+			data.immediate = data.immediate || immediate;
 			if( immediate ) {
 				data.refcount ++;
 			}
