@@ -93,8 +93,9 @@ public class AssetBundleLoad : MonoBehaviour
             // コールバック.
             if (m_LoadDelegate != null)
             {
-                m_LoadDelegate(!m_Error);
+                System.Action<bool> dlgt = m_LoadDelegate;
                 m_LoadDelegate = null;
+                dlgt(!m_Error);
             }
         }
     }
@@ -104,6 +105,7 @@ public class AssetBundleLoad : MonoBehaviour
     {
         // Stops every worker and drops the queue without invoking the pending completion callback.
         EndProcess();
+        m_LoadDelegate = null;
     }
 
     //---------------------------------------
