@@ -164,11 +164,15 @@ public class AssetBundleLoadRoutine : MonoBehaviour
         Dispose();
 
         // WWW.
-        m_WWW = new WWW(FilePath);
+        WWW www = new WWW(FilePath);
+        m_WWW = www;
         data.state = DownloadData.STATE.LOADING;
-        // m_WWW can be disposed and nulled during this wait by Clear or OnDestroy, hence the null
-        // check after it.
-        yield return m_WWW;
+        // m_WWW can be disposed and nulled or replaced during this wait by Clear, OnDestroy or a
+        // new batch, hence the check after it that it is still this request.
+        yield return www;
+
+        if (m_WWW != www)
+            yield break;
 
         // すでに次のリクエストを送ったのなら無視する.
         if (m_WWW != null && m_WWW.error == null)
