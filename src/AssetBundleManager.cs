@@ -641,13 +641,14 @@ public class AssetBundleManager : SingletonBase<AssetBundleManager>
             Debug.Log("download ok.");
             // ダウンロード完了.
             m_DownloadSuccess = true;
-            // Only success returns the download phase to Wait.
+            // Both outcomes return the download phase to Wait.
             m_DownloadMode = Mode.Wait;
             _callEndDelegate(LoadType.Download, true);
         }
         else
         {
             Debug.Log("download ng.");
+            m_DownloadMode = Mode.Wait;
             _callEndDelegate(LoadType.Download, false);
         }
     }
@@ -680,24 +681,26 @@ public class AssetBundleManager : SingletonBase<AssetBundleManager>
         {
             return;
         }
+        // Callbacks are cleared before firing, so each registered callback runs for only one
+        // completion.
+        Action success_delegate = m_SuccessDelegate;
+        Action failure_delegate = m_FailureDelegate;
+        m_SuccessDelegate = null;
+        m_FailureDelegate = null;
         if(in_success)
         {
-            if(m_SuccessDelegate != null)
+            if(success_delegate != null)
             {
-                m_SuccessDelegate();
+                success_delegate();
             }
         }
         else
         {
-            if(m_FailureDelegate != null)
+            if(failure_delegate != null)
             {
-                m_FailureDelegate();
+                failure_delegate();
             }
         }
-        // Callbacks are cleared after firing, so each registered callback runs for only one
-        // completion.
-        m_SuccessDelegate = null;
-        m_FailureDelegate = null;
     }
 
 	/// ------------------------------------------------ /
