@@ -172,6 +172,7 @@ public class AssetManager
 			DownloadData data = ABD.GetDataFullPath(path);
 			if (data != null)
 			{
+				info.type = AssetProxy.Type.AssetBundle;
 				Debug.Log("load...");
 				System.Action<DownloadData> event_dlgt = _data =>
 				{
@@ -226,11 +227,14 @@ public class AssetManager
 						
 					}, false, false, retry);
 				}
+				else
+				{
+					LoadError(path);
+				}
 			}
 
-			// This is set even when the download data is null or nothing was queued, and that
-			// blocks further attempts until LoadError or a purge.
-			info.type = AssetProxy.Type.AssetBundle;
+			// The type is set only when download data exists; it goes back to None through
+			// LoadError when nothing could be queued, so a later Load can try again.
 		}
 		else
 		{
