@@ -82,6 +82,10 @@ public class AudioSourceWrapper
 		
 		is_playing_ = false;
 		is_pausing_ = false;
+		
+		// A stop ends a running fade and reports it as not finished.
+		secondary_volume_fading_ = false;
+		SecondaryVolumeFadeCallback( false );
 	}
 
 	/*==========================================================================================*/
