@@ -82,13 +82,14 @@ public class AudioSystem : MonoBehaviour
 		// Despite its name, fade_time is the volume step added every frame; for example 0.05
 		// reaches a level of 1.0 in 20 frames.
 		fade_time_ = fade_time;
-		// Calling fade-in and fade-out together leaves both steps running each frame.
+		bgm_fade_ -= _fadeOutUpdate;
 		bgm_fade_ += _fadeInUpdate;
 	}
 
 	public void FadeOutBgm( float fade_time )
 	{
 		fade_time_ = fade_time;
+		bgm_fade_ -= _fadeInUpdate;
 		bgm_fade_ += _fadeOutUpdate;
 	}
 
