@@ -94,9 +94,8 @@ public class BaseAnimation : MonoBehaviour, IAnimation
 
 		if( ! reverse_ )
 		{
-			// Dividing by timeScale undoes game speed changes; a timeScale of zero gives infinity
-			// or NaN.
-			float add_time = time_scale_ ? Time.deltaTime : Time.deltaTime / Time.timeScale;
+			// Unscaled delta time ignores game speed changes, including a timeScale of zero.
+			float add_time = time_scale_ ? Time.deltaTime : Time.unscaledDeltaTime;
 			timer_ += add_time * play_speed_;
 
 			if( auto_stop_ )
@@ -118,7 +117,7 @@ public class BaseAnimation : MonoBehaviour, IAnimation
 		}
 		else
 		{
-			float sub_time = time_scale_ ? Time.deltaTime : Time.deltaTime / Time.timeScale;
+			float sub_time = time_scale_ ? Time.deltaTime : Time.unscaledDeltaTime;
 			timer_ -= sub_time * reverse_speed_;
 			if( auto_stop_ )
 			{
