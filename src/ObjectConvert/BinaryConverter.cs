@@ -64,9 +64,8 @@ namespace ObjectConvert
 				
 				if( type.IsEnum )
 				{
-					// UnderlyingSystemType of an enum is still the enum type, so no branch below
-					// matches it and enum values are not written.
-					type = type.UnderlyingSystemType;
+					// An enum is written as its underlying integral type.
+					type = System.Enum.GetUnderlyingType( type );
 				}
 				
 				if( type == typeof( bool ) )
@@ -80,7 +79,7 @@ namespace ObjectConvert
 				else if( type == typeof( byte ) || type == typeof( sbyte ) )
 				{
 					// One byte; sbyte is included, and the decoder reads both back the same way.
-					bytes = new byte[]{ (byte)obj };
+					bytes = new byte[]{ type == typeof( sbyte ) ? (byte)(sbyte)obj : (byte)obj };
 				}
 				else if( type == typeof( short ) )
 				{
@@ -211,65 +210,66 @@ namespace ObjectConvert
 			public override bool OnValue( Serializer.Accessor accessor, object[] attributes )
 			{
 				System.Type type = accessor.type;
+				System.Object value = null;
 				
 				if( type.IsEnum )
 				{
-					type = type.UnderlyingSystemType;
+					type = System.Enum.GetUnderlyingType( type );
 				}
 				
 				if( type == typeof( bool ) )
 				{
-					accessor.obj = System.BitConverter.ToBoolean( bytes_, offset_ );
+					value = System.BitConverter.ToBoolean( bytes_, offset_ );
 					offset_ += 1;
 				}
 				else if( type == typeof( char ) )
 				{
-					accessor.obj = System.BitConverter.ToChar( bytes_, offset_ );
+					value = System.BitConverter.ToChar( bytes_, offset_ );
 					offset_ += 2;
 				}
 				else if( type == typeof( byte ) || type == typeof( sbyte ) )
 				{
-					accessor.obj = bytes_[offset_];
+					value = type == typeof( sbyte ) ? (object)(sbyte)bytes_[offset_] : bytes_[offset_];
 					offset_ += 1;
 				}
 				else if( type == typeof( short ) )
 				{
-					accessor.obj = System.BitConverter.ToInt16( bytes_, offset_ );
+					value = System.BitConverter.ToInt16( bytes_, offset_ );
 					offset_ += 2;
 				}
 				else if( type == typeof( int ) )
 				{
-					accessor.obj = System.BitConverter.ToInt32( bytes_, offset_ );
+					value = System.BitConverter.ToInt32( bytes_, offset_ );
 					offset_ += 4;
 				}
 				else if( type == typeof( long ) )
 				{
-					accessor.obj = System.BitConverter.ToInt64( bytes_, offset_ );
+					value = System.BitConverter.ToInt64( bytes_, offset_ );
 					offset_ += 8;
 				}
 				else if( type == typeof( double ) )
 				{
-					accessor.obj = System.BitConverter.ToDouble( bytes_, offset_ );
+					value = System.BitConverter.ToDouble( bytes_, offset_ );
 					offset_ += 8;
 				}
 				else if( type == typeof( float ) )
 				{
-					accessor.obj = System.BitConverter.ToSingle( bytes_, offset_ );
+					value = System.BitConverter.ToSingle( bytes_, offset_ );
 					offset_ += 4;
 				}
 				else if( type == typeof( ushort ) )
 				{
-					accessor.obj = System.BitConverter.ToUInt16( bytes_, offset_ );
+					value = System.BitConverter.ToUInt16( bytes_, offset_ );
 					offset_ += 2;
 				}
 				else if( type == typeof( uint ) )
 				{
-					accessor.obj = System.BitConverter.ToUInt32( bytes_, offset_ );
+					value = System.BitConverter.ToUInt32( bytes_, offset_ );
 					offset_ += 4;
 				}
 				else if( type == typeof( ulong ) )
 				{
-					accessor.obj = System.BitConverter.ToUInt64( bytes_, offset_ );
+					value = System.BitConverter.ToUInt64( bytes_, offset_ );
 					offset_ += 8;
 				}
 				else if( type == typeof( string ) )
@@ -327,12 +327,14 @@ namespace ObjectConvert
 						str = new string( chars );
 					}
 					
-					accessor.obj = str;
+					value = str;
 				}
 				else
 				{
 					return false;
 				}
+				// An enum gets its underlying number mapped back, as an array of enums takes no plain number.
+				accessor.obj = accessor.type.IsEnum ? System.Enum.ToObject( accessor.type, value ) : value;
 				return true;
 			}
 		}
