@@ -205,6 +205,7 @@ namespace ObjectConvert
 			object root_;
 			JsonInterface json_interface_;
 			private string value_name_ = string.Empty;
+			private object child_data_;
 			
 			public Decoder( string json_string )
 			{
@@ -214,9 +215,9 @@ namespace ObjectConvert
 			public override bool OnValue( Serializer.Accessor accessor, object[] attributes )
 			{
 				System.Type type = accessor.type;
-				// json_interface_ must be set by OnEnterObject or OnEnterArray before any value is
-				// read.
-				System.Object obj = json_interface_.GetData( accessor.name );
+				// Before OnEnterObject or OnEnterArray has set json_interface_, the value read is
+				// the root.
+				System.Object obj = json_interface_ != null ? json_interface_.GetData( accessor.name ) : root_;
 
 				if( type == typeof( object ) && obj != null )
 				{
@@ -252,6 +253,7 @@ namespace ObjectConvert
 				else
 				{
 					value_name_ = accessor.name;
+					child_data_ = obj;
 					return false;
 				}
 				return true;
@@ -281,7 +283,7 @@ namespace ObjectConvert
 			{
 				if( json_interface_ != null )
 				{
-					return json_interface_.GetData( value_name_ );
+					return child_data_;
 				}
 				return root_;
 			}
