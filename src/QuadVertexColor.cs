@@ -188,10 +188,10 @@ public class QuadVertexColor : MonoBehaviour {
 	private void UpdateVertices()
 	{
 		if(mesh_ != null) {
-			// The quad is 2 units bigger than size_ on each axis; a size of (10,4) builds a 12×6
+			// The quad matches size_ on each axis; a size of (10,4) builds a 10×4
 			// mesh.
-			float sx = size_.x + 2;
-			float sy = size_.y + 2;
+			float sx = size_.x;
+			float sy = size_.y;
 
 			float offset_x = 0;
 			float offset_y = 0;
