@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Text;
+using System.Globalization;
 using System.Collections.Generic;
 
 using ServerWebAccessManager_ErrorMessageHandler = ServerWebAccessManager.ErrorMessageHandler;
@@ -456,9 +457,9 @@ public partial class ServerResponseParseHelper
 	}
 	private static void ParseFloat_Core( object item, string stName, ref float fieldFloat, ref StringBuilder stringBuilder )
 	{
-		// Single.TryParse uses the current culture. The decimal separator it expects follows the
-		// device setting, not the JSON format.
-		if ( Single.TryParse( item.ToString(), out fieldFloat ) == false ) {
+		// Single.TryParse uses the invariant culture. The decimal separator it expects follows the
+		// JSON format, not the device setting.
+		if ( Single.TryParse( item.ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out fieldFloat ) == false ) {
 			stringBuilder.AppendLine( "convert error " + stName);
 		}
 	}
@@ -516,8 +517,8 @@ public partial class ServerResponseParseHelper
 	}
 	private static void ParseDouble_Core( object item, string stName, ref double fieldDouble, ref StringBuilder stringBuilder )
 	{
-		// Like the float case, this parse follows the current culture's number format.
-		if ( Double.TryParse( item.ToString(), out fieldDouble ) == false ) {
+		// Like the float case, this parse follows the invariant culture's number format.
+		if ( Double.TryParse( item.ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out fieldDouble ) == false ) {
 			stringBuilder.AppendLine( "convert error " + stName);
 		}
 	}
