@@ -260,10 +260,10 @@ public class ServerWebAccessControl : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		// Only the entry that points to this instance is cleared; the key stays with a null value,
-		// so Init for the same type later still finds the key and destroys itself.
+		// Only the entry that points to this instance is removed, so Init for the same type can
+		// later register a new instance.
 		if (instanceDic.ContainsKey(ServerType) && instanceDic[ServerType] == this) {
-			instanceDic[ServerType]=null;
+			instanceDic.Remove(ServerType);
 		}
 	}
 	/// <summary>
