@@ -105,7 +105,7 @@ public class ServerWebAccessManager : MonoBehaviour
 	{
 		m_WebRequestQueue.Clear ();
 		if (instanceDic.ContainsKey(ServerType) && instanceDic [ServerType] == this) {
-			instanceDic [ServerType]=null;
+			instanceDic.Remove(ServerType);
 		}
 	}
 
@@ -246,6 +246,7 @@ public class ServerWebAccessManager : MonoBehaviour
 			
 			m_ErrorFlg = false;
 			
+			m_RetryFlg = false;
 			// A fatal error clears the flags, calls the registered fatal delegates, and drops
 			// every queued request.
 			if (m_FatalErrorFlg || m_DataUpdateFlg || m_MaintenanceFlg ) 
