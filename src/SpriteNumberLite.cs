@@ -266,6 +266,7 @@ public class SpriteNumberLite : MonoBehaviour {
 		}
 		
 		sprite_collection_number_sprite_ids_ = sprite_ids;
+		ResizeMeshArray();
 		
 		// マテリアル設定
 		Renderer	renderer = this.renderer;
