@@ -99,6 +99,7 @@ public class Target2DCameraClipper : MonoBehaviour
 
 		// 2D カメラの位置を求める
 		Vector3 camera_2d_position = this.target_camera_transform_.position;
+		this.clone_camera_transfrom_.position = camera_2d_position;
 
 		// 2D カメラの範囲取得
 		Rect camera_2d_rect = this.target_2d_camera_.NativeScreenExtents;
