@@ -182,9 +182,9 @@ public class TimeLimitCalculation
             return;
         }
 
-        // Hours is the 0 to 23 component, so any whole days are dropped. For example, 26h 5m shows
-        // as 2:05:xx.
-        out_hour = (int)diff_count.Hours;
+        // TotalHours includes any whole days. For example, 26h 5m shows
+        // as 26:05:xx.
+        out_hour = (int)diff_count.TotalHours;
         out_minutes = diff_count.Minutes;
         out_seconds = diff_count.Seconds;
     }
@@ -212,7 +212,7 @@ public class TimeLimitCalculation
             return;
         }
 
-        out_hour = (int)diff_count.Hours;
+        out_hour = (int)diff_count.TotalHours;
         out_minutes = diff_count.Minutes;
         out_seconds = diff_count.Seconds;
         out_milliseconds = diff_count.Milliseconds;
