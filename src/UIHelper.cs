@@ -51,10 +51,9 @@ public static class UIHelper
 			Renderer child_renderer = child.renderer;
 			if ( child_renderer != null ) {
 				Bounds child_bounds = child_renderer.bounds;
-				// Renderer bounds are in world space but are shifted by localPosition here. The
-				// result is only meaningful when the children's world positions coincide with
-				// their local positions.
-				child_bounds.center += child.localPosition;
+				// Renderer bounds are in world space; they are made relative to trans's position
+				// here, so the result is expressed around trans (rotation and scale are ignored).
+				child_bounds.center -= trans.position;
 
 				if ( initialized ) {
 					FusionBounds(
