@@ -104,12 +104,15 @@ public class UILongTap : MonoBehaviour
 		// Once the hold time is reached, the click that follows the release is suppressed, and the
 		// timer stops by unsubscribing before on_long_tap fires.
 		if ( this.touching_timer_ >= this.long_tap_time_ ) {
-			// on_long_tap_item is never invoked in this class.
+			// on_long_tap_item is invoked after on_long_tap with this instance.
 			this.disable_click_ = true;
 			this.EndTouch();
 
 			if ( this.on_long_tap != null ) {
 				this.on_long_tap();
+			}
+			if ( this.on_long_tap_item != null ) {
+				this.on_long_tap_item( this );
 			}
 		}
 	}
