@@ -141,7 +141,7 @@ namespace UniLuaHelper.CSharp
             FieldInfo field = self.type_.GetField(arg_0);
             if (field != null)
             {
-                field.SetValue(self.object_, Utility.ToObject(lua, 3));
+                field.SetValue(self.object_, Utility.ToParameter(lua, 3, field.FieldType));
             }
 
             lua.SetTop(0);
@@ -305,6 +305,10 @@ namespace UniLuaHelper.CSharp
         public static Reflection BindComponent(UniLuaHelper.UnityClasses.GameObject obj, string name)
         {
             Type type = Type.GetType(name);
+            if (type == null)
+            {
+                return null;
+            }
             UnityEngine.Component component = obj.GetInstance().GetComponent(type);
             if (component != null)
             {
