@@ -23,9 +23,9 @@ namespace UniLuaHelper
       int pre_top = lua.GetTop();
 
       PushReference();
-      // GetValueFromGlobal resolves the path from globals, not from this table, and the pushed
-      // reference remains below the result.
-      GetValueFromGlobal(lua, path);
+      // GetValueFromTable resolves the path relative to this table and replaces the pushed
+      // reference with the result.
+      GetValueFromTable(lua, path);
       if(lua.IsTable(-1))
       {
         ret = new LuaTable();
