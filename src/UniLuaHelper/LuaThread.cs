@@ -67,6 +67,7 @@ namespace UniLuaHelper
             // thread's stack.
             returns[i] = Utility.ToObject(lua_state_, 1 + i);
           }
+          lua_state_.Pop(lua_state_.GetTop());
           error_message_ = null;
           break;
         default:
