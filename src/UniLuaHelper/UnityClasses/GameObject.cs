@@ -159,7 +159,7 @@ namespace UniLuaHelper.UnityClasses
 				gameObject = new UnityEngine.GameObject(name);
 			}
 
-			Utility.PushInstance(lua, typeof(GameObject), gameObject);
+			Utility.PushInstance(lua, typeof(GameObject), new GameObject(gameObject));
 
 			return 1;
 		}
@@ -340,7 +340,7 @@ namespace UniLuaHelper.UnityClasses
 				return lua.L_Error("LookAt() is not static.");
 			}
 			Vector3 upVector = Vector3.up;
-			if (!lua.IsNil(3)) {
+			if (!lua.IsNoneOrNil(3)) {
 				upVector = Convert.Vector3.Get(lua, 3);
 			}
 			var gameObject = Utility.GetInstance(lua, 2) as GameObject;
