@@ -40,7 +40,7 @@ namespace UniLuaHelper.UnityClasses
 		public static int GetKey(ILuaState lua)
 		{
 			bool ret = false;
-			if (lua.IsString(1)) {
+			if (lua.Type(1) == LuaType.LUA_TSTRING) {
 				ret = UnityEngine.Input.GetKey(lua.ToString(1));
 			} else {
 				ret = UnityEngine.Input.GetKey((UnityEngine.KeyCode)lua.ToInteger(1));
@@ -54,7 +54,7 @@ namespace UniLuaHelper.UnityClasses
 		public static int GetKeyDown(ILuaState lua)
 		{
 			bool ret = false;
-			if (lua.IsString(1)) {
+			if (lua.Type(1) == LuaType.LUA_TSTRING) {
 				ret = UnityEngine.Input.GetKeyDown(lua.ToString(1));
 			} else {
 				ret = UnityEngine.Input.GetKeyDown((UnityEngine.KeyCode)lua.ToInteger(1));
@@ -68,7 +68,7 @@ namespace UniLuaHelper.UnityClasses
 		public static int GetKeyUp(ILuaState lua)
 		{
 			bool ret = false;
-			if (lua.IsString(1)) {
+			if (lua.Type(1) == LuaType.LUA_TSTRING) {
 				ret = UnityEngine.Input.GetKeyUp(lua.ToString(1));
 			} else {
 				ret = UnityEngine.Input.GetKeyUp((UnityEngine.KeyCode)lua.ToInteger(1));
