@@ -81,6 +81,9 @@ namespace UniLuaHelper.UnityClasses
 			try {
 				// The bytes are read inside the try block, so an unfinished or failed download is
 				// reported as an error result instead of throwing into Lua.
+				if (!string.IsNullOrEmpty(self.instance_.error)) {
+					throw new Exception(self.instance_.error);
+				}
 				var info = new BytesLoadInfo(self.instance_.bytes);
 				var chunkName = self.instance_.url;
 				// The chunk name is cut to start at StreamingAssets. This keeps error messages and
