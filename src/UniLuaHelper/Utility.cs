@@ -336,13 +336,13 @@ namespace UniLuaHelper {
         /// </summary>
         public static void PushArray(ILuaState lua, object obj, Type type) {
             // Lua sequences are 1-based, so element i goes under key i+1. Each element's own
-            // runtime type is used, so a null element fails at GetType.
+            // runtime type is used, and a null element is pushed as nil.
             lua.NewTable();
             Array array = obj as Array;
             for (int i = 0; i < array.Length; i++) {
                 object value = array.GetValue(i);
                 lua.PushInteger(i + 1);
-                PushObject(lua, value, value.GetType());
+                PushObject(lua, value);
                 lua.SetTable(-3);
             }
         }
