@@ -32,6 +32,7 @@ namespace ellania.Adventure
 		public void createLogMessage(List<AdventureBacklog> in_log_list) {
 			// Layout restarts at the top on every call, so despawn the previous lines first or old
 			// and new lines overlap. Entries stack downward, so y is the negative running length.
+			destroyLogMessage();
 			scroll_area_length_ = 0.0f;
 			
 			foreach (AdventureBacklog data in in_log_list) {
