@@ -252,6 +252,7 @@ namespace ellania.Adventure {
             in_str = in_str.Replace("\\r", string.Empty);
             in_str = in_str.Replace("\t", string.Empty);
             in_str = in_str.Replace("\n", string.Empty);
+            in_str = in_str.Replace("\r", string.Empty);
             in_str = in_str.Replace(" ", string.Empty);
             return in_str;
         }
