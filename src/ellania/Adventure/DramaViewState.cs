@@ -15,9 +15,11 @@ namespace ellania.Adventure {
                 UnityEngine.Debug.LogError("DramaData or DramaID is Empty");
                 return;
             }
-            // A parameter that is not a long never finishes this state.
+            // A parameter that is not a long finishes this state without a request.
             if (parameter.GetType() == typeof(long)) {
                 _request(DramaViewRequest.Create((long)parameter));
+            } else {
+                Finish();
             }
         }
 
