@@ -118,8 +118,8 @@ namespace ellania
 		void LoadCallback( WWW www, CallbackData callback_data )
 		{
 			AssetBundleData assetbundle_data = null;
-			// On error the pending entry stays in callback_list_, so later Load calls for that
-			// path only add callbacks and never request again.
+			// On error the pending entry is removed from callback_list_, so a later Load call for
+			// that path requests it again.
 			if( string.IsNullOrEmpty( www.error ) )
 			{
 				assetbundle_data = new AssetBundleData( www.url, www.assetBundle );
@@ -147,6 +147,7 @@ namespace ellania
 			else
 			{
 				Debug.Log( "AssetBundleLoader load error.\npath="+ www.url );
+				callback_data.node_.List.Remove( callback_data.node_ );
 			}
 		}
 		
