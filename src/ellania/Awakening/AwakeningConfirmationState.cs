@@ -28,6 +28,7 @@ namespace ellania.Awakening
 		
 		private void _pushYesButton(tk2dButton in_button)
 		{
+			awakening_main_.android_back_key.back -= _pushAndroidBackKey;
 			awakening_main_.playSe("dicide");
 			base.Finish();
 		}
