@@ -38,14 +38,16 @@ namespace ellania.Awakening
 				awakening_main.awakening_top.material_window_group.pattern_list.allDespawn();
 				// 画面上部のベースアイコンのスプライトを再作成
 				// 作成したアイコンの情報よりベースアイコンを再作成
-				ListCharacterData base_icon = awakening_main.awakening_list_holder.character_list.getCharacter(new_icon.card_entity.base_.card_id);
-				// The lookup uses new_icon, so it assumes a saved card was found; a -1 card_id_
-				// leaves new_icon null.
-				awakening_main.awakening_top.setBaseCharacter(base_icon);
+				if(new_icon != null) {
+					ListCharacterData base_icon = awakening_main.awakening_list_holder.character_list.getCharacter(new_icon.card_entity.base_.card_id);
+					// The lookup uses new_icon, so it runs only when a saved card was found; a -1 card_id_
+					// leaves new_icon null.
+					awakening_main.awakening_top.setBaseCharacter(base_icon);
 
-				// 情報を作成
-				// 材料の復元
-				awakening_main.awakening_top.material_window_group.setMaterialPatternData(data.pattern_index_);
+					// 情報を作成
+					// 材料の復元
+					awakening_main.awakening_top.material_window_group.setMaterialPatternData(data.pattern_index_);
+				}
 
 				base.Fsm.Event("FINISHED");
 				// データをリストアしたので、シーン復元データを消します。		
