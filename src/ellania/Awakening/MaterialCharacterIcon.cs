@@ -44,9 +44,9 @@ namespace ellania.Awakening
 			// Counts owned cards with the same base_id that are not locked and not in any party;
 			// this is the same filter EvolveSearch applies.
 			foreach(CardData card in GameSystem.instance.game_data.card_list_) {
-				// character_ is dereferenced here even when it is null, unlike the guarded block
-				// above.
-				if((card.base_id != character_.base_.base_id) || 
+				// An empty slot (null character_) counts no cards.
+				if((character_ == null) ||
+				   (card.base_id != character_.base_.base_id) || 
 				   (card.is_lock == 1)) {
 					continue;
 				}
@@ -72,7 +72,7 @@ namespace ellania.Awakening
 			material_num_.text = material_num.ToString() + "枚所持";
 
 			//黒塗り表示判定 - bug ポップアップ表示時のエラー回避フラグチェック
-			if(Singleton<AwakeningMain>.instance.awakening_top.material_dictionary.Count > 0) {
+			if(character_ != null && Singleton<AwakeningMain>.instance.awakening_top.material_dictionary.Count > 0) {
 				if(Singleton<AwakeningMain>.instance.awakening_top.material_dictionary.ContainsKey(character_.base_.base_id)) {
 					if(material_num >= Singleton<AwakeningMain>.instance.awakening_top.material_dictionary[character_.base_.base_id]) {
 						icon_mask_.SetActive(false);
