@@ -53,8 +53,7 @@ namespace ellania.Battle
 
 		public void playNewComer(BattleResultBase.Callback in_callback)
 		{
-			// _isCheckNewComer always returns false as written, so this path always calls the
-			// callback straight away.
+			// Without a character prize, this path calls the callback straight away.
 			if( ! _isCheckNewComer()){
 				in_callback();
 				return;
@@ -284,7 +283,7 @@ namespace ellania.Battle
 					continue;
 				}
 				
-				return false;
+				return true;
 			}
 			return false;
 		}
