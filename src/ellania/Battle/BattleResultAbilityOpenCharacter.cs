@@ -18,6 +18,8 @@ namespace ellania.Battle
         private bool is_load_end_;
         public bool is_load_end { get { return is_load_end_; } }
 
+        private bool is_load_failed_;
+
         [SerializeField]
         private GameObject character_prefab_;
 
@@ -43,21 +45,21 @@ namespace ellania.Battle
 
             character_obj_.load(character_id_, null, LoadFaild);
 
-            // Polls for asset bundles independently of the failure callback; a retry from the
+            // Polls for asset bundles and keeps waiting while a failure is pending; a retry from the
             // popup does not start a second poll.
             this.StartCoroutine(IsAssetBundleLoad(LoadSuccess));
         }
 
         public delegate void LoadCallback();
         /// <summary>
-        /// Waits one frame at a time until AssetBundleManager.IsDone. The callback is called
-        /// without a null check, so the default null would throw.
+        /// Waits one frame at a time until AssetBundleManager.IsDone and no load failure is pending.
+        /// The callback is called without a null check, so the default null would throw.
         /// </summary>
         private IEnumerator IsAssetBundleLoad(LoadCallback callback = null)
         {
             while (true)
             {
-                if (AssetBundleManager.IsDone)
+                if (AssetBundleManager.IsDone && !is_load_failed_)
                 {
                     break;
                 }
@@ -96,6 +98,8 @@ namespace ellania.Battle
         {
             Debug.LogWarning("----- Load Faild -----");
 
+            is_load_failed_ = true;
+
             List<KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>> button_list = new List<KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>>();
 
             button_list.Add(new KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>(PopupWindow.ButtonType.RETRY, PopupCallback));
@@ -108,6 +112,7 @@ namespace ellania.Battle
         {
             // Reloads the same id with the same failure handler, so each failure opens another
             // retry popup.
+            is_load_failed_ = false;
             character_obj_.load(character_id_, null, LoadFaild);
         }
 
