@@ -245,12 +245,13 @@ namespace ellania.Battle
                             gauge_ = 0.0f;
                         }
 
-                        // On a skip the displayed level jumps straight to after_level, leaving
-                        // now_level_ behind.
+                        // On a skip the displayed level jumps straight to after_level, and
+                        // now_level_ follows it.
                         int l_now_level = ++now_level_;
                         if (is_end)
                         {
                             l_now_level = this.after_level_;
+                            now_level_ = l_now_level;
                         }
 
                         setLevelText(l_now_level);
@@ -269,7 +270,7 @@ namespace ellania.Battle
                             now_next_ = 10 * l_now_level;
                         }
 
-                        gauge_end_ = (float)now_exp_ / (float)now_next_;
+                        gauge_end_ = now_next_ == 0 ? 0.0f : (float)now_exp_ / (float)now_next_;
 
                         get_exp = gauge_end_ - gauge_;
 
