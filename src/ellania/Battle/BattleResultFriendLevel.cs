@@ -233,6 +233,7 @@ namespace ellania.Battle
                         {
                             // On a skip the displayed level jumps straight to after_level.
                             l_now_level = this.after_level_;
+                            now_level_ = this.after_level_;
                         }
 
                         setLevelText(l_now_level.ToString());
@@ -250,7 +251,7 @@ namespace ellania.Battle
                             now_next_ = 100;
                         }
 
-                        gauge_end_ = (float)now_exp_ / (float)now_next_;
+                        gauge_end_ = now_next_ == 0 ? 0.0f : (float)now_exp_ / (float)now_next_;
 
                         get_exp = gauge_end_ - gauge_;
 
