@@ -235,6 +235,8 @@ namespace ellania.Battle
 						{
 								prize_item_.setItem(in_prize_data);
 								prize_item_.gameObject.SetActive(true);
+								item_name_.gameObject.SetActive(true);
+								_setItemCountEnable(true);
 						}
 				}
 
