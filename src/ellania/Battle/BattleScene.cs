@@ -2036,7 +2036,7 @@ namespace ellania.Battle
 			{
 				playerTargetCharacter = this.GetNextTargetCharacter(party.opponent_party);
 			}
-			return playerTargetCharacter != null && this.StartBattlePieceAction(party, battle_piece_data, playerTargetCharacter, new object[0]);
+			return playerTargetCharacter != null && this.StartBattlePieceAction(party, battle_piece_data, playerTargetCharacter, arguments);
 		}
 
 		public bool StartBattlePieceAction(Party party, BattlePieceData battle_piece_data, Character target, params object[] arguments)
