@@ -1305,9 +1305,6 @@ namespace ellania.Battle
 					// ダメージ数字を設定
 					BattleScene battle_scene = BattleScene.instance;
 					battle_scene.SpawnDamageNumber(this.transform.position + new Vector3(0, 50, -2), recover_hp, battle_scene.settings.damage_number_style_color_[(int)DamageNumber.Style.kRecover], false, false);
-					// HP is raised by recover_hp a second time. Because SetHp clamps, the result
-					// never exceeds max_hp.
-					this.hp += recover_hp;
 
 					// ノックアウト確立クリア
 					this.knockout_factor_.Reset();
