@@ -210,7 +210,7 @@ public class JyaraJyaraObject : ManualUpdateMonoBehaviour {
 
         // Average of take-off speed and current speed times elapsed time gives the height above
         // ground. It goes below ground once the arc has passed its landing point.
-        position.y = ground_y_ + speed_.y * 0.5f * bound_time_;
+        position.y = ground_y_ + ( bound_speed_y_ + speed_.y ) * 0.5f * bound_time_;
 
         if( position.y <= ground_y_ )
         {
