@@ -91,7 +91,9 @@ public class EffectObject : GetTransformInterface
 		set {
 			if (this_transform_ != null) {
 				var trans_interface = value as GetTransformInterface;
-				this_transform_.parent = trans_interface.GetTransform();
+				if (value == null || trans_interface != null) {
+					this_transform_.parent = trans_interface != null ? trans_interface.GetTransform() : null;
+				}
 			}
 		}
 	}
