@@ -140,6 +140,7 @@ namespace ellania.Battle {
 				}
 				camera_transform_ = camera_.transform;
 				orthographic_size_ = camera_.orthographicSize;
+				camera_zoom_ = 1.0f;
 			}
 			
 			SetDefault();
@@ -161,9 +162,9 @@ namespace ellania.Battle {
 					// The last step snaps to the exact target, so rounding in the lerp cannot
 					// leave the camera slightly off.
 					Set(destination_position_, destination_zoom_);
-					InvokeCallback(true);
 					time_ = 0.0f;
 					timer_ = 0.0f;
+					InvokeCallback(true);
 				}
 			}
 		}
@@ -268,8 +269,8 @@ namespace ellania.Battle {
 				);
 			} else {
 				view_size = new Vector2(
-					(orthographic_size_ * camera_.aspect / zoom),
-					(orthographic_size_ / zoom)
+					(2.0f * orthographic_size_ * camera_.aspect / zoom),
+					(2.0f * orthographic_size_ / zoom)
 				);
 			}
 			return view_size;
