@@ -55,6 +55,7 @@ namespace ellania.Battle.State
 					Fsm.Event("BATTLE_PIECE");
 				} else {
 					Debug.LogError("PlayerTurnBattlePieceConfirmationState.BattlePieceWindowCallback() Error: Can't start action script.");
+					Finish();
 				}
 				
 			// 「セット解除」
