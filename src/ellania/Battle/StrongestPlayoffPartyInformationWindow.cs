@@ -50,6 +50,7 @@ namespace ellania.Battle
 				
 				if ( character != null )
 				{
+					characters_[ i ].gameObject.SetActive( true );
 					characters_[ i ].SetCharacter( character, icon_sprite_collection_data );
 				}
 				else
