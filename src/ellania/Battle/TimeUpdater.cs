@@ -230,19 +230,20 @@ namespace ellania.Battle
             // 機能の停止.
             this.enabled = false;
             // 処理の実行.
-            if (on_end_ != null)
-            {
-                // on_end runs before the handlers are reset and the component destroyed, so it can
-                // still inspect or restart this updater.
-                on_end_();
-            }
+            Action end_action = on_end_;
             // 処理のリセット.
             if (reset_event_on_end_)
             {
                 ResetEvent();
             }
+            if (end_action != null)
+            {
+                // on_end runs after the ended handlers are reset and before the component is
+                // destroyed, so it can still restart this updater with new handlers.
+                end_action();
+            }
             // オブジェクトの破棄.
-            if (destroy_on_end_)
+            if (destroy_on_end_ && !this.enabled)
             {
                 // This destroys only the component, not its GameObject.
                 Destroy(this);
