@@ -79,6 +79,7 @@ namespace ellania.Battle
                 // not jump back.
                 last_number_ = display_number_;
                 gameObject.SetActive(true);
+                sprite_number_.color = color_;
                 timer_ = 0;
                 action_ = CountupState;
                 end_ = false;
