@@ -151,12 +151,13 @@ namespace ellania
 		/// <param name="level">Level.</param>
 		public void setDescription(int level)
 		{
-			// The level is written into the piece data itself, not a copy, if BattlepieceData is a
-			// class.
+			// The level is set only while building the text, then the previous level is put back.
 			var title = GameSystem.master_storage.getBattlepiece (piece_data_.base_.base_id);
 			var temp_data = piece_data_.base_;
+			var prev_level = temp_data.level;
 			temp_data.level = level;
 			description_.text = CardUtility.getBattlePieceText (title, temp_data);
+			temp_data.level = prev_level;
 		}
 
 		/// <summary>
