@@ -614,7 +614,8 @@ namespace ellania.Boss {
 		private void _pushLauncherButton( string in_scene_name ) {
 			// Both flags must hold: the launcher is only live after the open animation finishes,
 			// and is_launcher_push_ latches so a second tap cannot start a second scene change.
-			if( is_launcher_ && !is_launcher_push_ ) {
+			// A press while the fade is still visible is dropped, as in the shared handler.
+			if( is_launcher_ && !is_launcher_push_ && !( GameSystem.instance.fade.color.a > 0 ) ) {
 	            Singleton<BossInfoMain>.instance.playSe( "select" );
 				//ボタン消す
 				Singleton< BossInfoMain >.instance.party_menu.map_party.setButtonEvent( false, true );
@@ -622,8 +623,8 @@ namespace ellania.Boss {
 				//ランチャー消す
 				GameSystem.portal_manager._launcher_ctrl.EnablePanel( false );
 
-				// Set again after the shared handler so the latch holds even when that handler
-				// returned early during a fade.
+				// Set again after the shared handler so the latch holds whichever path that
+				// handler took.
 				is_launcher_push_ = true;
 			}
 		}
@@ -635,7 +636,6 @@ namespace ellania.Boss {
 			// first of either press is acted on.
 			if( is_launcher_ && !is_launcher_push_ ) {
 				_pushHeaderAndLauncherEvent( GameSystem.portal_manager._header_ctrl._strongest_finals.strongest_finals_scene_name );
-				is_launcher_push_ = true;
 			}
 		}
 		/// <summary>
