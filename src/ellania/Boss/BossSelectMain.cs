@@ -153,8 +153,9 @@ public class BossSelectMain : SceneMain<BossSelectMain> {
 			}
 			_pushHeaderAndLauncherEvent(in_scene_name);
 			
-			GameSystem.portal_manager._launcher_ctrl.EnablePanel(false);
-			is_launcher_push_ = true;
+			if(is_launcher_push_ == true){
+				GameSystem.portal_manager._launcher_ctrl.EnablePanel(false);
+			}
 		}
 	}
 
@@ -162,7 +163,6 @@ public class BossSelectMain : SceneMain<BossSelectMain> {
 	{
 		if(is_launcher_ == true && is_launcher_push_ == false){
 			_pushHeaderAndLauncherEvent(GameSystem.portal_manager._header_ctrl._strongest_finals.strongest_finals_scene_name);
-			is_launcher_push_ = true;
 		}
 	}
 	
@@ -173,14 +173,14 @@ public class BossSelectMain : SceneMain<BossSelectMain> {
 		
 		if(is_launcher_ == true && is_launcher_push_ == false){
 			
-			// While a fade is running the scene is not changed, yet the push flag is still set,
-			// which blocks later attempts.
+			// While a fade is running the scene is not changed and the push flag stays clear,
+			// so a later tap can try again.
 			if(GameSystem.instance.fade.is_fadeing == false){
 				GameSystem.scene_manager.setScene(in_scene_name);
 				GameSystem.instance.popup_window.Close();
 				Singleton<BossSelectMain>.instance.stopBgm();
+				is_launcher_push_ = true;
 			}
-			is_launcher_push_ = true;
 
 		}
 	}
