@@ -125,7 +125,7 @@ namespace ellania
 				}
 			}
 
-			// Returns null for an unknown id; createCharacter does not check for it.
+			// Returns null for an unknown id.
 			Debug.LogError("asset bundle list none id : " + in_id);
 			
 			return null;
@@ -140,6 +140,10 @@ namespace ellania
 		public GameObject createCharacter (int in_id, Transform in_parent)
 		{
 			AssetBundleInterface loader = getAssetBundle (in_id);
+			if (loader == null)
+			{
+				return null;
+			}
 			UnityEngine.Object o = loader.Load ("prefab");
 			if (o == null) 
 			{
