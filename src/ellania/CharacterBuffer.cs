@@ -353,9 +353,9 @@ namespace ellania {
                         effect_name_ = "アーマー";
                         break;
                     case Kind.kReceiveRecover:
-                        // This compares parameter 0 with 1.0, while OnEvent applies 1 + parameter
-                        // 0, so the two use different scales.
-                        side_ = ((float)parameter_[0] >= 1.0f) ? Side.kBuffer : Side.kDebuffer;
+                        // This compares parameter 0 with 0, matching OnEvent, which applies
+                        // 1 + parameter 0.
+                        side_ = ((float)parameter_[0] >= 0.0f) ? Side.kBuffer : Side.kDebuffer;
                         if (side_ == Side.kBuffer) {
                             icon_name_ = string.Empty;
                             effect_name_ = "被回復力アップ";
