@@ -70,10 +70,10 @@ namespace ellania {
                 }
             }
             /// <summary>
-            /// Assumes a character is set; with none, character_ is null and this throws.
+            /// With no character set, the list is emptied.
             /// </summary>
             void UpdateList() {
-                var buffer_list = character_.buffer_list;
+                var buffer_list = character_ != null ? character_.buffer_list : new CharacterBuffer[0];
                 var list = Array.FindAll(buffer_list, (buffer) => { return buffer != null; });
                 // Array.Sort is not stable, so effects with the same side and kind can appear in
                 // any order.
