@@ -36,7 +36,7 @@ namespace ellania.CharacterDictionary
 				Debug.LogError("***** list is null *****");
 			}
 			// This stores a fresh list. Later copies made by states leave this one whole.
-			instance.character_album_data = new List<CharacterAlbumData>(albumCardListResponse.list);
+			instance.character_album_data = albumCardListResponse.list != null ? new List<CharacterAlbumData>(albumCardListResponse.list) : new List<CharacterAlbumData>();
 			base._requestSuccess(in_response);
 		}
 		protected override void _requestFailure(ServerWebResponse in_response)
