@@ -342,12 +342,13 @@ namespace ellania.Gasha
 		}
 
 		/// <summary>
-		/// is_playing_apuri_ is never set to true in this class. So _stop_apuri and
-		/// _enable_rate_effect act as if the mascot were not playing, unless the flag is set there.
+		/// is_playing_apuri_ is set to true here, so _stop_apuri and _enable_rate_effect know
+		/// the mascot is playing.
 		/// </summary>
 		private void _play_apuri()
 		{
 			apuri_.play();
+			is_playing_apuri_ = true;
 		}
 		
 		private void _stop_apuri()
