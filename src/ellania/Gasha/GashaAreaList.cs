@@ -96,7 +96,8 @@ public class GashaAreaList : MonoBehaviour
 		
 		
 		height_ = 0;
-		// gasha_item_list_ is not emptied here, so it keeps entries for despawned objects.
+		// gasha_item_list_ is emptied here, so it only holds items spawned since the last clear.
+		gasha_item_list_.Clear();
 		spawn_pool_.DespawnAll();
 	}
 	
