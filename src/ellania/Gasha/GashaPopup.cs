@@ -43,12 +43,14 @@ public class GashaPopup : MonoBehaviour {
 					message = string.Format( message_[(int)type], pack.name, item_name, ticket_num, unit_name );
 				} else {
 					int gasha_count = Singleton<GashaMain>.instance.gasha_count;
-					// Types other than Raid and Normal always show a count of 10, while the cost
-					// uses the stored gasha_count.
+					int cost = ticket_num * gasha_count;
+					// Types other than Raid and Normal always show a count of 10, and their pack's
+					// point is already the price of those ten draws, as the draw button shows it.
 					if( Singleton<GashaMain>.instance.gasha_type != GashaDef.GashaType.Raid && Singleton<GashaMain>.instance.gasha_type != GashaDef.GashaType.Normal ){
 						gasha_count = 10;
+						cost = ticket_num;
 					}
-					message = string.Format( message_[(int)type], pack.name, item_name, ticket_num * Singleton<GashaMain>.instance.gasha_count, unit_name, gasha_count );
+					message = string.Format( message_[(int)type], pack.name, item_name, cost, unit_name, gasha_count );
 				}
 
 				//ウルトラガシャは補足
