@@ -44,6 +44,9 @@ namespace ellania.Gasha
 
 		float bg_plus_height_;
 
+		Color button_color_;
+		Color button_num_color_;
+
 		GashaInfoData card_info_;
 
 		/// <summary>
@@ -77,14 +80,18 @@ namespace ellania.Gasha
 					obj.transform.parent = chara_root_;
 					obj.transform.localPosition = Vector3.zero;
 					chara_item_ = obj.GetComponent<GashaCharaItem>();
+					button_color_ = ui_item_.gameObject.GetComponent<tk2dSprite>().color;
+					button_num_color_ = button_num_.color;
 				}
 			}else{
 				info_data = card_info_;
 			}
 			
-			// Colliders are forced back on, since a previous setItem may have greyed out and
-			// disabled the button.
+			// Colliders and button colours are forced back, since a previous setItem may have
+			// greyed out and disabled the button.
 			ComponentEnableController<BoxCollider2D>.setForcedEnableAll(gameObject,true);
+			ui_item_.gameObject.GetComponent<tk2dSprite>().color = button_color_;
+			button_num_.color = button_num_color_;
 
 			CharacterBase chara = GameSystem.master_storage.getCharacter(info_data.base_id_);
 			chara_item_.setItem(chara.base_id);
