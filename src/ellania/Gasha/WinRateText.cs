@@ -53,11 +53,11 @@ namespace ellania.Gasha
                 }
                 break;
             // Adds one point per frame, so a jump from 40 to 56 takes 16 frames. If the new rate
-            // is lower, one step still runs, so the value shown ends one above the start rather
-            // than at the target.
+            // is equal or lower, the value shown settles on the target after one step.
             case State.CountUp:
                 now_rate_ += 1;
                 if (now_rate_ >= target_rate_) {
+                    now_rate_ = target_rate_;
                     state_ = State.Main;
                 }
                 updateText();
