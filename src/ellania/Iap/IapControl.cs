@@ -60,11 +60,11 @@ namespace ellania.Iap {
         private string get_product_list_failure_message_ = "商品データの取得に失敗しました。";
 
         /// <summary>
-        /// Clears the connector along with every callback, so any request made after this call
-        /// dereferences a null connector.
+        /// Replaces the connector with a new one and clears every callback, so requests made
+        /// after this call use the new connector.
         /// </summary>
         public void initialize() {
-            this.connector_ = null;
+            this.connector_ = new ConnectBase();
             this.delegate_confirm_ = null;
             this.delegate_success_ = null;
 
@@ -283,6 +283,7 @@ namespace ellania.Iap {
              else
              {
                  // On timeout the buttons stay disabled until the popup's OK handler runs.
+                 GameSystem.instance.loading.EndLoading();
                  _openPopupWindow(get_product_list_failure_message_, _pushProductListError);
              }
         }
