@@ -93,10 +93,12 @@ namespace ellania
 		{
 			foreach(var chara_value in member_list_)
 			{
+				bool found = false;
 				foreach(var chara in in_chara)
 				{
-					if(chara_value != chara){ return false; }
+					if(chara_value == chara){ found = true; }
 				}
+				if(!found){ return false; }
 			}
 
 			return true;
@@ -137,11 +139,11 @@ namespace ellania
 
 			foreach(int member in member_list_)
 			{
-				// member_list_ already holds base ids, yet this loop matches them against card
-				// ids.
+				// member_list_ holds base ids, so this loop matches them against each card's
+				// base id.
 				foreach(var card in GameSystem.instance.game_data.card_list_)
 				{
-					if(card.card_id != member){ continue; }
+					if(card.base_id != member){ continue; }
 					int type = GameSystem.master_storage.getCharacter(card.base_id).legion;
 					// Legion 5 is free and passes for any academy.
 					if(type == 5) break;			// フリー
