@@ -132,6 +132,7 @@ namespace ellania.Map
             // Needs background_asset_bundle_list_, which loadAssetBundle fills in. The bundles
             // must be loaded before makeField.
             this._setAssetMapSprite();
+            this._setMapColorAnimation();
 
             if( area_id_ == 2 ){
                 this.scroll_area_camera_.setRect( new Rect( 0, -700, 76.8f, 1931 ) );
@@ -399,7 +400,9 @@ namespace ellania.Map
             // _setAssetMapSprite never ran.
             this.popup_pool_.DespawnAll();
 
-            this.collection_data_.UnloadTextures();
+            if( this.collection_data_ != null ){
+                this.collection_data_.UnloadTextures();
+            }
 
             this.map_player_contoller_.dispose( true );
         }
