@@ -19,6 +19,7 @@ namespace ellania.Map
 		public override void OnEnter()
 		{
 			map_main_ = Singleton<MapMain>.instance;
+			is_popup_end_ = false;
 
 			if (!isMainQuestOccurredAtOtherArea()) 
 			{
