@@ -45,9 +45,9 @@ namespace ellania.Map {
 
 		public override void OnExit()
 		{
-			// On exit every bundle in used_list_ is disposed and removed; an empty list leaves the
-			// dictionary unchanged.
-			_clear();
+			// On exit only used_list_ is emptied; its bundles stay in the shared dictionary for the
+			// displayed field and for reuse on later entries.
+			used_list_.Clear();
 		}
 
 		private void _clear()
