@@ -39,6 +39,7 @@ namespace ellania.Map
 		private bool is_open_anim_end_ = false;
 		private bool is_new_place_ = false;
 		private bool is_main_quest_place_ = false; // メインクエストがある場所（次のクエストマーカー表示有無に使う）
+		private bool is_next_maker_offset_added_ = false;
 		
 		public PlaceData place_data { get { return place_data_; } }
 		public List<QuestData> quest_data_list { get { return quest_data_list_; } }
@@ -124,9 +125,12 @@ namespace ellania.Map
 					if (is_new_place_ == false)
 					{
 						next_quest_maker_.setEnable(true);
-						// This adds to the position rather than setting it, so a second call moves
-						// the marker twice.
-						next_quest_maker_.transform.localPosition += _setNextMakerAddPosition();
+						// The popup offset is added to the position only once.
+						if (is_next_maker_offset_added_ == false)
+						{
+							next_quest_maker_.transform.localPosition += _setNextMakerAddPosition();
+							is_next_maker_offset_added_ = true;
+						}
 					}
 					is_main_quest_place_ = true;
 				}
@@ -230,7 +234,11 @@ namespace ellania.Map
 			{
 				next_quest_maker_.setEnable(true);
 				// Adds the popup offset here because setQuestInfomation skipped it for new places.
-				next_quest_maker_.transform.localPosition += _setNextMakerAddPosition();
+				if (is_next_maker_offset_added_ == false)
+				{
+					next_quest_maker_.transform.localPosition += _setNextMakerAddPosition();
+					is_next_maker_offset_added_ = true;
+				}
 
 				// マーカーのアルファアニメーションが終わるまで待つ
 				while (true)
