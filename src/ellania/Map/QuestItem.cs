@@ -71,6 +71,8 @@ namespace ellania.Map
             type_character_object_.SetActive(false);
             story_progress_.gameObject.SetActive(false);
             quest_bonus_icon_.gameObject.SetActive(false);
+            time_limit_frame_.SetActive(false);
+            is_time_update_ = false;
             
             quest_type_window_.spriteId = quest_type_window_.GetSpriteIdByName(_getWindowName(quest_data_.type));
             
@@ -287,7 +289,7 @@ namespace ellania.Map
             
             // With an hour or more left, the next refresh is scheduled for when the minute part
             // runs out, e.g. 2h 5m 30s left waits 330 s.
-            if (remaining.Hours > 0)
+            if (remaining.TotalHours >= 1)
             {
                 //時間表示から分表示
                 update_time_ = remaining.Minutes * 60f + remaining.Seconds;
