@@ -168,6 +168,7 @@ namespace ellania.Map
                     // Spreading fingers lowers pinch_length_ and so raises ZoomFactor; 5000 pixels
                     // of change move it by 1.0.
                     _clampPinch(pinch_length_ + (start_pinch_length_ - length) / 5000f);
+                    start_pinch_length_ = length;
                     // Re-clamp after zooming because the allowed area changes with the zoom.
                     transform_.localPosition = _clampRect(transform_.localPosition, current_area_);
                 }
@@ -202,6 +203,8 @@ namespace ellania.Map
             }
             else
             {
+                pinch_start_timer_ = 0;
+
                 // With no touch the last drag delta halves each frame, giving a short inertia
                 // slide.
                 delta_position_ = delta_position_ / 2f;
