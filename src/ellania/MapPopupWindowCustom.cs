@@ -34,6 +34,8 @@ namespace ellania
 			
 			private string								fsm_event_name_ 		= string.Empty;
 			
+			private System.Action						quest_clear_reward_restore_ = null;
+			
 			public void openPopupWindow( WindowType in_window_type, string in_title, string in_message, List< KeyValuePair< PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate > > in_list )
 			{
 				// Every layout is hidden first so only the chosen one shows.
@@ -74,10 +76,25 @@ namespace ellania
 			{
 				MapPopupWindowParameterSettingConnecter parameter_setting = MapMain.instance.map_popup_window_parameter_setting_connecter;
 				QuestClearReward parameter = parameter_setting.quest_clear_reward;
+				if( quest_clear_reward_restore_ == null )
+				{
+					var default_size = in_parameter.popup_window_size;
+					var default_title_pos = in_parameter.popup_window_title_position;
+					var default_button_pos = in_parameter.popup_button_position;
+					var default_message_pos = in_parameter.message_position;
+					quest_clear_reward_restore_ = () =>
+					{
+						in_parameter.popup_window_size = default_size;
+						in_parameter.popup_window_title_position = default_title_pos;
+						in_parameter.popup_button_position = default_button_pos;
+						in_parameter.message_position = default_message_pos;
+					};
+				}
+				quest_clear_reward_restore_();
 				// Only the first reward is checked; type 9 is a feature unlock.
 				if( parameter.quest_clear_reward_ctrl.quest_clear_reward[ 0 ].type == 9 )
 				{
-					// These changes stay on the shared parameter object for every later opening.
+					// These changes are put back to the default layout before every later opening.
 					in_parameter.popup_window_size = parameter.reward_type_open_window_size;
 					in_parameter.popup_window_title_position = parameter.reward_type_open_title_pos;
 					in_parameter.popup_button_position = parameter.reward_type_open_button_pos;
