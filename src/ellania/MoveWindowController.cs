@@ -22,8 +22,8 @@ namespace ellania
 			enabled		= true;
 		}
 		/// <summary>
-		/// Unlike open(), this does not set enabled, so colliders come back after a close only if
-		/// Update is already running.
+		/// Like open(), this sets enabled, so colliders come back once the reverse animation
+		/// ends.
 		/// </summary>
 		public void					close()
 		{
@@ -31,6 +31,7 @@ namespace ellania
 			collider_controller_.addList(gameObject);
 			collider_controller_.setEnable(false);
 			anim_.reverse();
+			enabled		= true;
 		}
 
 		private void				Awake()
