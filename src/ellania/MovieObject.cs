@@ -14,7 +14,7 @@ namespace ellania
 		/// <summary>
 		/// 終了してるか.
 		/// </summary>
-		public bool is_end { get { if(movie_.mana_player.status == CriManaPlayer.Status.PlayEnd) return true; return false; } }
+		public bool is_end { get { if(movie_.mana_player != null && movie_.mana_player.status == CriManaPlayer.Status.PlayEnd) return true; return false; } }
 		
 		public bool is_playing { get { if(movie_.mana_player != null && movie_.mana_player.status == CriManaPlayer.Status.Playing) return true; return false; }}
 
