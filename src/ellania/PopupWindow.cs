@@ -154,8 +154,8 @@ namespace ellania {
 			}
 
 			message_text_.text = in_message;
-			// Stores the caller's list itself, so _initialize's Clear on the next Open empties the
-			// caller's list too.
+			// Stores the caller's list itself; _initialize assigns a new list on the next Open, so the
+			// caller's list is left as it is.
 			callback_list_ = in_callback;
 
 			float add_height = getAddHeight (in_message);
@@ -361,7 +361,7 @@ namespace ellania {
 		private void _initialize() {
 			state_ = State.CLOSE;
 
-			callback_list_.Clear ();
+			callback_list_ = new List<KeyValuePair<ButtonType, tk2dButton.ButtonHandlerDelegate>>();
 			message_text_.text = string.Empty;
 			gameObject.SetActive (true);
 			window_object_.transform.localScale = Vector3.zero;
