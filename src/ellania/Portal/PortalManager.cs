@@ -106,7 +106,7 @@ namespace ellania.Portal {
 		
 		private void _SetHeaderEnable(bool in_enabled) {
 			if(in_enabled) {
-				if(_header_ctrl == null) {
+				if(_header_ctrl == null || !_spawn_pool.IsSpawned(_header_ctrl.transform)) {
 					_header_ctrl  = _Spawn(_header_ctrl_prefab, _upper_center).GetComponent<HeaderController>();
 				} else {
 					_header_ctrl.gameObject.SetActive( true );
@@ -120,7 +120,7 @@ namespace ellania.Portal {
 		
 		private void _SetLauncherEnable(bool in_enabled) {
 			if(in_enabled) {
-				if( _launcher_ctrl == null ) {
+				if( _launcher_ctrl == null || !_spawn_pool.IsSpawned(_launcher_ctrl.transform) ) {
 					_launcher_ctrl  = _Spawn(_launcher_ctrl_prefab, _lower_center).GetComponent<LauncherController>();
 				} else {
 					_launcher_ctrl.gameObject.SetActive( true );
