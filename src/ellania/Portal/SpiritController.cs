@@ -108,7 +108,7 @@ namespace ellania.Portal {
 					}
 					spirit_++;
 					_setSpirit(spirit_, max_spirit_);
-					if(spirit_ + 1 >= max_spirit_) {
+					if(spirit_ >= max_spirit_) {
 						is_update_ = false;
 					}
 					next_countdown_wait_ = true;
