@@ -24,9 +24,9 @@ namespace ellania.Portal
 		public void setRank(int in_rank, int in_current, int in_next)
 		{
 			current_runk_.number = in_rank;
-			// Integer division, so the gauge reads 0 until in_current reaches in_next. For
-			// example, 50/100 gives 0 and 100/100 gives 1. If in_next is 0, this throws.
-			exp_gauge_.length = in_current / in_next;
+			// Floating-point division, so the gauge fills in proportion. For
+			// example, 50/100 gives 0.5 and 100/100 gives 1. If in_next is 0, the gauge is 0.
+			exp_gauge_.length = in_next > 0 ? (float)in_current / in_next : 0.0f;
 		}
 
 		public void setAp(int in_current, int in_max, long in_time, long in_current_time)
@@ -34,9 +34,9 @@ namespace ellania.Portal
 			current_ap_.number = in_current;
 			max_ap_.number = in_max;
 
-			// Also integer division, so the gauge is 0 or 1 while in_current is at most in_max. If
-			// in_max is 0, this throws.
-			ap_gauge_.length = in_current / in_max;
+			// Also floating-point division, so the gauge fills in proportion to in_max. If
+			// in_max is 0, the gauge is 0.
+			ap_gauge_.length = in_max > 0 ? (float)in_current / in_max : 0.0f;
 
 			ap_recovery_time_ = in_time;
 			base_time_ = in_current_time;
@@ -62,7 +62,7 @@ namespace ellania.Portal
 
 		private bool _setRemainderTimeText(long in_time)
 		{
-			if (current_ap_.number >= max_ap_.number)
+			if (current_ap_.number < max_ap_.number)
 			{
 				ap_recovery_time_text_.gameObject.SetActive(true);
 				ap_recovery_time_text_.text = _getRemainderTime(base_time_ - ap_recovery_time_);
