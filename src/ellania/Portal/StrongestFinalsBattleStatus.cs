@@ -22,8 +22,7 @@ namespace ellania.Portal {
 		private const string strongest_next_notice_		= "strongest_situation_info03";
 		
 		/// <summary>
-		/// Only None changes the sprite's active state. The other states swap the sprite but do not
-		/// show it again.
+		/// None hides the sprite. The other states show the sprite again and swap it.
 		/// </summary>
 		public void setEntryStatus(EntryStatus in_status) {
 			string l_sprite_name = string.Empty;
@@ -44,6 +43,7 @@ namespace ellania.Portal {
 				l_sprite_name = strongest_next_notice_;
 				break;
 			}
+			this.status_sprite_.gameObject.SetActive(true);
 			this.status_sprite_.spriteId = this.status_sprite_.GetSpriteIdByName(l_sprite_name);
 		}
 	}
