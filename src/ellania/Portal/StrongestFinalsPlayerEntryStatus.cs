@@ -59,8 +59,8 @@ namespace ellania.Portal
 			// _setStatusPosition both branch on status_.
 			this.status_		= in_status;
 
-			// Everything is shown first; only None hides it again. The rank text is toggled only
-			// when the status is InSession, so it keeps its last state otherwise.
+			// Everything is shown first; only None hides it again. The rank text is shown only
+			// when the status is InSession, and hidden otherwise.
 			this._setTournamentRankStatusEnable(true);
 			switch (this.status_)
 			{
@@ -158,6 +158,11 @@ namespace ellania.Portal
 				case EntryStatus.InSession:
 				{
 					this.ranking_.gameObject.SetActive(in_enabled);
+					break;
+				}
+				default:
+				{
+					this.ranking_.gameObject.SetActive(false);
 					break;
 				}
 			}
