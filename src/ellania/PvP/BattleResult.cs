@@ -225,7 +225,7 @@ public class BattleResult : MonoBehaviour
                 }
 
                 // ゲージ最大値越えの場合は終了
-                if (gauge_ > gauge_end_)
+                if (gauge_ >= gauge_end_)
                 {
                     // 表示調整
                     gauge_ = gauge_end_;
@@ -238,7 +238,7 @@ public class BattleResult : MonoBehaviour
                 {
                     // After the first rank-up pass the bar is shown empty, ready for the new
                     // rank's pass.
-                    if (i == 0)
+                    if (i == 0 && !is_skip_)
                     {
                         gauge_ = 0f;
 
