@@ -245,6 +245,7 @@ namespace ellania.PvP
         {
             // Reverses the swap made in _openWindow so back closes the rule screen again.
             pvp_main_.android_back_key.back -= BackKeyWebview;
+            pvp_main_.android_back_key.back -= Back;
             pvp_main_.android_back_key.back += Back;
             back_button_collider_.enabled = true;
             close_button_collider_.enabled = true;
