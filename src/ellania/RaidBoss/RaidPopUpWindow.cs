@@ -298,7 +298,7 @@ namespace ellania.RaidBoss
     private void _initialize()
     {
       state_ = State.CLOSE;
-      callback_list_.Clear();
+      callback_list_ = new List<KeyValuePair<ButtonType, tk2dButton.ButtonHandlerDelegate>>();
       message_text_.text = string.Empty;
 
       base.gameObject.SetActive(true);
