@@ -41,8 +41,8 @@ namespace ellania.RecoverPopup
 		 */
 		public override void OnUpdate()
 		{
-			//	開いているウィンドウが一つも無くなったら
-			if( !recover_main_.recover_popup_window_custom.gameObject.activeSelf )
+			//	ボタンが押されたら
+			if( event_name_ != string.Empty )
 			{
 				recover_main_.android_back_key.back -= _back;
 
@@ -72,8 +72,8 @@ namespace ellania.RecoverPopup
 			list.Add( new KeyValuePair<PopupWindow.ButtonType , tk2dButton.ButtonHandlerDelegate>
 			         ( PopupWindow.ButtonType.OK , _okCallBack ));	
 
-			// This uses the shared system popup, not the recovery window. OnUpdate waits on the
-			// recovery window's active flag.
+			// This uses the shared system popup, not the recovery window. OnUpdate waits until
+			// a button has set the next event.
 			GameSystem.instance.popup_window.Open( message , list );
 		}
 
