@@ -47,7 +47,8 @@ public abstract class ItemData : ListData
 		l_lisnerer.backBottonEvent -= OnBack;
 		l_lisnerer.backBottonEvent -= l_main._backMenu;
 
-		l_main.android_back_key.back -= OnBack;
+		if (l_main.android_back_key != null)
+			l_main.android_back_key.back -= OnBack;
 
 		// This is the grandparent: the list shown after going back is the parent's siblings, and
 		// their own parent is where the next back press goes.
