@@ -126,7 +126,7 @@ public class ScenarioItem : BaseItem<ItemData>
 
 						}
 						else
-							story_number_.text = item_data_.index_.ToString() + "章";
+							story_number_.text = (item_data_.index_ + 1).ToString() + "章";
 						break;
 					case ItemType.eScenarioChapter:
 						int l_index = item_data_.index_ + 1;
