@@ -37,7 +37,8 @@ public class ScenarioItemData : ItemData
 			l_main.scenario_lisnerer.backBottonEvent -= l_main._backMenu;
 			// This takes _backMenu off the Android key, but ScenarioMain registers its own back
 			// method there, so a maintainer should check which handler is really registered.
-			l_main.android_back_key.back -= l_main._backMenu;
+			if (l_main.android_back_key != null)
+				l_main.android_back_key.back -= l_main._backMenu;
 
 			l_main.main_fsm.SendEvent("fade");
 			return;
