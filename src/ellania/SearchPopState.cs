@@ -48,7 +48,10 @@ namespace ellania
 				FriendSwitchData data_ = GameSystem.scene_manager.getParameter() as FriendSwitchData;
 				// The typed ID is kept so SearchMainState can search again on return from the
 				// character screen.
-				data_.input_search_id_ = Singleton<SearchSceneMain>.instance.search_id_top.input_id.input_search_id_;
+				if( data_ != null )
+				{
+					data_.input_search_id_ = Singleton<SearchSceneMain>.instance.search_id_top.input_id.input_search_id_;
+				}
 				base.Fsm.Event( "Character" );
 				search_main_instance_.playSe( "select" );
 			}
