@@ -99,8 +99,9 @@ namespace ellania.Setting
 
 				Transform l_root = l_character_transform.transform.FindChild("root");
 				if( l_root != null) {
-					// Destroy is deferred to the end of the frame, so FindChild("root") can still
-					// find this object until then.
+					// Destroy is deferred to the end of the frame, so the object is renamed first
+					// to keep FindChild("root") from finding it until then.
+					l_root.name = "removed";
 					UnityEngine.Object.Destroy (l_root.gameObject);
 					l_root = null;
 				}
