@@ -121,16 +121,15 @@ namespace ellania
     //--------------------------------------------------------------------------------
     public void endPos()
     {
-      // Only x is taken from the end point; y and z stay at the start position, since the end
-      // point keeps only x.
+      // Only the moving axis is taken from the end point; the other axes stay at the start position.
       this_transfrom_.localPosition = new Vector3(
-        end_point_.x,
-        initialization_point_.y,
+        move_way_ == Slider.moveWay.Y ? initialization_point_.x : end_point_.x,
+        move_way_ == Slider.moveWay.Y ? end_point_.y : initialization_point_.y,
         initialization_point_.z);
 
       move_counter_ = amount_division_;
 
-      reference_point_ = end_point_;
+      reference_point_ = this_transfrom_.localPosition;
 
       slide_state_ = SlideState.eSlideStop;
     }
@@ -320,7 +319,7 @@ namespace ellania
       //--------------------------------------------------------------------------------
       initialization_point_ = this_transfrom_.localPosition;
       end_point_ = new Vector3(
-        max_move_amount_ + initialization_point_.x, 0, 0);
+        max_move_amount_ + initialization_point_.x, max_move_amount_ + initialization_point_.y, 0);
 
       switch (move_way_)
       {
