@@ -13,7 +13,7 @@ namespace ellania.Tournament.Setting
 
 			// 順番を敷き詰める
 			for(int i = 1; i < 6; ++i ){
-				if( !isExistOrder( i, in_order ) ){
+				while( !isExistOrder( i, in_order ) && System.Array.Exists( in_order, o => o > i ) ){
 					packOrderAfter( i, in_order );
 				}
 			}
