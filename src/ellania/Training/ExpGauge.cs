@@ -154,8 +154,8 @@ namespace ellania.Training
         private void barMoveingAction()
         {
             // The bar stops only when it has reached the target and no levels remain. An infinite
-            // target, from a next_exp of zero at the last level, ends it straight away.
-            if ((now_value_ >= target_value_ || float.IsInfinity(target_value_) == true) &&
+            // or NaN target, from a next_exp of zero at the last level, ends it straight away.
+            if ((now_value_ >= target_value_ || float.IsInfinity(target_value_) == true || float.IsNaN(target_value_) == true) &&
                 before_data_.level + level_count_ >= after_data_.level)
             {
                 updateAction_ -= barMoveingAction;
