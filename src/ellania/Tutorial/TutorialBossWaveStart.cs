@@ -49,7 +49,7 @@ namespace ellania.Tutorial
 			var battle_scene = BattleScene.instance;
 			var guts_gauge = battle_scene.player_party_information_window.guts_gauge;
 			guts_gauge.transform.FindChild("IconGroup/IconRoot/Icon").gameObject
-				.GetComponent<BoxCollider2D>().enabled = false;
+				.GetComponent<BoxCollider2D>().enabled = true;
 		}
 
 		public override bool end_trigger()
