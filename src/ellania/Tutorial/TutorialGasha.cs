@@ -71,10 +71,10 @@ public class TutorialGasha : TutorialEvent {
 
     public override void final() {
         // Undoes the popup hooks in case the tutorial ends before either popup button was pressed.
-        tk2dButton popup_button  = GameSystem.instance.popup_window.button_list_[0];
+        tk2dButton popup_button  = GashaMain.instance.gasha_popup_window.button_list_[0];
         popup_button.ButtonPressedEvent -= _pushPopupTarget;
         popup_button.enabled  = true;
-         popup_button  = GameSystem.instance.popup_window.button_list_[1];
+         popup_button  = GashaMain.instance.gasha_popup_window.button_list_[1];
          popup_button.ButtonPressedEvent -= _pushPopupTarget;
     }
 
@@ -103,10 +103,10 @@ public class TutorialGasha : TutorialEvent {
             //  ガシャ・リストに移動できるように
             pop(target_);
         }
-        tk2dButton popup_button  = GameSystem.instance.popup_window.button_list_[0];
+        tk2dButton popup_button  = GashaMain.instance.gasha_popup_window.button_list_[0];
         popup_button.enabled  = true;
         popup_button.ButtonPressedEvent -= _pushPopupTarget;
-         popup_button  = GameSystem.instance.popup_window.button_list_[1];
+         popup_button  = GashaMain.instance.gasha_popup_window.button_list_[1];
         popup_button.enabled  = true;
         popup_button.ButtonPressedEvent -= _pushPopupTarget;
 
