@@ -22,7 +22,7 @@ public class TutorialLinked : TutorialEvent {
 		push_button_	= getHitmaskUIItem();
 		PlayerGutsGauge	guts_gauge	= BattleScene.instance.player_party_information_window.guts_gauge;
 		// The gauge icon's collider is turned off so tapping it cannot leave the tutorial flow;
-		// nothing here turns it back on.
+		// final turns it back on.
 		guts_gauge.transform.FindChild("IconGroup/IconRoot/Icon").gameObject.GetComponent<BoxCollider2D>().enabled = false;
 
 		end_		= false;
@@ -31,6 +31,8 @@ public class TutorialLinked : TutorialEvent {
 	}
 	public override void final() {
 		setHitmaskEnable(false, true);
+		PlayerGutsGauge	guts_gauge	= BattleScene.instance.player_party_information_window.guts_gauge;
+		guts_gauge.transform.FindChild("IconGroup/IconRoot/Icon").gameObject.GetComponent<BoxCollider2D>().enabled = true;
 		clearArrow();
 		closeWindow();
 		clearAccentFrame();
