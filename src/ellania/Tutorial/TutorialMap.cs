@@ -473,6 +473,7 @@ public class TutorialMap : TutorialEvent
 		// Backing out to quest select sends flow back to the quest list step, as in _friendStep2.
 		if(MapMain.instance.main_fsm.Fsm.GetSubFsm("QuestSelect").ActiveStateName == "Main")
 		{
+			this.main_step_ = 1;
 			this.sub_step_ = 2;
 			this.state_event_ -=this._sortieStep1;
 			this._stepQuestSelect();
