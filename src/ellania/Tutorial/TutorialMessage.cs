@@ -82,6 +82,7 @@ namespace ellania.Tutorial
             in_str = in_str.Replace("\\n", string.Empty);
             in_str = in_str.Replace("\\t", string.Empty);
             in_str = in_str.Replace("\\r", string.Empty);
+            in_str = in_str.Replace("\r", string.Empty);
             in_str = in_str.Replace("\t", string.Empty);
             in_str = in_str.Replace("\n", string.Empty);
             in_str = in_str.Replace(" ", string.Empty);
