@@ -204,7 +204,7 @@ namespace ellania.Tutorial
 				);
 
 				select_ghost_character_transform.position = new Vector3(
-					Mathf.Clamp( select_ghost_character_transform.position.y, -100f, -150f ),
+					Mathf.Clamp( select_ghost_character_transform.position.x, -150f, -100f ),
 					select_ghost_character_transform.position.y,
 					-10f
 				);
@@ -412,6 +412,7 @@ namespace ellania.Tutorial
 			);
 
 			var target_object = GameSystem.portal_manager._launcher_ctrl.transform.FindChild( "portal_launcher_home" ).gameObject;
+			target_ = target_object;
 			
 			push( target_object );
 			
