@@ -79,6 +79,11 @@ namespace ellania.Tutorial
 			clearAccentFrame();
 			
 			push_button_.OnClick -= _pushButton;
+			BattleScene.instance.player_party_information_window.guts_gauge.on_skill_start -= _pushButton;
+			if ( ui_long_tap_ != null )
+			{
+				ui_long_tap_.on_click -= _pushButton;
+			}
 			
 			++step_;
 			
