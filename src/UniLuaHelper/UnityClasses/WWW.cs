@@ -66,7 +66,7 @@ namespace UniLuaHelper.UnityClasses
 
 			// get env
 			bool envArgIsGive = false;
-			if (!lua.IsNil(3)) {
+			if (!lua.IsNoneOrNil(3)) {
 				envArgIsGive = true;
 				// Moves the env argument into slot 1 and drops everything else, so the loaded
 				// function lands at index 2.
