@@ -28,6 +28,7 @@ namespace UniLuaHelper.UnityClasses.Convert
       float r = 0, g = 0, b = 0, a = 0;
       if(lua.IsTable(index))
       {
+        index = lua.AbsIndex(index);
         lua.GetField(index, "r");
         r = (float) lua.ToNumber(-1);
         lua.GetField(index, "g");
