@@ -22,6 +22,7 @@ namespace UniLuaHelper.UnityClasses.Convert
       float x = 0, y = 0;
       if(lua.IsTable(index)) 
       {
+        index = lua.AbsIndex(index);
         lua.GetField(index, "x");
         x = (float) lua.ToNumber(-1);
         lua.GetField(index, "y");
