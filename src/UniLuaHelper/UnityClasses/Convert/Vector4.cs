@@ -24,6 +24,7 @@ namespace UniLuaHelper.UnityClasses.Convert
       float x = 0, y = 0, z = 0, w = 0;
       if(lua.IsTable(index)) 
       {
+        index = lua.AbsIndex(index);
         lua.GetField(index, "x");
         x = (float) lua.ToNumber(-1);
         lua.GetField(index, "y");
