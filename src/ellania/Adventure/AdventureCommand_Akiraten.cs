@@ -16,8 +16,8 @@ namespace ellania.Adventure {
 			
 			// Both parameters go through float.Parse, which throws on non-numeric text. Alpha is
 			// clamped to 0..1 and time to 0..10 seconds.
-			float out_alpha = Mathf.Clamp(float.Parse(in_param1), 0.0f, 1.0f);
-			float time = Mathf.Clamp(float.Parse(in_param2),0f , 10f);
+			float out_alpha = Mathf.Clamp(float.Parse(in_param1, System.Globalization.CultureInfo.InvariantCulture), 0.0f, 1.0f);
+			float time = Mathf.Clamp(float.Parse(in_param2, System.Globalization.CultureInfo.InvariantCulture),0f , 10f);
 			// A zero time is only logged; the fade is still started and trigger waits on
 			// is_fading.
 			if(time == 0f)
