@@ -38,7 +38,7 @@ namespace ellania.Adventure
 			owner_ = in_owner;
 			// Shake length in frames, parsed as a float; a malformed string throws FormatException
 			// during init.
-			max_frame_ = float.Parse(in_param1);
+			max_frame_ = float.Parse(in_param1, System.Globalization.CultureInfo.InvariantCulture);
 			// Shake amplitude passed to getRolling; a malformed string throws here as well.
 			size_ = int.Parse(in_param2);
 			is_end_ = false;
