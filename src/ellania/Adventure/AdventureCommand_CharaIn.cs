@@ -30,7 +30,7 @@ namespace ellania.Adventure
 			// x, with y and z fixed at 0.
 			GameObject chara = in_owner.charactor_field.createCharacter(int.Parse(in_param1));
 
-			chara.transform.localPosition = new Vector3(float.Parse (in_param2), 0, 0);
+			chara.transform.localPosition = new Vector3(float.Parse (in_param2, System.Globalization.CultureInfo.InvariantCulture), 0, 0);
 
 			sprite_ = chara.GetComponent<tk2dSprite>();
 			
