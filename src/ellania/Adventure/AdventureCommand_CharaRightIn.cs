@@ -33,7 +33,7 @@ namespace ellania.Adventure
 			character_transform_ = chara.transform;
 
 			// Final resting spot; y and z are fixed at 0.
-			stop_position_ = new Vector3(float.Parse (in_param2), 0, 0);
+			stop_position_ = new Vector3(float.Parse (in_param2, System.Globalization.CultureInfo.InvariantCulture), 0, 0);
 
 			sprite_ = chara.GetComponent<tk2dSprite>();
 			
