@@ -26,7 +26,7 @@ namespace ellania.Adventure
 			base_position_ = character_transform_.localPosition;
 
 			// Target position along x only; y and z are set to 0 when the move ends.
-			stop_position_ = new Vector3(float.Parse (in_param2), 0, 0);
+			stop_position_ = new Vector3(float.Parse (in_param2, System.Globalization.CultureInfo.InvariantCulture), 0, 0);
 
 			// Distance along x; for example from 100 to -200, move_x_ is -300.
 			move_x_ = stop_position_.x - base_position_.x;
