@@ -20,7 +20,7 @@ namespace ellania.Adventure
 			effect_object_.gameObject.layer = LayerMask.NameToLayer("Adventure");
 			ScriptHelper.SetLayerAllChildren(effect_object_.transform);
 			// param2 is the x position and must parse as a float; y is 0 and z is 30.
-			effect_object_.transform.localPosition = new Vector3(float.Parse(in_param2), 0.0f, 30.0f);
+			effect_object_.transform.localPosition = new Vector3(float.Parse(in_param2, System.Globalization.CultureInfo.InvariantCulture), 0.0f, 30.0f);
 			end_ = true;
 		}
 		
