@@ -3,6 +3,7 @@
 // screen's connection states in a machine of the started game against the server stand-in, and looks at
 // what the game and the server stored.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 using HutongGames.PlayMaker;
@@ -86,6 +87,21 @@ public class GachaTests
 			Assert.Equal("NormalGashaDirection", main.substate_controller.next_scene);
 			Assert.Same(main.gasha_exec_response, ((GashaResultData)main.substate_controller.next_param).gasha_exec_response_);
 		} finally { Scene.Remove(main); }
+	}
+
+	[Fact]
+	public void Gacha_rates_keep_their_value_on_a_device_that_writes_decimals_with_a_comma()
+	{
+		GashaMain main = Scene.Place<GashaMain>(2);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try {
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			Assert.Equal("Done", game.Run(new GashaConnection()));
+			Assert.Equal(80f, main.gacha_response.packs[0].rate_r);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+			Scene.Remove(main);
+		}
 	}
 
 	[Fact]
