@@ -116,8 +116,9 @@ public class AssetBundleDownload : MonoBehaviour {
 			EndProcess();
 			
 			if( m_DownloadDelegate != null ) {
-				m_DownloadDelegate( m_Exception );
+				Action<Exception> dlgt = m_DownloadDelegate;
 				m_DownloadDelegate = null;
+				dlgt( m_Exception );
 			}
 		}
 		
