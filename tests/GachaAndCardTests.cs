@@ -153,8 +153,14 @@ public class GachaTests
 			Assert.Equal(2, direction.card_list.Count);
 			Assert.Equal(15, GameSystem.instance.game_data.user_data.cp_num);
 			Assert.NotSame(first, direction.result_data.gasha_exec_response_);
+			AudioSystem audio = GameSystem.instance.audio_system;
+			PlayerPrefs.SetInt("valume_bgm", 6);
+			audio.bgm_volume = 0.6f;
 			direction.animation_gasha.SendMessage("_load_rand_movie", 1);
 			Assert.True(GameHost.RunFor(() => movie.ActiveStateName == "Loaded", 10));
+			// The movie fades the music out while it plays, and back in to the stored level once it ends.
+			Assert.True(GameHost.RunFor(() => audio.bgm_volume < 0.6f, 10));
+			Assert.True(GameHost.RunFor(() => Mathf.Approximately(audio.bgm_volume, 0.6f), 10), "bgm volume " + audio.bgm_volume);
 		} finally {
 			Scene.Remove(direction);
 			GameSystem.scene_manager.setParamater(param);
