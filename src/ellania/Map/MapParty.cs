@@ -246,8 +246,9 @@ namespace ellania.Map
 				Transform character_transform = charactor_list.transform.FindChild("root");
 				if (character_transform != null)
 				{
-					// Destroy takes effect at frame end, so the old "root" can still be found
-					// within this frame.
+					// Destroy takes effect at frame end, so the old "root" is renamed first to
+					// keep it from being found within this frame.
+					character_transform.name = "removed";
 					Destroy(character_transform.gameObject);
 					character_transform = null;
 				}
