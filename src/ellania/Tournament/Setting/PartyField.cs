@@ -135,6 +135,7 @@ namespace ellania.Tournament.Setting
 				character_list.GetComponent<FieldCharacter>().setInstanceId( 0 );
 				Transform component = character_list.transform.FindChild("root");
 				if( component != null){
+					component.name = "removed";
 					Object.Destroy((component as Component).gameObject);
 					component = null;
 				}
