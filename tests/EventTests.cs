@@ -564,7 +564,7 @@ public class PvpTests
 	[Fact]
 	public void Pvp_finds_a_rival_enters_the_battle_and_gets_medals_for_the_win()
 	{
-		var pvp = EventScene.Place<ellania.PvP.PvPMain>();
+		var pvp = EventScene.Place<ellania.PvP.PvPMain>(3, m => m.gameObject.AddComponent<ellania.PvP.PvPEventListener>());
 		try {
 			JsonObject acc = EventScene.Account(game);
 			GameObject panel = new GameObject("panel");
@@ -579,10 +579,23 @@ public class PvpTests
 			Assert.Equal("Battle", pvp.next_scene_name);
 
 			int medals = EventScene.Int(acc["medal_num"]);
+			acc["pvp"]["exp"] = EventScene.Int(acc["pvp"]["next_exp"]) - 5;
 			Assert.Equal("Done", game.Run(new ellania.PvP.ResultConnectionState()));
 			Assert.Equal(10, pvp.result_data_.get_medal);
 			Assert.Equal(medals + 10, EventScene.Int(acc["medal_num"]));
 			GameSystem.instance.game_data.pvp_battle_flag_ = false;
+
+			// The win ranks up: go skips the count-up, and the gauge shows the new rank's exp.
+			var result = EventScene.Place<ellania.PvP.BattleResult>();
+			PlayMakerFSM machine = EventScene.Start(
+				With(new ellania.PvP.ResultAchievementSlideInState(), s => { s.active_object_ = panel; s.battle_result_ = result; }),
+				With(new ellania.PvP.ResultAchievementCountUpState(), s => { s.active_object_ = panel; s.battle_result_ = result; }));
+			Assert.True(GameHost.RunFor(() => machine.ActiveStateName == "S1", 10));
+			pvp.event_listener.SendMessage("Go");
+			Assert.True(GameHost.RunFor(() => result.IsEnd(), 10));
+			Assert.Equal((float)pvp.result_data_.after.exp / pvp.result_data_.after.next_exp, ((BarGauge)Stage.Get(result, "user_gauge_")).now);
+			UnityEngine.Object.Destroy(machine.gameObject);
+			EventScene.Remove(result);
 
 			// The medal shop lists the exchange, which the medals do not yet pay for.
 			Assert.Equal("Done", game.Run(With(new ellania.PvP.MedalConnectionState(), s => s.active_object_ = panel)));
