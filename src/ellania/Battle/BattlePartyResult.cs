@@ -198,9 +198,9 @@ namespace ellania.Battle {
 			timer_ = 0.0f;
 			Character[] characters = BattleScene.instance.player_party.characters;
 			while (true) {
-				// Dividing by timeScale keeps the slide at one real second even if battle speed
-				// changes timeScale. A timeScale of 0 would make this infinite.
-				float delta_time = Time.deltaTime / Time.timeScale;
+				// Unscaled delta time keeps the slide at one real second even if battle speed
+				// changes timeScale, including a timeScale of 0.
+				float delta_time = Time.unscaledDeltaTime;
 
 				timer_ += delta_time;
 
