@@ -31,6 +31,7 @@ namespace ellania.Battle
 		private CardObject card_object_ = null;
 		private tk2dUIItem ui_item_;
 		private bool is_load_end_ = false;
+		private bool is_load_failed_ = false;
 		
 		private bool is_down_ = false;
 		private System.Collections.Generic.List<PrizeData> prize_data_list_ = new System.Collections.Generic.List<PrizeData>();
@@ -202,7 +203,7 @@ namespace ellania.Battle
 	{
 		while(true)
 		{
-			if(AssetBundleManager.IsDone){ break; }
+			if(AssetBundleManager.IsDone && !is_load_failed_){ break; }
 			yield return null;
 		}
 		
@@ -226,6 +227,7 @@ namespace ellania.Battle
 	 private void _loadFaild()
 	 {
 		 Debug.LogWarning("----- Load Faild -----");
+		 is_load_failed_ = true;
 		 
 		System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>> button_list = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>>();
 		button_list.Add(new System.Collections.Generic.KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>(PopupWindow.ButtonType.RETRY, PopupCallback));
@@ -239,6 +241,7 @@ namespace ellania.Battle
 	/// </summary>
 	private void PopupCallback(tk2dButton source)
 	{
+		is_load_failed_ = false;
 		card_object_.load(character_id_, null, _loadFaild);
 	}
 	 
