@@ -43,6 +43,7 @@ namespace ellania.Battle
     CharacterObject character_obj_;
     int character_id_;
     bool is_load_end_ = false;
+    bool is_load_failed_ = false;
 
     /// <summary>
     /// The id is checked only against the upper bound; a negative id would throw.
@@ -384,7 +385,7 @@ namespace ellania.Battle
     {
       while (true)
       {
-        if (AssetBundleManager.IsDone)
+        if (AssetBundleManager.IsDone && !this.is_load_failed_)
         {
           break;
         }
@@ -409,6 +410,7 @@ namespace ellania.Battle
     void LoadFaild()
     {
       Debug.LogWarning("----- Load Faild -----");
+      this.is_load_failed_ = true;
 
       // The only button is retry, which reloads the same character into the same object.
       List<KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>> buttons = new List<KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>>();
@@ -420,6 +422,7 @@ namespace ellania.Battle
     private void PopupCallback(tk2dButton source)
     {
       // A retry does not restart the completion poll, so the wait relies on the first poll.
+      this.is_load_failed_ = false;
       this.character_obj_.load(this.character_id_, null, LoadFaild);
     }
 
