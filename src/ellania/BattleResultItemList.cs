@@ -42,6 +42,7 @@ namespace ellania
         private CardObject card_object_;
         private tk2dUIItem ui_item_;
         private bool is_load_end_ = false;
+        private bool is_load_failed_ = false;
         private bool is_touch_ = false;
         private bool is_end_ = false;
         private bool is_new_ = false;
@@ -396,11 +397,11 @@ namespace ellania
         /// <returns></returns>
         private IEnumerator IsAssetBundleLoad(LoadCallback callback = null)
         {
-            // Waits every frame until AssetBundleManager reports that it is idle. callback must
-            // not be null, because it is called without a check.
+            // Waits every frame until AssetBundleManager reports that it is idle and no load
+            // failure is pending. callback must not be null, because it is called without a check.
             while (true)
             {
-                if (AssetBundleManager.IsDone == true)
+                if (AssetBundleManager.IsDone == true && is_load_failed_ == false)
                 {
                     break;
                 }
@@ -429,6 +430,7 @@ namespace ellania
         private void _loadFaild()
         {
             Debug.LogWarning("----- Load Faild -----");
+            is_load_failed_ = true;
 
             List<KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>>  element_list = new List<KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>>();
             element_list.Add(new KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>(PopupWindow.ButtonType.RETRY, PopupCallback));
@@ -441,6 +443,7 @@ namespace ellania
         /// <param name="source"></param>
         private void PopupCallback(tk2dButton source)
         {
+            is_load_failed_ = false;
             card_object_.load(character_id_, null, _loadFaild);
         }
 
