@@ -495,6 +495,15 @@ public class BossTests
 			Assert.Equal(1, info.getMyRankingData().ranking);
 			info.result_popup.button_list_[0].SimulateClick();
 			BattleStage.RunTo(info.main_fsm.Fsm, "Main");
+			// A launcher tap while the screen is still faded is dropped; the next one, once the fade has
+			// cleared, goes home.
+			Assert.True(GameHost.RunFor(() => !info.info_menu.is_move && !GameSystem.instance.fade.is_fadeing, 10));
+			GameSystem.instance.fade.SetAlpha(0.5f);
+			GameSystem.portal_manager._launcher_ctrl.PushLauncherButton(ellania.Portal.LauncherController.LauncherType.Home);
+			GameSystem.instance.fade.SetAlpha(0f);
+			GameSystem.portal_manager._launcher_ctrl.PushLauncherButton(ellania.Portal.LauncherController.LauncherType.Home);
+			EventScene.SceneChangeDone();
+			Assert.Equal("Home", GameSystem.scene_manager.current_scene.name_);
 		} finally {
 			lock (game.Server.State) {
 				acc["user"]["time_recover"] = recover;
