@@ -116,8 +116,9 @@ public class AssetBundleDownload : MonoBehaviour {
 			EndProcess();
 			
 			if( m_DownloadDelegate != null ) {
-				m_DownloadDelegate( m_Exception );
+				Action<Exception> dlgt = m_DownloadDelegate;
 				m_DownloadDelegate = null;
+				dlgt( m_Exception );
 			}
 		}
 		
@@ -189,6 +190,7 @@ public class AssetBundleDownload : MonoBehaviour {
 	
 	public void Abort() {
 		EndProcess();
+		m_DownloadDelegate = null;
 	}
 	
 	private void EndProcess() {
@@ -247,7 +249,7 @@ public class AssetBundleDownload : MonoBehaviour {
 
 		if( data.NeedDownload ) {
 			Debug.Log ("dl.");
-			data.immediate = immediate;
+			data.immediate = data.immediate || immediate;
 			if( immediate ) {
 				data.refcount ++;
 			}
@@ -260,7 +262,7 @@ public class AssetBundleDownload : MonoBehaviour {
 			return true;
 		}
 		else if( data.Downloading ) {
-			data.immediate = immediate;
+			data.immediate = data.immediate || immediate;
 			if( immediate ) {
 				data.refcount ++;
 			}

@@ -3,6 +3,7 @@
 // screen's connection states in a machine of the started game against the server stand-in, and looks at
 // what the game and the server stored.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 using HutongGames.PlayMaker;
@@ -89,6 +90,21 @@ public class GachaTests
 	}
 
 	[Fact]
+	public void Gacha_rates_keep_their_value_on_a_device_that_writes_decimals_with_a_comma()
+	{
+		GashaMain main = Scene.Place<GashaMain>(2);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try {
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			Assert.Equal("Done", game.Run(new GashaConnection()));
+			Assert.Equal(80f, main.gacha_response.packs[0].rate_r);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+			Scene.Remove(main);
+		}
+	}
+
+	[Fact]
 	public void Gacha_direction_loads_the_art_of_the_drawn_card()
 	{
 		EventScene.MasterData(game);
@@ -137,8 +153,14 @@ public class GachaTests
 			Assert.Equal(2, direction.card_list.Count);
 			Assert.Equal(15, GameSystem.instance.game_data.user_data.cp_num);
 			Assert.NotSame(first, direction.result_data.gasha_exec_response_);
+			AudioSystem audio = GameSystem.instance.audio_system;
+			PlayerPrefs.SetInt("valume_bgm", 6);
+			audio.bgm_volume = 0.6f;
 			direction.animation_gasha.SendMessage("_load_rand_movie", 1);
 			Assert.True(GameHost.RunFor(() => movie.ActiveStateName == "Loaded", 10));
+			// The movie fades the music out while it plays, and back in to the stored level once it ends.
+			Assert.True(GameHost.RunFor(() => audio.bgm_volume < 0.6f, 10));
+			Assert.True(GameHost.RunFor(() => Mathf.Approximately(audio.bgm_volume, 0.6f), 10), "bgm volume " + audio.bgm_volume);
 		} finally {
 			Scene.Remove(direction);
 			GameSystem.scene_manager.setParamater(param);

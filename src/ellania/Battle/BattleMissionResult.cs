@@ -31,6 +31,7 @@ namespace ellania.Battle
 		private CardObject card_object_ = null;
 		private tk2dUIItem ui_item_;
 		private bool is_load_end_ = false;
+		private bool is_load_failed_ = false;
 		
 		private bool is_down_ = false;
 		private System.Collections.Generic.List<PrizeData> prize_data_list_ = new System.Collections.Generic.List<PrizeData>();
@@ -53,8 +54,7 @@ namespace ellania.Battle
 
 		public void playNewComer(BattleResultBase.Callback in_callback)
 		{
-			// _isCheckNewComer always returns false as written, so this path always calls the
-			// callback straight away.
+			// Without a character prize, this path calls the callback straight away.
 			if( ! _isCheckNewComer()){
 				in_callback();
 				return;
@@ -203,7 +203,7 @@ namespace ellania.Battle
 	{
 		while(true)
 		{
-			if(AssetBundleManager.IsDone){ break; }
+			if(AssetBundleManager.IsDone && !is_load_failed_){ break; }
 			yield return null;
 		}
 		
@@ -227,6 +227,7 @@ namespace ellania.Battle
 	 private void _loadFaild()
 	 {
 		 Debug.LogWarning("----- Load Faild -----");
+		 is_load_failed_ = true;
 		 
 		System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>> button_list = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>>();
 		button_list.Add(new System.Collections.Generic.KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>(PopupWindow.ButtonType.RETRY, PopupCallback));
@@ -240,6 +241,7 @@ namespace ellania.Battle
 	/// </summary>
 	private void PopupCallback(tk2dButton source)
 	{
+		is_load_failed_ = false;
 		card_object_.load(character_id_, null, _loadFaild);
 	}
 	 
@@ -284,7 +286,7 @@ namespace ellania.Battle
 					continue;
 				}
 				
-				return false;
+				return true;
 			}
 			return false;
 		}
