@@ -1,5 +1,5 @@
-// J26: asset bundle download and loading. The game server stand-in serves the asset list at the asset
-// URL of J1 and the scene bundles it lists; the download scene fetches them through AssetBundleManager,
+// Asset bundle download and loading. The game server stand-in serves the asset list at the asset
+// URL that the boot gets and the scene bundles it lists; the download scene fetches them through AssetBundleManager,
 // and AssetBundleLoader loads a served bundle as an AssetBundle of the engine stand-in.
 using System.IO;
 using System.Security.Cryptography;

@@ -1,7 +1,7 @@
 // One started game for the whole test run, as on a device: the game server stand-in on a free port of
 // 127.0.0.1, the engine's data folder in a temporary folder, and the game started from its own start
 // (host/GameHost: GameSystemInitializer, GameSystem, the Boot machine) up to the request for the next
-// scene. Job tests then run the game's state actions in a machine of their own inside this GameSystem.
+// scene. The tests then run the game's state actions in a machine of their own inside this GameSystem.
 using System;
 using System.IO;
 using System.Linq;
@@ -25,7 +25,7 @@ public sealed class Booted : IDisposable
 		GameHost.CreateBootScene("127.0.0.1:" + Server.Port);
 		AskedForNextScene = GameHost.RunBoot(60);
 		SceneAskedFor = GameHost.RequestedScene;
-		// The title's account states (J3): every job after it runs as this user.
+		// The title's account states: every test after it runs as this user.
 		LoggedIn = Run(new ellania.Title.RegistAccountConnection(), new ellania.Title.LoginConnection());
 	}
 

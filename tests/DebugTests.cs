@@ -1,4 +1,4 @@
-// J27: the debug tools. Nothing in the game creates the debug menu or the GUI console: the tests place
+// The debug tools. Nothing in the game creates the debug menu or the GUI console: the tests place
 // them as a debug scene would (the host registers the uGUI prefabs at Debug/GUIObjectCreater) and press
 // their buttons. The drama test logs in at the server path its scene sets (127.0.0.1 and the test server's
 // port, not a fixed address) and plays the first drama of its list; the drama test scene hands the drama

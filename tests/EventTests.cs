@@ -1,4 +1,4 @@
-// J20-J24: shop and in-app purchase, raid boss, boss battle, PvP, tournament. Each test places the
+// Shop and in-app purchase, raid boss, boss battle, PvP, tournament. Each test places the
 // screen's *Main as its scene holds it (a GameObject with the component, blank placeholders for the
 // serialized parts) and runs the screen's own connection states against the game server stand-in.
 using System;
@@ -39,7 +39,7 @@ static class EventScene
 		return c;
 	}
 
-	/// <summary>The title's base data state (J3, on its TitleMain) once: the master data the
+	/// <summary>The title's base data state (on its TitleMain) once: the master data the
 	/// regulation checks read.</summary>
 	public static void MasterData(Booted game)
 	{
@@ -48,7 +48,7 @@ static class EventScene
 		try { Assert.Equal("Done", game.Run(new ellania.Title.GetBaseDataConnection())); } finally { Remove(title); }
 	}
 
-	/// <summary>The home's connection state (J5, on its HomeMain) once, up to the user data it stores
+	/// <summary>The home's connection state (on its HomeMain) once, up to the user data it stores
 	/// first: the screens after the home read it (AP, BP and TP counters).</summary>
 	public static void UserData()
 	{

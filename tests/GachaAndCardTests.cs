@@ -1,4 +1,4 @@
-// J9-J13: the gacha and the card screens (card list and lock, character info, dictionary, training,
+// The gacha and the card screens (card list and lock, character info, dictionary, training,
 // awakening, sell). Each test places its screen's *Main the way the scene holds it (blank art), runs the
 // screen's connection states in a machine of the started game against the server stand-in, and looks at
 // what the game and the server stored.

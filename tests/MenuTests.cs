@@ -1,4 +1,4 @@
-// J25: the menu's screens that talk to the server: options (OptionGet, OptionSet), change name
+// The menu's screens that talk to the server: options (OptionGet, OptionSet), change name
 // (UserRename), account hand-over out (common/GetAccountTransferInfo, common/AccountTransferPasswordRegist)
 // and the invite code (atom/AtomInvite); and the branch menu's buttons. Each screen's *Main is placed as
 // its scene holds it.

@@ -1,4 +1,4 @@
-// J1: the start. The engine boots the first scene, GameSystemInitializer creates GameSystem, the Boot
+// The start. The engine boots the first scene, GameSystemInitializer creates GameSystem, the Boot
 // machine picks the server, gets the URLs (common/GetUrl), downloads the asset list and asks for the
 // "Introduction" scene. While the server does not answer, the boot shows the error popup, whose OK asks again.
 using System.IO;
