@@ -40,12 +40,12 @@ static class Scene
 
 	/// <summary>A new card (or battle piece, prize type 8) of the base id given to the account on the
 	/// server; its id.</summary>
-	public static long Give(Booted game, int baseId, int type = 1)
+	public static long Give(Booted game, int baseId, int type = GameDef.PRIZE_TYPE_CHARACTER)
 	{
 		lock (game.Server.State) {
 			JsonObject acc = Account(game);
 			game.Server.State.Grant(acc, type, baseId, 1);
-			return type == 8 ? (long)acc["battlepieces"].AsArray().Last()["battlepiece_id"] : (long)acc["cards"].AsArray().Last()["card_id"];
+			return type == GameDef.PRIZE_TYPE_BATTLEPIECE ? (long)acc["battlepieces"].AsArray().Last()["battlepiece_id"] : (long)acc["cards"].AsArray().Last()["card_id"];
 		}
 	}
 
@@ -314,7 +314,7 @@ public class SellTests
 		Assert.Equal("Done", game.Run(new ellania.Title.GetBaseDataBattlepieceConnection()));
 		var main = Place();
 		try {
-			long piece = Scene.Give(game, 1, 8);
+			long piece = Scene.Give(game, 1, GameDef.PRIZE_TYPE_BATTLEPIECE);
 			Assert.Equal("Done", game.Run(new ellania.Sell.SellPieceConnectState()));
 			BattlepieceData listed = main.battlepiece_data_list.Single(p => p.battlepiece_id == piece);
 			Assert.Equal(main.battlepiece_data_list.Length, main.battle_piece_list.item_list.Count);
@@ -448,7 +448,7 @@ public class CharacterInfoTests
 	{
 		EventScene.MasterData(game);
 		Assert.Equal("Done", game.Run(new ellania.Title.GetBaseDataAbilityConnection()));
-		long first = Scene.Give(game, 1001), second = Scene.Give(game, 1001), rune = Scene.Give(game, 2001, 7), bond = Scene.Give(game, 1002);
+		long first = Scene.Give(game, 1001), second = Scene.Give(game, 1001), rune = Scene.Give(game, 2001, GameDef.PRIZE_TYPE_ABILITY), bond = Scene.Give(game, 1002);
 		// The rune is locked (the list offers it all the same); the Archer's bond is at its limit, so it can
 		// give its friendship ability to a slot.
 		lock (game.Server.State) {
