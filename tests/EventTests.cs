@@ -293,7 +293,7 @@ public class RaidTests
 			Assert.Null(GameSystem.scene_manager.getParameter());
 		} finally {
 			if (machine != null) UnityEngine.Object.Destroy(machine.gameObject);
-			acc_cleanup();
+			EndRaidBattle();
 			foreach (string key in new[] { "cards", "raid_rewarded", "event_point", "raid_defeat_count" }) acc[key] = before[key].DeepClone();
 			acc["user"]["gold_num"] = before["user"]["gold_num"].DeepClone();
 			foreach (string key in new[] { "raid_boss_hp", "helper_list" }) boss[key] = boss_before[key].DeepClone();
@@ -341,7 +341,7 @@ public class RaidTests
 		Assert.True(GameHost.RunFor(() => AssetBundleManager.IsDone, 10));
 	}
 
-	void acc_cleanup()
+	void EndRaidBattle()
 	{
 		JsonObject acc = EventScene.Account(game);
 		acc.Remove("battle");
