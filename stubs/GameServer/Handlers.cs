@@ -335,7 +335,7 @@ public static class Handlers
 			if (c.A["battle"] == null) throw new Fail(1, "no battle in progress");
 			if (c.Int("type") != 0) c.S.AddItem(c.A, (int)c.S.M("recover")["continue_item"], -1);
 			else c.Pay("cp_num", (int)c.S.M("recover")["cp"]);
-			return R(("battlepiece_drop_rate", C(c.S.M("battles")[(string)c.A["battle"]["id"].ToString()]?["battlepiece_drop_rate"]) ?? 0),
+			return R(("battlepiece_drop_rate", C(c.S.M("battles")[c.A["battle"]["id"].ToString()]?["battlepiece_drop_rate"]) ?? 0),
 				("cp_num", C(c.U["cp_num"])), ("item_num", c.S.ItemCount(c.A, (int)c.S.M("recover")["continue_item"])));
 		},
 		["QuestResult"] = c => {
