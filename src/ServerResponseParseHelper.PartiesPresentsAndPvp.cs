@@ -24,57 +24,57 @@ public partial class ServerResponseParseHelper
 			// target is replaced here, before any element is checked, so a later throw leaves a
 			// new, partly filled array in the caller's variable.
 			target = new ItemData[list.Count][];
-			int num = 0;
+			int index = 0;
 			using (List<object>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					List<object> list2 = enumerator.Current as List<object>;
-					if (list2 == null)
+					List<object> innerList = enumerator.Current as List<object>;
+					if (innerList == null)
 					{
-						// Detail num + 1 is the 1-based outer position of the bad entry.
-						throw new JSONFormatException(108, num + 1, string.Concat(new object[]
+						// Detail index + 1 is the 1-based outer position of the bad entry.
+						throw new JSONFormatException(108, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
 							"\"[",
-							num,
+							index,
 							"] is not List<object>"
 						}));
 					}
-					target[num] = new ItemData[list2.Count];
-					int num2 = 0;
-					using (List<object>.Enumerator enumerator2 = list2.GetEnumerator())
+					target[index] = new ItemData[innerList.Count];
+					int innerIndex = 0;
+					using (List<object>.Enumerator innerEnumerator = innerList.GetEnumerator())
 					{
-						while (enumerator2.MoveNext())
+						while (innerEnumerator.MoveNext())
 						{
-							Dictionary<string, object> dictionary2 = enumerator2.Current as Dictionary<string, object>;
-							if (dictionary2 == null)
+							Dictionary<string, object> itemDictionary = innerEnumerator.Current as Dictionary<string, object>;
+							if (itemDictionary == null)
 							{
 								// Error detail packs both indices as (inner + 1) * 256 + (outer +
 								// 1), e.g. outer 2, inner 5 gives 6 * 256 + 3 = 1539. Both parts
 								// are 1-based so that 0 stays free for "the field itself is
 								// wrongly shaped". The packing only decodes cleanly while the
 								// outer index stays below 255.
-								throw new JSONFormatException(108, (num2 + 1) * 256 + (num + 1), string.Concat(new object[]
+								throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
 								{
 									"item \"",
 									stName,
 									"\"[",
-									num,
+									index,
 									"][",
-									num2,
+									innerIndex,
 									"] is not Dictionary<string, object>"
 								}));
 							}
 							// A fresh record is made for each entry, so fields the entry lacks
 							// keep their defaults rather than values from an earlier reply.
-							target[num][num2] = new ItemData();
-							ServerResponseParseHelper.ParseStruct_ItemData_Core(dictionary2, ref target[num][num2], ref stringBuilder);
-							num2++;
+							target[index][innerIndex] = new ItemData();
+							ServerResponseParseHelper.ParseStruct_ItemData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+							innerIndex++;
 						}
 					}
-					num++;
+					index++;
 				}
 			}
 			return;
@@ -106,15 +106,15 @@ public partial class ServerResponseParseHelper
 	{
 		if (dictionary.ContainsKey(stName))
 		{
-			Dictionary<string, object> dictionary2 = dictionary[stName] as Dictionary<string, object>;
-			if (dictionary2 == null)
+			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
+			if (itemDictionary == null)
 			{
 				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			// A new record replaces target before parsing, so values from an earlier parse never
 			// leak into fields missing from this reply.
 			target = new AnimeData();
-			ServerResponseParseHelper.ParseStruct_AnimeData_Core(dictionary2, ref target, ref stringBuilder);
+			ServerResponseParseHelper.ParseStruct_AnimeData_Core(itemDictionary, ref target, ref stringBuilder);
 			return;
 		}
 		else
@@ -124,7 +124,7 @@ public partial class ServerResponseParseHelper
 	}
 
 	/// <summary>
-	/// Flat list form: code 92 for a non-list value or a non-object element, with detail num + 1
+	/// Flat list form: code 92 for a non-list value or a non-object element, with detail index + 1
 	/// giving the 1-based position of the bad element.
 	/// </summary>
 	public static void ParseStructArray_AnimeData(Dictionary<string, object> dictionary, string stName, ref AnimeData[] target, ref StringBuilder stringBuilder)
@@ -137,29 +137,29 @@ public partial class ServerResponseParseHelper
 				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new AnimeData[list.Count];
-			int num = 0;
+			int index = 0;
 			using (List<object>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					Dictionary<string, object> dictionary2 = enumerator.Current as Dictionary<string, object>;
-					if (dictionary2 == null)
+					Dictionary<string, object> itemDictionary = enumerator.Current as Dictionary<string, object>;
+					if (itemDictionary == null)
 					{
-						// num + 1 keeps detail 0 reserved for the whole field being the wrong
+						// index + 1 keeps detail 0 reserved for the whole field being the wrong
 						// type.
-						throw new JSONFormatException(92, num + 1, string.Concat(new object[]
+						throw new JSONFormatException(92, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
 							"\"[",
-							num,
+							index,
 							"] is not Dictionary<string, object>"
 						}));
 					}
 					// A new record per element; the array slots start out null until filled here.
-					target[num] = new AnimeData();
-					ServerResponseParseHelper.ParseStruct_AnimeData_Core(dictionary2, ref target[num], ref stringBuilder);
-					num++;
+					target[index] = new AnimeData();
+					ServerResponseParseHelper.ParseStruct_AnimeData_Core(itemDictionary, ref target[index], ref stringBuilder);
+					index++;
 				}
 			}
 			return;
@@ -181,53 +181,53 @@ public partial class ServerResponseParseHelper
 				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new AnimeData[list.Count][];
-			int num = 0;
+			int index = 0;
 			using (List<object>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					List<object> list2 = enumerator.Current as List<object>;
-					if (list2 == null)
+					List<object> innerList = enumerator.Current as List<object>;
+					if (innerList == null)
 					{
-						throw new JSONFormatException(108, num + 1, string.Concat(new object[]
+						throw new JSONFormatException(108, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
 							"\"[",
-							num,
+							index,
 							"] is not List<object>"
 						}));
 					}
-					target[num] = new AnimeData[list2.Count];
-					int num2 = 0;
-					using (List<object>.Enumerator enumerator2 = list2.GetEnumerator())
+					target[index] = new AnimeData[innerList.Count];
+					int innerIndex = 0;
+					using (List<object>.Enumerator innerEnumerator = innerList.GetEnumerator())
 					{
-						while (enumerator2.MoveNext())
+						while (innerEnumerator.MoveNext())
 						{
-							Dictionary<string, object> dictionary2 = enumerator2.Current as Dictionary<string, object>;
-							if (dictionary2 == null)
+							Dictionary<string, object> itemDictionary = innerEnumerator.Current as Dictionary<string, object>;
+							if (itemDictionary == null)
 							{
 								// Same packed detail as the other nested parsers: (inner + 1) *
 								// 256 + (outer + 1), so outer 0, inner 0 gives 257. Keep this
 								// formula identical across types so one decoder serves every
 								// nested list.
-								throw new JSONFormatException(108, (num2 + 1) * 256 + (num + 1), string.Concat(new object[]
+								throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
 								{
 									"item \"",
 									stName,
 									"\"[",
-									num,
+									index,
 									"][",
-									num2,
+									innerIndex,
 									"] is not Dictionary<string, object>"
 								}));
 							}
-							target[num][num2] = new AnimeData();
-							ServerResponseParseHelper.ParseStruct_AnimeData_Core(dictionary2, ref target[num][num2], ref stringBuilder);
-							num2++;
+							target[index][innerIndex] = new AnimeData();
+							ServerResponseParseHelper.ParseStruct_AnimeData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+							innerIndex++;
 						}
 					}
-					num++;
+					index++;
 				}
 			}
 			return;
@@ -252,13 +252,13 @@ public partial class ServerResponseParseHelper
 	{
 		if (dictionary.ContainsKey(stName))
 		{
-			Dictionary<string, object> dictionary2 = dictionary[stName] as Dictionary<string, object>;
-			if (dictionary2 == null)
+			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
+			if (itemDictionary == null)
 			{
 				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new PartyData();
-			ServerResponseParseHelper.ParseStruct_PartyData_Core(dictionary2, ref target, ref stringBuilder);
+			ServerResponseParseHelper.ParseStruct_PartyData_Core(itemDictionary, ref target, ref stringBuilder);
 			return;
 		}
 		else
@@ -280,26 +280,26 @@ public partial class ServerResponseParseHelper
 				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PartyData[list.Count];
-			int num = 0;
+			int index = 0;
 			using (List<object>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					Dictionary<string, object> dictionary2 = enumerator.Current as Dictionary<string, object>;
-					if (dictionary2 == null)
+					Dictionary<string, object> itemDictionary = enumerator.Current as Dictionary<string, object>;
+					if (itemDictionary == null)
 					{
-						throw new JSONFormatException(92, num + 1, string.Concat(new object[]
+						throw new JSONFormatException(92, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
 							"\"[",
-							num,
+							index,
 							"] is not Dictionary<string, object>"
 						}));
 					}
-					target[num] = new PartyData();
-					ServerResponseParseHelper.ParseStruct_PartyData_Core(dictionary2, ref target[num], ref stringBuilder);
-					num++;
+					target[index] = new PartyData();
+					ServerResponseParseHelper.ParseStruct_PartyData_Core(itemDictionary, ref target[index], ref stringBuilder);
+					index++;
 				}
 			}
 			return;
@@ -320,51 +320,51 @@ public partial class ServerResponseParseHelper
 				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PartyData[list.Count][];
-			int num = 0;
+			int index = 0;
 			using (List<object>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					List<object> list2 = enumerator.Current as List<object>;
-					if (list2 == null)
+					List<object> innerList = enumerator.Current as List<object>;
+					if (innerList == null)
 					{
-						throw new JSONFormatException(108, num + 1, string.Concat(new object[]
+						throw new JSONFormatException(108, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
 							"\"[",
-							num,
+							index,
 							"] is not List<object>"
 						}));
 					}
-					target[num] = new PartyData[list2.Count];
-					int num2 = 0;
-					using (List<object>.Enumerator enumerator2 = list2.GetEnumerator())
+					target[index] = new PartyData[innerList.Count];
+					int innerIndex = 0;
+					using (List<object>.Enumerator innerEnumerator = innerList.GetEnumerator())
 					{
-						while (enumerator2.MoveNext())
+						while (innerEnumerator.MoveNext())
 						{
-							Dictionary<string, object> dictionary2 = enumerator2.Current as Dictionary<string, object>;
-							if (dictionary2 == null)
+							Dictionary<string, object> itemDictionary = innerEnumerator.Current as Dictionary<string, object>;
+							if (itemDictionary == null)
 							{
 								// Packed detail (inner + 1) * 256 + (outer + 1); outer 1, inner 3
 								// gives 4 * 256 + 2 = 1026.
-								throw new JSONFormatException(108, (num2 + 1) * 256 + (num + 1), string.Concat(new object[]
+								throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
 								{
 									"item \"",
 									stName,
 									"\"[",
-									num,
+									index,
 									"][",
-									num2,
+									innerIndex,
 									"] is not Dictionary<string, object>"
 								}));
 							}
-							target[num][num2] = new PartyData();
-							ServerResponseParseHelper.ParseStruct_PartyData_Core(dictionary2, ref target[num][num2], ref stringBuilder);
-							num2++;
+							target[index][innerIndex] = new PartyData();
+							ServerResponseParseHelper.ParseStruct_PartyData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+							innerIndex++;
 						}
 					}
-					num++;
+					index++;
 				}
 			}
 			return;
@@ -393,13 +393,13 @@ public partial class ServerResponseParseHelper
 	{
 		if (dictionary.ContainsKey(stName))
 		{
-			Dictionary<string, object> dictionary2 = dictionary[stName] as Dictionary<string, object>;
-			if (dictionary2 == null)
+			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
+			if (itemDictionary == null)
 			{
 				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new PresentData();
-			ServerResponseParseHelper.ParseStruct_PresentData_Core(dictionary2, ref target, ref stringBuilder);
+			ServerResponseParseHelper.ParseStruct_PresentData_Core(itemDictionary, ref target, ref stringBuilder);
 			return;
 		}
 		else
@@ -421,26 +421,26 @@ public partial class ServerResponseParseHelper
 				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PresentData[list.Count];
-			int num = 0;
+			int index = 0;
 			using (List<object>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					Dictionary<string, object> dictionary2 = enumerator.Current as Dictionary<string, object>;
-					if (dictionary2 == null)
+					Dictionary<string, object> itemDictionary = enumerator.Current as Dictionary<string, object>;
+					if (itemDictionary == null)
 					{
-						throw new JSONFormatException(92, num + 1, string.Concat(new object[]
+						throw new JSONFormatException(92, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
 							"\"[",
-							num,
+							index,
 							"] is not Dictionary<string, object>"
 						}));
 					}
-					target[num] = new PresentData();
-					ServerResponseParseHelper.ParseStruct_PresentData_Core(dictionary2, ref target[num], ref stringBuilder);
-					num++;
+					target[index] = new PresentData();
+					ServerResponseParseHelper.ParseStruct_PresentData_Core(itemDictionary, ref target[index], ref stringBuilder);
+					index++;
 				}
 			}
 			return;
@@ -461,51 +461,51 @@ public partial class ServerResponseParseHelper
 				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PresentData[list.Count][];
-			int num = 0;
+			int index = 0;
 			using (List<object>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					List<object> list2 = enumerator.Current as List<object>;
-					if (list2 == null)
+					List<object> innerList = enumerator.Current as List<object>;
+					if (innerList == null)
 					{
-						throw new JSONFormatException(108, num + 1, string.Concat(new object[]
+						throw new JSONFormatException(108, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
 							"\"[",
-							num,
+							index,
 							"] is not List<object>"
 						}));
 					}
-					target[num] = new PresentData[list2.Count];
-					int num2 = 0;
-					using (List<object>.Enumerator enumerator2 = list2.GetEnumerator())
+					target[index] = new PresentData[innerList.Count];
+					int innerIndex = 0;
+					using (List<object>.Enumerator innerEnumerator = innerList.GetEnumerator())
 					{
-						while (enumerator2.MoveNext())
+						while (innerEnumerator.MoveNext())
 						{
-							Dictionary<string, object> dictionary2 = enumerator2.Current as Dictionary<string, object>;
-							if (dictionary2 == null)
+							Dictionary<string, object> itemDictionary = innerEnumerator.Current as Dictionary<string, object>;
+							if (itemDictionary == null)
 							{
 								// Packed detail (inner + 1) * 256 + (outer + 1); the low byte
 								// holds the outer position, the rest holds the inner one.
-								throw new JSONFormatException(108, (num2 + 1) * 256 + (num + 1), string.Concat(new object[]
+								throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
 								{
 									"item \"",
 									stName,
 									"\"[",
-									num,
+									index,
 									"][",
-									num2,
+									innerIndex,
 									"] is not Dictionary<string, object>"
 								}));
 							}
-							target[num][num2] = new PresentData();
-							ServerResponseParseHelper.ParseStruct_PresentData_Core(dictionary2, ref target[num][num2], ref stringBuilder);
-							num2++;
+							target[index][innerIndex] = new PresentData();
+							ServerResponseParseHelper.ParseStruct_PresentData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+							innerIndex++;
 						}
 					}
-					num++;
+					index++;
 				}
 			}
 			return;
@@ -532,13 +532,13 @@ public partial class ServerResponseParseHelper
 	{
 		if (dictionary.ContainsKey(stName))
 		{
-			Dictionary<string, object> dictionary2 = dictionary[stName] as Dictionary<string, object>;
-			if (dictionary2 == null)
+			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
+			if (itemDictionary == null)
 			{
 				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new PrizeData();
-			ServerResponseParseHelper.ParseStruct_PrizeData_Core(dictionary2, ref target, ref stringBuilder);
+			ServerResponseParseHelper.ParseStruct_PrizeData_Core(itemDictionary, ref target, ref stringBuilder);
 			return;
 		}
 		else
@@ -561,26 +561,26 @@ public partial class ServerResponseParseHelper
 				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PrizeData[list.Count];
-			int num = 0;
+			int index = 0;
 			using (List<object>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					Dictionary<string, object> dictionary2 = enumerator.Current as Dictionary<string, object>;
-					if (dictionary2 == null)
+					Dictionary<string, object> itemDictionary = enumerator.Current as Dictionary<string, object>;
+					if (itemDictionary == null)
 					{
-						throw new JSONFormatException(92, num + 1, string.Concat(new object[]
+						throw new JSONFormatException(92, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
 							"\"[",
-							num,
+							index,
 							"] is not Dictionary<string, object>"
 						}));
 					}
-					target[num] = new PrizeData();
-					ServerResponseParseHelper.ParseStruct_PrizeData_Core(dictionary2, ref target[num], ref stringBuilder);
-					num++;
+					target[index] = new PrizeData();
+					ServerResponseParseHelper.ParseStruct_PrizeData_Core(itemDictionary, ref target[index], ref stringBuilder);
+					index++;
 				}
 			}
 			return;
@@ -601,51 +601,51 @@ public partial class ServerResponseParseHelper
 				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PrizeData[list.Count][];
-			int num = 0;
+			int index = 0;
 			using (List<object>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					List<object> list2 = enumerator.Current as List<object>;
-					if (list2 == null)
+					List<object> innerList = enumerator.Current as List<object>;
+					if (innerList == null)
 					{
-						throw new JSONFormatException(108, num + 1, string.Concat(new object[]
+						throw new JSONFormatException(108, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
 							"\"[",
-							num,
+							index,
 							"] is not List<object>"
 						}));
 					}
-					target[num] = new PrizeData[list2.Count];
-					int num2 = 0;
-					using (List<object>.Enumerator enumerator2 = list2.GetEnumerator())
+					target[index] = new PrizeData[innerList.Count];
+					int innerIndex = 0;
+					using (List<object>.Enumerator innerEnumerator = innerList.GetEnumerator())
 					{
-						while (enumerator2.MoveNext())
+						while (innerEnumerator.MoveNext())
 						{
-							Dictionary<string, object> dictionary2 = enumerator2.Current as Dictionary<string, object>;
-							if (dictionary2 == null)
+							Dictionary<string, object> itemDictionary = innerEnumerator.Current as Dictionary<string, object>;
+							if (itemDictionary == null)
 							{
 								// Packed detail (inner + 1) * 256 + (outer + 1), matching the
 								// other nested parsers.
-								throw new JSONFormatException(108, (num2 + 1) * 256 + (num + 1), string.Concat(new object[]
+								throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
 								{
 									"item \"",
 									stName,
 									"\"[",
-									num,
+									index,
 									"][",
-									num2,
+									innerIndex,
 									"] is not Dictionary<string, object>"
 								}));
 							}
-							target[num][num2] = new PrizeData();
-							ServerResponseParseHelper.ParseStruct_PrizeData_Core(dictionary2, ref target[num][num2], ref stringBuilder);
-							num2++;
+							target[index][innerIndex] = new PrizeData();
+							ServerResponseParseHelper.ParseStruct_PrizeData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+							innerIndex++;
 						}
 					}
-					num++;
+					index++;
 				}
 			}
 			return;
@@ -679,13 +679,13 @@ public partial class ServerResponseParseHelper
 	{
 		if (dictionary.ContainsKey(stName))
 		{
-			Dictionary<string, object> dictionary2 = dictionary[stName] as Dictionary<string, object>;
-			if (dictionary2 == null)
+			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
+			if (itemDictionary == null)
 			{
 				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new MedalShopLineupData();
-			ServerResponseParseHelper.ParseStruct_MedalShopLineupData_Core(dictionary2, ref target, ref stringBuilder);
+			ServerResponseParseHelper.ParseStruct_MedalShopLineupData_Core(itemDictionary, ref target, ref stringBuilder);
 			return;
 		}
 		else
@@ -707,26 +707,26 @@ public partial class ServerResponseParseHelper
 				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new MedalShopLineupData[list.Count];
-			int num = 0;
+			int index = 0;
 			using (List<object>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					Dictionary<string, object> dictionary2 = enumerator.Current as Dictionary<string, object>;
-					if (dictionary2 == null)
+					Dictionary<string, object> itemDictionary = enumerator.Current as Dictionary<string, object>;
+					if (itemDictionary == null)
 					{
-						throw new JSONFormatException(92, num + 1, string.Concat(new object[]
+						throw new JSONFormatException(92, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
 							"\"[",
-							num,
+							index,
 							"] is not Dictionary<string, object>"
 						}));
 					}
-					target[num] = new MedalShopLineupData();
-					ServerResponseParseHelper.ParseStruct_MedalShopLineupData_Core(dictionary2, ref target[num], ref stringBuilder);
-					num++;
+					target[index] = new MedalShopLineupData();
+					ServerResponseParseHelper.ParseStruct_MedalShopLineupData_Core(itemDictionary, ref target[index], ref stringBuilder);
+					index++;
 				}
 			}
 			return;
@@ -747,51 +747,51 @@ public partial class ServerResponseParseHelper
 				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new MedalShopLineupData[list.Count][];
-			int num = 0;
+			int index = 0;
 			using (List<object>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					List<object> list2 = enumerator.Current as List<object>;
-					if (list2 == null)
+					List<object> innerList = enumerator.Current as List<object>;
+					if (innerList == null)
 					{
-						throw new JSONFormatException(108, num + 1, string.Concat(new object[]
+						throw new JSONFormatException(108, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
 							"\"[",
-							num,
+							index,
 							"] is not List<object>"
 						}));
 					}
-					target[num] = new MedalShopLineupData[list2.Count];
-					int num2 = 0;
-					using (List<object>.Enumerator enumerator2 = list2.GetEnumerator())
+					target[index] = new MedalShopLineupData[innerList.Count];
+					int innerIndex = 0;
+					using (List<object>.Enumerator innerEnumerator = innerList.GetEnumerator())
 					{
-						while (enumerator2.MoveNext())
+						while (innerEnumerator.MoveNext())
 						{
-							Dictionary<string, object> dictionary2 = enumerator2.Current as Dictionary<string, object>;
-							if (dictionary2 == null)
+							Dictionary<string, object> itemDictionary = innerEnumerator.Current as Dictionary<string, object>;
+							if (itemDictionary == null)
 							{
 								// Packed detail (inner + 1) * 256 + (outer + 1), matching the
 								// other nested parsers.
-								throw new JSONFormatException(108, (num2 + 1) * 256 + (num + 1), string.Concat(new object[]
+								throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
 								{
 									"item \"",
 									stName,
 									"\"[",
-									num,
+									index,
 									"][",
-									num2,
+									innerIndex,
 									"] is not Dictionary<string, object>"
 								}));
 							}
-							target[num][num2] = new MedalShopLineupData();
-							ServerResponseParseHelper.ParseStruct_MedalShopLineupData_Core(dictionary2, ref target[num][num2], ref stringBuilder);
-							num2++;
+							target[index][innerIndex] = new MedalShopLineupData();
+							ServerResponseParseHelper.ParseStruct_MedalShopLineupData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+							innerIndex++;
 						}
 					}
-					num++;
+					index++;
 				}
 			}
 			return;
@@ -816,13 +816,13 @@ public partial class ServerResponseParseHelper
 	{
 		if (dictionary.ContainsKey(stName))
 		{
-			Dictionary<string, object> dictionary2 = dictionary[stName] as Dictionary<string, object>;
-			if (dictionary2 == null)
+			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
+			if (itemDictionary == null)
 			{
 				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new PvpRankData();
-			ServerResponseParseHelper.ParseStruct_PvpRankData_Core(dictionary2, ref target, ref stringBuilder);
+			ServerResponseParseHelper.ParseStruct_PvpRankData_Core(itemDictionary, ref target, ref stringBuilder);
 			return;
 		}
 		else
@@ -844,26 +844,26 @@ public partial class ServerResponseParseHelper
 				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PvpRankData[list.Count];
-			int num = 0;
+			int index = 0;
 			using (List<object>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					Dictionary<string, object> dictionary2 = enumerator.Current as Dictionary<string, object>;
-					if (dictionary2 == null)
+					Dictionary<string, object> itemDictionary = enumerator.Current as Dictionary<string, object>;
+					if (itemDictionary == null)
 					{
-						throw new JSONFormatException(92, num + 1, string.Concat(new object[]
+						throw new JSONFormatException(92, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
 							"\"[",
-							num,
+							index,
 							"] is not Dictionary<string, object>"
 						}));
 					}
-					target[num] = new PvpRankData();
-					ServerResponseParseHelper.ParseStruct_PvpRankData_Core(dictionary2, ref target[num], ref stringBuilder);
-					num++;
+					target[index] = new PvpRankData();
+					ServerResponseParseHelper.ParseStruct_PvpRankData_Core(itemDictionary, ref target[index], ref stringBuilder);
+					index++;
 				}
 			}
 			return;
@@ -884,51 +884,51 @@ public partial class ServerResponseParseHelper
 				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PvpRankData[list.Count][];
-			int num = 0;
+			int index = 0;
 			using (List<object>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					List<object> list2 = enumerator.Current as List<object>;
-					if (list2 == null)
+					List<object> innerList = enumerator.Current as List<object>;
+					if (innerList == null)
 					{
-						throw new JSONFormatException(108, num + 1, string.Concat(new object[]
+						throw new JSONFormatException(108, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
 							"\"[",
-							num,
+							index,
 							"] is not List<object>"
 						}));
 					}
-					target[num] = new PvpRankData[list2.Count];
-					int num2 = 0;
-					using (List<object>.Enumerator enumerator2 = list2.GetEnumerator())
+					target[index] = new PvpRankData[innerList.Count];
+					int innerIndex = 0;
+					using (List<object>.Enumerator innerEnumerator = innerList.GetEnumerator())
 					{
-						while (enumerator2.MoveNext())
+						while (innerEnumerator.MoveNext())
 						{
-							Dictionary<string, object> dictionary2 = enumerator2.Current as Dictionary<string, object>;
-							if (dictionary2 == null)
+							Dictionary<string, object> itemDictionary = innerEnumerator.Current as Dictionary<string, object>;
+							if (itemDictionary == null)
 							{
 								// Packed detail (inner + 1) * 256 + (outer + 1), matching the
 								// other nested parsers.
-								throw new JSONFormatException(108, (num2 + 1) * 256 + (num + 1), string.Concat(new object[]
+								throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
 								{
 									"item \"",
 									stName,
 									"\"[",
-									num,
+									index,
 									"][",
-									num2,
+									innerIndex,
 									"] is not Dictionary<string, object>"
 								}));
 							}
-							target[num][num2] = new PvpRankData();
-							ServerResponseParseHelper.ParseStruct_PvpRankData_Core(dictionary2, ref target[num][num2], ref stringBuilder);
-							num2++;
+							target[index][innerIndex] = new PvpRankData();
+							ServerResponseParseHelper.ParseStruct_PvpRankData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+							innerIndex++;
 						}
 					}
-					num++;
+					index++;
 				}
 			}
 			return;
@@ -973,13 +973,13 @@ public partial class ServerResponseParseHelper
 	{
 		if (dictionary.ContainsKey(stName))
 		{
-			Dictionary<string, object> dictionary2 = dictionary[stName] as Dictionary<string, object>;
-			if (dictionary2 == null)
+			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
+			if (itemDictionary == null)
 			{
 				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new QuestData();
-			ServerResponseParseHelper.ParseStruct_QuestData_Core(dictionary2, ref target, ref stringBuilder);
+			ServerResponseParseHelper.ParseStruct_QuestData_Core(itemDictionary, ref target, ref stringBuilder);
 			return;
 		}
 		else
@@ -1002,26 +1002,26 @@ public partial class ServerResponseParseHelper
 				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new QuestData[list.Count];
-			int num = 0;
+			int index = 0;
 			using (List<object>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					Dictionary<string, object> dictionary2 = enumerator.Current as Dictionary<string, object>;
-					if (dictionary2 == null)
+					Dictionary<string, object> itemDictionary = enumerator.Current as Dictionary<string, object>;
+					if (itemDictionary == null)
 					{
-						throw new JSONFormatException(92, num + 1, string.Concat(new object[]
+						throw new JSONFormatException(92, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
 							"\"[",
-							num,
+							index,
 							"] is not Dictionary<string, object>"
 						}));
 					}
-					target[num] = new QuestData();
-					ServerResponseParseHelper.ParseStruct_QuestData_Core(dictionary2, ref target[num], ref stringBuilder);
-					num++;
+					target[index] = new QuestData();
+					ServerResponseParseHelper.ParseStruct_QuestData_Core(itemDictionary, ref target[index], ref stringBuilder);
+					index++;
 				}
 			}
 			return;
