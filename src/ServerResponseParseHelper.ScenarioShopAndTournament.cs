@@ -24,18 +24,18 @@ public partial class ServerResponseParseHelper
             target = new RaidSupportAttackData[array.Count];
 
             int index = 0;
-            foreach (var arg in array) {
-                Dictionary<string, object> dictionary2 = arg as Dictionary<string, object>;
+            foreach (var item in array) {
+                Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
                 // A JSON null element or a scalar element fails the "as" cast, so it stops the
                 // whole parse instead of being skipped.
-                if (dictionary2 == null) {
+                if (itemDictionary == null) {
                     throw new JSONFormatException (92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
                 }
 
                 target [index] = new RaidSupportAttackData ();
                 // Each element is parsed in place through the array slot, so any missing field
                 // inside the element is logged to the same builder as the outer fields.
-                ParseStruct_RaidSupportAttackData_Core (dictionary2, ref target [index], ref stringBuilder);
+                ParseStruct_RaidSupportAttackData_Core (itemDictionary, ref target [index], ref stringBuilder);
                 
                 ++index;
             }
@@ -65,9 +65,9 @@ public partial class ServerResponseParseHelper
             target = new RaidSupportAttackData[array.Count][];
 
             int index = 0;
-            foreach (var arg1 in array) {
-                List<object> array2 = arg1 as List<object>;
-                if (array2 == null) {
+            foreach (var item in array) {
+                List<object> innerList = item as List<object>;
+                if (innerList == null) {
                     // The position is 1-based here, so that 0 stays reserved for the case where
                     // the named item itself has the wrong shape.
                     throw new JSONFormatException (108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
@@ -75,23 +75,23 @@ public partial class ServerResponseParseHelper
 
                 // The row is stored before its elements are parsed, so a throw inside the row
                 // leaves that row partly filled.
-                target [index] = new RaidSupportAttackData[array2.Count];
+                target [index] = new RaidSupportAttackData[innerList.Count];
 
-                int index2 = 0;
-                foreach (var arg2 in array2) {
-                    Dictionary<string, object> dictionary2 = arg2 as Dictionary<string, object>;
-                    if (dictionary2 == null) {
+                int innerIndex = 0;
+                foreach (var innerItem in innerList) {
+                    Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+                    if (itemDictionary == null) {
                         // The second code packs both positions as (inner + 1) * 256 + (outer + 1).
                         // For example, outer 2 and inner 0 give 1 * 256 + 3 = 259. It can be read
                         // back uniquely only while the outer index stays below 255, because the
                         // outer part must fit in the low eight bits.
-                        throw new JSONFormatException (108, (index2 + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+                        throw new JSONFormatException (108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                     }
 
-                    target [index] [index2] = new RaidSupportAttackData ();
-                    ParseStruct_RaidSupportAttackData_Core (dictionary2, ref target [index] [index2], ref stringBuilder);
+                    target [index] [innerIndex] = new RaidSupportAttackData ();
+                    ParseStruct_RaidSupportAttackData_Core (itemDictionary, ref target [index] [innerIndex], ref stringBuilder);
               
-                    ++index2;
+                    ++innerIndex;
                 }
 
                 ++index;
@@ -127,15 +127,15 @@ public partial class ServerResponseParseHelper
     public static void ParseStruct_EpisodeData (Dictionary<string, object> dictionary, string stName, ref EpisodeData target, ref StringBuilder stringBuilder)
     {
         if (dictionary.ContainsKey (stName)) {
-            Dictionary<string, object> dictionary2 = dictionary [stName] as Dictionary<string, object>;
-            if (dictionary2 == null) {
+            Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
+            if (itemDictionary == null) {
                 throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
             }
 
             // A fresh instance is created first, so fields absent from the JSON keep their default
             // values rather than values from whatever target held before.
             target = new EpisodeData ();
-            ParseStruct_EpisodeData_Core (dictionary2, ref target, ref stringBuilder);
+            ParseStruct_EpisodeData_Core (itemDictionary, ref target, ref stringBuilder);
         } else {
             stringBuilder.AppendLine ("convert error " + stName);
         }
@@ -156,14 +156,14 @@ public partial class ServerResponseParseHelper
             target = new EpisodeData[array.Count];
 
             int index = 0;
-            foreach (var arg in array) {
-                Dictionary<string, object> dictionary2 = arg as Dictionary<string, object>;
-                if (dictionary2 == null) {
+            foreach (var item in array) {
+                Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+                if (itemDictionary == null) {
                     throw new JSONFormatException (92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
                 }
 
                 target [index] = new EpisodeData ();
-                ParseStruct_EpisodeData_Core (dictionary2, ref target [index], ref stringBuilder);
+                ParseStruct_EpisodeData_Core (itemDictionary, ref target [index], ref stringBuilder);
                 
                 ++index;
             }
@@ -187,25 +187,25 @@ public partial class ServerResponseParseHelper
             target = new EpisodeData[array.Count][];
 
             int index = 0;
-            foreach (var arg1 in array) {
-                List<object> array2 = arg1 as List<object>;
-                if (array2 == null) {
+            foreach (var item in array) {
+                List<object> innerList = item as List<object>;
+                if (innerList == null) {
                     throw new JSONFormatException (108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
                 }
 
-                target [index] = new EpisodeData[array2.Count];
+                target [index] = new EpisodeData[innerList.Count];
 
-                int index2 = 0;
-                foreach (var arg2 in array2) {
-                    Dictionary<string, object> dictionary2 = arg2 as Dictionary<string, object>;
-                    if (dictionary2 == null) {
-                        throw new JSONFormatException (108, (index2 + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+                int innerIndex = 0;
+                foreach (var innerItem in innerList) {
+                    Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+                    if (itemDictionary == null) {
+                        throw new JSONFormatException (108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                     }
 
-                    target [index] [index2] = new EpisodeData ();
-                    ParseStruct_EpisodeData_Core (dictionary2, ref target [index] [index2], ref stringBuilder);
+                    target [index] [innerIndex] = new EpisodeData ();
+                    ParseStruct_EpisodeData_Core (itemDictionary, ref target [index] [innerIndex], ref stringBuilder);
               
-                    ++index2;
+                    ++innerIndex;
                 }
 
                 ++index;
@@ -232,13 +232,13 @@ public partial class ServerResponseParseHelper
     public static void ParseStruct_StageData (Dictionary<string, object> dictionary, string stName, ref StageData target, ref StringBuilder stringBuilder)
     {
         if (dictionary.ContainsKey (stName)) {
-            Dictionary<string, object> dictionary2 = dictionary [stName] as Dictionary<string, object>;
-            if (dictionary2 == null) {
+            Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
+            if (itemDictionary == null) {
                 throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
             }
 
             target = new StageData ();
-            ParseStruct_StageData_Core (dictionary2, ref target, ref stringBuilder);
+            ParseStruct_StageData_Core (itemDictionary, ref target, ref stringBuilder);
         } else {
             stringBuilder.AppendLine ("convert error " + stName);
         }
@@ -255,14 +255,14 @@ public partial class ServerResponseParseHelper
             target = new StageData[array.Count];
 
             int index = 0;
-            foreach (var arg in array) {
-                Dictionary<string, object> dictionary2 = arg as Dictionary<string, object>;
-                if (dictionary2 == null) {
+            foreach (var item in array) {
+                Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+                if (itemDictionary == null) {
                     throw new JSONFormatException (92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
                 }
 
                 target [index] = new StageData ();
-                ParseStruct_StageData_Core (dictionary2, ref target [index], ref stringBuilder);
+                ParseStruct_StageData_Core (itemDictionary, ref target [index], ref stringBuilder);
                 
                 ++index;
             }
@@ -282,25 +282,25 @@ public partial class ServerResponseParseHelper
             target = new StageData[array.Count][];
 
             int index = 0;
-            foreach (var arg1 in array) {
-                List<object> array2 = arg1 as List<object>;
-                if (array2 == null) {
+            foreach (var item in array) {
+                List<object> innerList = item as List<object>;
+                if (innerList == null) {
                     throw new JSONFormatException (108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
                 }
 
-                target [index] = new StageData[array2.Count];
+                target [index] = new StageData[innerList.Count];
 
-                int index2 = 0;
-                foreach (var arg2 in array2) {
-                    Dictionary<string, object> dictionary2 = arg2 as Dictionary<string, object>;
-                    if (dictionary2 == null) {
-                        throw new JSONFormatException (108, (index2 + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+                int innerIndex = 0;
+                foreach (var innerItem in innerList) {
+                    Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+                    if (itemDictionary == null) {
+                        throw new JSONFormatException (108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                     }
 
-                    target [index] [index2] = new StageData ();
-                    ParseStruct_StageData_Core (dictionary2, ref target [index] [index2], ref stringBuilder);
+                    target [index] [innerIndex] = new StageData ();
+                    ParseStruct_StageData_Core (itemDictionary, ref target [index] [innerIndex], ref stringBuilder);
               
-                    ++index2;
+                    ++innerIndex;
                 }
 
                 ++index;
@@ -351,13 +351,13 @@ public partial class ServerResponseParseHelper
     public static void ParseStruct_ShopItemData (Dictionary<string, object> dictionary, string stName, ref ShopItemData target, ref StringBuilder stringBuilder)
     {
         if (dictionary.ContainsKey (stName)) {
-            Dictionary<string, object> dictionary2 = dictionary [stName] as Dictionary<string, object>;
-            if (dictionary2 == null) {
+            Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
+            if (itemDictionary == null) {
                 throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
             }
 
             target = new ShopItemData ();
-            ParseStruct_ShopItemData_Core (dictionary2, ref target, ref stringBuilder);
+            ParseStruct_ShopItemData_Core (itemDictionary, ref target, ref stringBuilder);
         } else {
             stringBuilder.AppendLine ("convert error " + stName);
         }
@@ -374,14 +374,14 @@ public partial class ServerResponseParseHelper
             target = new ShopItemData[array.Count];
 
             int index = 0;
-            foreach (var arg in array) {
-                Dictionary<string, object> dictionary2 = arg as Dictionary<string, object>;
-                if (dictionary2 == null) {
+            foreach (var item in array) {
+                Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+                if (itemDictionary == null) {
                     throw new JSONFormatException (92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
                 }
 
                 target [index] = new ShopItemData ();
-                ParseStruct_ShopItemData_Core (dictionary2, ref target [index], ref stringBuilder);
+                ParseStruct_ShopItemData_Core (itemDictionary, ref target [index], ref stringBuilder);
                 
                 ++index;
             }
@@ -401,25 +401,25 @@ public partial class ServerResponseParseHelper
             target = new ShopItemData[array.Count][];
 
             int index = 0;
-            foreach (var arg1 in array) {
-                List<object> array2 = arg1 as List<object>;
-                if (array2 == null) {
+            foreach (var item in array) {
+                List<object> innerList = item as List<object>;
+                if (innerList == null) {
                     throw new JSONFormatException (108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
                 }
 
-                target [index] = new ShopItemData[array2.Count];
+                target [index] = new ShopItemData[innerList.Count];
 
-                int index2 = 0;
-                foreach (var arg2 in array2) {
-                    Dictionary<string, object> dictionary2 = arg2 as Dictionary<string, object>;
-                    if (dictionary2 == null) {
-                        throw new JSONFormatException (108, (index2 + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+                int innerIndex = 0;
+                foreach (var innerItem in innerList) {
+                    Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+                    if (itemDictionary == null) {
+                        throw new JSONFormatException (108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                     }
 
-                    target [index] [index2] = new ShopItemData ();
-                    ParseStruct_ShopItemData_Core (dictionary2, ref target [index] [index2], ref stringBuilder);
+                    target [index] [innerIndex] = new ShopItemData ();
+                    ParseStruct_ShopItemData_Core (itemDictionary, ref target [index] [innerIndex], ref stringBuilder);
               
-                    ++index2;
+                    ++innerIndex;
                 }
 
                 ++index;
@@ -449,13 +449,13 @@ public partial class ServerResponseParseHelper
     public static void ParseStruct_ShopItemInfo (Dictionary<string, object> dictionary, string stName, ref ShopItemInfo target, ref StringBuilder stringBuilder)
     {
         if (dictionary.ContainsKey (stName)) {
-            Dictionary<string, object> dictionary2 = dictionary [stName] as Dictionary<string, object>;
-            if (dictionary2 == null) {
+            Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
+            if (itemDictionary == null) {
                 throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
             }
 
             target = new ShopItemInfo ();
-            ParseStruct_ShopItemInfo_Core (dictionary2, ref target, ref stringBuilder);
+            ParseStruct_ShopItemInfo_Core (itemDictionary, ref target, ref stringBuilder);
         } else {
             stringBuilder.AppendLine ("convert error " + stName);
         }
@@ -472,14 +472,14 @@ public partial class ServerResponseParseHelper
             target = new ShopItemInfo[array.Count];
 
             int index = 0;
-            foreach (var arg in array) {
-                Dictionary<string, object> dictionary2 = arg as Dictionary<string, object>;
-                if (dictionary2 == null) {
+            foreach (var item in array) {
+                Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+                if (itemDictionary == null) {
                     throw new JSONFormatException (92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
                 }
 
                 target [index] = new ShopItemInfo ();
-                ParseStruct_ShopItemInfo_Core (dictionary2, ref target [index], ref stringBuilder);
+                ParseStruct_ShopItemInfo_Core (itemDictionary, ref target [index], ref stringBuilder);
                 
                 ++index;
             }
@@ -499,25 +499,25 @@ public partial class ServerResponseParseHelper
             target = new ShopItemInfo[array.Count][];
 
             int index = 0;
-            foreach (var arg1 in array) {
-                List<object> array2 = arg1 as List<object>;
-                if (array2 == null) {
+            foreach (var item in array) {
+                List<object> innerList = item as List<object>;
+                if (innerList == null) {
                     throw new JSONFormatException (108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
                 }
 
-                target [index] = new ShopItemInfo[array2.Count];
+                target [index] = new ShopItemInfo[innerList.Count];
 
-                int index2 = 0;
-                foreach (var arg2 in array2) {
-                    Dictionary<string, object> dictionary2 = arg2 as Dictionary<string, object>;
-                    if (dictionary2 == null) {
-                        throw new JSONFormatException (108, (index2 + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+                int innerIndex = 0;
+                foreach (var innerItem in innerList) {
+                    Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+                    if (itemDictionary == null) {
+                        throw new JSONFormatException (108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                     }
 
-                    target [index] [index2] = new ShopItemInfo ();
-                    ParseStruct_ShopItemInfo_Core (dictionary2, ref target [index] [index2], ref stringBuilder);
+                    target [index] [innerIndex] = new ShopItemInfo ();
+                    ParseStruct_ShopItemInfo_Core (itemDictionary, ref target [index] [innerIndex], ref stringBuilder);
               
-                    ++index2;
+                    ++innerIndex;
                 }
 
                 ++index;
@@ -551,13 +551,13 @@ public partial class ServerResponseParseHelper
     public static void ParseStruct_TournamentHomeInfo (Dictionary<string, object> dictionary, string stName, ref TournamentHomeInfo target, ref StringBuilder stringBuilder)
     {
         if (dictionary.ContainsKey (stName)) {
-            Dictionary<string, object> dictionary2 = dictionary [stName] as Dictionary<string, object>;
-            if (dictionary2 == null) {
+            Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
+            if (itemDictionary == null) {
                 throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
             }
 
             target = new TournamentHomeInfo ();
-            ParseStruct_TournamentHomeInfo_Core (dictionary2, ref target, ref stringBuilder);
+            ParseStruct_TournamentHomeInfo_Core (itemDictionary, ref target, ref stringBuilder);
         } else {
             stringBuilder.AppendLine ("convert error " + stName);
         }
@@ -574,14 +574,14 @@ public partial class ServerResponseParseHelper
             target = new TournamentHomeInfo[array.Count];
 
             int index = 0;
-            foreach (var arg in array) {
-                Dictionary<string, object> dictionary2 = arg as Dictionary<string, object>;
-                if (dictionary2 == null) {
+            foreach (var item in array) {
+                Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+                if (itemDictionary == null) {
                     throw new JSONFormatException (92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
                 }
 
                 target [index] = new TournamentHomeInfo ();
-                ParseStruct_TournamentHomeInfo_Core (dictionary2, ref target [index], ref stringBuilder);
+                ParseStruct_TournamentHomeInfo_Core (itemDictionary, ref target [index], ref stringBuilder);
                 
                 ++index;
             }
@@ -601,25 +601,25 @@ public partial class ServerResponseParseHelper
             target = new TournamentHomeInfo[array.Count][];
 
             int index = 0;
-            foreach (var arg1 in array) {
-                List<object> array2 = arg1 as List<object>;
-                if (array2 == null) {
+            foreach (var item in array) {
+                List<object> innerList = item as List<object>;
+                if (innerList == null) {
                     throw new JSONFormatException (108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
                 }
 
-                target [index] = new TournamentHomeInfo[array2.Count];
+                target [index] = new TournamentHomeInfo[innerList.Count];
 
-                int index2 = 0;
-                foreach (var arg2 in array2) {
-                    Dictionary<string, object> dictionary2 = arg2 as Dictionary<string, object>;
-                    if (dictionary2 == null) {
-                        throw new JSONFormatException (108, (index2 + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+                int innerIndex = 0;
+                foreach (var innerItem in innerList) {
+                    Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+                    if (itemDictionary == null) {
+                        throw new JSONFormatException (108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                     }
 
-                    target [index] [index2] = new TournamentHomeInfo ();
-                    ParseStruct_TournamentHomeInfo_Core (dictionary2, ref target [index] [index2], ref stringBuilder);
+                    target [index] [innerIndex] = new TournamentHomeInfo ();
+                    ParseStruct_TournamentHomeInfo_Core (itemDictionary, ref target [index] [innerIndex], ref stringBuilder);
               
-                    ++index2;
+                    ++innerIndex;
                 }
 
                 ++index;
@@ -659,13 +659,13 @@ public partial class ServerResponseParseHelper
     public static void ParseStruct_TournamentInfo (Dictionary<string, object> dictionary, string stName, ref TournamentInfo target, ref StringBuilder stringBuilder)
     {
         if (dictionary.ContainsKey (stName)) {
-            Dictionary<string, object> dictionary2 = dictionary [stName] as Dictionary<string, object>;
-            if (dictionary2 == null) {
+            Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
+            if (itemDictionary == null) {
                 throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
             }
 
             target = new TournamentInfo ();
-            ParseStruct_TournamentInfo_Core (dictionary2, ref target, ref stringBuilder);
+            ParseStruct_TournamentInfo_Core (itemDictionary, ref target, ref stringBuilder);
         } else {
             stringBuilder.AppendLine ("convert error " + stName);
         }
@@ -682,14 +682,14 @@ public partial class ServerResponseParseHelper
             target = new TournamentInfo[array.Count];
 
             int index = 0;
-            foreach (var arg in array) {
-                Dictionary<string, object> dictionary2 = arg as Dictionary<string, object>;
-                if (dictionary2 == null) {
+            foreach (var item in array) {
+                Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+                if (itemDictionary == null) {
                     throw new JSONFormatException (92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
                 }
 
                 target [index] = new TournamentInfo ();
-                ParseStruct_TournamentInfo_Core (dictionary2, ref target [index], ref stringBuilder);
+                ParseStruct_TournamentInfo_Core (itemDictionary, ref target [index], ref stringBuilder);
                 
                 ++index;
             }
@@ -712,25 +712,25 @@ public partial class ServerResponseParseHelper
             target = new TournamentInfo[array.Count][];
 
             int index = 0;
-            foreach (var arg1 in array) {
-                List<object> array2 = arg1 as List<object>;
-                if (array2 == null) {
+            foreach (var item in array) {
+                List<object> innerList = item as List<object>;
+                if (innerList == null) {
                     throw new JSONFormatException (108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
                 }
 
-                target [index] = new TournamentInfo[array2.Count];
+                target [index] = new TournamentInfo[innerList.Count];
 
-                int index2 = 0;
-                foreach (var arg2 in array2) {
-                    Dictionary<string, object> dictionary2 = arg2 as Dictionary<string, object>;
-                    if (dictionary2 == null) {
-                        throw new JSONFormatException (108, (index2 + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+                int innerIndex = 0;
+                foreach (var innerItem in innerList) {
+                    Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+                    if (itemDictionary == null) {
+                        throw new JSONFormatException (108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                     }
 
-                    target [index] [index2] = new TournamentInfo ();
-                    ParseStruct_TournamentInfo_Core (dictionary2, ref target [index] [index2], ref stringBuilder);
+                    target [index] [innerIndex] = new TournamentInfo ();
+                    ParseStruct_TournamentInfo_Core (itemDictionary, ref target [index] [innerIndex], ref stringBuilder);
               
-                    ++index2;
+                    ++innerIndex;
                 }
 
                 ++index;
