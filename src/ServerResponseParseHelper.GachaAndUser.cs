@@ -22,36 +22,36 @@ public partial class ServerResponseParseHelper {
 			// fails to parse, the exception leaves the caller holding a partly filled array, not
 			// its previous value.
 			target = new GachaPack[objects.Count][];
-			int objI = 0;
+			int index = 0;
 			foreach (object obj in objects) {
-				List<object> objects1 = obj as List<object>;
-				if (objects1 == null) {
+				List<object> innerList = obj as List<object>;
+				if (innerList == null) {
 					// Here the second argument is the outer index plus one, so element [0] reports
 					// 1. A zero in that argument is kept for the case where the whole item has the
 					// wrong type.
-					throw new JSONFormatException(108, objI + 1, "item \"" + stName + "\"[" + objI + "] is not List<object>");
+					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
 				// An empty inner JSON list gives a zero-length array here, not null. This keeps
 				// every row safe to index by Length.
-				target[objI] = new GachaPack[objects1.Count];
-				int objI1 = 0;
-				foreach (object obj1 in objects1) {
-					Dictionary<string, object> dictionary1 = obj1 as Dictionary<string, object>;
-					if (dictionary1 == null) {
+				target[index] = new GachaPack[innerList.Count];
+				int innerIndex = 0;
+				foreach (object innerObj in innerList) {
+					Dictionary<string, object> itemDictionary = innerObj as Dictionary<string, object>;
+					if (itemDictionary == null) {
 						// The second argument packs both indices into one number: the inner index
 						// plus one times 256, plus the outer index plus one. For element [2][3]
 						// that is (3 + 1) * 256 + (2 + 1) = 1027. The low part only decodes
 						// cleanly while the outer index stays below 255.
-						throw new JSONFormatException(108, (objI1 + 1) * 256 + (objI + 1), "item \"" + stName + "\"[" + objI + "][" + objI1 + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					}
 							// Each slot gets a fresh instance before its fields are filled, so no
 							// value from a previous parse can remain in it.
-							target[objI][objI1] = new GachaPack();
-					ParseStruct_GachaPack_Core(dictionary1, ref target[objI][objI1], ref stringBuilder);
-					++objI1;
+							target[index][innerIndex] = new GachaPack();
+					ParseStruct_GachaPack_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+					++innerIndex;
 				}
-				++objI;
+				++index;
 			}
 		}
 		else {
@@ -82,8 +82,8 @@ public partial class ServerResponseParseHelper {
 	public static void ParseStruct_GachaPrize(Dictionary<string, object> dictionary, string stName, ref GachaPrize target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			Dictionary<string, object> dictionary1 = dictionary[stName] as Dictionary<string, object>;
-			if (dictionary1 == null) {
+			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
+			if (itemDictionary == null) {
 				// Code 76 marks a single object whose value is present but not a JSON object. A
 				// value of null from the decoder also ends up here, because the cast then fails.
 				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
@@ -92,7 +92,7 @@ public partial class ServerResponseParseHelper {
 			// The target is only replaced when the key is present and has the right shape. A type
 			// mismatch throws before this line, so the caller's value stays untouched.
 			target = new GachaPrize();
-			ParseStruct_GachaPrize_Core(dictionary1, ref target, ref stringBuilder);
+			ParseStruct_GachaPrize_Core(itemDictionary, ref target, ref stringBuilder);
 		}
 		else {
 			// The log line holds only the item name, not the enclosing path. Two missing items
@@ -116,21 +116,21 @@ public partial class ServerResponseParseHelper {
 			// array, so callers can tell "present but empty" from "absent" (target left as
 			// passed).
 			target = new GachaPrize[objects.Count];
-			int objI = 0;
+			int index = 0;
 			foreach (object obj in objects) {
-				Dictionary<string, object> dictionary1 = obj as Dictionary<string, object>;
-				if (dictionary1 == null) {
+				Dictionary<string, object> itemDictionary = obj as Dictionary<string, object>;
+				if (itemDictionary == null) {
 					// The second argument is the element index plus one, so the first element
 					// reports 1 and 0 stays reserved for the case where the item itself is not a
 					// list.
-					throw new JSONFormatException(92, objI + 1, "item \"" + stName + "\"[" + objI + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 
 				// The fresh instance is made before parsing, so fields whose keys are absent keep
 				// their default values, not values from another element.
-				target[objI] = new GachaPrize();
-				ParseStruct_GachaPrize_Core(dictionary1, ref target[objI], ref stringBuilder);
-				++objI;
+				target[index] = new GachaPrize();
+				ParseStruct_GachaPrize_Core(itemDictionary, ref target[index], ref stringBuilder);
+				++index;
 			}
 		}
 		else {
@@ -152,27 +152,27 @@ public partial class ServerResponseParseHelper {
 			// The same rules apply as in the GachaPack nested parser: the outer array is replaced
 			// first, and a failure part-way leaves it partly filled.
 			target = new GachaPrize[objects.Count][];
-			int objI = 0;
+			int index = 0;
 			foreach (object obj in objects) {
-				List<object> objects1 = obj as List<object>;
-				if (objects1 == null) {
-					throw new JSONFormatException(108, objI + 1, "item \"" + stName + "\"[" + objI + "] is not List<object>");
+				List<object> innerList = obj as List<object>;
+				if (innerList == null) {
+					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
-				target[objI] = new GachaPrize[objects1.Count];
-				int objI1 = 0;
-				foreach (object obj1 in objects1) {
-					Dictionary<string, object> dictionary1 = obj1 as Dictionary<string, object>;
-					if (dictionary1 == null) {
+				target[index] = new GachaPrize[innerList.Count];
+				int innerIndex = 0;
+				foreach (object innerObj in innerList) {
+					Dictionary<string, object> itemDictionary = innerObj as Dictionary<string, object>;
+					if (itemDictionary == null) {
 						// Same index packing as elsewhere: (inner + 1) * 256 + (outer + 1). For
 						// example, [0][1] gives 2 * 256 + 1 = 513.
-						throw new JSONFormatException(108, (objI1 + 1) * 256 + (objI + 1), "item \"" + stName + "\"[" + objI + "][" + objI1 + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					}
-							target[objI][objI1] = new GachaPrize();
-					ParseStruct_GachaPrize_Core(dictionary1, ref target[objI][objI1], ref stringBuilder);
-					++objI1;
+							target[index][innerIndex] = new GachaPrize();
+					ParseStruct_GachaPrize_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+					++innerIndex;
 				}
-				++objI;
+				++index;
 			}
 		}
 		else {
@@ -198,14 +198,14 @@ public partial class ServerResponseParseHelper {
 	public static void ParseStruct_BattleGachaResult(Dictionary<string, object> dictionary, string stName, ref BattleGachaResult target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			Dictionary<string, object> dictionary1 = dictionary[stName] as Dictionary<string, object>;
-			if (dictionary1 == null) {
+			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
+			if (itemDictionary == null) {
 				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 
 			// The result replaces the target only after the type check has passed.
 			target = new BattleGachaResult();
-			ParseStruct_BattleGachaResult_Core(dictionary1, ref target, ref stringBuilder);
+			ParseStruct_BattleGachaResult_Core(itemDictionary, ref target, ref stringBuilder);
 		}
 		else {
 			stringBuilder.AppendLine("convert error " + stName);
@@ -224,16 +224,16 @@ public partial class ServerResponseParseHelper {
 			}
 
 			target = new BattleGachaResult[objects.Count];
-			int objI = 0;
+			int index = 0;
 			foreach (object obj in objects) {
-				Dictionary<string, object> dictionary1 = obj as Dictionary<string, object>;
-				if (dictionary1 == null) {
-					throw new JSONFormatException(92, objI + 1, "item \"" + stName + "\"[" + objI + "] is not Dictionary<string, object>");
+				Dictionary<string, object> itemDictionary = obj as Dictionary<string, object>;
+				if (itemDictionary == null) {
+					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 
-				target[objI] = new BattleGachaResult();
-				ParseStruct_BattleGachaResult_Core(dictionary1, ref target[objI], ref stringBuilder);
-				++objI;
+				target[index] = new BattleGachaResult();
+				ParseStruct_BattleGachaResult_Core(itemDictionary, ref target[index], ref stringBuilder);
+				++index;
 			}
 		}
 		else {
@@ -253,25 +253,25 @@ public partial class ServerResponseParseHelper {
 			}
 
 			target = new BattleGachaResult[objects.Count][];
-			int objI = 0;
+			int index = 0;
 			foreach (object obj in objects) {
-				List<object> objects1 = obj as List<object>;
-				if (objects1 == null) {
-					throw new JSONFormatException(108, objI + 1, "item \"" + stName + "\"[" + objI + "] is not List<object>");
+				List<object> innerList = obj as List<object>;
+				if (innerList == null) {
+					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
-				target[objI] = new BattleGachaResult[objects1.Count];
-				int objI1 = 0;
-				foreach (object obj1 in objects1) {
-					Dictionary<string, object> dictionary1 = obj1 as Dictionary<string, object>;
-					if (dictionary1 == null) {
-						throw new JSONFormatException(108, (objI1 + 1) * 256 + (objI + 1), "item \"" + stName + "\"[" + objI + "][" + objI1 + "] is not Dictionary<string, object>");
+				target[index] = new BattleGachaResult[innerList.Count];
+				int innerIndex = 0;
+				foreach (object innerObj in innerList) {
+					Dictionary<string, object> itemDictionary = innerObj as Dictionary<string, object>;
+					if (itemDictionary == null) {
+						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					}
-							target[objI][objI1] = new BattleGachaResult();
-					ParseStruct_BattleGachaResult_Core(dictionary1, ref target[objI][objI1], ref stringBuilder);
-					++objI1;
+							target[index][innerIndex] = new BattleGachaResult();
+					ParseStruct_BattleGachaResult_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+					++innerIndex;
 				}
-				++objI;
+				++index;
 			}
 		}
 		else {
@@ -300,13 +300,13 @@ public partial class ServerResponseParseHelper {
 	public static void ParseStruct_GachaPickup(Dictionary<string, object> dictionary, string stName, ref GachaPickup target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			Dictionary<string, object> dictionary1 = dictionary[stName] as Dictionary<string, object>;
-			if (dictionary1 == null) {
+			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
+			if (itemDictionary == null) {
 				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 
 			target = new GachaPickup();
-			ParseStruct_GachaPickup_Core(dictionary1, ref target, ref stringBuilder);
+			ParseStruct_GachaPickup_Core(itemDictionary, ref target, ref stringBuilder);
 		}
 		else {
 			stringBuilder.AppendLine("convert error " + stName);
@@ -325,16 +325,16 @@ public partial class ServerResponseParseHelper {
 			}
 
 			target = new GachaPickup[objects.Count];
-			int objI = 0;
+			int index = 0;
 			foreach (object obj in objects) {
-				Dictionary<string, object> dictionary1 = obj as Dictionary<string, object>;
-				if (dictionary1 == null) {
-					throw new JSONFormatException(92, objI + 1, "item \"" + stName + "\"[" + objI + "] is not Dictionary<string, object>");
+				Dictionary<string, object> itemDictionary = obj as Dictionary<string, object>;
+				if (itemDictionary == null) {
+					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 
-				target[objI] = new GachaPickup();
-				ParseStruct_GachaPickup_Core(dictionary1, ref target[objI], ref stringBuilder);
-				++objI;
+				target[index] = new GachaPickup();
+				ParseStruct_GachaPickup_Core(itemDictionary, ref target[index], ref stringBuilder);
+				++index;
 			}
 		}
 		else {
@@ -354,25 +354,25 @@ public partial class ServerResponseParseHelper {
 			}
 
 			target = new GachaPickup[objects.Count][];
-			int objI = 0;
+			int index = 0;
 			foreach (object obj in objects) {
-				List<object> objects1 = obj as List<object>;
-				if (objects1 == null) {
-					throw new JSONFormatException(108, objI + 1, "item \"" + stName + "\"[" + objI + "] is not List<object>");
+				List<object> innerList = obj as List<object>;
+				if (innerList == null) {
+					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
-				target[objI] = new GachaPickup[objects1.Count];
-				int objI1 = 0;
-				foreach (object obj1 in objects1) {
-					Dictionary<string, object> dictionary1 = obj1 as Dictionary<string, object>;
-					if (dictionary1 == null) {
-						throw new JSONFormatException(108, (objI1 + 1) * 256 + (objI + 1), "item \"" + stName + "\"[" + objI + "][" + objI1 + "] is not Dictionary<string, object>");
+				target[index] = new GachaPickup[innerList.Count];
+				int innerIndex = 0;
+				foreach (object innerObj in innerList) {
+					Dictionary<string, object> itemDictionary = innerObj as Dictionary<string, object>;
+					if (itemDictionary == null) {
+						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					}
-							target[objI][objI1] = new GachaPickup();
-					ParseStruct_GachaPickup_Core(dictionary1, ref target[objI][objI1], ref stringBuilder);
-					++objI1;
+							target[index][innerIndex] = new GachaPickup();
+					ParseStruct_GachaPickup_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+					++innerIndex;
 				}
-				++objI;
+				++index;
 			}
 		}
 		else {
@@ -421,15 +421,15 @@ public partial class ServerResponseParseHelper {
 	public static void ParseStruct_UserData(Dictionary<string, object> dictionary, string stName, ref UserData target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			Dictionary<string, object> dictionary1 = dictionary[stName] as Dictionary<string, object>;
-			if (dictionary1 == null) {
+			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
+			if (itemDictionary == null) {
 				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 
 			// The fresh UserData means fields missing from this reply are reset to defaults, not
 			// carried over from the caller's earlier copy.
 			target = new UserData();
-			ParseStruct_UserData_Core(dictionary1, ref target, ref stringBuilder);
+			ParseStruct_UserData_Core(itemDictionary, ref target, ref stringBuilder);
 		}
 		else {
 			stringBuilder.AppendLine("convert error " + stName);
@@ -450,16 +450,16 @@ public partial class ServerResponseParseHelper {
 			// Each user in the list is parsed independently, but one malformed entry throws and
 			// stops the loop, so later entries stay unset.
 			target = new UserData[objects.Count];
-			int objI = 0;
+			int index = 0;
 			foreach (object obj in objects) {
-				Dictionary<string, object> dictionary1 = obj as Dictionary<string, object>;
-				if (dictionary1 == null) {
-					throw new JSONFormatException(92, objI + 1, "item \"" + stName + "\"[" + objI + "] is not Dictionary<string, object>");
+				Dictionary<string, object> itemDictionary = obj as Dictionary<string, object>;
+				if (itemDictionary == null) {
+					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 
-				target[objI] = new UserData();
-				ParseStruct_UserData_Core(dictionary1, ref target[objI], ref stringBuilder);
-				++objI;
+				target[index] = new UserData();
+				ParseStruct_UserData_Core(itemDictionary, ref target[index], ref stringBuilder);
+				++index;
 			}
 		}
 		else {
@@ -479,25 +479,25 @@ public partial class ServerResponseParseHelper {
 			}
 
 			target = new UserData[objects.Count][];
-			int objI = 0;
+			int index = 0;
 			foreach (object obj in objects) {
-				List<object> objects1 = obj as List<object>;
-				if (objects1 == null) {
-					throw new JSONFormatException(108, objI + 1, "item \"" + stName + "\"[" + objI + "] is not List<object>");
+				List<object> innerList = obj as List<object>;
+				if (innerList == null) {
+					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
-				target[objI] = new UserData[objects1.Count];
-				int objI1 = 0;
-				foreach (object obj1 in objects1) {
-					Dictionary<string, object> dictionary1 = obj1 as Dictionary<string, object>;
-					if (dictionary1 == null) {
-						throw new JSONFormatException(108, (objI1 + 1) * 256 + (objI + 1), "item \"" + stName + "\"[" + objI + "][" + objI1 + "] is not Dictionary<string, object>");
+				target[index] = new UserData[innerList.Count];
+				int innerIndex = 0;
+				foreach (object innerObj in innerList) {
+					Dictionary<string, object> itemDictionary = innerObj as Dictionary<string, object>;
+					if (itemDictionary == null) {
+						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					}
-							target[objI][objI1] = new UserData();
-					ParseStruct_UserData_Core(dictionary1, ref target[objI][objI1], ref stringBuilder);
-					++objI1;
+							target[index][innerIndex] = new UserData();
+					ParseStruct_UserData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+					++innerIndex;
 				}
-				++objI;
+				++index;
 			}
 		}
 		else {
@@ -524,13 +524,13 @@ public partial class ServerResponseParseHelper {
 	public static void ParseStruct_TimeRecoverData(Dictionary<string, object> dictionary, string stName, ref TimeRecoverData target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			Dictionary<string, object> dictionary1 = dictionary[stName] as Dictionary<string, object>;
-			if (dictionary1 == null) {
+			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
+			if (itemDictionary == null) {
 				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 
 			target = new TimeRecoverData();
-			ParseStruct_TimeRecoverData_Core(dictionary1, ref target, ref stringBuilder);
+			ParseStruct_TimeRecoverData_Core(itemDictionary, ref target, ref stringBuilder);
 		}
 		else {
 			stringBuilder.AppendLine("convert error " + stName);
@@ -551,16 +551,16 @@ public partial class ServerResponseParseHelper {
 			// A zero-length list yields an empty array, which callers can loop over without a null
 			// check.
 			target = new TimeRecoverData[objects.Count];
-			int objI = 0;
+			int index = 0;
 			foreach (object obj in objects) {
-				Dictionary<string, object> dictionary1 = obj as Dictionary<string, object>;
-				if (dictionary1 == null) {
-					throw new JSONFormatException(92, objI + 1, "item \"" + stName + "\"[" + objI + "] is not Dictionary<string, object>");
+				Dictionary<string, object> itemDictionary = obj as Dictionary<string, object>;
+				if (itemDictionary == null) {
+					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 
-				target[objI] = new TimeRecoverData();
-				ParseStruct_TimeRecoverData_Core(dictionary1, ref target[objI], ref stringBuilder);
-				++objI;
+				target[index] = new TimeRecoverData();
+				ParseStruct_TimeRecoverData_Core(itemDictionary, ref target[index], ref stringBuilder);
+				++index;
 			}
 		}
 		else {
@@ -580,25 +580,25 @@ public partial class ServerResponseParseHelper {
 			}
 
 			target = new TimeRecoverData[objects.Count][];
-			int objI = 0;
+			int index = 0;
 			foreach (object obj in objects) {
-				List<object> objects1 = obj as List<object>;
-				if (objects1 == null) {
-					throw new JSONFormatException(108, objI + 1, "item \"" + stName + "\"[" + objI + "] is not List<object>");
+				List<object> innerList = obj as List<object>;
+				if (innerList == null) {
+					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
-				target[objI] = new TimeRecoverData[objects1.Count];
-				int objI1 = 0;
-				foreach (object obj1 in objects1) {
-					Dictionary<string, object> dictionary1 = obj1 as Dictionary<string, object>;
-					if (dictionary1 == null) {
-						throw new JSONFormatException(108, (objI1 + 1) * 256 + (objI + 1), "item \"" + stName + "\"[" + objI + "][" + objI1 + "] is not Dictionary<string, object>");
+				target[index] = new TimeRecoverData[innerList.Count];
+				int innerIndex = 0;
+				foreach (object innerObj in innerList) {
+					Dictionary<string, object> itemDictionary = innerObj as Dictionary<string, object>;
+					if (itemDictionary == null) {
+						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					}
-							target[objI][objI1] = new TimeRecoverData();
-					ParseStruct_TimeRecoverData_Core(dictionary1, ref target[objI][objI1], ref stringBuilder);
-					++objI1;
+							target[index][innerIndex] = new TimeRecoverData();
+					ParseStruct_TimeRecoverData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+					++innerIndex;
 				}
-				++objI;
+				++index;
 			}
 		}
 		else {
@@ -626,13 +626,13 @@ public partial class ServerResponseParseHelper {
 	public static void ParseStruct_AreaData(Dictionary<string, object> dictionary, string stName, ref AreaData target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			Dictionary<string, object> dictionary1 = dictionary[stName] as Dictionary<string, object>;
-			if (dictionary1 == null) {
+			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
+			if (itemDictionary == null) {
 				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 
 			target = new AreaData();
-			ParseStruct_AreaData_Core(dictionary1, ref target, ref stringBuilder);
+			ParseStruct_AreaData_Core(itemDictionary, ref target, ref stringBuilder);
 		}
 		else {
 			stringBuilder.AppendLine("convert error " + stName);
@@ -651,16 +651,16 @@ public partial class ServerResponseParseHelper {
 			}
 
 			target = new AreaData[objects.Count];
-			int objI = 0;
+			int index = 0;
 			foreach (object obj in objects) {
-				Dictionary<string, object> dictionary1 = obj as Dictionary<string, object>;
-				if (dictionary1 == null) {
-					throw new JSONFormatException(92, objI + 1, "item \"" + stName + "\"[" + objI + "] is not Dictionary<string, object>");
+				Dictionary<string, object> itemDictionary = obj as Dictionary<string, object>;
+				if (itemDictionary == null) {
+					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 
-				target[objI] = new AreaData();
-				ParseStruct_AreaData_Core(dictionary1, ref target[objI], ref stringBuilder);
-				++objI;
+				target[index] = new AreaData();
+				ParseStruct_AreaData_Core(itemDictionary, ref target[index], ref stringBuilder);
+				++index;
 			}
 		}
 		else {
@@ -680,25 +680,25 @@ public partial class ServerResponseParseHelper {
 			}
 
 			target = new AreaData[objects.Count][];
-			int objI = 0;
+			int index = 0;
 			foreach (object obj in objects) {
-				List<object> objects1 = obj as List<object>;
-				if (objects1 == null) {
-					throw new JSONFormatException(108, objI + 1, "item \"" + stName + "\"[" + objI + "] is not List<object>");
+				List<object> innerList = obj as List<object>;
+				if (innerList == null) {
+					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
-				target[objI] = new AreaData[objects1.Count];
-				int objI1 = 0;
-				foreach (object obj1 in objects1) {
-					Dictionary<string, object> dictionary1 = obj1 as Dictionary<string, object>;
-					if (dictionary1 == null) {
-						throw new JSONFormatException(108, (objI1 + 1) * 256 + (objI + 1), "item \"" + stName + "\"[" + objI + "][" + objI1 + "] is not Dictionary<string, object>");
+				target[index] = new AreaData[innerList.Count];
+				int innerIndex = 0;
+				foreach (object innerObj in innerList) {
+					Dictionary<string, object> itemDictionary = innerObj as Dictionary<string, object>;
+					if (itemDictionary == null) {
+						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					}
-							target[objI][objI1] = new AreaData();
-					ParseStruct_AreaData_Core(dictionary1, ref target[objI][objI1], ref stringBuilder);
-					++objI1;
+							target[index][innerIndex] = new AreaData();
+					ParseStruct_AreaData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+					++innerIndex;
 				}
-				++objI;
+				++index;
 			}
 		}
 		else {
@@ -730,15 +730,15 @@ public partial class ServerResponseParseHelper {
 	public static void ParseStruct_LoginStamp(Dictionary<string, object> dictionary, string stName, ref LoginStamp target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			Dictionary<string, object> dictionary1 = dictionary[stName] as Dictionary<string, object>;
-			if (dictionary1 == null) {
+			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
+			if (itemDictionary == null) {
 				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 
 			// The stamp is rebuilt from scratch only when the key is present, so an absent stamp
 			// keeps the caller's previous value.
 			target = new LoginStamp();
-			ParseStruct_LoginStamp_Core(dictionary1, ref target, ref stringBuilder);
+			ParseStruct_LoginStamp_Core(itemDictionary, ref target, ref stringBuilder);
 		}
 		else {
 			stringBuilder.AppendLine("convert error " + stName);
