@@ -19,15 +19,15 @@ public partial class ServerResponseParseHelper
 		// (null) from "present but empty" (length 0). A value that is not a List<object> throws
 		// InvalidCastException instead of being logged.
 		if ( dictionary.ContainsKey( stName ) == true ) {
-			List<object> array1 = (List<object>)( dictionary[ stName ] );
-			fieldSbyteArray = new sbyte[ array1.Count ] [];
+			List<object> array = (List<object>)( dictionary[ stName ] );
+			fieldSbyteArray = new sbyte[ array.Count ] [];
 			int i = 0;
 			// Each inner element is cast to List<object> by the foreach. A non-list row throws
 			// instead of being logged. Rows may differ in length, so the result is jagged.
-			foreach ( List<object> array2 in array1 ) {
-				fieldSbyteArray[i] = new sbyte[ ( (List<object>)( array1[i] ) ).Count ];
+			foreach ( List<object> innerList in array ) {
+				fieldSbyteArray[i] = new sbyte[ ( (List<object>)( array[i] ) ).Count ];
 				int j = 0;
-				foreach ( object item in array2 ) {
+				foreach ( object item in innerList ) {
 					// The error path carries both indices. For example, "pos[1][2]" marks the
 					// third item of the second row, so a log line points at the exact cell.
 					ParseSbyte_Core( item, stName + "[" + i + "][" + j + "]", ref fieldSbyteArray[i][j], ref stringBuilder );
@@ -90,15 +90,15 @@ public partial class ServerResponseParseHelper
 	{
 
 		if ( dictionary.ContainsKey( stName ) == true ) {
-			List<object> array1 = (List<object>)( dictionary[ stName ] );
-			fieldShortArray = new short[ array1.Count ] [];
+			List<object> array = (List<object>)( dictionary[ stName ] );
+			fieldShortArray = new short[ array.Count ] [];
 			int i = 0;
-			foreach ( List<object> array2 in array1 ) {
-				// The row length comes from array1[i], which is the same list array2 walks because
+			foreach ( List<object> innerList in array ) {
+				// The row length comes from array[i], which is the same list innerList walks because
 				// i advances once per row.
-				fieldShortArray[i] = new short[ ( array1[i] as List<object> ).Count ];
+				fieldShortArray[i] = new short[ ( array[i] as List<object> ).Count ];
 				int j = 0;
-				foreach ( object item in array2 ) {
+				foreach ( object item in innerList ) {
 					ParseShort_Core( item, stName + "[" + i + "][" + j + "]", ref fieldShortArray[i][j], ref stringBuilder );
 					j++;
 				}
@@ -151,13 +151,13 @@ public partial class ServerResponseParseHelper
 	{
 
 		if ( dictionary.ContainsKey( stName ) == true ) {
-			List<object> array1 = (List<object>)( dictionary[ stName ] );
-			fieldIntArray = new int[ array1.Count ] [];
+			List<object> array = (List<object>)( dictionary[ stName ] );
+			fieldIntArray = new int[ array.Count ] [];
 			int i = 0;
-			foreach ( List<object> array2 in array1 ) {
-				fieldIntArray[i] = new int[ ( array1[i] as List<object> ).Count ];
+			foreach ( List<object> innerList in array ) {
+				fieldIntArray[i] = new int[ ( array[i] as List<object> ).Count ];
 				int j = 0;
-				foreach ( object item in array2 ) {
+				foreach ( object item in innerList ) {
 					ParseInt_Core( item, stName + "[" + i + "][" + j + "]", ref fieldIntArray[i][j], ref stringBuilder );
 					j++;
 				}
@@ -208,13 +208,13 @@ public partial class ServerResponseParseHelper
 	public static void ParseLongMultiArray( Dictionary<string, object> dictionary, string stName, ref long[][] fieldLongArray, ref StringBuilder stringBuilder )
 	{
 		if ( dictionary.ContainsKey( stName ) == true ) {
-			List<object> array1 = (List<object>)( dictionary[ stName ] );
-			fieldLongArray = new long[ array1.Count ] [];
+			List<object> array = (List<object>)( dictionary[ stName ] );
+			fieldLongArray = new long[ array.Count ] [];
 			int i = 0;
-			foreach ( List<object> array2 in array1 ) {
-				fieldLongArray[i] = new long[ ( array1[i] as List<object> ).Count ];
+			foreach ( List<object> innerList in array ) {
+				fieldLongArray[i] = new long[ ( array[i] as List<object> ).Count ];
 				int j = 0;
-				foreach ( object item in array2 ) {
+				foreach ( object item in innerList ) {
 					ParseLong_Core( item, stName + "[" + i + "][" + j + "]", ref fieldLongArray[i][j], ref stringBuilder );
 					j++;
 				}
@@ -266,15 +266,15 @@ public partial class ServerResponseParseHelper
 	{
 
 		if ( dictionary.ContainsKey( stName ) == true ) {
-			List<object> array1 = (List<object>)( dictionary[ stName ] );
-			fieldByteArray = new byte[ array1.Count ] [];
+			List<object> array = (List<object>)( dictionary[ stName ] );
+			fieldByteArray = new byte[ array.Count ] [];
 			int i = 0;
-			foreach ( List<object> array2 in array1 ) {
-				// Here the row length is read from array2 directly; it is the same list as
-				// array1[i].
-				fieldByteArray[i] = new byte[ ( array2 as List<object> ).Count ];
+			foreach ( List<object> innerList in array ) {
+				// Here the row length is read from innerList directly; it is the same list as
+				// array[i].
+				fieldByteArray[i] = new byte[ ( innerList as List<object> ).Count ];
 				int j = 0;
-				foreach ( object item in array2 ) {
+				foreach ( object item in innerList ) {
 					ParseByte_Core( item, stName + "[" + i + "][" + j + "]", ref fieldByteArray[i][j], ref stringBuilder );
 					j++;
 				}
@@ -325,13 +325,13 @@ public partial class ServerResponseParseHelper
 	{
 
 		if ( dictionary.ContainsKey( stName ) == true ) {
-			List<object> array1 = (List<object>)( dictionary[ stName ] );
-			fieldUshortArray = new ushort[ array1.Count ] [];
+			List<object> array = (List<object>)( dictionary[ stName ] );
+			fieldUshortArray = new ushort[ array.Count ] [];
 			int i = 0;
-			foreach ( List<object> array2 in array1 ) {
-				fieldUshortArray[i] = new ushort[ ( array1[i] as List<object> ).Count ];
+			foreach ( List<object> innerList in array ) {
+				fieldUshortArray[i] = new ushort[ ( array[i] as List<object> ).Count ];
 				int j = 0;
-				foreach ( object item in array2 ) {
+				foreach ( object item in innerList ) {
 					ParseUshort_Core( item, stName + "[" + i + "][" + j + "]", ref fieldUshortArray[i][j], ref stringBuilder );
 					j++;
 				}
@@ -381,13 +381,13 @@ public partial class ServerResponseParseHelper
 	{
 
 		if ( dictionary.ContainsKey( stName ) == true ) {
-			List<object> array1 = (List<object>)( dictionary[ stName ] );
-			fieldUintArray = new uint[ array1.Count ] [];
+			List<object> array = (List<object>)( dictionary[ stName ] );
+			fieldUintArray = new uint[ array.Count ] [];
 			int i = 0;
-			foreach ( List<object> array2 in array1 ) {
-				fieldUintArray[i] = new uint[ ( array1[i] as List<object> ).Count ];
+			foreach ( List<object> innerList in array ) {
+				fieldUintArray[i] = new uint[ ( array[i] as List<object> ).Count ];
 				int j = 0;
-				foreach ( object item in array2 ) {
+				foreach ( object item in innerList ) {
 					ParseUint_Core( item, stName + "[" + i + "][" + j + "]", ref fieldUintArray[i][j], ref stringBuilder );
 					j++;
 				}
@@ -438,13 +438,13 @@ public partial class ServerResponseParseHelper
 	{
 
 		if ( dictionary.ContainsKey( stName ) == true ) {
-			List<object> array1 = (List<object>)( dictionary[ stName ] );
-			fieldUlongArray = new ulong[ array1.Count ] [];
+			List<object> array = (List<object>)( dictionary[ stName ] );
+			fieldUlongArray = new ulong[ array.Count ] [];
 			int i = 0;
-			foreach ( List<object> array2 in array1 ) {
-				fieldUlongArray[i] = new ulong[ ( array1[i] as List<object> ).Count ];
+			foreach ( List<object> innerList in array ) {
+				fieldUlongArray[i] = new ulong[ ( array[i] as List<object> ).Count ];
 				int j = 0;
-				foreach ( object item in array2 ) {
+				foreach ( object item in innerList ) {
 					ParseUlong_Core( item, stName + "[" + i + "][" + j + "]", ref fieldUlongArray[i][j], ref stringBuilder );
 					j++;
 				}
@@ -498,13 +498,13 @@ public partial class ServerResponseParseHelper
 	{
 
 		if ( dictionary.ContainsKey( stName ) == true ) {
-			List<object> array1 = (List<object>)( dictionary[ stName ] );
-			fieldFloatArray = new float[ array1.Count ] [];
+			List<object> array = (List<object>)( dictionary[ stName ] );
+			fieldFloatArray = new float[ array.Count ] [];
 			int i = 0;
-			foreach ( List<object> array2 in array1 ) {
-				fieldFloatArray[i] = new float[ ( array1[i] as List<object> ).Count ];
+			foreach ( List<object> innerList in array ) {
+				fieldFloatArray[i] = new float[ ( array[i] as List<object> ).Count ];
 				int j = 0;
-				foreach ( object item in array2 ) {
+				foreach ( object item in innerList ) {
 					ParseFloat_Core( item, stName + "[" + i + "][" + j + "]", ref fieldFloatArray[i][j], ref stringBuilder );
 					j++;
 				}
@@ -555,13 +555,13 @@ public partial class ServerResponseParseHelper
 	{
 
 		if ( dictionary.ContainsKey( stName ) == true ) {
-			List<object> array1 = (List<object>)( dictionary[ stName ] );
-			fieldDoubleArray = new double[ array1.Count ] [];
+			List<object> array = (List<object>)( dictionary[ stName ] );
+			fieldDoubleArray = new double[ array.Count ] [];
 			int i = 0;
-			foreach ( List<object> array2 in array1 ) {
-				fieldDoubleArray[i] = new double[ ( array1[i] as List<object> ).Count ];
+			foreach ( List<object> innerList in array ) {
+				fieldDoubleArray[i] = new double[ ( array[i] as List<object> ).Count ];
 				int j = 0;
-				foreach ( object item in array2 ) {
+				foreach ( object item in innerList ) {
 					ParseDouble_Core( item, stName + "[" + i + "][" + j + "]", ref fieldDoubleArray[i][j], ref stringBuilder );
 					j++;
 				}
@@ -602,13 +602,13 @@ public partial class ServerResponseParseHelper
 	{
 
 		if ( dictionary.ContainsKey( stName ) == true ) {
-			List<object> array1 = (List<object>)( dictionary[ stName ] );
-			fieldDateTimeArray = new DateTime[ array1.Count ] [];
+			List<object> array = (List<object>)( dictionary[ stName ] );
+			fieldDateTimeArray = new DateTime[ array.Count ] [];
 			int i = 0;
-			foreach ( List<object> array2 in array1 ) {
-				fieldDateTimeArray[i] = new DateTime[ ( array1[i] as List<object> ).Count ];
+			foreach ( List<object> innerList in array ) {
+				fieldDateTimeArray[i] = new DateTime[ ( array[i] as List<object> ).Count ];
 				int j = 0;
-				foreach ( object item in array2 ) {
+				foreach ( object item in innerList ) {
 					ParseDateTime_Core( item, stName + "[" + i + "][" + j + "]", ref fieldDateTimeArray[i][j], ref stringBuilder );
 					j++;
 				}
