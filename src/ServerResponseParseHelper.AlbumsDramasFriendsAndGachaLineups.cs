@@ -71,25 +71,25 @@ public static void ParseStructArrayArray_AbilityData (System.Collections.Generic
         target = new AbilityData[itemList.Count][];
         int index = 0;
         foreach ( object element in itemList) {
-            List<object> item2 = element as List<object>;
-            if ( item2 == null) {
+            List<object> innerList = element as List<object>;
+            if ( innerList == null) {
                 // A non-list row fails with code index+1, so the outer row is 1-based here and
                 // zero is kept for the whole field being the wrong type.
                 throw new JSONFormatException( 108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
             }
-            target[index] = new AbilityData[item2.Count];
-            int index2 = 0;
-            foreach ( object element2 in item2) {
-                System.Collections.Generic.Dictionary<string, object> item2_item = element2 as System.Collections.Generic.Dictionary<string, object>;
-                if ( item2_item == null) {
+            target[index] = new AbilityData[innerList.Count];
+            int innerIndex = 0;
+            foreach ( object innerElement in innerList) {
+                System.Collections.Generic.Dictionary<string, object> itemDictionary = innerElement as System.Collections.Generic.Dictionary<string, object>;
+                if ( itemDictionary == null) {
                     // The second code packs both positions as (inner+1)*256 + (outer+1); e.g.
                     // outer 2, inner 3 gives 4*256+3 = 1027. Outer indexes of 255 or more spill
                     // into the inner part, so such codes are not unique for long lists.
-                    throw new JSONFormatException( 108, ( index2 + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+                    throw new JSONFormatException( 108, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                 }
-                target[index][index2] = new AbilityData();
-                ParseStruct_AbilityData_Core (item2_item, ref target[index][index2], ref stringBuilder);
-                ++index2;
+                target[index][innerIndex] = new AbilityData();
+                ParseStruct_AbilityData_Core (itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+                ++innerIndex;
             }
             ++index;
         }
@@ -161,20 +161,20 @@ public static void ParseStructArrayArray_CharacterAlbumData (System.Collections.
         target = new CharacterAlbumData[itemList.Count][];
         int index = 0;
         foreach ( object element in itemList) {
-            List<object> item2 = element as List<object>;
-            if ( item2 == null) {
+            List<object> innerList = element as List<object>;
+            if ( innerList == null) {
                 throw new JSONFormatException( 108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
             }
-            target[index] = new CharacterAlbumData[item2.Count];
-            int index2 = 0;
-            foreach ( object element2 in item2) {
-                System.Collections.Generic.Dictionary<string, object> item2_item = element2 as System.Collections.Generic.Dictionary<string, object>;
-                if ( item2_item == null) {
-                    throw new JSONFormatException( 108, ( index2 + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+            target[index] = new CharacterAlbumData[innerList.Count];
+            int innerIndex = 0;
+            foreach ( object innerElement in innerList) {
+                System.Collections.Generic.Dictionary<string, object> itemDictionary = innerElement as System.Collections.Generic.Dictionary<string, object>;
+                if ( itemDictionary == null) {
+                    throw new JSONFormatException( 108, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                 }
-                target[index][index2] = new CharacterAlbumData();
-                ParseStruct_CharacterAlbumData_Core (item2_item, ref target[index][index2], ref stringBuilder);
-                ++index2;
+                target[index][innerIndex] = new CharacterAlbumData();
+                ParseStruct_CharacterAlbumData_Core (itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+                ++innerIndex;
             }
             ++index;
         }
@@ -244,20 +244,20 @@ public static void ParseStructArrayArray_CharacterQuestShowData (System.Collecti
         target = new CharacterQuestShowData[itemList.Count][];
         int index = 0;
         foreach ( object element in itemList) {
-            List<object> item2 = element as List<object>;
-            if ( item2 == null) {
+            List<object> innerList = element as List<object>;
+            if ( innerList == null) {
                 throw new JSONFormatException( 108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
             }
-            target[index] = new CharacterQuestShowData[item2.Count];
-            int index2 = 0;
-            foreach ( object element2 in item2) {
-                System.Collections.Generic.Dictionary<string, object> item2_item = element2 as System.Collections.Generic.Dictionary<string, object>;
-                if ( item2_item == null) {
-                    throw new JSONFormatException( 108, ( index2 + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+            target[index] = new CharacterQuestShowData[innerList.Count];
+            int innerIndex = 0;
+            foreach ( object innerElement in innerList) {
+                System.Collections.Generic.Dictionary<string, object> itemDictionary = innerElement as System.Collections.Generic.Dictionary<string, object>;
+                if ( itemDictionary == null) {
+                    throw new JSONFormatException( 108, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                 }
-                target[index][index2] = new CharacterQuestShowData();
-                ParseStruct_CharacterQuestShowData_Core (item2_item, ref target[index][index2], ref stringBuilder);
-                ++index2;
+                target[index][innerIndex] = new CharacterQuestShowData();
+                ParseStruct_CharacterQuestShowData_Core (itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+                ++innerIndex;
             }
             ++index;
         }
@@ -330,20 +330,20 @@ public static void ParseStructArrayArray_DramaData (System.Collections.Generic.D
         target = new DramaData[itemList.Count][];
         int index = 0;
         foreach ( object element in itemList) {
-            List<object> item2 = element as List<object>;
-            if ( item2 == null) {
+            List<object> innerList = element as List<object>;
+            if ( innerList == null) {
                 throw new JSONFormatException( 108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
             }
-            target[index] = new DramaData[item2.Count];
-            int index2 = 0;
-            foreach ( object element2 in item2) {
-                System.Collections.Generic.Dictionary<string, object> item2_item = element2 as System.Collections.Generic.Dictionary<string, object>;
-                if ( item2_item == null) {
-                    throw new JSONFormatException( 108, ( index2 + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+            target[index] = new DramaData[innerList.Count];
+            int innerIndex = 0;
+            foreach ( object innerElement in innerList) {
+                System.Collections.Generic.Dictionary<string, object> itemDictionary = innerElement as System.Collections.Generic.Dictionary<string, object>;
+                if ( itemDictionary == null) {
+                    throw new JSONFormatException( 108, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                 }
-                target[index][index2] = new DramaData();
-                ParseStruct_DramaData_Core (item2_item, ref target[index][index2], ref stringBuilder);
-                ++index2;
+                target[index][innerIndex] = new DramaData();
+                ParseStruct_DramaData_Core (itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+                ++innerIndex;
             }
             ++index;
         }
@@ -415,20 +415,20 @@ public static void ParseStructArrayArray_FriendData (System.Collections.Generic.
         target = new FriendData[itemList.Count][];
         int index = 0;
         foreach ( object element in itemList) {
-            List<object> item2 = element as List<object>;
-            if ( item2 == null) {
+            List<object> innerList = element as List<object>;
+            if ( innerList == null) {
                 throw new JSONFormatException( 108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
             }
-            target[index] = new FriendData[item2.Count];
-            int index2 = 0;
-            foreach ( object element2 in item2) {
-                System.Collections.Generic.Dictionary<string, object> item2_item = element2 as System.Collections.Generic.Dictionary<string, object>;
-                if ( item2_item == null) {
-                    throw new JSONFormatException( 108, ( index2 + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+            target[index] = new FriendData[innerList.Count];
+            int innerIndex = 0;
+            foreach ( object innerElement in innerList) {
+                System.Collections.Generic.Dictionary<string, object> itemDictionary = innerElement as System.Collections.Generic.Dictionary<string, object>;
+                if ( itemDictionary == null) {
+                    throw new JSONFormatException( 108, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                 }
-                target[index][index2] = new FriendData();
-                ParseStruct_FriendData_Core (item2_item, ref target[index][index2], ref stringBuilder);
-                ++index2;
+                target[index][innerIndex] = new FriendData();
+                ParseStruct_FriendData_Core (itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+                ++innerIndex;
             }
             ++index;
         }
@@ -495,20 +495,20 @@ public static void ParseStructArrayArray_GachaLineup (System.Collections.Generic
         target = new GachaLineup[itemList.Count][];
         int index = 0;
         foreach ( object element in itemList) {
-            List<object> item2 = element as List<object>;
-            if ( item2 == null) {
+            List<object> innerList = element as List<object>;
+            if ( innerList == null) {
                 throw new JSONFormatException( 108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
             }
-            target[index] = new GachaLineup[item2.Count];
-            int index2 = 0;
-            foreach ( object element2 in item2) {
-                System.Collections.Generic.Dictionary<string, object> item2_item = element2 as System.Collections.Generic.Dictionary<string, object>;
-                if ( item2_item == null) {
-                    throw new JSONFormatException( 108, ( index2 + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+            target[index] = new GachaLineup[innerList.Count];
+            int innerIndex = 0;
+            foreach ( object innerElement in innerList) {
+                System.Collections.Generic.Dictionary<string, object> itemDictionary = innerElement as System.Collections.Generic.Dictionary<string, object>;
+                if ( itemDictionary == null) {
+                    throw new JSONFormatException( 108, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                 }
-                target[index][index2] = new GachaLineup();
-                ParseStruct_GachaLineup_Core (item2_item, ref target[index][index2], ref stringBuilder);
-                ++index2;
+                target[index][innerIndex] = new GachaLineup();
+                ParseStruct_GachaLineup_Core (itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+                ++innerIndex;
             }
             ++index;
         }
