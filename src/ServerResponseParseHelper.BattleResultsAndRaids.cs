@@ -37,8 +37,8 @@ public partial class ServerResponseParseHelper
 				int i = 0;
 				foreach (object item in value)
 				{
-					Dictionary<string, object> valueInArray = item as Dictionary<string, object>;
-					if (valueInArray == null)
+					Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+					if (itemDictionary == null)
 					{
 						const int funcId = 92;
 						// Element indexes are reported one-based so that 0 stays reserved for the
@@ -49,7 +49,7 @@ public partial class ServerResponseParseHelper
 					// Each element starts from a fresh instance. Any field the Core parser finds
 					// missing only gets logged, so it keeps its default value.
 					target[i] = new MissionRewardData();
-					ParseStruct_MissionRewardData_Core(valueInArray, ref target[i], ref stringBuilder);
+					ParseStruct_MissionRewardData_Core(itemDictionary, ref target[i], ref stringBuilder);
 					++i;
 				}
 			}
@@ -86,8 +86,8 @@ public partial class ServerResponseParseHelper
 				int i = 0;
 				foreach (object item in value)
 				{
-					List<object> valueInArray = item as List<object>;
-					if (valueInArray == null)
+					List<object> innerList = item as List<object>;
+					if (innerList == null)
 					{
 						const int funcId = 108;
 						int subId = i + 1;
@@ -95,12 +95,12 @@ public partial class ServerResponseParseHelper
 					}
 					// The inner array is assigned before its elements are parsed. A throw partway
 					// through the row leaves earlier rows complete and this row partly filled.
-					target[i] = new MissionRewardData[valueInArray.Count];
+					target[i] = new MissionRewardData[innerList.Count];
 					int j = 0;
-					foreach (object item2 in valueInArray)
+					foreach (object innerItem in innerList)
 					{
-						Dictionary<string, object> valueInArray2 = item2 as Dictionary<string, object>;
-						if (valueInArray2 == null)
+						Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+						if (itemDictionary == null)
 						{
 							const int funcId = 108;
 							// Both indexes are packed into one code, with the inner index in the
@@ -112,7 +112,7 @@ public partial class ServerResponseParseHelper
 							throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 						}
 						target[i][j] = new MissionRewardData();
-						ParseStruct_MissionRewardData_Core(valueInArray2, ref target[i][j], ref stringBuilder);
+						ParseStruct_MissionRewardData_Core(itemDictionary, ref target[i][j], ref stringBuilder);
 						++j;
 					}
 					++i;
@@ -189,15 +189,15 @@ public partial class ServerResponseParseHelper
 				int i = 0;
 				foreach (object item in value)
 				{
-					Dictionary<string, object> valueInArray = item as Dictionary<string, object>;
-					if (valueInArray == null)
+					Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+					if (itemDictionary == null)
 					{
 						const int funcId = 92;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 					}
 					target[i] = new BattleLimit();
-					ParseStruct_BattleLimit_Core(valueInArray, ref target[i], ref stringBuilder);
+					ParseStruct_BattleLimit_Core(itemDictionary, ref target[i], ref stringBuilder);
 					++i;
 				}
 			}
@@ -225,26 +225,26 @@ public partial class ServerResponseParseHelper
 				int i = 0;
 				foreach (object item in value)
 				{
-					List<object> valueInArray = item as List<object>;
-					if (valueInArray == null)
+					List<object> innerList = item as List<object>;
+					if (innerList == null)
 					{
 						const int funcId = 108;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not List<object>");
 					}
-					target[i] = new BattleLimit[valueInArray.Count];
+					target[i] = new BattleLimit[innerList.Count];
 					int j = 0;
-					foreach (object item2 in valueInArray)
+					foreach (object innerItem in innerList)
 					{
-						Dictionary<string, object> valueInArray2 = item2 as Dictionary<string, object>;
-						if (valueInArray2 == null)
+						Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+						if (itemDictionary == null)
 						{
 							const int funcId = 108;
 							int subId = (j + 1) * 256 + (i + 1);
 							throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 						}
 						target[i][j] = new BattleLimit();
-						ParseStruct_BattleLimit_Core(valueInArray2, ref target[i][j], ref stringBuilder);
+						ParseStruct_BattleLimit_Core(itemDictionary, ref target[i][j], ref stringBuilder);
 						++j;
 					}
 					++i;
@@ -308,15 +308,15 @@ public partial class ServerResponseParseHelper
 				int i = 0;
 				foreach (object item in value)
 				{
-					Dictionary<string, object> valueInArray = item as Dictionary<string, object>;
-					if (valueInArray == null)
+					Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+					if (itemDictionary == null)
 					{
 						const int funcId = 92;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 					}
 					target[i] = new EpisodeTitleData();
-					ParseStruct_EpisodeTitleData_Core(valueInArray, ref target[i], ref stringBuilder);
+					ParseStruct_EpisodeTitleData_Core(itemDictionary, ref target[i], ref stringBuilder);
 					++i;
 				}
 			}
@@ -344,26 +344,26 @@ public partial class ServerResponseParseHelper
 				int i = 0;
 				foreach (object item in value)
 				{
-					List<object> valueInArray = item as List<object>;
-					if (valueInArray == null)
+					List<object> innerList = item as List<object>;
+					if (innerList == null)
 					{
 						const int funcId = 108;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not List<object>");
 					}
-					target[i] = new EpisodeTitleData[valueInArray.Count];
+					target[i] = new EpisodeTitleData[innerList.Count];
 					int j = 0;
-					foreach (object item2 in valueInArray)
+					foreach (object innerItem in innerList)
 					{
-						Dictionary<string, object> valueInArray2 = item2 as Dictionary<string, object>;
-						if (valueInArray2 == null)
+						Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+						if (itemDictionary == null)
 						{
 							const int funcId = 108;
 							int subId = (j + 1) * 256 + (i + 1);
 							throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 						}
 						target[i][j] = new EpisodeTitleData();
-						ParseStruct_EpisodeTitleData_Core(valueInArray2, ref target[i][j], ref stringBuilder);
+						ParseStruct_EpisodeTitleData_Core(itemDictionary, ref target[i][j], ref stringBuilder);
 						++j;
 					}
 					++i;
@@ -426,15 +426,15 @@ public partial class ServerResponseParseHelper
 				int i = 0;
 				foreach (object item in value)
 				{
-					Dictionary<string, object> valueInArray = item as Dictionary<string, object>;
-					if (valueInArray == null)
+					Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+					if (itemDictionary == null)
 					{
 						const int funcId = 92;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 					}
 					target[i] = new ResultEventData();
-					ParseStruct_ResultEventData_Core(valueInArray, ref target[i], ref stringBuilder);
+					ParseStruct_ResultEventData_Core(itemDictionary, ref target[i], ref stringBuilder);
 					++i;
 				}
 			}
@@ -462,26 +462,26 @@ public partial class ServerResponseParseHelper
 				int i = 0;
 				foreach (object item in value)
 				{
-					List<object> valueInArray = item as List<object>;
-					if (valueInArray == null)
+					List<object> innerList = item as List<object>;
+					if (innerList == null)
 					{
 						const int funcId = 108;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not List<object>");
 					}
-					target[i] = new ResultEventData[valueInArray.Count];
+					target[i] = new ResultEventData[innerList.Count];
 					int j = 0;
-					foreach (object item2 in valueInArray)
+					foreach (object innerItem in innerList)
 					{
-						Dictionary<string, object> valueInArray2 = item2 as Dictionary<string, object>;
-						if (valueInArray2 == null)
+						Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+						if (itemDictionary == null)
 						{
 							const int funcId = 108;
 							int subId = (j + 1) * 256 + (i + 1);
 							throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 						}
 						target[i][j] = new ResultEventData();
-						ParseStruct_ResultEventData_Core(valueInArray2, ref target[i][j], ref stringBuilder);
+						ParseStruct_ResultEventData_Core(itemDictionary, ref target[i][j], ref stringBuilder);
 						++j;
 					}
 					++i;
@@ -550,15 +550,15 @@ public partial class ServerResponseParseHelper
 				int i = 0;
 				foreach (object item in value)
 				{
-					Dictionary<string, object> valueInArray = item as Dictionary<string, object>;
-					if (valueInArray == null)
+					Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+					if (itemDictionary == null)
 					{
 						const int funcId = 92;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 					}
 					target[i] = new RaidEventInfo();
-					ParseStruct_RaidEventInfo_Core(valueInArray, ref target[i], ref stringBuilder);
+					ParseStruct_RaidEventInfo_Core(itemDictionary, ref target[i], ref stringBuilder);
 					++i;
 				}
 			}
@@ -586,26 +586,26 @@ public partial class ServerResponseParseHelper
 				int i = 0;
 				foreach (object item in value)
 				{
-					List<object> valueInArray = item as List<object>;
-					if (valueInArray == null)
+					List<object> innerList = item as List<object>;
+					if (innerList == null)
 					{
 						const int funcId = 108;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not List<object>");
 					}
-					target[i] = new RaidEventInfo[valueInArray.Count];
+					target[i] = new RaidEventInfo[innerList.Count];
 					int j = 0;
-					foreach (object item2 in valueInArray)
+					foreach (object innerItem in innerList)
 					{
-						Dictionary<string, object> valueInArray2 = item2 as Dictionary<string, object>;
-						if (valueInArray2 == null)
+						Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+						if (itemDictionary == null)
 						{
 							const int funcId = 108;
 							int subId = (j + 1) * 256 + (i + 1);
 							throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 						}
 						target[i][j] = new RaidEventInfo();
-						ParseStruct_RaidEventInfo_Core(valueInArray2, ref target[i][j], ref stringBuilder);
+						ParseStruct_RaidEventInfo_Core(itemDictionary, ref target[i][j], ref stringBuilder);
 						++j;
 					}
 					++i;
@@ -683,15 +683,15 @@ public partial class ServerResponseParseHelper
 				int i = 0;
 				foreach (object item in value)
 				{
-					Dictionary<string, object> valueInArray = item as Dictionary<string, object>;
-					if (valueInArray == null)
+					Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+					if (itemDictionary == null)
 					{
 						const int funcId = 92;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 					}
 					target[i] = new RaidBossData();
-					ParseStruct_RaidBossData_Core(valueInArray, ref target[i], ref stringBuilder);
+					ParseStruct_RaidBossData_Core(itemDictionary, ref target[i], ref stringBuilder);
 					++i;
 				}
 			}
@@ -719,26 +719,26 @@ public partial class ServerResponseParseHelper
 				int i = 0;
 				foreach (object item in value)
 				{
-					List<object> valueInArray = item as List<object>;
-					if (valueInArray == null)
+					List<object> innerList = item as List<object>;
+					if (innerList == null)
 					{
 						const int funcId = 108;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not List<object>");
 					}
-					target[i] = new RaidBossData[valueInArray.Count];
+					target[i] = new RaidBossData[innerList.Count];
 					int j = 0;
-					foreach (object item2 in valueInArray)
+					foreach (object innerItem in innerList)
 					{
-						Dictionary<string, object> valueInArray2 = item2 as Dictionary<string, object>;
-						if (valueInArray2 == null)
+						Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+						if (itemDictionary == null)
 						{
 							const int funcId = 108;
 							int subId = (j + 1) * 256 + (i + 1);
 							throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 						}
 						target[i][j] = new RaidBossData();
-						ParseStruct_RaidBossData_Core(valueInArray2, ref target[i][j], ref stringBuilder);
+						ParseStruct_RaidBossData_Core(itemDictionary, ref target[i][j], ref stringBuilder);
 						++j;
 					}
 					++i;
@@ -803,15 +803,15 @@ public partial class ServerResponseParseHelper
 				int i = 0;
 				foreach (object item in value)
 				{
-					Dictionary<string, object> valueInArray = item as Dictionary<string, object>;
-					if (valueInArray == null)
+					Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+					if (itemDictionary == null)
 					{
 						const int funcId = 92;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 					}
 					target[i] = new RaidHelperData();
-					ParseStruct_RaidHelperData_Core(valueInArray, ref target[i], ref stringBuilder);
+					ParseStruct_RaidHelperData_Core(itemDictionary, ref target[i], ref stringBuilder);
 					++i;
 				}
 			}
@@ -839,26 +839,26 @@ public partial class ServerResponseParseHelper
 				int i = 0;
 				foreach (object item in value)
 				{
-					List<object> valueInArray = item as List<object>;
-					if (valueInArray == null)
+					List<object> innerList = item as List<object>;
+					if (innerList == null)
 					{
 						const int funcId = 108;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not List<object>");
 					}
-					target[i] = new RaidHelperData[valueInArray.Count];
+					target[i] = new RaidHelperData[innerList.Count];
 					int j = 0;
-					foreach (object item2 in valueInArray)
+					foreach (object innerItem in innerList)
 					{
-						Dictionary<string, object> valueInArray2 = item2 as Dictionary<string, object>;
-						if (valueInArray2 == null)
+						Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+						if (itemDictionary == null)
 						{
 							const int funcId = 108;
 							int subId = (j + 1) * 256 + (i + 1);
 							throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 						}
 						target[i][j] = new RaidHelperData();
-						ParseStruct_RaidHelperData_Core(valueInArray2, ref target[i][j], ref stringBuilder);
+						ParseStruct_RaidHelperData_Core(itemDictionary, ref target[i][j], ref stringBuilder);
 						++j;
 					}
 					++i;
