@@ -14,43 +14,43 @@ public partial class ServerResponseParseHelper
 	public static void ParseStructArrayArray_TournamentUserData(Dictionary<string, object> dictionary, string stName, ref TournamentUserData[][] target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			List<object> tmpList1 = dictionary [stName] as List<object>;
-			if (tmpList1 == null) {
+			List<object> list = dictionary [stName] as List<object>;
+			if (list == null) {
 				throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			// The outer array is assigned before any element is checked. If a later element
 			// throws, target is left holding this new array with only the rows before the failure
 			// filled in.
-			target = new TournamentUserData[tmpList1.Count][];
-			int i1 = 0;
-			foreach (var item in tmpList1) {
-				List<object> tmpList2 = item as List<object>;
-				if (tmpList2 == null) {
+			target = new TournamentUserData[list.Count][];
+			int i = 0;
+			foreach (var item in list) {
+				List<object> innerList = item as List<object>;
+				if (innerList == null) {
 					// Only the outer index is known here, so it is offset by one to keep 0 free
 					// for the top-level shape error.
-					throw new JSONFormatException (108, i1 + 1, "item \"" + stName + "\"[" + i1 + "] is not List<object>");
+					throw new JSONFormatException (108, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
 				}
-				target [i1] = new TournamentUserData[tmpList2.Count];
-				int i2 = 0;
-				foreach (var item2 in tmpList2) {
-					Dictionary<string, object> tmpDictionary = item2 as Dictionary<string, object>;
-					if (tmpDictionary == null) {
-						// The second argument packs both indices as (i2 + 1) * 256 + (i1 + 1). For
+				target [i] = new TournamentUserData[innerList.Count];
+				int j = 0;
+				foreach (var innerItem in innerList) {
+					Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+					if (itemDictionary == null) {
+						// The second argument packs both indices as (j + 1) * 256 + (i + 1). For
 						// example, element [2][3] gives 4 * 256 + 3 = 1027, and 0 is reserved for
 						// the outer value itself. The code can only be split back into indices
 						// while the outer index is at most 254. [256][0] and [0][1] both give 513.
-						throw new JSONFormatException (108, (i2 + 1) * 256 + i1 + 1, "item \"" + stName + "\"[" + i1 + "][" + i2 + "] is not Dictionary<string, object>");
+						throw new JSONFormatException (108, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 					}
 					// Each slot gets a fresh instance before the core fills it. Any field the core
 					// cannot find keeps the value from this constructor, not a value from an
 					// earlier parse.
-					target [i1] [i2] = new TournamentUserData ();
+					target [i] [j] = new TournamentUserData ();
 					// The core never throws for a missing field; it only appends to stringBuilder.
 					// A partly filled element is therefore still stored.
-					ParseStruct_TournamentUserData_Core (tmpDictionary, ref target [i1] [i2], ref stringBuilder);
-					i2 += 1;
+					ParseStruct_TournamentUserData_Core (itemDictionary, ref target [i] [j], ref stringBuilder);
+					j += 1;
 				}
-				i1 += 1;
+				i += 1;
 			}
 		} else {
 			// A missing key is treated as a soft error: parsing of the caller's other fields
@@ -80,14 +80,14 @@ public partial class ServerResponseParseHelper
 	public static void ParseStruct_TournamentRewardData(Dictionary<string, object> dictionary, string stName, ref TournamentRewardData target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			Dictionary<string, object> tmpDictionary = dictionary [stName] as Dictionary<string, object>;
-			if (tmpDictionary == null) {
+			Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
+			if (itemDictionary == null) {
 				throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			// The existing target is replaced only after the shape check passes. A wrongly shaped
 			// value throws before target is touched.
 			target = new TournamentRewardData ();
-			ParseStruct_TournamentRewardData_Core (tmpDictionary, ref target, ref stringBuilder);
+			ParseStruct_TournamentRewardData_Core (itemDictionary, ref target, ref stringBuilder);
 		} else {
 			stringBuilder.AppendLine ("convert error " + stName);
 		}
@@ -101,21 +101,21 @@ public partial class ServerResponseParseHelper
 	public static void ParseStructArray_TournamentRewardData(Dictionary<string, object> dictionary, string stName, ref TournamentRewardData[] target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			List<object> tmpList = dictionary [stName] as List<object>;
-			if (tmpList == null) {
+			List<object> list = dictionary [stName] as List<object>;
+			if (list == null) {
 				throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			// Like the nested form, the array is assigned before the elements are checked. A throw
 			// partway through leaves trailing slots unset.
-			target = new TournamentRewardData[tmpList.Count];
+			target = new TournamentRewardData[list.Count];
 			int i = 0;
-			foreach (var item in tmpList) {
-				Dictionary<string, object> tmpDictionary = item as Dictionary<string, object>;
-				if (tmpDictionary == null) {
+			foreach (var item in list) {
+				Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+				if (itemDictionary == null) {
 					throw new JSONFormatException (92, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 				}
 				target [i] = new TournamentRewardData ();
-				ParseStruct_TournamentRewardData_Core (tmpDictionary, ref target [i], ref stringBuilder);
+				ParseStruct_TournamentRewardData_Core (itemDictionary, ref target [i], ref stringBuilder);
 				i += 1;
 			}
 		} else {
@@ -126,30 +126,30 @@ public partial class ServerResponseParseHelper
 	public static void ParseStructArrayArray_TournamentRewardData(Dictionary<string, object> dictionary, string stName, ref TournamentRewardData[][] target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			List<object> tmpList1 = dictionary [stName] as List<object>;
-			if (tmpList1 == null) {
+			List<object> list = dictionary [stName] as List<object>;
+			if (list == null) {
 				throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
 			}
-			target = new TournamentRewardData[tmpList1.Count][];
-			int i1 = 0;
-			foreach (var item in tmpList1) {
-				List<object> tmpList2 = item as List<object>;
-				if (tmpList2 == null) {
-					throw new JSONFormatException (108, i1 + 1, "item \"" + stName + "\"[" + i1 + "] is not List<object>");
+			target = new TournamentRewardData[list.Count][];
+			int i = 0;
+			foreach (var item in list) {
+				List<object> innerList = item as List<object>;
+				if (innerList == null) {
+					throw new JSONFormatException (108, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
 				}
-				target [i1] = new TournamentRewardData[tmpList2.Count];
-				int i2 = 0;
-				foreach (var item2 in tmpList2) {
-					Dictionary<string, object> tmpDictionary = item2 as Dictionary<string, object>;
-					if (tmpDictionary == null) {
-						// Same index packing as the user version: (i2 + 1) * 256 + (i1 + 1).
-						throw new JSONFormatException (108, (i2 + 1) * 256 + i1 + 1, "item \"" + stName + "\"[" + i1 + "][" + i2 + "] is not Dictionary<string, object>");
+				target [i] = new TournamentRewardData[innerList.Count];
+				int j = 0;
+				foreach (var innerItem in innerList) {
+					Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+					if (itemDictionary == null) {
+						// Same index packing as the user version: (j + 1) * 256 + (i + 1).
+						throw new JSONFormatException (108, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 					}
-					target [i1] [i2] = new TournamentRewardData ();
-					ParseStruct_TournamentRewardData_Core (tmpDictionary, ref target [i1] [i2], ref stringBuilder);
-					i2 += 1;
+					target [i] [j] = new TournamentRewardData ();
+					ParseStruct_TournamentRewardData_Core (itemDictionary, ref target [i] [j], ref stringBuilder);
+					j += 1;
 				}
-				i1 += 1;
+				i += 1;
 			}
 		} else {
 			stringBuilder.AppendLine ("convert error " + stName);
@@ -170,12 +170,12 @@ public partial class ServerResponseParseHelper
 	public static void ParseStruct_TournamentRankData(Dictionary<string, object> dictionary, string stName, ref TournamentRankData target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			Dictionary<string, object> tmpDictionary = dictionary [stName] as Dictionary<string, object>;
-			if (tmpDictionary == null) {
+			Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
+			if (itemDictionary == null) {
 				throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new TournamentRankData ();
-			ParseStruct_TournamentRankData_Core (tmpDictionary, ref target, ref stringBuilder);
+			ParseStruct_TournamentRankData_Core (itemDictionary, ref target, ref stringBuilder);
 		} else {
 			stringBuilder.AppendLine ("convert error " + stName);
 		}
@@ -184,19 +184,19 @@ public partial class ServerResponseParseHelper
 	public static void ParseStructArray_TournamentRankData(Dictionary<string, object> dictionary, string stName, ref TournamentRankData[] target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			List<object> tmpList = dictionary [stName] as List<object>;
-			if (tmpList == null) {
+			List<object> list = dictionary [stName] as List<object>;
+			if (list == null) {
 				throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
 			}
-			target = new TournamentRankData[tmpList.Count];
+			target = new TournamentRankData[list.Count];
 			int i = 0;
-			foreach (var item in tmpList) {
-				Dictionary<string, object> tmpDictionary = item as Dictionary<string, object>;
-				if (tmpDictionary == null) {
+			foreach (var item in list) {
+				Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+				if (itemDictionary == null) {
 					throw new JSONFormatException (92, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 				}
 				target [i] = new TournamentRankData ();
-				ParseStruct_TournamentRankData_Core (tmpDictionary, ref target [i], ref stringBuilder);
+				ParseStruct_TournamentRankData_Core (itemDictionary, ref target [i], ref stringBuilder);
 				i += 1;
 			}
 		} else {
@@ -207,30 +207,30 @@ public partial class ServerResponseParseHelper
 	public static void ParseStructArrayArray_TournamentRankData(Dictionary<string, object> dictionary, string stName, ref TournamentRankData[][] target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			List<object> tmpList1 = dictionary [stName] as List<object>;
-			if (tmpList1 == null) {
+			List<object> list = dictionary [stName] as List<object>;
+			if (list == null) {
 				throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
 			}
-			target = new TournamentRankData[tmpList1.Count][];
-			int i1 = 0;
-			foreach (var item in tmpList1) {
-				List<object> tmpList2 = item as List<object>;
-				if (tmpList2 == null) {
-					throw new JSONFormatException (108, i1 + 1, "item \"" + stName + "\"[" + i1 + "] is not List<object>");
+			target = new TournamentRankData[list.Count][];
+			int i = 0;
+			foreach (var item in list) {
+				List<object> innerList = item as List<object>;
+				if (innerList == null) {
+					throw new JSONFormatException (108, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
 				}
-				target [i1] = new TournamentRankData[tmpList2.Count];
-				int i2 = 0;
-				foreach (var item2 in tmpList2) {
-					Dictionary<string, object> tmpDictionary = item2 as Dictionary<string, object>;
-					if (tmpDictionary == null) {
-						// Same index packing as the user version: (i2 + 1) * 256 + (i1 + 1).
-						throw new JSONFormatException (108, (i2 + 1) * 256 + i1 + 1, "item \"" + stName + "\"[" + i1 + "][" + i2 + "] is not Dictionary<string, object>");
+				target [i] = new TournamentRankData[innerList.Count];
+				int j = 0;
+				foreach (var innerItem in innerList) {
+					Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+					if (itemDictionary == null) {
+						// Same index packing as the user version: (j + 1) * 256 + (i + 1).
+						throw new JSONFormatException (108, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 					}
-					target [i1] [i2] = new TournamentRankData ();
-					ParseStruct_TournamentRankData_Core (tmpDictionary, ref target [i1] [i2], ref stringBuilder);
-					i2 += 1;
+					target [i] [j] = new TournamentRankData ();
+					ParseStruct_TournamentRankData_Core (itemDictionary, ref target [i] [j], ref stringBuilder);
+					j += 1;
 				}
-				i1 += 1;
+				i += 1;
 			}
 		} else {
 			stringBuilder.AppendLine ("convert error " + stName);
@@ -251,12 +251,12 @@ public partial class ServerResponseParseHelper
 	public static void ParseStruct_TournamentRegulationInfo(Dictionary<string, object> dictionary, string stName, ref TournamentRegulationInfo target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			Dictionary<string, object> tmpDictionary = dictionary [stName] as Dictionary<string, object>;
-			if (tmpDictionary == null) {
+			Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
+			if (itemDictionary == null) {
 				throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new TournamentRegulationInfo ();
-			ParseStruct_TournamentRegulationInfo_Core (tmpDictionary, ref target, ref stringBuilder);
+			ParseStruct_TournamentRegulationInfo_Core (itemDictionary, ref target, ref stringBuilder);
 		} else {
 			stringBuilder.AppendLine ("convert error " + stName);
 		}
@@ -265,19 +265,19 @@ public partial class ServerResponseParseHelper
 	public static void ParseStructArray_TournamentRegulationInfo(Dictionary<string, object> dictionary, string stName, ref TournamentRegulationInfo[] target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			List<object> tmpList = dictionary [stName] as List<object>;
-			if (tmpList == null) {
+			List<object> list = dictionary [stName] as List<object>;
+			if (list == null) {
 				throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
 			}
-			target = new TournamentRegulationInfo[tmpList.Count];
+			target = new TournamentRegulationInfo[list.Count];
 			int i = 0;
-			foreach (var item in tmpList) {
-				Dictionary<string, object> tmpDictionary = item as Dictionary<string, object>;
-				if (tmpDictionary == null) {
+			foreach (var item in list) {
+				Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+				if (itemDictionary == null) {
 					throw new JSONFormatException (92, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 				}
 				target [i] = new TournamentRegulationInfo ();
-				ParseStruct_TournamentRegulationInfo_Core (tmpDictionary, ref target [i], ref stringBuilder);
+				ParseStruct_TournamentRegulationInfo_Core (itemDictionary, ref target [i], ref stringBuilder);
 				i += 1;
 			}
 		} else {
@@ -288,30 +288,30 @@ public partial class ServerResponseParseHelper
 	public static void ParseStructArrayArray_TournamentRegulationInfo(Dictionary<string, object> dictionary, string stName, ref TournamentRegulationInfo[][] target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			List<object> tmpList1 = dictionary [stName] as List<object>;
-			if (tmpList1 == null) {
+			List<object> list = dictionary [stName] as List<object>;
+			if (list == null) {
 				throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
 			}
-			target = new TournamentRegulationInfo[tmpList1.Count][];
-			int i1 = 0;
-			foreach (var item in tmpList1) {
-				List<object> tmpList2 = item as List<object>;
-				if (tmpList2 == null) {
-					throw new JSONFormatException (108, i1 + 1, "item \"" + stName + "\"[" + i1 + "] is not List<object>");
+			target = new TournamentRegulationInfo[list.Count][];
+			int i = 0;
+			foreach (var item in list) {
+				List<object> innerList = item as List<object>;
+				if (innerList == null) {
+					throw new JSONFormatException (108, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
 				}
-				target [i1] = new TournamentRegulationInfo[tmpList2.Count];
-				int i2 = 0;
-				foreach (var item2 in tmpList2) {
-					Dictionary<string, object> tmpDictionary = item2 as Dictionary<string, object>;
-					if (tmpDictionary == null) {
-						// Same index packing as the user version: (i2 + 1) * 256 + (i1 + 1).
-						throw new JSONFormatException (108, (i2 + 1) * 256 + i1 + 1, "item \"" + stName + "\"[" + i1 + "][" + i2 + "] is not Dictionary<string, object>");
+				target [i] = new TournamentRegulationInfo[innerList.Count];
+				int j = 0;
+				foreach (var innerItem in innerList) {
+					Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+					if (itemDictionary == null) {
+						// Same index packing as the user version: (j + 1) * 256 + (i + 1).
+						throw new JSONFormatException (108, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 					}
-					target [i1] [i2] = new TournamentRegulationInfo ();
-					ParseStruct_TournamentRegulationInfo_Core (tmpDictionary, ref target [i1] [i2], ref stringBuilder);
-					i2 += 1;
+					target [i] [j] = new TournamentRegulationInfo ();
+					ParseStruct_TournamentRegulationInfo_Core (itemDictionary, ref target [i] [j], ref stringBuilder);
+					j += 1;
 				}
-				i1 += 1;
+				i += 1;
 			}
 		} else {
 			stringBuilder.AppendLine ("convert error " + stName);
@@ -332,12 +332,12 @@ public partial class ServerResponseParseHelper
 	public static void ParseStruct_TournamentHistoryData(Dictionary<string, object> dictionary, string stName, ref TournamentHistoryData target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			Dictionary<string, object> tmpDictionary = dictionary [stName] as Dictionary<string, object>;
-			if (tmpDictionary == null) {
+			Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
+			if (itemDictionary == null) {
 				throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new TournamentHistoryData ();
-			ParseStruct_TournamentHistoryData_Core (tmpDictionary, ref target, ref stringBuilder);
+			ParseStruct_TournamentHistoryData_Core (itemDictionary, ref target, ref stringBuilder);
 		} else {
 			stringBuilder.AppendLine ("convert error " + stName);
 		}
@@ -346,19 +346,19 @@ public partial class ServerResponseParseHelper
 	public static void ParseStructArray_TournamentHistoryData(Dictionary<string, object> dictionary, string stName, ref TournamentHistoryData[] target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			List<object> tmpList = dictionary [stName] as List<object>;
-			if (tmpList == null) {
+			List<object> list = dictionary [stName] as List<object>;
+			if (list == null) {
 				throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
 			}
-			target = new TournamentHistoryData[tmpList.Count];
+			target = new TournamentHistoryData[list.Count];
 			int i = 0;
-			foreach (var item in tmpList) {
-				Dictionary<string, object> tmpDictionary = item as Dictionary<string, object>;
-				if (tmpDictionary == null) {
+			foreach (var item in list) {
+				Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+				if (itemDictionary == null) {
 					throw new JSONFormatException (92, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 				}
 				target [i] = new TournamentHistoryData ();
-				ParseStruct_TournamentHistoryData_Core (tmpDictionary, ref target [i], ref stringBuilder);
+				ParseStruct_TournamentHistoryData_Core (itemDictionary, ref target [i], ref stringBuilder);
 				i += 1;
 			}
 		} else {
@@ -369,30 +369,30 @@ public partial class ServerResponseParseHelper
 	public static void ParseStructArrayArray_TournamentHistoryData(Dictionary<string, object> dictionary, string stName, ref TournamentHistoryData[][] target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			List<object> tmpList1 = dictionary [stName] as List<object>;
-			if (tmpList1 == null) {
+			List<object> list = dictionary [stName] as List<object>;
+			if (list == null) {
 				throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
 			}
-			target = new TournamentHistoryData[tmpList1.Count][];
-			int i1 = 0;
-			foreach (var item in tmpList1) {
-				List<object> tmpList2 = item as List<object>;
-				if (tmpList2 == null) {
-					throw new JSONFormatException (108, i1 + 1, "item \"" + stName + "\"[" + i1 + "] is not List<object>");
+			target = new TournamentHistoryData[list.Count][];
+			int i = 0;
+			foreach (var item in list) {
+				List<object> innerList = item as List<object>;
+				if (innerList == null) {
+					throw new JSONFormatException (108, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
 				}
-				target [i1] = new TournamentHistoryData[tmpList2.Count];
-				int i2 = 0;
-				foreach (var item2 in tmpList2) {
-					Dictionary<string, object> tmpDictionary = item2 as Dictionary<string, object>;
-					if (tmpDictionary == null) {
-						// Same index packing as the user version: (i2 + 1) * 256 + (i1 + 1).
-						throw new JSONFormatException (108, (i2 + 1) * 256 + i1 + 1, "item \"" + stName + "\"[" + i1 + "][" + i2 + "] is not Dictionary<string, object>");
+				target [i] = new TournamentHistoryData[innerList.Count];
+				int j = 0;
+				foreach (var innerItem in innerList) {
+					Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+					if (itemDictionary == null) {
+						// Same index packing as the user version: (j + 1) * 256 + (i + 1).
+						throw new JSONFormatException (108, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 					}
-					target [i1] [i2] = new TournamentHistoryData ();
-					ParseStruct_TournamentHistoryData_Core (tmpDictionary, ref target [i1] [i2], ref stringBuilder);
-					i2 += 1;
+					target [i] [j] = new TournamentHistoryData ();
+					ParseStruct_TournamentHistoryData_Core (itemDictionary, ref target [i] [j], ref stringBuilder);
+					j += 1;
 				}
-				i1 += 1;
+				i += 1;
 			}
 		} else {
 			stringBuilder.AppendLine ("convert error " + stName);
@@ -419,12 +419,12 @@ public partial class ServerResponseParseHelper
 	public static void ParseStruct_CaltavanStoryData(Dictionary<string, object> dictionary, string stName, ref CaltavanStoryData target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			Dictionary<string, object> tmpDictionary = dictionary [stName] as Dictionary<string, object>;
-			if (tmpDictionary == null) {
+			Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
+			if (itemDictionary == null) {
 				throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new CaltavanStoryData ();
-			ParseStruct_CaltavanStoryData_Core (tmpDictionary, ref target, ref stringBuilder);
+			ParseStruct_CaltavanStoryData_Core (itemDictionary, ref target, ref stringBuilder);
 		} else {
 			stringBuilder.AppendLine ("convert error " + stName);
 		}
@@ -433,19 +433,19 @@ public partial class ServerResponseParseHelper
 	public static void ParseStructArray_CaltavanStoryData(Dictionary<string, object> dictionary, string stName, ref CaltavanStoryData[] target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			List<object> tmpList = dictionary [stName] as List<object>;
-			if (tmpList == null) {
+			List<object> list = dictionary [stName] as List<object>;
+			if (list == null) {
 				throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
 			}
-			target = new CaltavanStoryData[tmpList.Count];
+			target = new CaltavanStoryData[list.Count];
 			int i = 0;
-			foreach (var item in tmpList) {
-				Dictionary<string, object> tmpDictionary = item as Dictionary<string, object>;
-				if (tmpDictionary == null) {
+			foreach (var item in list) {
+				Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
+				if (itemDictionary == null) {
 					throw new JSONFormatException (92, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 				}
 				target [i] = new CaltavanStoryData ();
-				ParseStruct_CaltavanStoryData_Core (tmpDictionary, ref target [i], ref stringBuilder);
+				ParseStruct_CaltavanStoryData_Core (itemDictionary, ref target [i], ref stringBuilder);
 				i += 1;
 			}
 		} else {
@@ -456,30 +456,30 @@ public partial class ServerResponseParseHelper
 	public static void ParseStructArrayArray_CaltavanStoryData(Dictionary<string, object> dictionary, string stName, ref CaltavanStoryData[][] target, ref StringBuilder stringBuilder)
 	{
 		if (dictionary.ContainsKey(stName)) {
-			List<object> tmpList1 = dictionary [stName] as List<object>;
-			if (tmpList1 == null) {
+			List<object> list = dictionary [stName] as List<object>;
+			if (list == null) {
 				throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
 			}
-			target = new CaltavanStoryData[tmpList1.Count][];
-			int i1 = 0;
-			foreach (var item in tmpList1) {
-				List<object> tmpList2 = item as List<object>;
-				if (tmpList2 == null) {
-					throw new JSONFormatException (108, i1 + 1, "item \"" + stName + "\"[" + i1 + "] is not List<object>");
+			target = new CaltavanStoryData[list.Count][];
+			int i = 0;
+			foreach (var item in list) {
+				List<object> innerList = item as List<object>;
+				if (innerList == null) {
+					throw new JSONFormatException (108, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
 				}
-				target [i1] = new CaltavanStoryData[tmpList2.Count];
-				int i2 = 0;
-				foreach (var item2 in tmpList2) {
-					Dictionary<string, object> tmpDictionary = item2 as Dictionary<string, object>;
-					if (tmpDictionary == null) {
-						// Same index packing as the user version: (i2 + 1) * 256 + (i1 + 1).
-						throw new JSONFormatException (108, (i2 + 1) * 256 + i1 + 1, "item \"" + stName + "\"[" + i1 + "][" + i2 + "] is not Dictionary<string, object>");
+				target [i] = new CaltavanStoryData[innerList.Count];
+				int j = 0;
+				foreach (var innerItem in innerList) {
+					Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
+					if (itemDictionary == null) {
+						// Same index packing as the user version: (j + 1) * 256 + (i + 1).
+						throw new JSONFormatException (108, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 					}
-					target [i1] [i2] = new CaltavanStoryData ();
-					ParseStruct_CaltavanStoryData_Core (tmpDictionary, ref target [i1] [i2], ref stringBuilder);
-					i2 += 1;
+					target [i] [j] = new CaltavanStoryData ();
+					ParseStruct_CaltavanStoryData_Core (itemDictionary, ref target [i] [j], ref stringBuilder);
+					j += 1;
 				}
-				i1 += 1;
+				i += 1;
 			}
 		} else {
 			stringBuilder.AppendLine ("convert error " + stName);
