@@ -56,11 +56,11 @@ public partial class ServerResponseParseHelper
 			int index = 0;
 			foreach(var item in itemArray)
 			{
-				var itemt = item as Dictionary<string, object>;
-				if(itemt == null)
+				var itemDictionary = item as Dictionary<string, object>;
+				if(itemDictionary == null)
 					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				target[index] = new MessageBase();
-				ParseStruct_MessageBase_Core(itemt, ref target[index], ref stringBuilder);
+				ParseStruct_MessageBase_Core(itemDictionary, ref target[index], ref stringBuilder);
 				index++;
 			}
 		}
@@ -86,21 +86,21 @@ public partial class ServerResponseParseHelper
 			int index = 0;
 			foreach(var itemArray in itemArrayArray)
 			{
-				var itemArrayt = itemArray as List<object>;
-				if(itemArrayt == null)
+				var innerList = itemArray as List<object>;
+				if(innerList == null)
 					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
-				target[index] = new MessageBase[itemArrayt.Count];
-				int index_2 = 0;
-				foreach(var item in itemArrayt)
+				target[index] = new MessageBase[innerList.Count];
+				int innerIndex = 0;
+				foreach(var item in innerList)
 				{
 					// Any non-object element aborts the whole field. Earlier rows and elements
 					// stay filled, and the remaining ones stay null.
-					var itemt = item as Dictionary<string, object>;
-					if(itemt == null)
-						throw new JSONFormatException(108, (index_2 + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + index_2 + "] is not Dictionary<string, object>");
-					target[index][index_2] = new MessageBase();
-					ParseStruct_MessageBase_Core(itemt, ref target[index][index_2], ref stringBuilder);
-					index_2++;
+					var itemDictionary = item as Dictionary<string, object>;
+					if(itemDictionary == null)
+						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+					target[index][innerIndex] = new MessageBase();
+					ParseStruct_MessageBase_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+					innerIndex++;
 				}
 				index++;
 			}
@@ -181,11 +181,11 @@ public partial class ServerResponseParseHelper
 			int index = 0;
 			foreach(var item in itemArray)
 			{
-				var itemt = item as Dictionary<string, object>;
-				if(itemt == null)
+				var itemDictionary = item as Dictionary<string, object>;
+				if(itemDictionary == null)
 					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				target[index] = new CharacterBase();
-				ParseStruct_CharacterBase_Core(itemt, ref target[index], ref stringBuilder);
+				ParseStruct_CharacterBase_Core(itemDictionary, ref target[index], ref stringBuilder);
 				index++;
 			}
 		}
@@ -205,19 +205,19 @@ public partial class ServerResponseParseHelper
 			int index = 0;
 			foreach(var itemArray in itemArrayArray)
 			{
-				var itemArrayt = itemArray as List<object>;
-				if(itemArrayt == null)
+				var innerList = itemArray as List<object>;
+				if(innerList == null)
 					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
-				target[index] = new CharacterBase[itemArrayt.Count];
-				int index_2 = 0;
-				foreach(var item in itemArrayt)
+				target[index] = new CharacterBase[innerList.Count];
+				int innerIndex = 0;
+				foreach(var item in innerList)
 				{
-					var itemt = item as Dictionary<string, object>;
-					if(itemt == null)
-						throw new JSONFormatException(108, (index_2 + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + index_2 + "] is not Dictionary<string, object>");
-					target[index][index_2] = new CharacterBase();
-					ParseStruct_CharacterBase_Core(itemt, ref target[index][index_2], ref stringBuilder);
-					index_2++;
+					var itemDictionary = item as Dictionary<string, object>;
+					if(itemDictionary == null)
+						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+					target[index][innerIndex] = new CharacterBase();
+					ParseStruct_CharacterBase_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+					innerIndex++;
 				}
 				index++;
 			}
@@ -271,11 +271,11 @@ public partial class ServerResponseParseHelper
 			int index = 0;
 			foreach(var item in itemArray)
 			{
-				var itemt = item as Dictionary<string, object>;
-				if(itemt == null)
+				var itemDictionary = item as Dictionary<string, object>;
+				if(itemDictionary == null)
 					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				target[index] = new AbilityBase();
-				ParseStruct_AbilityBase_Core(itemt, ref target[index], ref stringBuilder);
+				ParseStruct_AbilityBase_Core(itemDictionary, ref target[index], ref stringBuilder);
 				index++;
 			}
 		}
@@ -295,19 +295,19 @@ public partial class ServerResponseParseHelper
 			int index = 0;
 			foreach(var itemArray in itemArrayArray)
 			{
-				var itemArrayt = itemArray as List<object>;
-				if(itemArrayt == null)
+				var innerList = itemArray as List<object>;
+				if(innerList == null)
 					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
-				target[index] = new AbilityBase[itemArrayt.Count];
-				int index_2 = 0;
-				foreach(var item in itemArrayt)
+				target[index] = new AbilityBase[innerList.Count];
+				int innerIndex = 0;
+				foreach(var item in innerList)
 				{
-					var itemt = item as Dictionary<string, object>;
-					if(itemt == null)
-						throw new JSONFormatException(108, (index_2 + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + index_2 + "] is not Dictionary<string, object>");
-					target[index][index_2] = new AbilityBase();
-					ParseStruct_AbilityBase_Core(itemt, ref target[index][index_2], ref stringBuilder);
-					index_2++;
+					var itemDictionary = item as Dictionary<string, object>;
+					if(itemDictionary == null)
+						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+					target[index][innerIndex] = new AbilityBase();
+					ParseStruct_AbilityBase_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+					innerIndex++;
 				}
 				index++;
 			}
@@ -356,11 +356,11 @@ public partial class ServerResponseParseHelper
 			int index = 0;
 			foreach(var item in itemArray)
 			{
-				var itemt = item as Dictionary<string, object>;
-				if(itemt == null)
+				var itemDictionary = item as Dictionary<string, object>;
+				if(itemDictionary == null)
 					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				target[index] = new AbilityEffectBase();
-				ParseStruct_AbilityEffectBase_Core(itemt, ref target[index], ref stringBuilder);
+				ParseStruct_AbilityEffectBase_Core(itemDictionary, ref target[index], ref stringBuilder);
 				index++;
 			}
 		}
@@ -380,19 +380,19 @@ public partial class ServerResponseParseHelper
 			int index = 0;
 			foreach(var itemArray in itemArrayArray)
 			{
-				var itemArrayt = itemArray as List<object>;
-				if(itemArrayt == null)
+				var innerList = itemArray as List<object>;
+				if(innerList == null)
 					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
-				target[index] = new AbilityEffectBase[itemArrayt.Count];
-				int index_2 = 0;
-				foreach(var item in itemArrayt)
+				target[index] = new AbilityEffectBase[innerList.Count];
+				int innerIndex = 0;
+				foreach(var item in innerList)
 				{
-					var itemt = item as Dictionary<string, object>;
-					if(itemt == null)
-						throw new JSONFormatException(108, (index_2 + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + index_2 + "] is not Dictionary<string, object>");
-					target[index][index_2] = new AbilityEffectBase();
-					ParseStruct_AbilityEffectBase_Core(itemt, ref target[index][index_2], ref stringBuilder);
-					index_2++;
+					var itemDictionary = item as Dictionary<string, object>;
+					if(itemDictionary == null)
+						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+					target[index][innerIndex] = new AbilityEffectBase();
+					ParseStruct_AbilityEffectBase_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+					innerIndex++;
 				}
 				index++;
 			}
@@ -440,11 +440,11 @@ public partial class ServerResponseParseHelper
 			int index = 0;
 			foreach(var item in itemArray)
 			{
-				var itemt = item as Dictionary<string, object>;
-				if(itemt == null)
+				var itemDictionary = item as Dictionary<string, object>;
+				if(itemDictionary == null)
 					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				target[index] = new AbilityEffectLevelData();
-				ParseStruct_AbilityEffectLevelData_Core(itemt, ref target[index], ref stringBuilder);
+				ParseStruct_AbilityEffectLevelData_Core(itemDictionary, ref target[index], ref stringBuilder);
 				index++;
 			}
 		}
@@ -464,19 +464,19 @@ public partial class ServerResponseParseHelper
 			int index = 0;
 			foreach(var itemArray in itemArrayArray)
 			{
-				var itemArrayt = itemArray as List<object>;
-				if(itemArrayt == null)
+				var innerList = itemArray as List<object>;
+				if(innerList == null)
 					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
-				target[index] = new AbilityEffectLevelData[itemArrayt.Count];
-				int index_2 = 0;
-				foreach(var item in itemArrayt)
+				target[index] = new AbilityEffectLevelData[innerList.Count];
+				int innerIndex = 0;
+				foreach(var item in innerList)
 				{
-					var itemt = item as Dictionary<string, object>;
-					if(itemt == null)
-						throw new JSONFormatException(108, (index_2 + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + index_2 + "] is not Dictionary<string, object>");
-					target[index][index_2] = new AbilityEffectLevelData();
-					ParseStruct_AbilityEffectLevelData_Core(itemt, ref target[index][index_2], ref stringBuilder);
-					index_2++;
+					var itemDictionary = item as Dictionary<string, object>;
+					if(itemDictionary == null)
+						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+					target[index][innerIndex] = new AbilityEffectLevelData();
+					ParseStruct_AbilityEffectLevelData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+					innerIndex++;
 				}
 				index++;
 			}
@@ -530,11 +530,11 @@ public partial class ServerResponseParseHelper
 			int index = 0;
 			foreach(var item in itemArray)
 			{
-				var itemt = item as Dictionary<string, object>;
-				if(itemt == null)
+				var itemDictionary = item as Dictionary<string, object>;
+				if(itemDictionary == null)
 					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				target[index] = new BattlepieceBase();
-				ParseStruct_BattlepieceBase_Core(itemt, ref target[index], ref stringBuilder);
+				ParseStruct_BattlepieceBase_Core(itemDictionary, ref target[index], ref stringBuilder);
 				index++;
 			}
 		}
@@ -554,19 +554,19 @@ public partial class ServerResponseParseHelper
 			int index = 0;
 			foreach(var itemArray in itemArrayArray)
 			{
-				var itemArrayt = itemArray as List<object>;
-				if(itemArrayt == null)
+				var innerList = itemArray as List<object>;
+				if(innerList == null)
 					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
-				target[index] = new BattlepieceBase[itemArrayt.Count];
-				int index_2 = 0;
-				foreach(var item in itemArrayt)
+				target[index] = new BattlepieceBase[innerList.Count];
+				int innerIndex = 0;
+				foreach(var item in innerList)
 				{
-					var itemt = item as Dictionary<string, object>;
-					if(itemt == null)
-						throw new JSONFormatException(108, (index_2 + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + index_2 + "] is not Dictionary<string, object>");
-					target[index][index_2] = new BattlepieceBase();
-					ParseStruct_BattlepieceBase_Core(itemt, ref target[index][index_2], ref stringBuilder);
-					index_2++;
+					var itemDictionary = item as Dictionary<string, object>;
+					if(itemDictionary == null)
+						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+					target[index][innerIndex] = new BattlepieceBase();
+					ParseStruct_BattlepieceBase_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
+					innerIndex++;
 				}
 				index++;
 			}
