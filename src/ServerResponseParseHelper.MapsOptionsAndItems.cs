@@ -64,27 +64,27 @@ public partial class ServerResponseParseHelper
 			target = new LoginStamp[targetList.Count][];
 			int targetPosition = 0;
 			foreach( object item in targetList ) {
-				List<object> targetLBig = item as List<object> ;
-				if( targetLBig == null ) {
+				List<object> innerList = item as List<object> ;
+				if( innerList == null ) {
 					// An outer element that is not a list is reported with only the outer index
 					// (1-based), with no inner part in the code.
 					throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(targetPosition+1),"item \"" + stName + "\"[" + targetPosition + "] is not List<object>");
 				}
-				target[targetPosition] = new LoginStamp[targetLBig.Count];
-				int bigTargetPosition = 0;
-				foreach( object itemLBig in targetLBig ) {
-					Dictionary<string, object> parseDic = itemLBig as Dictionary<string, object>;
+				target[targetPosition] = new LoginStamp[innerList.Count];
+				int innerPosition = 0;
+				foreach( object innerItem in innerList ) {
+					Dictionary<string, object> parseDic = innerItem as Dictionary<string, object>;
 					if( parseDic == null ) {
 						// The error code packs both indices: (inner+1)*256 + (outer+1), so [2][3]
 						// gives 4*256+3 = 1027. An outer index of 255 or more spills into the
 						// inner part, and codes can then collide.
-						throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(((bigTargetPosition+1)*256)+(targetPosition+1)),"item \"" + stName + "\"[" + targetPosition + "][" + bigTargetPosition + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(((innerPosition+1)*256)+(targetPosition+1)),"item \"" + stName + "\"[" + targetPosition + "][" + innerPosition + "] is not Dictionary<string, object>");
 					}
-					target[targetPosition][bigTargetPosition] = new LoginStamp();
-					ParseStruct_LoginStamp_Core(parseDic,ref target[targetPosition][bigTargetPosition],ref stringBuilder);
+					target[targetPosition][innerPosition] = new LoginStamp();
+					ParseStruct_LoginStamp_Core(parseDic,ref target[targetPosition][innerPosition],ref stringBuilder);
 					// Reset for each outer row at the declaration above. Only this counter feeds
 					// the high part of the error code.
-					bigTargetPosition ++;
+					innerPosition ++;
 				}
 				targetPosition ++;
 			}
@@ -160,20 +160,20 @@ public partial class ServerResponseParseHelper
 			target = new InfoMessage[targetList.Count][];
 			int targetPosition = 0;
 			foreach( object item in targetList ) {
-				List<object> targetLBig = item as List<object> ;
-				if( targetLBig == null ) {
+				List<object> innerList = item as List<object> ;
+				if( innerList == null ) {
 					throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(targetPosition+1),"item \"" + stName + "\"[" + targetPosition + "] is not List<object>");
 				}
-				target[targetPosition] = new InfoMessage[targetLBig.Count];
-				int bigTargetPosition = 0;
-				foreach( object itemLBig in targetLBig ) {
-					Dictionary<string, object> parseDic = itemLBig as Dictionary<string, object>;
+				target[targetPosition] = new InfoMessage[innerList.Count];
+				int innerPosition = 0;
+				foreach( object innerItem in innerList ) {
+					Dictionary<string, object> parseDic = innerItem as Dictionary<string, object>;
 					if( parseDic == null ) {
-						throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(((bigTargetPosition+1)*256)+(targetPosition+1)),"item \"" + stName + "\"[" + targetPosition + "][" + bigTargetPosition + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(((innerPosition+1)*256)+(targetPosition+1)),"item \"" + stName + "\"[" + targetPosition + "][" + innerPosition + "] is not Dictionary<string, object>");
 					}
-					target[targetPosition][bigTargetPosition] = new InfoMessage();
-					ParseStruct_InfoMessage_Core(parseDic,ref target[targetPosition][bigTargetPosition],ref stringBuilder);
-					bigTargetPosition ++;
+					target[targetPosition][innerPosition] = new InfoMessage();
+					ParseStruct_InfoMessage_Core(parseDic,ref target[targetPosition][innerPosition],ref stringBuilder);
+					innerPosition ++;
 				}
 				targetPosition ++;
 			}
@@ -246,20 +246,20 @@ public partial class ServerResponseParseHelper
 			target = new CpProductData[targetList.Count][];
 			int targetPosition = 0;
 			foreach( object item in targetList ) {
-				List<object> targetLBig = item as List<object> ;
-				if( targetLBig == null ) {
+				List<object> innerList = item as List<object> ;
+				if( innerList == null ) {
 					throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(targetPosition+1),"item \"" + stName + "\"[" + targetPosition + "] is not List<object>");
 				}
-				target[targetPosition] = new CpProductData[targetLBig.Count];
-				int bigTargetPosition = 0;
-				foreach( object itemLBig in targetLBig ) {
-					Dictionary<string, object> parseDic = itemLBig as Dictionary<string, object>;
+				target[targetPosition] = new CpProductData[innerList.Count];
+				int innerPosition = 0;
+				foreach( object innerItem in innerList ) {
+					Dictionary<string, object> parseDic = innerItem as Dictionary<string, object>;
 					if( parseDic == null ) {
-						throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(((bigTargetPosition+1)*256)+(targetPosition+1)),"item \"" + stName + "\"[" + targetPosition + "][" + bigTargetPosition + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(((innerPosition+1)*256)+(targetPosition+1)),"item \"" + stName + "\"[" + targetPosition + "][" + innerPosition + "] is not Dictionary<string, object>");
 					}
-					target[targetPosition][bigTargetPosition] = new CpProductData();
-					ParseStruct_CpProductData_Core(parseDic,ref target[targetPosition][bigTargetPosition],ref stringBuilder);
-					bigTargetPosition ++;
+					target[targetPosition][innerPosition] = new CpProductData();
+					ParseStruct_CpProductData_Core(parseDic,ref target[targetPosition][innerPosition],ref stringBuilder);
+					innerPosition ++;
 				}
 				targetPosition ++;
 			}
@@ -328,20 +328,20 @@ public partial class ServerResponseParseHelper
 			target = new MapData[targetList.Count][];
 			int targetPosition = 0;
 			foreach( object item in targetList ) {
-				List<object> targetLBig = item as List<object> ;
-				if( targetLBig == null ) {
+				List<object> innerList = item as List<object> ;
+				if( innerList == null ) {
 					throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(targetPosition+1),"item \"" + stName + "\"[" + targetPosition + "] is not List<object>");
 				}
-				target[targetPosition] = new MapData[targetLBig.Count];
-				int bigTargetPosition = 0;
-				foreach( object itemLBig in targetLBig ) {
-					Dictionary<string, object> parseDic = itemLBig as Dictionary<string, object>;
+				target[targetPosition] = new MapData[innerList.Count];
+				int innerPosition = 0;
+				foreach( object innerItem in innerList ) {
+					Dictionary<string, object> parseDic = innerItem as Dictionary<string, object>;
 					if( parseDic == null ) {
-						throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(((bigTargetPosition+1)*256)+(targetPosition+1)),"item \"" + stName + "\"[" + targetPosition + "][" + bigTargetPosition + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(((innerPosition+1)*256)+(targetPosition+1)),"item \"" + stName + "\"[" + targetPosition + "][" + innerPosition + "] is not Dictionary<string, object>");
 					}
-					target[targetPosition][bigTargetPosition] = new MapData();
-					ParseStruct_MapData_Core(parseDic,ref target[targetPosition][bigTargetPosition],ref stringBuilder);
-					bigTargetPosition ++;
+					target[targetPosition][innerPosition] = new MapData();
+					ParseStruct_MapData_Core(parseDic,ref target[targetPosition][innerPosition],ref stringBuilder);
+					innerPosition ++;
 				}
 				targetPosition ++;
 			}
@@ -410,20 +410,20 @@ public partial class ServerResponseParseHelper
 			target = new PlaceData[targetList.Count][];
 			int targetPosition = 0;
 			foreach( object item in targetList ) {
-				List<object> targetLBig = item as List<object> ;
-				if( targetLBig == null ) {
+				List<object> innerList = item as List<object> ;
+				if( innerList == null ) {
 					throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(targetPosition+1),"item \"" + stName + "\"[" + targetPosition + "] is not List<object>");
 				}
-				target[targetPosition] = new PlaceData[targetLBig.Count];
-				int bigTargetPosition = 0;
-				foreach( object itemLBig in targetLBig ) {
-					Dictionary<string, object> parseDic = itemLBig as Dictionary<string, object>;
+				target[targetPosition] = new PlaceData[innerList.Count];
+				int innerPosition = 0;
+				foreach( object innerItem in innerList ) {
+					Dictionary<string, object> parseDic = innerItem as Dictionary<string, object>;
 					if( parseDic == null ) {
-						throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(((bigTargetPosition+1)*256)+(targetPosition+1)),"item \"" + stName + "\"[" + targetPosition + "][" + bigTargetPosition + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(((innerPosition+1)*256)+(targetPosition+1)),"item \"" + stName + "\"[" + targetPosition + "][" + innerPosition + "] is not Dictionary<string, object>");
 					}
-					target[targetPosition][bigTargetPosition] = new PlaceData();
-					ParseStruct_PlaceData_Core(parseDic,ref target[targetPosition][bigTargetPosition],ref stringBuilder);
-					bigTargetPosition ++;
+					target[targetPosition][innerPosition] = new PlaceData();
+					ParseStruct_PlaceData_Core(parseDic,ref target[targetPosition][innerPosition],ref stringBuilder);
+					innerPosition ++;
 				}
 				targetPosition ++;
 			}
@@ -497,20 +497,20 @@ public partial class ServerResponseParseHelper
 			target = new MapPlacePopup[targetList.Count][];
 			int targetPosition = 0;
 			foreach( object item in targetList ) {
-				List<object> targetLBig = item as List<object> ;
-				if( targetLBig == null ) {
+				List<object> innerList = item as List<object> ;
+				if( innerList == null ) {
 					throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(targetPosition+1),"item \"" + stName + "\"[" + targetPosition + "] is not List<object>");
 				}
-				target[targetPosition] = new MapPlacePopup[targetLBig.Count];
-				int bigTargetPosition = 0;
-				foreach( object itemLBig in targetLBig ) {
-					Dictionary<string, object> parseDic = itemLBig as Dictionary<string, object>;
+				target[targetPosition] = new MapPlacePopup[innerList.Count];
+				int innerPosition = 0;
+				foreach( object innerItem in innerList ) {
+					Dictionary<string, object> parseDic = innerItem as Dictionary<string, object>;
 					if( parseDic == null ) {
-						throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(((bigTargetPosition+1)*256)+(targetPosition+1)),"item \"" + stName + "\"[" + targetPosition + "][" + bigTargetPosition + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(((innerPosition+1)*256)+(targetPosition+1)),"item \"" + stName + "\"[" + targetPosition + "][" + innerPosition + "] is not Dictionary<string, object>");
 					}
-					target[targetPosition][bigTargetPosition] = new MapPlacePopup();
-					ParseStruct_MapPlacePopup_Core(parseDic,ref target[targetPosition][bigTargetPosition],ref stringBuilder);
-					bigTargetPosition ++;
+					target[targetPosition][innerPosition] = new MapPlacePopup();
+					ParseStruct_MapPlacePopup_Core(parseDic,ref target[targetPosition][innerPosition],ref stringBuilder);
+					innerPosition ++;
 				}
 				targetPosition ++;
 			}
@@ -575,20 +575,20 @@ public partial class ServerResponseParseHelper
 			target = new OptionData[targetList.Count][];
 			int targetPosition = 0;
 			foreach( object item in targetList ) {
-				List<object> targetLBig = item as List<object> ;
-				if( targetLBig == null ) {
+				List<object> innerList = item as List<object> ;
+				if( innerList == null ) {
 					throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(targetPosition+1),"item \"" + stName + "\"[" + targetPosition + "] is not List<object>");
 				}
-				target[targetPosition] = new OptionData[targetLBig.Count];
-				int bigTargetPosition = 0;
-				foreach( object itemLBig in targetLBig ) {
-					Dictionary<string, object> parseDic = itemLBig as Dictionary<string, object>;
+				target[targetPosition] = new OptionData[innerList.Count];
+				int innerPosition = 0;
+				foreach( object innerItem in innerList ) {
+					Dictionary<string, object> parseDic = innerItem as Dictionary<string, object>;
 					if( parseDic == null ) {
-						throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(((bigTargetPosition+1)*256)+(targetPosition+1)),"item \"" + stName + "\"[" + targetPosition + "][" + bigTargetPosition + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSON_ERROR.ARRAYARRAY_STRUCT_ERROR,(((innerPosition+1)*256)+(targetPosition+1)),"item \"" + stName + "\"[" + targetPosition + "][" + innerPosition + "] is not Dictionary<string, object>");
 					}
-					target[targetPosition][bigTargetPosition] = new OptionData();
-					ParseStruct_OptionData_Core(parseDic,ref target[targetPosition][bigTargetPosition],ref stringBuilder);
-					bigTargetPosition ++;
+					target[targetPosition][innerPosition] = new OptionData();
+					ParseStruct_OptionData_Core(parseDic,ref target[targetPosition][innerPosition],ref stringBuilder);
+					innerPosition ++;
 				}
 				targetPosition ++;
 			}
