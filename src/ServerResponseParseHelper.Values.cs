@@ -272,7 +272,7 @@ public partial class ServerResponseParseHelper
 			foreach ( List<object> innerList in array ) {
 				// Here the row length is read from innerList directly; it is the same list as
 				// array[i].
-				fieldByteArray[i] = new byte[ ( innerList as List<object> ).Count ];
+				fieldByteArray[i] = new byte[ innerList.Count ];
 				int j = 0;
 				foreach ( object item in innerList ) {
 					ParseByte_Core( item, stName + "[" + i + "][" + j + "]", ref fieldByteArray[i][j], ref stringBuilder );
