@@ -11,7 +11,7 @@ public static void ParseStruct_AbilityData (System.Collections.Generic.Dictionar
     if ( dictionary.ContainsKey( stName) ) {
         Dictionary<string, object> itemDictionary = dictionary[ stName] as Dictionary<string, object>;
         if ( itemDictionary == null) {
-            throw new JSONFormatException( 76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
         }
         // A fresh record is built only after the type check passes, so a throw leaves the caller's
         // previous value untouched.
@@ -33,7 +33,7 @@ public static void ParseStructArray_AbilityData (System.Collections.Generic.Dict
         if ( itemList == null) {
             // Codes 76, 92 and 108 tell single, list and list-of-lists parsing apart; every type
             // uses the same three, so the message text is what names the field.
-            throw new JSONFormatException( 92, 0, "item \"" + stName + "\" is not List<object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
         }
         // The array is replaced before any element is checked, so if an element throws, target
         // already points at a partly filled array whose later slots are null.
@@ -44,7 +44,7 @@ public static void ParseStructArray_AbilityData (System.Collections.Generic.Dict
             if ( item == null) {
                 // The second argument is the 1-based element position, so zero always means the
                 // field itself was not a list rather than its first element.
-                throw new JSONFormatException( 92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+                throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
             }
             target[index] = new AbilityData();
             // Each element gets its own new record before its fields are read, so no values carry
@@ -64,7 +64,7 @@ public static void ParseStructArrayArray_AbilityData (System.Collections.Generic
     if ( dictionary.ContainsKey( stName)) {
         List<object> itemList = dictionary[ stName] as List<object>;
         if ( itemList == null) {
-            throw new JSONFormatException( 108, 0, "item \"" + stName + "\" is not List<object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
         }
         // Inner rows are allocated one by one inside the loop; a throw part way leaves later rows
         // null and the failing row partly filled.
@@ -75,7 +75,7 @@ public static void ParseStructArrayArray_AbilityData (System.Collections.Generic
             if ( innerList == null) {
                 // A non-list row fails with code index+1, so the outer row is 1-based here and
                 // zero is kept for the whole field being the wrong type.
-                throw new JSONFormatException( 108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+                throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
             }
             target[index] = new AbilityData[innerList.Count];
             int innerIndex = 0;
@@ -85,7 +85,7 @@ public static void ParseStructArrayArray_AbilityData (System.Collections.Generic
                     // The second code packs both positions as (inner+1)*256 + (outer+1); e.g.
                     // outer 2, inner 3 gives 4*256+3 = 1027. Outer indexes of 255 or more spill
                     // into the inner part, so such codes are not unique for long lists.
-                    throw new JSONFormatException( 108, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+                    throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                 }
                 target[index][innerIndex] = new AbilityData();
                 ParseStruct_AbilityData_Core (itemDictionary, ref target[index][innerIndex], ref stringBuilder);
@@ -117,7 +117,7 @@ public static void ParseStruct_CharacterAlbumData (System.Collections.Generic.Di
     if ( dictionary.ContainsKey( stName) ) {
         Dictionary<string, object> itemDictionary = dictionary[ stName] as Dictionary<string, object>;
         if ( itemDictionary == null) {
-            throw new JSONFormatException( 76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
         }
         target = new CharacterAlbumData();
         ParseStruct_CharacterAlbumData_Core (itemDictionary, ref target, ref stringBuilder);
@@ -132,14 +132,14 @@ public static void ParseStructArray_CharacterAlbumData (System.Collections.Gener
     if ( dictionary.ContainsKey( stName)) {
         List<object> itemList = dictionary[ stName] as List<object>;
         if ( itemList == null) {
-            throw new JSONFormatException( 92, 0, "item \"" + stName + "\" is not List<object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
         }
         target = new CharacterAlbumData[itemList.Count];
         int index = 0;
         foreach ( object element in itemList) {
             System.Collections.Generic.Dictionary<string, object> item = element as System.Collections.Generic.Dictionary<string, object>;
             if ( item == null) {
-                throw new JSONFormatException( 92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+                throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
             }
             target[index] = new CharacterAlbumData();
             ParseStruct_CharacterAlbumData_Core (item, ref target[index], ref stringBuilder);
@@ -156,21 +156,21 @@ public static void ParseStructArrayArray_CharacterAlbumData (System.Collections.
     if ( dictionary.ContainsKey( stName)) {
         List<object> itemList = dictionary[ stName] as List<object>;
         if ( itemList == null) {
-            throw new JSONFormatException( 108, 0, "item \"" + stName + "\" is not List<object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
         }
         target = new CharacterAlbumData[itemList.Count][];
         int index = 0;
         foreach ( object element in itemList) {
             List<object> innerList = element as List<object>;
             if ( innerList == null) {
-                throw new JSONFormatException( 108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+                throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
             }
             target[index] = new CharacterAlbumData[innerList.Count];
             int innerIndex = 0;
             foreach ( object innerElement in innerList) {
                 System.Collections.Generic.Dictionary<string, object> itemDictionary = innerElement as System.Collections.Generic.Dictionary<string, object>;
                 if ( itemDictionary == null) {
-                    throw new JSONFormatException( 108, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+                    throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                 }
                 target[index][innerIndex] = new CharacterAlbumData();
                 ParseStruct_CharacterAlbumData_Core (itemDictionary, ref target[index][innerIndex], ref stringBuilder);
@@ -200,7 +200,7 @@ public static void ParseStruct_CharacterQuestShowData (System.Collections.Generi
     if ( dictionary.ContainsKey( stName) ) {
         Dictionary<string, object> itemDictionary = dictionary[ stName] as Dictionary<string, object>;
         if ( itemDictionary == null) {
-            throw new JSONFormatException( 76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
         }
         target = new CharacterQuestShowData();
         ParseStruct_CharacterQuestShowData_Core (itemDictionary, ref target, ref stringBuilder);
@@ -215,14 +215,14 @@ public static void ParseStructArray_CharacterQuestShowData (System.Collections.G
     if ( dictionary.ContainsKey( stName)) {
         List<object> itemList = dictionary[ stName] as List<object>;
         if ( itemList == null) {
-            throw new JSONFormatException( 92, 0, "item \"" + stName + "\" is not List<object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
         }
         target = new CharacterQuestShowData[itemList.Count];
         int index = 0;
         foreach ( object element in itemList) {
             System.Collections.Generic.Dictionary<string, object> item = element as System.Collections.Generic.Dictionary<string, object>;
             if ( item == null) {
-                throw new JSONFormatException( 92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+                throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
             }
             target[index] = new CharacterQuestShowData();
             ParseStruct_CharacterQuestShowData_Core (item, ref target[index], ref stringBuilder);
@@ -239,21 +239,21 @@ public static void ParseStructArrayArray_CharacterQuestShowData (System.Collecti
     if ( dictionary.ContainsKey( stName)) {
         List<object> itemList = dictionary[ stName] as List<object>;
         if ( itemList == null) {
-            throw new JSONFormatException( 108, 0, "item \"" + stName + "\" is not List<object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
         }
         target = new CharacterQuestShowData[itemList.Count][];
         int index = 0;
         foreach ( object element in itemList) {
             List<object> innerList = element as List<object>;
             if ( innerList == null) {
-                throw new JSONFormatException( 108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+                throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
             }
             target[index] = new CharacterQuestShowData[innerList.Count];
             int innerIndex = 0;
             foreach ( object innerElement in innerList) {
                 System.Collections.Generic.Dictionary<string, object> itemDictionary = innerElement as System.Collections.Generic.Dictionary<string, object>;
                 if ( itemDictionary == null) {
-                    throw new JSONFormatException( 108, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+                    throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                 }
                 target[index][innerIndex] = new CharacterQuestShowData();
                 ParseStruct_CharacterQuestShowData_Core (itemDictionary, ref target[index][innerIndex], ref stringBuilder);
@@ -286,7 +286,7 @@ public static void ParseStruct_DramaData (System.Collections.Generic.Dictionary<
     if ( dictionary.ContainsKey( stName) ) {
         Dictionary<string, object> itemDictionary = dictionary[ stName] as Dictionary<string, object>;
         if ( itemDictionary == null) {
-            throw new JSONFormatException( 76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
         }
         target = new DramaData();
         ParseStruct_DramaData_Core (itemDictionary, ref target, ref stringBuilder);
@@ -301,14 +301,14 @@ public static void ParseStructArray_DramaData (System.Collections.Generic.Dictio
     if ( dictionary.ContainsKey( stName)) {
         List<object> itemList = dictionary[ stName] as List<object>;
         if ( itemList == null) {
-            throw new JSONFormatException( 92, 0, "item \"" + stName + "\" is not List<object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
         }
         target = new DramaData[itemList.Count];
         int index = 0;
         foreach ( object element in itemList) {
             System.Collections.Generic.Dictionary<string, object> item = element as System.Collections.Generic.Dictionary<string, object>;
             if ( item == null) {
-                throw new JSONFormatException( 92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+                throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
             }
             target[index] = new DramaData();
             ParseStruct_DramaData_Core (item, ref target[index], ref stringBuilder);
@@ -325,21 +325,21 @@ public static void ParseStructArrayArray_DramaData (System.Collections.Generic.D
     if ( dictionary.ContainsKey( stName)) {
         List<object> itemList = dictionary[ stName] as List<object>;
         if ( itemList == null) {
-            throw new JSONFormatException( 108, 0, "item \"" + stName + "\" is not List<object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
         }
         target = new DramaData[itemList.Count][];
         int index = 0;
         foreach ( object element in itemList) {
             List<object> innerList = element as List<object>;
             if ( innerList == null) {
-                throw new JSONFormatException( 108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+                throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
             }
             target[index] = new DramaData[innerList.Count];
             int innerIndex = 0;
             foreach ( object innerElement in innerList) {
                 System.Collections.Generic.Dictionary<string, object> itemDictionary = innerElement as System.Collections.Generic.Dictionary<string, object>;
                 if ( itemDictionary == null) {
-                    throw new JSONFormatException( 108, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+                    throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                 }
                 target[index][innerIndex] = new DramaData();
                 ParseStruct_DramaData_Core (itemDictionary, ref target[index][innerIndex], ref stringBuilder);
@@ -371,7 +371,7 @@ public static void ParseStruct_FriendData (System.Collections.Generic.Dictionary
     if ( dictionary.ContainsKey( stName) ) {
         Dictionary<string, object> itemDictionary = dictionary[ stName] as Dictionary<string, object>;
         if ( itemDictionary == null) {
-            throw new JSONFormatException( 76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
         }
         target = new FriendData();
         ParseStruct_FriendData_Core (itemDictionary, ref target, ref stringBuilder);
@@ -386,14 +386,14 @@ public static void ParseStructArray_FriendData (System.Collections.Generic.Dicti
     if ( dictionary.ContainsKey( stName)) {
         List<object> itemList = dictionary[ stName] as List<object>;
         if ( itemList == null) {
-            throw new JSONFormatException( 92, 0, "item \"" + stName + "\" is not List<object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
         }
         target = new FriendData[itemList.Count];
         int index = 0;
         foreach ( object element in itemList) {
             System.Collections.Generic.Dictionary<string, object> item = element as System.Collections.Generic.Dictionary<string, object>;
             if ( item == null) {
-                throw new JSONFormatException( 92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+                throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
             }
             target[index] = new FriendData();
             ParseStruct_FriendData_Core (item, ref target[index], ref stringBuilder);
@@ -410,21 +410,21 @@ public static void ParseStructArrayArray_FriendData (System.Collections.Generic.
     if ( dictionary.ContainsKey( stName)) {
         List<object> itemList = dictionary[ stName] as List<object>;
         if ( itemList == null) {
-            throw new JSONFormatException( 108, 0, "item \"" + stName + "\" is not List<object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
         }
         target = new FriendData[itemList.Count][];
         int index = 0;
         foreach ( object element in itemList) {
             List<object> innerList = element as List<object>;
             if ( innerList == null) {
-                throw new JSONFormatException( 108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+                throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
             }
             target[index] = new FriendData[innerList.Count];
             int innerIndex = 0;
             foreach ( object innerElement in innerList) {
                 System.Collections.Generic.Dictionary<string, object> itemDictionary = innerElement as System.Collections.Generic.Dictionary<string, object>;
                 if ( itemDictionary == null) {
-                    throw new JSONFormatException( 108, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+                    throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                 }
                 target[index][innerIndex] = new FriendData();
                 ParseStruct_FriendData_Core (itemDictionary, ref target[index][innerIndex], ref stringBuilder);
@@ -451,7 +451,7 @@ public static void ParseStruct_GachaLineup (System.Collections.Generic.Dictionar
     if ( dictionary.ContainsKey( stName) ) {
         Dictionary<string, object> itemDictionary = dictionary[ stName] as Dictionary<string, object>;
         if ( itemDictionary == null) {
-            throw new JSONFormatException( 76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
         }
         target = new GachaLineup();
         ParseStruct_GachaLineup_Core (itemDictionary, ref target, ref stringBuilder);
@@ -466,14 +466,14 @@ public static void ParseStructArray_GachaLineup (System.Collections.Generic.Dict
     if ( dictionary.ContainsKey( stName)) {
         List<object> itemList = dictionary[ stName] as List<object>;
         if ( itemList == null) {
-            throw new JSONFormatException( 92, 0, "item \"" + stName + "\" is not List<object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
         }
         target = new GachaLineup[itemList.Count];
         int index = 0;
         foreach ( object element in itemList) {
             System.Collections.Generic.Dictionary<string, object> item = element as System.Collections.Generic.Dictionary<string, object>;
             if ( item == null) {
-                throw new JSONFormatException( 92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+                throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
             }
             target[index] = new GachaLineup();
             ParseStruct_GachaLineup_Core (item, ref target[index], ref stringBuilder);
@@ -490,21 +490,21 @@ public static void ParseStructArrayArray_GachaLineup (System.Collections.Generic
     if ( dictionary.ContainsKey( stName)) {
         List<object> itemList = dictionary[ stName] as List<object>;
         if ( itemList == null) {
-            throw new JSONFormatException( 108, 0, "item \"" + stName + "\" is not List<object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
         }
         target = new GachaLineup[itemList.Count][];
         int index = 0;
         foreach ( object element in itemList) {
             List<object> innerList = element as List<object>;
             if ( innerList == null) {
-                throw new JSONFormatException( 108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+                throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
             }
             target[index] = new GachaLineup[innerList.Count];
             int innerIndex = 0;
             foreach ( object innerElement in innerList) {
                 System.Collections.Generic.Dictionary<string, object> itemDictionary = innerElement as System.Collections.Generic.Dictionary<string, object>;
                 if ( itemDictionary == null) {
-                    throw new JSONFormatException( 108, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+                    throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, ( innerIndex + 1) * 256 + ( index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                 }
                 target[index][innerIndex] = new GachaLineup();
                 ParseStruct_GachaLineup_Core (itemDictionary, ref target[index][innerIndex], ref stringBuilder);
@@ -563,7 +563,7 @@ public static void ParseStruct_GachaPack (System.Collections.Generic.Dictionary<
     if ( dictionary.ContainsKey( stName) ) {
         Dictionary<string, object> itemDictionary = dictionary[ stName] as Dictionary<string, object>;
         if ( itemDictionary == null) {
-            throw new JSONFormatException( 76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
         }
         target = new GachaPack();
         ParseStruct_GachaPack_Core (itemDictionary, ref target, ref stringBuilder);
@@ -579,14 +579,14 @@ public static void ParseStructArray_GachaPack (System.Collections.Generic.Dictio
     if ( dictionary.ContainsKey( stName)) {
         List<object> itemList = dictionary[ stName] as List<object>;
         if ( itemList == null) {
-            throw new JSONFormatException( 92, 0, "item \"" + stName + "\" is not List<object>");
+            throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
         }
         target = new GachaPack[itemList.Count];
         int index = 0;
         foreach ( object element in itemList) {
             System.Collections.Generic.Dictionary<string, object> item = element as System.Collections.Generic.Dictionary<string, object>;
             if ( item == null) {
-                throw new JSONFormatException( 92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+                throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
             }
             target[index] = new GachaPack();
             ParseStruct_GachaPack_Core (item, ref target[index], ref stringBuilder);

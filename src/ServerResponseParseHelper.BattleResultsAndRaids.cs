@@ -20,7 +20,7 @@ public partial class ServerResponseParseHelper
 			List<object> value = dictionary[stName] as List<object>;
 			if (value == null)
 			{
-				const int funcId = 92;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
 				int subId = 0;
 				// funcId 92 marks a failure in a one-level array parser. subId 0 means the field
 				// itself had the wrong type, not one of its elements.
@@ -40,7 +40,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 					if (itemDictionary == null)
 					{
-						const int funcId = 92;
+						const int funcId = JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
 						// Element indexes are reported one-based so that 0 stays reserved for the
 						// whole field. For example, a bad element at i = 3 gives subId 4.
 						int subId = i + 1;
@@ -74,7 +74,7 @@ public partial class ServerResponseParseHelper
 			{
 				// funcId 108 marks the array-of-arrays parsers. The error codes follow the nesting
 				// depth: 76 for a single record, 92 for one level, 108 for two levels.
-				const int funcId = 108;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not List<object>");
 			}
@@ -89,7 +89,7 @@ public partial class ServerResponseParseHelper
 					List<object> innerList = item as List<object>;
 					if (innerList == null)
 					{
-						const int funcId = 108;
+						const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not List<object>");
 					}
@@ -102,7 +102,7 @@ public partial class ServerResponseParseHelper
 						Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
 						if (itemDictionary == null)
 						{
-							const int funcId = 108;
+							const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 							// Both indexes are packed into one code, with the inner index in the
 							// upper part and the outer index in the low byte, both one-based. For
 							// example, i = 2, j = 4 gives 5 * 256 + 3 = 1283. Because both parts
@@ -153,7 +153,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> value = dictionary[stName] as Dictionary<string, object>;
 			if (value == null)
 			{
-				const int funcId = 76;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
@@ -179,7 +179,7 @@ public partial class ServerResponseParseHelper
 			List<object> value = dictionary[stName] as List<object>;
 			if (value == null)
 			{
-				const int funcId = 92;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not List<object>");
 			}
@@ -192,7 +192,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 					if (itemDictionary == null)
 					{
-						const int funcId = 92;
+						const int funcId = JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 					}
@@ -215,7 +215,7 @@ public partial class ServerResponseParseHelper
 			List<object> value = dictionary[stName] as List<object>;
 			if (value == null)
 			{
-				const int funcId = 108;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not List<object>");
 			}
@@ -228,7 +228,7 @@ public partial class ServerResponseParseHelper
 					List<object> innerList = item as List<object>;
 					if (innerList == null)
 					{
-						const int funcId = 108;
+						const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not List<object>");
 					}
@@ -239,7 +239,7 @@ public partial class ServerResponseParseHelper
 						Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
 						if (itemDictionary == null)
 						{
-							const int funcId = 108;
+							const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 							int subId = (j + 1) * 256 + (i + 1);
 							throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 						}
@@ -275,7 +275,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> value = dictionary[stName] as Dictionary<string, object>;
 			if (value == null)
 			{
-				const int funcId = 76;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
@@ -298,7 +298,7 @@ public partial class ServerResponseParseHelper
 			List<object> value = dictionary[stName] as List<object>;
 			if (value == null)
 			{
-				const int funcId = 92;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not List<object>");
 			}
@@ -311,7 +311,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 					if (itemDictionary == null)
 					{
-						const int funcId = 92;
+						const int funcId = JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 					}
@@ -334,7 +334,7 @@ public partial class ServerResponseParseHelper
 			List<object> value = dictionary[stName] as List<object>;
 			if (value == null)
 			{
-				const int funcId = 108;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not List<object>");
 			}
@@ -347,7 +347,7 @@ public partial class ServerResponseParseHelper
 					List<object> innerList = item as List<object>;
 					if (innerList == null)
 					{
-						const int funcId = 108;
+						const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not List<object>");
 					}
@@ -358,7 +358,7 @@ public partial class ServerResponseParseHelper
 						Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
 						if (itemDictionary == null)
 						{
-							const int funcId = 108;
+							const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 							int subId = (j + 1) * 256 + (i + 1);
 							throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 						}
@@ -393,7 +393,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> value = dictionary[stName] as Dictionary<string, object>;
 			if (value == null)
 			{
-				const int funcId = 76;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
@@ -416,7 +416,7 @@ public partial class ServerResponseParseHelper
 			List<object> value = dictionary[stName] as List<object>;
 			if (value == null)
 			{
-				const int funcId = 92;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not List<object>");
 			}
@@ -429,7 +429,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 					if (itemDictionary == null)
 					{
-						const int funcId = 92;
+						const int funcId = JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 					}
@@ -452,7 +452,7 @@ public partial class ServerResponseParseHelper
 			List<object> value = dictionary[stName] as List<object>;
 			if (value == null)
 			{
-				const int funcId = 108;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not List<object>");
 			}
@@ -465,7 +465,7 @@ public partial class ServerResponseParseHelper
 					List<object> innerList = item as List<object>;
 					if (innerList == null)
 					{
-						const int funcId = 108;
+						const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not List<object>");
 					}
@@ -476,7 +476,7 @@ public partial class ServerResponseParseHelper
 						Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
 						if (itemDictionary == null)
 						{
-							const int funcId = 108;
+							const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 							int subId = (j + 1) * 256 + (i + 1);
 							throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 						}
@@ -517,7 +517,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> value = dictionary[stName] as Dictionary<string, object>;
 			if (value == null)
 			{
-				const int funcId = 76;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
@@ -540,7 +540,7 @@ public partial class ServerResponseParseHelper
 			List<object> value = dictionary[stName] as List<object>;
 			if (value == null)
 			{
-				const int funcId = 92;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not List<object>");
 			}
@@ -553,7 +553,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 					if (itemDictionary == null)
 					{
-						const int funcId = 92;
+						const int funcId = JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 					}
@@ -576,7 +576,7 @@ public partial class ServerResponseParseHelper
 			List<object> value = dictionary[stName] as List<object>;
 			if (value == null)
 			{
-				const int funcId = 108;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not List<object>");
 			}
@@ -589,7 +589,7 @@ public partial class ServerResponseParseHelper
 					List<object> innerList = item as List<object>;
 					if (innerList == null)
 					{
-						const int funcId = 108;
+						const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not List<object>");
 					}
@@ -600,7 +600,7 @@ public partial class ServerResponseParseHelper
 						Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
 						if (itemDictionary == null)
 						{
-							const int funcId = 108;
+							const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 							int subId = (j + 1) * 256 + (i + 1);
 							throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 						}
@@ -645,7 +645,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> value = dictionary[stName] as Dictionary<string, object>;
 			if (value == null)
 			{
-				const int funcId = 76;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
@@ -670,7 +670,7 @@ public partial class ServerResponseParseHelper
 			List<object> value = dictionary[stName] as List<object>;
 			if (value == null)
 			{
-				const int funcId = 92;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not List<object>");
 			}
@@ -686,7 +686,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 					if (itemDictionary == null)
 					{
-						const int funcId = 92;
+						const int funcId = JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 					}
@@ -709,7 +709,7 @@ public partial class ServerResponseParseHelper
 			List<object> value = dictionary[stName] as List<object>;
 			if (value == null)
 			{
-				const int funcId = 108;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not List<object>");
 			}
@@ -722,7 +722,7 @@ public partial class ServerResponseParseHelper
 					List<object> innerList = item as List<object>;
 					if (innerList == null)
 					{
-						const int funcId = 108;
+						const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not List<object>");
 					}
@@ -733,7 +733,7 @@ public partial class ServerResponseParseHelper
 						Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
 						if (itemDictionary == null)
 						{
-							const int funcId = 108;
+							const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 							int subId = (j + 1) * 256 + (i + 1);
 							throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 						}
@@ -768,7 +768,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> value = dictionary[stName] as Dictionary<string, object>;
 			if (value == null)
 			{
-				const int funcId = 76;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
@@ -791,7 +791,7 @@ public partial class ServerResponseParseHelper
 			List<object> value = dictionary[stName] as List<object>;
 			if (value == null)
 			{
-				const int funcId = 92;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not List<object>");
 			}
@@ -806,7 +806,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 					if (itemDictionary == null)
 					{
-						const int funcId = 92;
+						const int funcId = JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 					}
@@ -829,7 +829,7 @@ public partial class ServerResponseParseHelper
 			List<object> value = dictionary[stName] as List<object>;
 			if (value == null)
 			{
-				const int funcId = 108;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not List<object>");
 			}
@@ -842,7 +842,7 @@ public partial class ServerResponseParseHelper
 					List<object> innerList = item as List<object>;
 					if (innerList == null)
 					{
-						const int funcId = 108;
+						const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 						int subId = i + 1;
 						throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "] is not List<object>");
 					}
@@ -853,7 +853,7 @@ public partial class ServerResponseParseHelper
 						Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
 						if (itemDictionary == null)
 						{
-							const int funcId = 108;
+							const int funcId = JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT;
 							int subId = (j + 1) * 256 + (i + 1);
 							throw new JSONFormatException(funcId, subId, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 						}
@@ -888,7 +888,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> value = dictionary[stName] as Dictionary<string, object>;
 			if (value == null)
 			{
-				const int funcId = 76;
+				const int funcId = JSONFormatException.ERRCODE_PARSE_STRUCT;
 				int subId = 0;
 				throw new JSONFormatException(funcId, subId, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}

@@ -10,7 +10,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			// Target is replaced before the elements are read, so if a later element throws, the
 			// caller's array stays replaced and the remaining entries are null.
@@ -21,7 +21,7 @@ public partial class ServerResponseParseHelper {
 				if (element == null) {
 					// The second argument is the 1-based element position, which keeps 0 free for
 					// the case where the value itself is not a list.
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 				target[index] = new BattlepieceMaterialData();
 				ParseStruct_BattlepieceMaterialData_Core(element, ref target[index], ref stringBuilder);
@@ -42,14 +42,14 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new BattlepieceMaterialData[list.Count][];
 			int row = 0;
 			foreach (object rowItem in list) {
 				List<object> inner = rowItem as List<object>;
 				if (inner == null) {
-					throw new JSONFormatException(108, row + 1, "item \"" + stName + "\"[" + row + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, row + 1, "item \"" + stName + "\"[" + row + "] is not List<object>");
 				}
 				target[row] = new BattlepieceMaterialData[inner.Count];
 				int column = 0;
@@ -58,7 +58,7 @@ public partial class ServerResponseParseHelper {
 					if (element == null) {
 						// Packs both 1-based positions into one number, with the column times 256
 						// plus the row. For example, row 2 and column 3 give 4 * 256 + 3 = 1027.
-						throw new JSONFormatException(108, (column + 1) * 256 + (row + 1), "item \"" + stName + "\"[" + row + "][" + column + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (column + 1) * 256 + (row + 1), "item \"" + stName + "\"[" + row + "][" + column + "] is not Dictionary<string, object>");
 					}
 					target[row][column] = new BattlepieceMaterialData();
 					ParseStruct_BattlepieceMaterialData_Core(element, ref target[row][column], ref stringBuilder);
@@ -90,7 +90,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> element = dictionary[stName] as Dictionary<string, object>;
 			if (element == null) {
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new BossBattleAreaData();
 			ParseStruct_BossBattleAreaData_Core(element, ref target, ref stringBuilder);
@@ -103,14 +103,14 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new BossBattleAreaData[list.Count];
 			int index = 0;
 			foreach (object item in list) {
 				Dictionary<string, object> element = item as Dictionary<string, object>;
 				if (element == null) {
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 				target[index] = new BossBattleAreaData();
 				ParseStruct_BossBattleAreaData_Core(element, ref target[index], ref stringBuilder);
@@ -125,21 +125,21 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new BossBattleAreaData[list.Count][];
 			int row = 0;
 			foreach (object rowItem in list) {
 				List<object> inner = rowItem as List<object>;
 				if (inner == null) {
-					throw new JSONFormatException(108, row + 1, "item \"" + stName + "\"[" + row + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, row + 1, "item \"" + stName + "\"[" + row + "] is not List<object>");
 				}
 				target[row] = new BossBattleAreaData[inner.Count];
 				int column = 0;
 				foreach (object item in inner) {
 					Dictionary<string, object> element = item as Dictionary<string, object>;
 					if (element == null) {
-						throw new JSONFormatException(108, (column + 1) * 256 + (row + 1), "item \"" + stName + "\"[" + row + "][" + column + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (column + 1) * 256 + (row + 1), "item \"" + stName + "\"[" + row + "][" + column + "] is not Dictionary<string, object>");
 					}
 					target[row][column] = new BossBattleAreaData();
 					ParseStruct_BossBattleAreaData_Core(element, ref target[row][column], ref stringBuilder);
@@ -166,7 +166,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> element = dictionary[stName] as Dictionary<string, object>;
 			if (element == null) {
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new BossBattleData();
 			ParseStruct_BossBattleData_Core(element, ref target, ref stringBuilder);
@@ -179,14 +179,14 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new BossBattleData[list.Count];
 			int index = 0;
 			foreach (object item in list) {
 				Dictionary<string, object> element = item as Dictionary<string, object>;
 				if (element == null) {
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 				target[index] = new BossBattleData();
 				ParseStruct_BossBattleData_Core(element, ref target[index], ref stringBuilder);
@@ -201,21 +201,21 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new BossBattleData[list.Count][];
 			int row = 0;
 			foreach (object rowItem in list) {
 				List<object> inner = rowItem as List<object>;
 				if (inner == null) {
-					throw new JSONFormatException(108, row + 1, "item \"" + stName + "\"[" + row + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, row + 1, "item \"" + stName + "\"[" + row + "] is not List<object>");
 				}
 				target[row] = new BossBattleData[inner.Count];
 				int column = 0;
 				foreach (object item in inner) {
 					Dictionary<string, object> element = item as Dictionary<string, object>;
 					if (element == null) {
-						throw new JSONFormatException(108, (column + 1) * 256 + (row + 1), "item \"" + stName + "\"[" + row + "][" + column + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (column + 1) * 256 + (row + 1), "item \"" + stName + "\"[" + row + "][" + column + "] is not Dictionary<string, object>");
 					}
 					target[row][column] = new BossBattleData();
 					ParseStruct_BossBattleData_Core(element, ref target[row][column], ref stringBuilder);
@@ -242,7 +242,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> element = dictionary[stName] as Dictionary<string, object>;
 			if (element == null) {
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new BossBattleQuestData();
 			ParseStruct_BossBattleQuestData_Core(element, ref target, ref stringBuilder);
@@ -255,14 +255,14 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new BossBattleQuestData[list.Count];
 			int index = 0;
 			foreach (object item in list) {
 				Dictionary<string, object> element = item as Dictionary<string, object>;
 				if (element == null) {
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 				target[index] = new BossBattleQuestData();
 				ParseStruct_BossBattleQuestData_Core(element, ref target[index], ref stringBuilder);
@@ -277,21 +277,21 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new BossBattleQuestData[list.Count][];
 			int row = 0;
 			foreach (object rowItem in list) {
 				List<object> inner = rowItem as List<object>;
 				if (inner == null) {
-					throw new JSONFormatException(108, row + 1, "item \"" + stName + "\"[" + row + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, row + 1, "item \"" + stName + "\"[" + row + "] is not List<object>");
 				}
 				target[row] = new BossBattleQuestData[inner.Count];
 				int column = 0;
 				foreach (object item in inner) {
 					Dictionary<string, object> element = item as Dictionary<string, object>;
 					if (element == null) {
-						throw new JSONFormatException(108, (column + 1) * 256 + (row + 1), "item \"" + stName + "\"[" + row + "][" + column + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (column + 1) * 256 + (row + 1), "item \"" + stName + "\"[" + row + "][" + column + "] is not Dictionary<string, object>");
 					}
 					target[row][column] = new BossBattleQuestData();
 					ParseStruct_BossBattleQuestData_Core(element, ref target[row][column], ref stringBuilder);
@@ -317,7 +317,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> element = dictionary[stName] as Dictionary<string, object>;
 			if (element == null) {
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new BossBattleRankingData();
 			ParseStruct_BossBattleRankingData_Core(element, ref target, ref stringBuilder);
@@ -330,14 +330,14 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new BossBattleRankingData[list.Count];
 			int index = 0;
 			foreach (object item in list) {
 				Dictionary<string, object> element = item as Dictionary<string, object>;
 				if (element == null) {
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 				target[index] = new BossBattleRankingData();
 				ParseStruct_BossBattleRankingData_Core(element, ref target[index], ref stringBuilder);
@@ -352,21 +352,21 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new BossBattleRankingData[list.Count][];
 			int row = 0;
 			foreach (object rowItem in list) {
 				List<object> inner = rowItem as List<object>;
 				if (inner == null) {
-					throw new JSONFormatException(108, row + 1, "item \"" + stName + "\"[" + row + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, row + 1, "item \"" + stName + "\"[" + row + "] is not List<object>");
 				}
 				target[row] = new BossBattleRankingData[inner.Count];
 				int column = 0;
 				foreach (object item in inner) {
 					Dictionary<string, object> element = item as Dictionary<string, object>;
 					if (element == null) {
-						throw new JSONFormatException(108, (column + 1) * 256 + (row + 1), "item \"" + stName + "\"[" + row + "][" + column + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (column + 1) * 256 + (row + 1), "item \"" + stName + "\"[" + row + "][" + column + "] is not Dictionary<string, object>");
 					}
 					target[row][column] = new BossBattleRankingData();
 					ParseStruct_BossBattleRankingData_Core(element, ref target[row][column], ref stringBuilder);
@@ -416,7 +416,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> element = dictionary[stName] as Dictionary<string, object>;
 			if (element == null) {
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new CardData();
 			ParseStruct_CardData_Core(element, ref target, ref stringBuilder);
@@ -429,14 +429,14 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new CardData[list.Count];
 			int index = 0;
 			foreach (object item in list) {
 				Dictionary<string, object> element = item as Dictionary<string, object>;
 				if (element == null) {
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 				target[index] = new CardData();
 				ParseStruct_CardData_Core(element, ref target[index], ref stringBuilder);
@@ -451,21 +451,21 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new CardData[list.Count][];
 			int row = 0;
 			foreach (object rowItem in list) {
 				List<object> inner = rowItem as List<object>;
 				if (inner == null) {
-					throw new JSONFormatException(108, row + 1, "item \"" + stName + "\"[" + row + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, row + 1, "item \"" + stName + "\"[" + row + "] is not List<object>");
 				}
 				target[row] = new CardData[inner.Count];
 				int column = 0;
 				foreach (object item in inner) {
 					Dictionary<string, object> element = item as Dictionary<string, object>;
 					if (element == null) {
-						throw new JSONFormatException(108, (column + 1) * 256 + (row + 1), "item \"" + stName + "\"[" + row + "][" + column + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (column + 1) * 256 + (row + 1), "item \"" + stName + "\"[" + row + "][" + column + "] is not Dictionary<string, object>");
 					}
 					target[row][column] = new CardData();
 					ParseStruct_CardData_Core(element, ref target[row][column], ref stringBuilder);
@@ -494,7 +494,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> element = dictionary[stName] as Dictionary<string, object>;
 			if (element == null) {
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new SlotData();
 			ParseStruct_SlotData_Core(element, ref target, ref stringBuilder);
@@ -507,14 +507,14 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new SlotData[list.Count];
 			int index = 0;
 			foreach (object item in list) {
 				Dictionary<string, object> element = item as Dictionary<string, object>;
 				if (element == null) {
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 				target[index] = new SlotData();
 				ParseStruct_SlotData_Core(element, ref target[index], ref stringBuilder);
@@ -529,21 +529,21 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new SlotData[list.Count][];
 			int row = 0;
 			foreach (object rowItem in list) {
 				List<object> inner = rowItem as List<object>;
 				if (inner == null) {
-					throw new JSONFormatException(108, row + 1, "item \"" + stName + "\"[" + row + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, row + 1, "item \"" + stName + "\"[" + row + "] is not List<object>");
 				}
 				target[row] = new SlotData[inner.Count];
 				int column = 0;
 				foreach (object item in inner) {
 					Dictionary<string, object> element = item as Dictionary<string, object>;
 					if (element == null) {
-						throw new JSONFormatException(108, (column + 1) * 256 + (row + 1), "item \"" + stName + "\"[" + row + "][" + column + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (column + 1) * 256 + (row + 1), "item \"" + stName + "\"[" + row + "][" + column + "] is not Dictionary<string, object>");
 					}
 					target[row][column] = new SlotData();
 					ParseStruct_SlotData_Core(element, ref target[row][column], ref stringBuilder);

@@ -15,7 +15,7 @@ public partial class ServerResponseParseHelper {
 				// the second argument tells them apart: 0 means the top item is not a list, a
 				// small value means an outer element, and a value of 256 or more means an inner
 				// element.
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			// The target array is replaced before any element is checked. If an element later
@@ -29,7 +29,7 @@ public partial class ServerResponseParseHelper {
 					// Here the second argument is the outer index plus one, so element [0] reports
 					// 1. A zero in that argument is kept for the case where the whole item has the
 					// wrong type.
-					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
 				// An empty inner JSON list gives a zero-length array here, not null. This keeps
@@ -43,7 +43,7 @@ public partial class ServerResponseParseHelper {
 						// plus one times 256, plus the outer index plus one. For element [2][3]
 						// that is (3 + 1) * 256 + (2 + 1) = 1027. The low part only decodes
 						// cleanly while the outer index stays below 255.
-						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					}
 							// Each slot gets a fresh instance before its fields are filled, so no
 							// value from a previous parse can remain in it.
@@ -86,7 +86,7 @@ public partial class ServerResponseParseHelper {
 			if (itemDictionary == null) {
 				// Code 76 marks a single object whose value is present but not a JSON object. A
 				// value of null from the decoder also ends up here, because the cast then fails.
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 
 			// The target is only replaced when the key is present and has the right shape. A type
@@ -109,7 +109,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> objects = dictionary[stName] as List<object>;
 			if (objects == null) {
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			// The array length follows the JSON list exactly. An empty list gives a zero-length
@@ -123,7 +123,7 @@ public partial class ServerResponseParseHelper {
 					// The second argument is the element index plus one, so the first element
 					// reports 1 and 0 stays reserved for the case where the item itself is not a
 					// list.
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 
 				// The fresh instance is made before parsing, so fields whose keys are absent keep
@@ -146,7 +146,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> objects = dictionary[stName] as List<object>;
 			if (objects == null) {
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			// The same rules apply as in the GachaPack nested parser: the outer array is replaced
@@ -156,7 +156,7 @@ public partial class ServerResponseParseHelper {
 			foreach (object obj in objects) {
 				List<object> innerList = obj as List<object>;
 				if (innerList == null) {
-					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
 				target[index] = new GachaPrize[innerList.Count];
@@ -166,7 +166,7 @@ public partial class ServerResponseParseHelper {
 					if (itemDictionary == null) {
 						// Same index packing as elsewhere: (inner + 1) * 256 + (outer + 1). For
 						// example, [0][1] gives 2 * 256 + 1 = 513.
-						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					}
 							target[index][innerIndex] = new GachaPrize();
 					ParseStruct_GachaPrize_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
@@ -200,7 +200,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (itemDictionary == null) {
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 
 			// The result replaces the target only after the type check has passed.
@@ -220,7 +220,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> objects = dictionary[stName] as List<object>;
 			if (objects == null) {
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			target = new BattleGachaResult[objects.Count];
@@ -228,7 +228,7 @@ public partial class ServerResponseParseHelper {
 			foreach (object obj in objects) {
 				Dictionary<string, object> itemDictionary = obj as Dictionary<string, object>;
 				if (itemDictionary == null) {
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 
 				target[index] = new BattleGachaResult();
@@ -249,7 +249,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> objects = dictionary[stName] as List<object>;
 			if (objects == null) {
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			target = new BattleGachaResult[objects.Count][];
@@ -257,7 +257,7 @@ public partial class ServerResponseParseHelper {
 			foreach (object obj in objects) {
 				List<object> innerList = obj as List<object>;
 				if (innerList == null) {
-					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
 				target[index] = new BattleGachaResult[innerList.Count];
@@ -265,7 +265,7 @@ public partial class ServerResponseParseHelper {
 				foreach (object innerObj in innerList) {
 					Dictionary<string, object> itemDictionary = innerObj as Dictionary<string, object>;
 					if (itemDictionary == null) {
-						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					}
 							target[index][innerIndex] = new BattleGachaResult();
 					ParseStruct_BattleGachaResult_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
@@ -302,7 +302,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (itemDictionary == null) {
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 
 			target = new GachaPickup();
@@ -321,7 +321,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> objects = dictionary[stName] as List<object>;
 			if (objects == null) {
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			target = new GachaPickup[objects.Count];
@@ -329,7 +329,7 @@ public partial class ServerResponseParseHelper {
 			foreach (object obj in objects) {
 				Dictionary<string, object> itemDictionary = obj as Dictionary<string, object>;
 				if (itemDictionary == null) {
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 
 				target[index] = new GachaPickup();
@@ -350,7 +350,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> objects = dictionary[stName] as List<object>;
 			if (objects == null) {
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			target = new GachaPickup[objects.Count][];
@@ -358,7 +358,7 @@ public partial class ServerResponseParseHelper {
 			foreach (object obj in objects) {
 				List<object> innerList = obj as List<object>;
 				if (innerList == null) {
-					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
 				target[index] = new GachaPickup[innerList.Count];
@@ -366,7 +366,7 @@ public partial class ServerResponseParseHelper {
 				foreach (object innerObj in innerList) {
 					Dictionary<string, object> itemDictionary = innerObj as Dictionary<string, object>;
 					if (itemDictionary == null) {
-						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					}
 							target[index][innerIndex] = new GachaPickup();
 					ParseStruct_GachaPickup_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
@@ -423,7 +423,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (itemDictionary == null) {
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 
 			// The fresh UserData means fields missing from this reply are reset to defaults, not
@@ -444,7 +444,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> objects = dictionary[stName] as List<object>;
 			if (objects == null) {
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			// Each user in the list is parsed independently, but one malformed entry throws and
@@ -454,7 +454,7 @@ public partial class ServerResponseParseHelper {
 			foreach (object obj in objects) {
 				Dictionary<string, object> itemDictionary = obj as Dictionary<string, object>;
 				if (itemDictionary == null) {
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 
 				target[index] = new UserData();
@@ -475,7 +475,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> objects = dictionary[stName] as List<object>;
 			if (objects == null) {
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			target = new UserData[objects.Count][];
@@ -483,7 +483,7 @@ public partial class ServerResponseParseHelper {
 			foreach (object obj in objects) {
 				List<object> innerList = obj as List<object>;
 				if (innerList == null) {
-					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
 				target[index] = new UserData[innerList.Count];
@@ -491,7 +491,7 @@ public partial class ServerResponseParseHelper {
 				foreach (object innerObj in innerList) {
 					Dictionary<string, object> itemDictionary = innerObj as Dictionary<string, object>;
 					if (itemDictionary == null) {
-						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					}
 							target[index][innerIndex] = new UserData();
 					ParseStruct_UserData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
@@ -526,7 +526,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (itemDictionary == null) {
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 
 			target = new TimeRecoverData();
@@ -545,7 +545,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> objects = dictionary[stName] as List<object>;
 			if (objects == null) {
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			// A zero-length list yields an empty array, which callers can loop over without a null
@@ -555,7 +555,7 @@ public partial class ServerResponseParseHelper {
 			foreach (object obj in objects) {
 				Dictionary<string, object> itemDictionary = obj as Dictionary<string, object>;
 				if (itemDictionary == null) {
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 
 				target[index] = new TimeRecoverData();
@@ -576,7 +576,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> objects = dictionary[stName] as List<object>;
 			if (objects == null) {
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			target = new TimeRecoverData[objects.Count][];
@@ -584,7 +584,7 @@ public partial class ServerResponseParseHelper {
 			foreach (object obj in objects) {
 				List<object> innerList = obj as List<object>;
 				if (innerList == null) {
-					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
 				target[index] = new TimeRecoverData[innerList.Count];
@@ -592,7 +592,7 @@ public partial class ServerResponseParseHelper {
 				foreach (object innerObj in innerList) {
 					Dictionary<string, object> itemDictionary = innerObj as Dictionary<string, object>;
 					if (itemDictionary == null) {
-						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					}
 							target[index][innerIndex] = new TimeRecoverData();
 					ParseStruct_TimeRecoverData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
@@ -628,7 +628,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (itemDictionary == null) {
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 
 			target = new AreaData();
@@ -647,7 +647,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> objects = dictionary[stName] as List<object>;
 			if (objects == null) {
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			target = new AreaData[objects.Count];
@@ -655,7 +655,7 @@ public partial class ServerResponseParseHelper {
 			foreach (object obj in objects) {
 				Dictionary<string, object> itemDictionary = obj as Dictionary<string, object>;
 				if (itemDictionary == null) {
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 
 				target[index] = new AreaData();
@@ -676,7 +676,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			List<object> objects = dictionary[stName] as List<object>;
 			if (objects == null) {
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			target = new AreaData[objects.Count][];
@@ -684,7 +684,7 @@ public partial class ServerResponseParseHelper {
 			foreach (object obj in objects) {
 				List<object> innerList = obj as List<object>;
 				if (innerList == null) {
-					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
 				target[index] = new AreaData[innerList.Count];
@@ -692,7 +692,7 @@ public partial class ServerResponseParseHelper {
 				foreach (object innerObj in innerList) {
 					Dictionary<string, object> itemDictionary = innerObj as Dictionary<string, object>;
 					if (itemDictionary == null) {
-						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					}
 							target[index][innerIndex] = new AreaData();
 					ParseStruct_AreaData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
@@ -732,7 +732,7 @@ public partial class ServerResponseParseHelper {
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (itemDictionary == null) {
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 
 			// The stamp is rebuilt from scratch only when the key is present, so an absent stamp

@@ -16,7 +16,7 @@ public partial class ServerResponseParseHelper
 			List<object> list = dictionary[stName] as List<object>;
 			// A key whose value is null also fails this cast, so an explicit null throws here
 			// rather than being treated as missing.
-			if ( list == null ) { throw new JSONFormatException( 92, 0, "item \"" + stName + "\" is not List<object>" ); }
+			if ( list == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>" ); }
 			// target is replaced before any element is checked. If a later element throws, the
 			// caller's reference already points at this partly filled array. An empty list yields
 			// a zero-length array, not null.
@@ -27,7 +27,7 @@ public partial class ServerResponseParseHelper
 				var itemDict = item as Dictionary<string, object>;
 				// The second argument is the element position plus one, so the first element
 				// reports 1 and 0 stays reserved for a failure on the container itself.
-				if ( itemDict == null ) { throw new JSONFormatException( 92, idx + 1, "item \"" + stName + "\"[" + idx + "] is not Dictionary<string, object>" ); }
+				if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, idx + 1, "item \"" + stName + "\"[" + idx + "] is not Dictionary<string, object>" ); }
 				// A fresh record is made for each slot before the core fills it, so a field whose
 				// key is absent keeps the default value of a new record.
 				target[ idx ] = new SkillBase();
@@ -52,7 +52,7 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			List<object> arrayarray = dictionary[stName] as List<object>;
-			if ( arrayarray == null ) { throw new JSONFormatException( 108, 0, "item \"" + stName + "\" is not List<object>" ); }
+			if ( arrayarray == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>" ); }
 			// Only the outer dimension is known here. Each row is sized when its inner list is
 			// reached.
 			target = new SkillBase[ arrayarray.Count ][ ];
@@ -62,7 +62,7 @@ public partial class ServerResponseParseHelper
 				var innerList = item as List<object>;
 				// The outer position plus one is reported, matching the single-list convention
 				// where 0 means the container itself.
-				if ( innerList == null ) { throw new JSONFormatException( 108, idx + 1, "item \"" + stName + "\"[" + idx + "] is not List<object>" ); }
+				if ( innerList == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, idx + 1, "item \"" + stName + "\"[" + idx + "] is not List<object>" ); }
 				target[ idx ] = new SkillBase[ innerList.Count ];
 				int idxItem = 0;
 				foreach ( object itemInArr in innerList )
@@ -71,7 +71,7 @@ public partial class ServerResponseParseHelper
 					// Both positions are packed into one number as (inner + 1) * 256 + (outer +
 					// 1). For example, outer index 2 and inner index 3 give 4 * 256 + 3 = 1027.
 					// The low byte holds the outer part and the rest holds the inner part.
-					if ( itemDict == null ) { throw new JSONFormatException( 108, (idxItem + 1) * 256 + (idx + 1), "item \"" + stName + "\"[" + idx + "][" + idxItem + "] is not Dictionary<string, object>" ); }
+					if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (idxItem + 1) * 256 + (idx + 1), "item \"" + stName + "\"[" + idx + "][" + idxItem + "] is not Dictionary<string, object>" ); }
 					// Each element is created fresh before the core writes into it, as in the flat
 					// version.
 					target[ idx ][ idxItem ] = new SkillBase();
@@ -109,7 +109,7 @@ public partial class ServerResponseParseHelper
 		{
 			System.Collections.Generic.Dictionary<string, object> itemDict = dictionary[stName] as System.Collections.Generic.Dictionary<string, object>;
 			// The position argument is always 0 here, since a single record has no element index.
-			if ( itemDict == null ) { throw new JSONFormatException( 76, 0, "item \"" + stName + "\" is not Dictionary<string, object>" ); }
+			if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>" ); }
 			// The previous contents of target are discarded only once the value is confirmed to be
 			// a map.
 			target = new ItemBase();
@@ -130,7 +130,7 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.List<object> list = dictionary[stName] as System.Collections.Generic.List<object>;
-			if ( list == null ) { throw new JSONFormatException( 92, 0, "item \"" + stName + "\" is not List<object>" ); }
+			if ( list == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>" ); }
 			target = new ItemBase[ list.Count ];
 			int idx = 0;
 			foreach ( object item in list )
@@ -138,7 +138,7 @@ public partial class ServerResponseParseHelper
 				var itemDict = item as System.Collections.Generic.Dictionary<string, object>;
 				// The position reported is the element index plus one, so it never collides with
 				// the 0 used for the container.
-				if ( itemDict == null ) { throw new JSONFormatException( 92, idx + 1, "item \"" + stName + "\"[" + idx + "] is not Dictionary<string, object>" ); }
+				if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, idx + 1, "item \"" + stName + "\"[" + idx + "] is not Dictionary<string, object>" ); }
 				target[ idx ] = new ItemBase();
 				ParseStruct_ItemBase_Core( itemDict, ref target[ idx ], ref stringBuilder );
 				++idx;
@@ -159,13 +159,13 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.List<object> arrayarray = dictionary[stName] as System.Collections.Generic.List<object>;
-			if ( arrayarray == null ) { throw new JSONFormatException( 108, 0, "item \"" + stName + "\" is not List<object>" ); }
+			if ( arrayarray == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>" ); }
 			target = new ItemBase[ arrayarray.Count ][ ];
 			int idx = 0;
 			foreach ( object item in arrayarray )
 			{
 				var innerList = item as System.Collections.Generic.List<object>;
-				if ( innerList == null ) { throw new JSONFormatException( 108, idx + 1, "item \"" + stName + "\"[" + idx + "] is not List<object>" ); }
+				if ( innerList == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, idx + 1, "item \"" + stName + "\"[" + idx + "] is not List<object>" ); }
 				target[ idx ] = new ItemBase[ innerList.Count ];
 				int idxItem = 0;
 				foreach ( object itemInArr in innerList )
@@ -173,7 +173,7 @@ public partial class ServerResponseParseHelper
 					var itemDict = itemInArr as System.Collections.Generic.Dictionary<string, object>;
 					// Encodes both indices as (inner + 1) * 256 + (outer + 1). For example, outer
 					// 0 and inner 0 give 257.
-					if ( itemDict == null ) { throw new JSONFormatException( 108, (idxItem + 1) * 256 + (idx + 1), "item \"" + stName + "\"[" + idx + "][" + idxItem + "] is not Dictionary<string, object>" ); }
+					if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (idxItem + 1) * 256 + (idx + 1), "item \"" + stName + "\"[" + idx + "][" + idxItem + "] is not Dictionary<string, object>" ); }
 					target[ idx ][ idxItem ] = new ItemBase();
 					ParseStruct_ItemBase_Core( itemDict, ref target[ idx ][ idxItem ], ref stringBuilder );
 					++idxItem;
@@ -208,7 +208,7 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.Dictionary<string, object> itemDict = dictionary[stName] as System.Collections.Generic.Dictionary<string, object>;
-			if ( itemDict == null ) { throw new JSONFormatException( 76, 0, "item \"" + stName + "\" is not Dictionary<string, object>" ); }
+			if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>" ); }
 			target = new EvolveBase();
 			ParseStruct_EvolveBase_Core( itemDict, ref target, ref stringBuilder );
 		}
@@ -227,13 +227,13 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.List<object> list = dictionary[stName] as System.Collections.Generic.List<object>;
-			if ( list == null ) { throw new JSONFormatException( 92, 0, "item \"" + stName + "\" is not List<object>" ); }
+			if ( list == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>" ); }
 			target = new EvolveBase[ list.Count ];
 			int idx = 0;
 			foreach ( object item in list )
 			{
 				var itemDict = item as System.Collections.Generic.Dictionary<string, object>;
-				if ( itemDict == null ) { throw new JSONFormatException( 92, idx + 1, "item \"" + stName + "\"[" + idx + "] is not Dictionary<string, object>" ); }
+				if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, idx + 1, "item \"" + stName + "\"[" + idx + "] is not Dictionary<string, object>" ); }
 				target[ idx ] = new EvolveBase();
 				ParseStruct_EvolveBase_Core( itemDict, ref target[ idx ], ref stringBuilder );
 				++idx;
@@ -254,13 +254,13 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.List<object> arrayarray = dictionary[stName] as System.Collections.Generic.List<object>;
-			if ( arrayarray == null ) { throw new JSONFormatException( 108, 0, "item \"" + stName + "\" is not List<object>" ); }
+			if ( arrayarray == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>" ); }
 			target = new EvolveBase[ arrayarray.Count ][ ];
 			int idx = 0;
 			foreach ( object item in arrayarray )
 			{
 				var innerList = item as System.Collections.Generic.List<object>;
-				if ( innerList == null ) { throw new JSONFormatException( 108, idx + 1, "item \"" + stName + "\"[" + idx + "] is not List<object>" ); }
+				if ( innerList == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, idx + 1, "item \"" + stName + "\"[" + idx + "] is not List<object>" ); }
 				target[ idx ] = new EvolveBase[ innerList.Count ];
 				int idxItem = 0;
 				foreach ( object itemInArr in innerList )
@@ -268,7 +268,7 @@ public partial class ServerResponseParseHelper
 					var itemDict = itemInArr as System.Collections.Generic.Dictionary<string, object>;
 					// Same packed position as the other jagged parsers: (inner + 1) * 256 + (outer
 					// + 1).
-					if ( itemDict == null ) { throw new JSONFormatException( 108, (idxItem + 1) * 256 + (idx + 1), "item \"" + stName + "\"[" + idx + "][" + idxItem + "] is not Dictionary<string, object>" ); }
+					if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (idxItem + 1) * 256 + (idx + 1), "item \"" + stName + "\"[" + idx + "][" + idxItem + "] is not Dictionary<string, object>" ); }
 					target[ idx ][ idxItem ] = new EvolveBase();
 					ParseStruct_EvolveBase_Core( itemDict, ref target[ idx ][ idxItem ], ref stringBuilder );
 					++idxItem;
@@ -301,7 +301,7 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.Dictionary<string, object> itemDict = dictionary[stName] as System.Collections.Generic.Dictionary<string, object>;
-			if ( itemDict == null ) { throw new JSONFormatException( 76, 0, "item \"" + stName + "\" is not Dictionary<string, object>" ); }
+			if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>" ); }
 			target = new TipsBase();
 			ParseStruct_TipsBase_Core( itemDict, ref target, ref stringBuilder );
 		}
@@ -320,13 +320,13 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.List<object> list = dictionary[stName] as System.Collections.Generic.List<object>;
-			if ( list == null ) { throw new JSONFormatException( 92, 0, "item \"" + stName + "\" is not List<object>" ); }
+			if ( list == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>" ); }
 			target = new TipsBase[ list.Count ];
 			int idx = 0;
 			foreach ( object item in list )
 			{
 				var itemDict = item as System.Collections.Generic.Dictionary<string, object>;
-				if ( itemDict == null ) { throw new JSONFormatException( 92, idx + 1, "item \"" + stName + "\"[" + idx + "] is not Dictionary<string, object>" ); }
+				if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, idx + 1, "item \"" + stName + "\"[" + idx + "] is not Dictionary<string, object>" ); }
 				target[ idx ] = new TipsBase();
 				ParseStruct_TipsBase_Core( itemDict, ref target[ idx ], ref stringBuilder );
 				++idx;
@@ -346,20 +346,20 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.List<object> arrayarray = dictionary[stName] as System.Collections.Generic.List<object>;
-			if ( arrayarray == null ) { throw new JSONFormatException( 108, 0, "item \"" + stName + "\" is not List<object>" ); }
+			if ( arrayarray == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>" ); }
 			target = new TipsBase[ arrayarray.Count ][ ];
 			int idx = 0;
 			foreach ( object item in arrayarray )
 			{
 				var innerList = item as System.Collections.Generic.List<object>;
-				if ( innerList == null ) { throw new JSONFormatException( 108, idx + 1, "item \"" + stName + "\"[" + idx + "] is not List<object>" ); }
+				if ( innerList == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, idx + 1, "item \"" + stName + "\"[" + idx + "] is not List<object>" ); }
 				target[ idx ] = new TipsBase[ innerList.Count ];
 				int idxItem = 0;
 				foreach ( object itemInArr in innerList )
 				{
 					var itemDict = itemInArr as System.Collections.Generic.Dictionary<string, object>;
 					// Packed position: for outer 1 and inner 0 the value is 1 * 256 + 2 = 258.
-					if ( itemDict == null ) { throw new JSONFormatException( 108, (idxItem + 1) * 256 + (idx + 1), "item \"" + stName + "\"[" + idx + "][" + idxItem + "] is not Dictionary<string, object>" ); }
+					if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (idxItem + 1) * 256 + (idx + 1), "item \"" + stName + "\"[" + idx + "][" + idxItem + "] is not Dictionary<string, object>" ); }
 					target[ idx ][ idxItem ] = new TipsBase();
 					ParseStruct_TipsBase_Core( itemDict, ref target[ idx ][ idxItem ], ref stringBuilder );
 					++idxItem;
@@ -393,7 +393,7 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.Dictionary<string, object> itemDict = dictionary[stName] as System.Collections.Generic.Dictionary<string, object>;
-			if ( itemDict == null ) { throw new JSONFormatException( 76, 0, "item \"" + stName + "\" is not Dictionary<string, object>" ); }
+			if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>" ); }
 			target = new SocialAchievementBase();
 			ParseStruct_SocialAchievementBase_Core( itemDict, ref target, ref stringBuilder );
 		}
@@ -411,13 +411,13 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.List<object> list = dictionary[stName] as System.Collections.Generic.List<object>;
-			if ( list == null ) { throw new JSONFormatException( 92, 0, "item \"" + stName + "\" is not List<object>" ); }
+			if ( list == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>" ); }
 			target = new SocialAchievementBase[ list.Count ];
 			int idx = 0;
 			foreach ( object item in list )
 			{
 				var itemDict = item as System.Collections.Generic.Dictionary<string, object>;
-				if ( itemDict == null ) { throw new JSONFormatException( 92, idx + 1, "item \"" + stName + "\"[" + idx + "] is not Dictionary<string, object>" ); }
+				if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, idx + 1, "item \"" + stName + "\"[" + idx + "] is not Dictionary<string, object>" ); }
 				target[ idx ] = new SocialAchievementBase();
 				ParseStruct_SocialAchievementBase_Core( itemDict, ref target[ idx ], ref stringBuilder );
 				++idx;
@@ -437,19 +437,19 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.List<object> arrayarray = dictionary[stName] as System.Collections.Generic.List<object>;
-			if ( arrayarray == null ) { throw new JSONFormatException( 108, 0, "item \"" + stName + "\" is not List<object>" ); }
+			if ( arrayarray == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>" ); }
 			target = new SocialAchievementBase[ arrayarray.Count ][ ];
 			int idx = 0;
 			foreach ( object item in arrayarray )
 			{
 				var innerList = item as System.Collections.Generic.List<object>;
-				if ( innerList == null ) { throw new JSONFormatException( 108, idx + 1, "item \"" + stName + "\"[" + idx + "] is not List<object>" ); }
+				if ( innerList == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, idx + 1, "item \"" + stName + "\"[" + idx + "] is not List<object>" ); }
 				target[ idx ] = new SocialAchievementBase[ innerList.Count ];
 				int idxItem = 0;
 				foreach ( object itemInArr in innerList )
 				{
 					var itemDict = itemInArr as System.Collections.Generic.Dictionary<string, object>;
-					if ( itemDict == null ) { throw new JSONFormatException( 108, (idxItem + 1) * 256 + (idx + 1), "item \"" + stName + "\"[" + idx + "][" + idxItem + "] is not Dictionary<string, object>" ); }
+					if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (idxItem + 1) * 256 + (idx + 1), "item \"" + stName + "\"[" + idx + "][" + idxItem + "] is not Dictionary<string, object>" ); }
 					target[ idx ][ idxItem ] = new SocialAchievementBase();
 					ParseStruct_SocialAchievementBase_Core( itemDict, ref target[ idx ][ idxItem ], ref stringBuilder );
 					++idxItem;
@@ -490,7 +490,7 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.Dictionary<string, object> itemDict = dictionary[stName] as System.Collections.Generic.Dictionary<string, object>;
-			if ( itemDict == null ) { throw new JSONFormatException( 76, 0, "item \"" + stName + "\" is not Dictionary<string, object>" ); }
+			if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>" ); }
 			target = new BattlepieceData();
 			ParseStruct_BattlepieceData_Core( itemDict, ref target, ref stringBuilder );
 		}
@@ -508,13 +508,13 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.List<object> list = dictionary[stName] as System.Collections.Generic.List<object>;
-			if ( list == null ) { throw new JSONFormatException( 92, 0, "item \"" + stName + "\" is not List<object>" ); }
+			if ( list == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>" ); }
 			target = new BattlepieceData[ list.Count ];
 			int idx = 0;
 			foreach ( object item in list )
 			{
 				var itemDict = item as System.Collections.Generic.Dictionary<string, object>;
-				if ( itemDict == null ) { throw new JSONFormatException( 92, idx + 1, "item \"" + stName + "\"[" + idx + "] is not Dictionary<string, object>" ); }
+				if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, idx + 1, "item \"" + stName + "\"[" + idx + "] is not Dictionary<string, object>" ); }
 				target[ idx ] = new BattlepieceData();
 				ParseStruct_BattlepieceData_Core( itemDict, ref target[ idx ], ref stringBuilder );
 				++idx;
@@ -534,20 +534,20 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.List<object> arrayarray = dictionary[stName] as System.Collections.Generic.List<object>;
-			if ( arrayarray == null ) { throw new JSONFormatException( 108, 0, "item \"" + stName + "\" is not List<object>" ); }
+			if ( arrayarray == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>" ); }
 			target = new BattlepieceData[ arrayarray.Count ][ ];
 			int idx = 0;
 			foreach ( object item in arrayarray )
 			{
 				var innerList = item as System.Collections.Generic.List<object>;
-				if ( innerList == null ) { throw new JSONFormatException( 108, idx + 1, "item \"" + stName + "\"[" + idx + "] is not List<object>" ); }
+				if ( innerList == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, idx + 1, "item \"" + stName + "\"[" + idx + "] is not List<object>" ); }
 				target[ idx ] = new BattlepieceData[ innerList.Count ];
 				int idxItem = 0;
 				foreach ( object itemInArr in innerList )
 				{
 					var itemDict = itemInArr as System.Collections.Generic.Dictionary<string, object>;
 					// Packed position as elsewhere: (inner + 1) * 256 + (outer + 1).
-					if ( itemDict == null ) { throw new JSONFormatException( 108, (idxItem + 1) * 256 + (idx + 1), "item \"" + stName + "\"[" + idx + "][" + idxItem + "] is not Dictionary<string, object>" ); }
+					if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (idxItem + 1) * 256 + (idx + 1), "item \"" + stName + "\"[" + idx + "][" + idxItem + "] is not Dictionary<string, object>" ); }
 					target[ idx ][ idxItem ] = new BattlepieceData();
 					ParseStruct_BattlepieceData_Core( itemDict, ref target[ idx ][ idxItem ], ref stringBuilder );
 					++idxItem;
@@ -579,7 +579,7 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.Dictionary<string, object> itemDict = dictionary[stName] as System.Collections.Generic.Dictionary<string, object>;
-			if ( itemDict == null ) { throw new JSONFormatException( 76, 0, "item \"" + stName + "\" is not Dictionary<string, object>" ); }
+			if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>" ); }
 			target = new BattlepieceBattleData();
 			ParseStruct_BattlepieceBattleData_Core( itemDict, ref target, ref stringBuilder );
 		}
@@ -597,13 +597,13 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.List<object> list = dictionary[stName] as System.Collections.Generic.List<object>;
-			if ( list == null ) { throw new JSONFormatException( 92, 0, "item \"" + stName + "\" is not List<object>" ); }
+			if ( list == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>" ); }
 			target = new BattlepieceBattleData[ list.Count ];
 			int idx = 0;
 			foreach ( object item in list )
 			{
 				var itemDict = item as System.Collections.Generic.Dictionary<string, object>;
-				if ( itemDict == null ) { throw new JSONFormatException( 92, idx + 1, "item \"" + stName + "\"[" + idx + "] is not Dictionary<string, object>" ); }
+				if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, idx + 1, "item \"" + stName + "\"[" + idx + "] is not Dictionary<string, object>" ); }
 				target[ idx ] = new BattlepieceBattleData();
 				ParseStruct_BattlepieceBattleData_Core( itemDict, ref target[ idx ], ref stringBuilder );
 				++idx;
@@ -623,19 +623,19 @@ public partial class ServerResponseParseHelper
 		if ( dictionary.ContainsKey( stName ) )
 		{
 			System.Collections.Generic.List<object> arrayarray = dictionary[stName] as System.Collections.Generic.List<object>;
-			if ( arrayarray == null ) { throw new JSONFormatException( 108, 0, "item \"" + stName + "\" is not List<object>" ); }
+			if ( arrayarray == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>" ); }
 			target = new BattlepieceBattleData[ arrayarray.Count ][ ];
 			int idx = 0;
 			foreach ( object item in arrayarray )
 			{
 				var innerList = item as System.Collections.Generic.List<object>;
-				if ( innerList == null ) { throw new JSONFormatException( 108, idx + 1, "item \"" + stName + "\"[" + idx + "] is not List<object>" ); }
+				if ( innerList == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, idx + 1, "item \"" + stName + "\"[" + idx + "] is not List<object>" ); }
 				target[ idx ] = new BattlepieceBattleData[ innerList.Count ];
 				int idxItem = 0;
 				foreach ( object itemInArr in innerList )
 				{
 					var itemDict = itemInArr as System.Collections.Generic.Dictionary<string, object>;
-					if ( itemDict == null ) { throw new JSONFormatException( 108, (idxItem + 1) * 256 + (idx + 1), "item \"" + stName + "\"[" + idx + "][" + idxItem + "] is not Dictionary<string, object>" ); }
+					if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (idxItem + 1) * 256 + (idx + 1), "item \"" + stName + "\"[" + idx + "][" + idxItem + "] is not Dictionary<string, object>" ); }
 					target[ idx ][ idxItem ] = new BattlepieceBattleData();
 					ParseStruct_BattlepieceBattleData_Core( itemDict, ref target[ idx ][ idxItem ], ref stringBuilder );
 					++idxItem;
@@ -670,7 +670,7 @@ public partial class ServerResponseParseHelper
 		{
 			System.Collections.Generic.Dictionary<string, object> itemDict = dictionary[stName] as System.Collections.Generic.Dictionary<string, object>;
 			// A non-map value throws with position 0. A missing key only appends to stringBuilder.
-			if ( itemDict == null ) { throw new JSONFormatException( 76, 0, "item \"" + stName + "\" is not Dictionary<string, object>" ); }
+			if ( itemDict == null ) { throw new JSONFormatException( JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>" ); }
 			target = new BattlepieceMaterialData();
 			ParseStruct_BattlepieceMaterialData_Core( itemDict, ref target, ref stringBuilder );
 		}

@@ -19,7 +19,7 @@ public partial class ServerResponseParseHelper
 			{
 				// Detail 0 marks the top-level value itself as wrongly shaped; element errors use
 				// 1-based positions so they never collide with 0.
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			// target is replaced here, before any element is checked, so a later throw leaves a
 			// new, partly filled array in the caller's variable.
@@ -33,7 +33,7 @@ public partial class ServerResponseParseHelper
 					if (innerList == null)
 					{
 						// Detail index + 1 is the 1-based outer position of the bad entry.
-						throw new JSONFormatException(108, index + 1, string.Concat(new object[]
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
@@ -56,7 +56,7 @@ public partial class ServerResponseParseHelper
 								// are 1-based so that 0 stays free for "the field itself is
 								// wrongly shaped". The packing only decodes cleanly while the
 								// outer index stays below 255.
-								throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
+								throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
 								{
 									"item \"",
 									stName,
@@ -109,7 +109,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (itemDictionary == null)
 			{
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			// A new record replaces target before parsing, so values from an earlier parse never
 			// leak into fields missing from this reply.
@@ -134,7 +134,7 @@ public partial class ServerResponseParseHelper
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null)
 			{
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new AnimeData[list.Count];
 			int index = 0;
@@ -147,7 +147,7 @@ public partial class ServerResponseParseHelper
 					{
 						// index + 1 keeps detail 0 reserved for the whole field being the wrong
 						// type.
-						throw new JSONFormatException(92, index + 1, string.Concat(new object[]
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
@@ -178,7 +178,7 @@ public partial class ServerResponseParseHelper
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null)
 			{
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new AnimeData[list.Count][];
 			int index = 0;
@@ -189,7 +189,7 @@ public partial class ServerResponseParseHelper
 					List<object> innerList = enumerator.Current as List<object>;
 					if (innerList == null)
 					{
-						throw new JSONFormatException(108, index + 1, string.Concat(new object[]
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
@@ -211,7 +211,7 @@ public partial class ServerResponseParseHelper
 								// 256 + (outer + 1), so outer 0, inner 0 gives 257. Keep this
 								// formula identical across types so one decoder serves every
 								// nested list.
-								throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
+								throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
 								{
 									"item \"",
 									stName,
@@ -255,7 +255,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (itemDictionary == null)
 			{
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new PartyData();
 			ServerResponseParseHelper.ParseStruct_PartyData_Core(itemDictionary, ref target, ref stringBuilder);
@@ -277,7 +277,7 @@ public partial class ServerResponseParseHelper
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null)
 			{
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PartyData[list.Count];
 			int index = 0;
@@ -288,7 +288,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = enumerator.Current as Dictionary<string, object>;
 					if (itemDictionary == null)
 					{
-						throw new JSONFormatException(92, index + 1, string.Concat(new object[]
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
@@ -317,7 +317,7 @@ public partial class ServerResponseParseHelper
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null)
 			{
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PartyData[list.Count][];
 			int index = 0;
@@ -328,7 +328,7 @@ public partial class ServerResponseParseHelper
 					List<object> innerList = enumerator.Current as List<object>;
 					if (innerList == null)
 					{
-						throw new JSONFormatException(108, index + 1, string.Concat(new object[]
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
@@ -348,7 +348,7 @@ public partial class ServerResponseParseHelper
 							{
 								// Packed detail (inner + 1) * 256 + (outer + 1); outer 1, inner 3
 								// gives 4 * 256 + 2 = 1026.
-								throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
+								throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
 								{
 									"item \"",
 									stName,
@@ -396,7 +396,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (itemDictionary == null)
 			{
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new PresentData();
 			ServerResponseParseHelper.ParseStruct_PresentData_Core(itemDictionary, ref target, ref stringBuilder);
@@ -418,7 +418,7 @@ public partial class ServerResponseParseHelper
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null)
 			{
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PresentData[list.Count];
 			int index = 0;
@@ -429,7 +429,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = enumerator.Current as Dictionary<string, object>;
 					if (itemDictionary == null)
 					{
-						throw new JSONFormatException(92, index + 1, string.Concat(new object[]
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
@@ -458,7 +458,7 @@ public partial class ServerResponseParseHelper
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null)
 			{
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PresentData[list.Count][];
 			int index = 0;
@@ -469,7 +469,7 @@ public partial class ServerResponseParseHelper
 					List<object> innerList = enumerator.Current as List<object>;
 					if (innerList == null)
 					{
-						throw new JSONFormatException(108, index + 1, string.Concat(new object[]
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
@@ -489,7 +489,7 @@ public partial class ServerResponseParseHelper
 							{
 								// Packed detail (inner + 1) * 256 + (outer + 1); the low byte
 								// holds the outer position, the rest holds the inner one.
-								throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
+								throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
 								{
 									"item \"",
 									stName,
@@ -535,7 +535,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (itemDictionary == null)
 			{
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new PrizeData();
 			ServerResponseParseHelper.ParseStruct_PrizeData_Core(itemDictionary, ref target, ref stringBuilder);
@@ -558,7 +558,7 @@ public partial class ServerResponseParseHelper
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null)
 			{
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PrizeData[list.Count];
 			int index = 0;
@@ -569,7 +569,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = enumerator.Current as Dictionary<string, object>;
 					if (itemDictionary == null)
 					{
-						throw new JSONFormatException(92, index + 1, string.Concat(new object[]
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
@@ -598,7 +598,7 @@ public partial class ServerResponseParseHelper
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null)
 			{
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PrizeData[list.Count][];
 			int index = 0;
@@ -609,7 +609,7 @@ public partial class ServerResponseParseHelper
 					List<object> innerList = enumerator.Current as List<object>;
 					if (innerList == null)
 					{
-						throw new JSONFormatException(108, index + 1, string.Concat(new object[]
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
@@ -629,7 +629,7 @@ public partial class ServerResponseParseHelper
 							{
 								// Packed detail (inner + 1) * 256 + (outer + 1), matching the
 								// other nested parsers.
-								throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
+								throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
 								{
 									"item \"",
 									stName,
@@ -682,7 +682,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (itemDictionary == null)
 			{
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new MedalShopLineupData();
 			ServerResponseParseHelper.ParseStruct_MedalShopLineupData_Core(itemDictionary, ref target, ref stringBuilder);
@@ -704,7 +704,7 @@ public partial class ServerResponseParseHelper
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null)
 			{
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new MedalShopLineupData[list.Count];
 			int index = 0;
@@ -715,7 +715,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = enumerator.Current as Dictionary<string, object>;
 					if (itemDictionary == null)
 					{
-						throw new JSONFormatException(92, index + 1, string.Concat(new object[]
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
@@ -744,7 +744,7 @@ public partial class ServerResponseParseHelper
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null)
 			{
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new MedalShopLineupData[list.Count][];
 			int index = 0;
@@ -755,7 +755,7 @@ public partial class ServerResponseParseHelper
 					List<object> innerList = enumerator.Current as List<object>;
 					if (innerList == null)
 					{
-						throw new JSONFormatException(108, index + 1, string.Concat(new object[]
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
@@ -775,7 +775,7 @@ public partial class ServerResponseParseHelper
 							{
 								// Packed detail (inner + 1) * 256 + (outer + 1), matching the
 								// other nested parsers.
-								throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
+								throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
 								{
 									"item \"",
 									stName,
@@ -819,7 +819,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (itemDictionary == null)
 			{
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new PvpRankData();
 			ServerResponseParseHelper.ParseStruct_PvpRankData_Core(itemDictionary, ref target, ref stringBuilder);
@@ -841,7 +841,7 @@ public partial class ServerResponseParseHelper
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null)
 			{
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PvpRankData[list.Count];
 			int index = 0;
@@ -852,7 +852,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = enumerator.Current as Dictionary<string, object>;
 					if (itemDictionary == null)
 					{
-						throw new JSONFormatException(92, index + 1, string.Concat(new object[]
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
@@ -881,7 +881,7 @@ public partial class ServerResponseParseHelper
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null)
 			{
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new PvpRankData[list.Count][];
 			int index = 0;
@@ -892,7 +892,7 @@ public partial class ServerResponseParseHelper
 					List<object> innerList = enumerator.Current as List<object>;
 					if (innerList == null)
 					{
-						throw new JSONFormatException(108, index + 1, string.Concat(new object[]
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,
@@ -912,7 +912,7 @@ public partial class ServerResponseParseHelper
 							{
 								// Packed detail (inner + 1) * 256 + (outer + 1), matching the
 								// other nested parsers.
-								throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
+								throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), string.Concat(new object[]
 								{
 									"item \"",
 									stName,
@@ -976,7 +976,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> itemDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (itemDictionary == null)
 			{
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new QuestData();
 			ServerResponseParseHelper.ParseStruct_QuestData_Core(itemDictionary, ref target, ref stringBuilder);
@@ -999,7 +999,7 @@ public partial class ServerResponseParseHelper
 			List<object> list = dictionary[stName] as List<object>;
 			if (list == null)
 			{
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new QuestData[list.Count];
 			int index = 0;
@@ -1010,7 +1010,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = enumerator.Current as Dictionary<string, object>;
 					if (itemDictionary == null)
 					{
-						throw new JSONFormatException(92, index + 1, string.Concat(new object[]
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, string.Concat(new object[]
 						{
 							"item \"",
 							stName,

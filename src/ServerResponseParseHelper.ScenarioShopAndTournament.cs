@@ -15,7 +15,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             List<object> array = dictionary [stName] as List<object>;
             if (array == null) {
-                throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
             }
 
             // The new array replaces target before the elements are checked. A throw partway
@@ -29,7 +29,7 @@ public partial class ServerResponseParseHelper
                 // A JSON null element or a scalar element fails the "as" cast, so it stops the
                 // whole parse instead of being skipped.
                 if (itemDictionary == null) {
-                    throw new JSONFormatException (92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+                    throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
                 }
 
                 target [index] = new RaidSupportAttackData ();
@@ -56,7 +56,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             List<object> array = dictionary [stName] as List<object>;
             if (array == null) {
-                throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
             }
 
             // The outer array is assigned to target before any row is checked. If a later row or
@@ -70,7 +70,7 @@ public partial class ServerResponseParseHelper
                 if (innerList == null) {
                     // The position is 1-based here, so that 0 stays reserved for the case where
                     // the named item itself has the wrong shape.
-                    throw new JSONFormatException (108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+                    throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
                 }
 
                 // The row is stored before its elements are parsed, so a throw inside the row
@@ -85,7 +85,7 @@ public partial class ServerResponseParseHelper
                         // For example, outer 2 and inner 0 give 1 * 256 + 3 = 259. It can be read
                         // back uniquely only while the outer index stays below 255, because the
                         // outer part must fit in the low eight bits.
-                        throw new JSONFormatException (108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+                        throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                     }
 
                     target [index] [innerIndex] = new RaidSupportAttackData ();
@@ -129,7 +129,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
             if (itemDictionary == null) {
-                throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
             }
 
             // A fresh instance is created first, so fields absent from the JSON keep their default
@@ -150,7 +150,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             List<object> array = dictionary [stName] as List<object>;
             if (array == null) {
-                throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
             }
 
             target = new EpisodeData[array.Count];
@@ -159,7 +159,7 @@ public partial class ServerResponseParseHelper
             foreach (var item in array) {
                 Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
                 if (itemDictionary == null) {
-                    throw new JSONFormatException (92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+                    throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
                 }
 
                 target [index] = new EpisodeData ();
@@ -181,7 +181,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             List<object> array = dictionary [stName] as List<object>;
             if (array == null) {
-                throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
             }
 
             target = new EpisodeData[array.Count][];
@@ -190,7 +190,7 @@ public partial class ServerResponseParseHelper
             foreach (var item in array) {
                 List<object> innerList = item as List<object>;
                 if (innerList == null) {
-                    throw new JSONFormatException (108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+                    throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
                 }
 
                 target [index] = new EpisodeData[innerList.Count];
@@ -199,7 +199,7 @@ public partial class ServerResponseParseHelper
                 foreach (var innerItem in innerList) {
                     Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
                     if (itemDictionary == null) {
-                        throw new JSONFormatException (108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+                        throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                     }
 
                     target [index] [innerIndex] = new EpisodeData ();
@@ -234,7 +234,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
             if (itemDictionary == null) {
-                throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
             }
 
             target = new StageData ();
@@ -249,7 +249,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             List<object> array = dictionary [stName] as List<object>;
             if (array == null) {
-                throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
             }
 
             target = new StageData[array.Count];
@@ -258,7 +258,7 @@ public partial class ServerResponseParseHelper
             foreach (var item in array) {
                 Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
                 if (itemDictionary == null) {
-                    throw new JSONFormatException (92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+                    throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
                 }
 
                 target [index] = new StageData ();
@@ -276,7 +276,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             List<object> array = dictionary [stName] as List<object>;
             if (array == null) {
-                throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
             }
 
             target = new StageData[array.Count][];
@@ -285,7 +285,7 @@ public partial class ServerResponseParseHelper
             foreach (var item in array) {
                 List<object> innerList = item as List<object>;
                 if (innerList == null) {
-                    throw new JSONFormatException (108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+                    throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
                 }
 
                 target [index] = new StageData[innerList.Count];
@@ -294,7 +294,7 @@ public partial class ServerResponseParseHelper
                 foreach (var innerItem in innerList) {
                     Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
                     if (itemDictionary == null) {
-                        throw new JSONFormatException (108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+                        throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                     }
 
                     target [index] [innerIndex] = new StageData ();
@@ -353,7 +353,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
             if (itemDictionary == null) {
-                throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
             }
 
             target = new ShopItemData ();
@@ -368,7 +368,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             List<object> array = dictionary [stName] as List<object>;
             if (array == null) {
-                throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
             }
 
             target = new ShopItemData[array.Count];
@@ -377,7 +377,7 @@ public partial class ServerResponseParseHelper
             foreach (var item in array) {
                 Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
                 if (itemDictionary == null) {
-                    throw new JSONFormatException (92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+                    throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
                 }
 
                 target [index] = new ShopItemData ();
@@ -395,7 +395,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             List<object> array = dictionary [stName] as List<object>;
             if (array == null) {
-                throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
             }
 
             target = new ShopItemData[array.Count][];
@@ -404,7 +404,7 @@ public partial class ServerResponseParseHelper
             foreach (var item in array) {
                 List<object> innerList = item as List<object>;
                 if (innerList == null) {
-                    throw new JSONFormatException (108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+                    throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
                 }
 
                 target [index] = new ShopItemData[innerList.Count];
@@ -413,7 +413,7 @@ public partial class ServerResponseParseHelper
                 foreach (var innerItem in innerList) {
                     Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
                     if (itemDictionary == null) {
-                        throw new JSONFormatException (108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+                        throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                     }
 
                     target [index] [innerIndex] = new ShopItemData ();
@@ -451,7 +451,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
             if (itemDictionary == null) {
-                throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
             }
 
             target = new ShopItemInfo ();
@@ -466,7 +466,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             List<object> array = dictionary [stName] as List<object>;
             if (array == null) {
-                throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
             }
 
             target = new ShopItemInfo[array.Count];
@@ -475,7 +475,7 @@ public partial class ServerResponseParseHelper
             foreach (var item in array) {
                 Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
                 if (itemDictionary == null) {
-                    throw new JSONFormatException (92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+                    throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
                 }
 
                 target [index] = new ShopItemInfo ();
@@ -493,7 +493,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             List<object> array = dictionary [stName] as List<object>;
             if (array == null) {
-                throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
             }
 
             target = new ShopItemInfo[array.Count][];
@@ -502,7 +502,7 @@ public partial class ServerResponseParseHelper
             foreach (var item in array) {
                 List<object> innerList = item as List<object>;
                 if (innerList == null) {
-                    throw new JSONFormatException (108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+                    throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
                 }
 
                 target [index] = new ShopItemInfo[innerList.Count];
@@ -511,7 +511,7 @@ public partial class ServerResponseParseHelper
                 foreach (var innerItem in innerList) {
                     Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
                     if (itemDictionary == null) {
-                        throw new JSONFormatException (108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+                        throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                     }
 
                     target [index] [innerIndex] = new ShopItemInfo ();
@@ -553,7 +553,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
             if (itemDictionary == null) {
-                throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
             }
 
             target = new TournamentHomeInfo ();
@@ -568,7 +568,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             List<object> array = dictionary [stName] as List<object>;
             if (array == null) {
-                throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
             }
 
             target = new TournamentHomeInfo[array.Count];
@@ -577,7 +577,7 @@ public partial class ServerResponseParseHelper
             foreach (var item in array) {
                 Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
                 if (itemDictionary == null) {
-                    throw new JSONFormatException (92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+                    throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
                 }
 
                 target [index] = new TournamentHomeInfo ();
@@ -595,7 +595,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             List<object> array = dictionary [stName] as List<object>;
             if (array == null) {
-                throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
             }
 
             target = new TournamentHomeInfo[array.Count][];
@@ -604,7 +604,7 @@ public partial class ServerResponseParseHelper
             foreach (var item in array) {
                 List<object> innerList = item as List<object>;
                 if (innerList == null) {
-                    throw new JSONFormatException (108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+                    throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
                 }
 
                 target [index] = new TournamentHomeInfo[innerList.Count];
@@ -613,7 +613,7 @@ public partial class ServerResponseParseHelper
                 foreach (var innerItem in innerList) {
                     Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
                     if (itemDictionary == null) {
-                        throw new JSONFormatException (108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+                        throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                     }
 
                     target [index] [innerIndex] = new TournamentHomeInfo ();
@@ -661,7 +661,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
             if (itemDictionary == null) {
-                throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
             }
 
             target = new TournamentInfo ();
@@ -676,7 +676,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             List<object> array = dictionary [stName] as List<object>;
             if (array == null) {
-                throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
             }
 
             target = new TournamentInfo[array.Count];
@@ -685,7 +685,7 @@ public partial class ServerResponseParseHelper
             foreach (var item in array) {
                 Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
                 if (itemDictionary == null) {
-                    throw new JSONFormatException (92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+                    throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
                 }
 
                 target [index] = new TournamentInfo ();
@@ -706,7 +706,7 @@ public partial class ServerResponseParseHelper
         if (dictionary.ContainsKey (stName)) {
             List<object> array = dictionary [stName] as List<object>;
             if (array == null) {
-                throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
+                throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
             }
 
             target = new TournamentInfo[array.Count][];
@@ -715,7 +715,7 @@ public partial class ServerResponseParseHelper
             foreach (var item in array) {
                 List<object> innerList = item as List<object>;
                 if (innerList == null) {
-                    throw new JSONFormatException (108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+                    throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
                 }
 
                 target [index] = new TournamentInfo[innerList.Count];
@@ -724,7 +724,7 @@ public partial class ServerResponseParseHelper
                 foreach (var innerItem in innerList) {
                     Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
                     if (itemDictionary == null) {
-                        throw new JSONFormatException (108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+                        throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
                     }
 
                     target [index] [innerIndex] = new TournamentInfo ();

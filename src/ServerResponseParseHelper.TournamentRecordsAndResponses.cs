@@ -16,7 +16,7 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary [stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			// The outer array is assigned before any element is checked. If a later element
 			// throws, target is left holding this new array with only the rows before the failure
@@ -28,7 +28,7 @@ public partial class ServerResponseParseHelper
 				if (innerList == null) {
 					// Only the outer index is known here, so it is offset by one to keep 0 free
 					// for the top-level shape error.
-					throw new JSONFormatException (108, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
+					throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
 				}
 				target [i] = new TournamentUserData[innerList.Count];
 				int j = 0;
@@ -39,7 +39,7 @@ public partial class ServerResponseParseHelper
 						// example, element [2][3] gives 4 * 256 + 3 = 1027, and 0 is reserved for
 						// the outer value itself. The code can only be split back into indices
 						// while the outer index is at most 254. [256][0] and [0][1] both give 513.
-						throw new JSONFormatException (108, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
+						throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 					}
 					// Each slot gets a fresh instance before the core fills it. Any field the core
 					// cannot find keeps the value from this constructor, not a value from an
@@ -82,7 +82,7 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
 			if (itemDictionary == null) {
-				throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			// The existing target is replaced only after the shape check passes. A wrongly shaped
 			// value throws before target is touched.
@@ -103,7 +103,7 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary [stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			// Like the nested form, the array is assigned before the elements are checked. A throw
 			// partway through leaves trailing slots unset.
@@ -112,7 +112,7 @@ public partial class ServerResponseParseHelper
 			foreach (var item in list) {
 				Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 				if (itemDictionary == null) {
-					throw new JSONFormatException (92, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
+					throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 				}
 				target [i] = new TournamentRewardData ();
 				ParseStruct_TournamentRewardData_Core (itemDictionary, ref target [i], ref stringBuilder);
@@ -128,14 +128,14 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary [stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new TournamentRewardData[list.Count][];
 			int i = 0;
 			foreach (var item in list) {
 				List<object> innerList = item as List<object>;
 				if (innerList == null) {
-					throw new JSONFormatException (108, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
+					throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
 				}
 				target [i] = new TournamentRewardData[innerList.Count];
 				int j = 0;
@@ -143,7 +143,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
 					if (itemDictionary == null) {
 						// Same index packing as the user version: (j + 1) * 256 + (i + 1).
-						throw new JSONFormatException (108, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
+						throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 					}
 					target [i] [j] = new TournamentRewardData ();
 					ParseStruct_TournamentRewardData_Core (itemDictionary, ref target [i] [j], ref stringBuilder);
@@ -172,7 +172,7 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
 			if (itemDictionary == null) {
-				throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new TournamentRankData ();
 			ParseStruct_TournamentRankData_Core (itemDictionary, ref target, ref stringBuilder);
@@ -186,14 +186,14 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary [stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new TournamentRankData[list.Count];
 			int i = 0;
 			foreach (var item in list) {
 				Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 				if (itemDictionary == null) {
-					throw new JSONFormatException (92, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
+					throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 				}
 				target [i] = new TournamentRankData ();
 				ParseStruct_TournamentRankData_Core (itemDictionary, ref target [i], ref stringBuilder);
@@ -209,14 +209,14 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary [stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new TournamentRankData[list.Count][];
 			int i = 0;
 			foreach (var item in list) {
 				List<object> innerList = item as List<object>;
 				if (innerList == null) {
-					throw new JSONFormatException (108, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
+					throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
 				}
 				target [i] = new TournamentRankData[innerList.Count];
 				int j = 0;
@@ -224,7 +224,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
 					if (itemDictionary == null) {
 						// Same index packing as the user version: (j + 1) * 256 + (i + 1).
-						throw new JSONFormatException (108, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
+						throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 					}
 					target [i] [j] = new TournamentRankData ();
 					ParseStruct_TournamentRankData_Core (itemDictionary, ref target [i] [j], ref stringBuilder);
@@ -253,7 +253,7 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
 			if (itemDictionary == null) {
-				throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new TournamentRegulationInfo ();
 			ParseStruct_TournamentRegulationInfo_Core (itemDictionary, ref target, ref stringBuilder);
@@ -267,14 +267,14 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary [stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new TournamentRegulationInfo[list.Count];
 			int i = 0;
 			foreach (var item in list) {
 				Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 				if (itemDictionary == null) {
-					throw new JSONFormatException (92, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
+					throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 				}
 				target [i] = new TournamentRegulationInfo ();
 				ParseStruct_TournamentRegulationInfo_Core (itemDictionary, ref target [i], ref stringBuilder);
@@ -290,14 +290,14 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary [stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new TournamentRegulationInfo[list.Count][];
 			int i = 0;
 			foreach (var item in list) {
 				List<object> innerList = item as List<object>;
 				if (innerList == null) {
-					throw new JSONFormatException (108, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
+					throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
 				}
 				target [i] = new TournamentRegulationInfo[innerList.Count];
 				int j = 0;
@@ -305,7 +305,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
 					if (itemDictionary == null) {
 						// Same index packing as the user version: (j + 1) * 256 + (i + 1).
-						throw new JSONFormatException (108, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
+						throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 					}
 					target [i] [j] = new TournamentRegulationInfo ();
 					ParseStruct_TournamentRegulationInfo_Core (itemDictionary, ref target [i] [j], ref stringBuilder);
@@ -334,7 +334,7 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
 			if (itemDictionary == null) {
-				throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new TournamentHistoryData ();
 			ParseStruct_TournamentHistoryData_Core (itemDictionary, ref target, ref stringBuilder);
@@ -348,14 +348,14 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary [stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new TournamentHistoryData[list.Count];
 			int i = 0;
 			foreach (var item in list) {
 				Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 				if (itemDictionary == null) {
-					throw new JSONFormatException (92, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
+					throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 				}
 				target [i] = new TournamentHistoryData ();
 				ParseStruct_TournamentHistoryData_Core (itemDictionary, ref target [i], ref stringBuilder);
@@ -371,14 +371,14 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary [stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new TournamentHistoryData[list.Count][];
 			int i = 0;
 			foreach (var item in list) {
 				List<object> innerList = item as List<object>;
 				if (innerList == null) {
-					throw new JSONFormatException (108, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
+					throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
 				}
 				target [i] = new TournamentHistoryData[innerList.Count];
 				int j = 0;
@@ -386,7 +386,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
 					if (itemDictionary == null) {
 						// Same index packing as the user version: (j + 1) * 256 + (i + 1).
-						throw new JSONFormatException (108, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
+						throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 					}
 					target [i] [j] = new TournamentHistoryData ();
 					ParseStruct_TournamentHistoryData_Core (itemDictionary, ref target [i] [j], ref stringBuilder);
@@ -421,7 +421,7 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			Dictionary<string, object> itemDictionary = dictionary [stName] as Dictionary<string, object>;
 			if (itemDictionary == null) {
-				throw new JSONFormatException (76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			target = new CaltavanStoryData ();
 			ParseStruct_CaltavanStoryData_Core (itemDictionary, ref target, ref stringBuilder);
@@ -435,14 +435,14 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary [stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException (92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new CaltavanStoryData[list.Count];
 			int i = 0;
 			foreach (var item in list) {
 				Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 				if (itemDictionary == null) {
-					throw new JSONFormatException (92, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
+					throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, i + 1, "item \"" + stName + "\"[" + i + "] is not Dictionary<string, object>");
 				}
 				target [i] = new CaltavanStoryData ();
 				ParseStruct_CaltavanStoryData_Core (itemDictionary, ref target [i], ref stringBuilder);
@@ -458,14 +458,14 @@ public partial class ServerResponseParseHelper
 		if (dictionary.ContainsKey(stName)) {
 			List<object> list = dictionary [stName] as List<object>;
 			if (list == null) {
-				throw new JSONFormatException (108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 			target = new CaltavanStoryData[list.Count][];
 			int i = 0;
 			foreach (var item in list) {
 				List<object> innerList = item as List<object>;
 				if (innerList == null) {
-					throw new JSONFormatException (108, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
+					throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, i + 1, "item \"" + stName + "\"[" + i + "] is not List<object>");
 				}
 				target [i] = new CaltavanStoryData[innerList.Count];
 				int j = 0;
@@ -473,7 +473,7 @@ public partial class ServerResponseParseHelper
 					Dictionary<string, object> itemDictionary = innerItem as Dictionary<string, object>;
 					if (itemDictionary == null) {
 						// Same index packing as the user version: (j + 1) * 256 + (i + 1).
-						throw new JSONFormatException (108, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
+						throw new JSONFormatException (JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (j + 1) * 256 + i + 1, "item \"" + stName + "\"[" + i + "][" + j + "] is not Dictionary<string, object>");
 					}
 					target [i] [j] = new CaltavanStoryData ();
 					ParseStruct_CaltavanStoryData_Core (itemDictionary, ref target [i] [j], ref stringBuilder);

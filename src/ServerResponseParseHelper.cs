@@ -28,7 +28,7 @@ public partial class ServerResponseParseHelper
 		{
 			var item = dictionary[stName] as Dictionary<string, object>;
 			if(item == null)
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			// The target is replaced before its fields are filled. If a nested parse throws
 			// partway, the caller's reference is left holding a partly filled record.
 			target = new MessageBase();
@@ -49,7 +49,7 @@ public partial class ServerResponseParseHelper
 		{
 			var itemArray = dictionary[stName] as List<object>;
 			if(itemArray == null)
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			// The array is sized from the list before any element is checked. If element k is the
 			// wrong shape, the exception leaves target with entries from k onward still null.
 			target = new MessageBase[itemArray.Count];
@@ -58,7 +58,7 @@ public partial class ServerResponseParseHelper
 			{
 				var itemDictionary = item as Dictionary<string, object>;
 				if(itemDictionary == null)
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				target[index] = new MessageBase();
 				ParseStruct_MessageBase_Core(itemDictionary, ref target[index], ref stringBuilder);
 				index++;
@@ -79,7 +79,7 @@ public partial class ServerResponseParseHelper
 		{
 			var itemArrayArray = dictionary[stName] as List<object>;
 			if(itemArrayArray == null)
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			// Only the outer array is allocated here. Each row stays null until its inner list has
 			// been checked, so a row that fails the check stays null after the throw.
 			target = new MessageBase[itemArrayArray.Count][];
@@ -88,7 +88,7 @@ public partial class ServerResponseParseHelper
 			{
 				var innerList = itemArray as List<object>;
 				if(innerList == null)
-					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				target[index] = new MessageBase[innerList.Count];
 				int innerIndex = 0;
 				foreach(var item in innerList)
@@ -97,7 +97,7 @@ public partial class ServerResponseParseHelper
 					// stay filled, and the remaining ones stay null.
 					var itemDictionary = item as Dictionary<string, object>;
 					if(itemDictionary == null)
-						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					target[index][innerIndex] = new MessageBase();
 					ParseStruct_MessageBase_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
 					innerIndex++;
@@ -161,7 +161,7 @@ public partial class ServerResponseParseHelper
 		{
 			var item = dictionary[stName] as Dictionary<string, object>;
 			if(item == null)
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			target = new CharacterBase();
 			ParseStruct_CharacterBase_Core(item, ref target, ref stringBuilder);
 		}
@@ -176,14 +176,14 @@ public partial class ServerResponseParseHelper
 		{
 			var itemArray = dictionary[stName] as List<object>;
 			if(itemArray == null)
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			target = new CharacterBase[itemArray.Count];
 			int index = 0;
 			foreach(var item in itemArray)
 			{
 				var itemDictionary = item as Dictionary<string, object>;
 				if(itemDictionary == null)
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				target[index] = new CharacterBase();
 				ParseStruct_CharacterBase_Core(itemDictionary, ref target[index], ref stringBuilder);
 				index++;
@@ -200,21 +200,21 @@ public partial class ServerResponseParseHelper
 		{
 			var itemArrayArray = dictionary[stName] as List<object>;
 			if(itemArrayArray == null)
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			target = new CharacterBase[itemArrayArray.Count][];
 			int index = 0;
 			foreach(var itemArray in itemArrayArray)
 			{
 				var innerList = itemArray as List<object>;
 				if(innerList == null)
-					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				target[index] = new CharacterBase[innerList.Count];
 				int innerIndex = 0;
 				foreach(var item in innerList)
 				{
 					var itemDictionary = item as Dictionary<string, object>;
 					if(itemDictionary == null)
-						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					target[index][innerIndex] = new CharacterBase();
 					ParseStruct_CharacterBase_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
 					innerIndex++;
@@ -251,7 +251,7 @@ public partial class ServerResponseParseHelper
 		{
 			var item = dictionary[stName] as Dictionary<string, object>;
 			if(item == null)
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			target = new AbilityBase();
 			ParseStruct_AbilityBase_Core(item, ref target, ref stringBuilder);
 		}
@@ -266,14 +266,14 @@ public partial class ServerResponseParseHelper
 		{
 			var itemArray = dictionary[stName] as List<object>;
 			if(itemArray == null)
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			target = new AbilityBase[itemArray.Count];
 			int index = 0;
 			foreach(var item in itemArray)
 			{
 				var itemDictionary = item as Dictionary<string, object>;
 				if(itemDictionary == null)
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				target[index] = new AbilityBase();
 				ParseStruct_AbilityBase_Core(itemDictionary, ref target[index], ref stringBuilder);
 				index++;
@@ -290,21 +290,21 @@ public partial class ServerResponseParseHelper
 		{
 			var itemArrayArray = dictionary[stName] as List<object>;
 			if(itemArrayArray == null)
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			target = new AbilityBase[itemArrayArray.Count][];
 			int index = 0;
 			foreach(var itemArray in itemArrayArray)
 			{
 				var innerList = itemArray as List<object>;
 				if(innerList == null)
-					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				target[index] = new AbilityBase[innerList.Count];
 				int innerIndex = 0;
 				foreach(var item in innerList)
 				{
 					var itemDictionary = item as Dictionary<string, object>;
 					if(itemDictionary == null)
-						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					target[index][innerIndex] = new AbilityBase();
 					ParseStruct_AbilityBase_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
 					innerIndex++;
@@ -336,7 +336,7 @@ public partial class ServerResponseParseHelper
 		{
 			var item = dictionary[stName] as Dictionary<string, object>;
 			if(item == null)
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			target = new AbilityEffectBase();
 			ParseStruct_AbilityEffectBase_Core(item, ref target, ref stringBuilder);
 		}
@@ -351,14 +351,14 @@ public partial class ServerResponseParseHelper
 		{
 			var itemArray = dictionary[stName] as List<object>;
 			if(itemArray == null)
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			target = new AbilityEffectBase[itemArray.Count];
 			int index = 0;
 			foreach(var item in itemArray)
 			{
 				var itemDictionary = item as Dictionary<string, object>;
 				if(itemDictionary == null)
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				target[index] = new AbilityEffectBase();
 				ParseStruct_AbilityEffectBase_Core(itemDictionary, ref target[index], ref stringBuilder);
 				index++;
@@ -375,21 +375,21 @@ public partial class ServerResponseParseHelper
 		{
 			var itemArrayArray = dictionary[stName] as List<object>;
 			if(itemArrayArray == null)
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			target = new AbilityEffectBase[itemArrayArray.Count][];
 			int index = 0;
 			foreach(var itemArray in itemArrayArray)
 			{
 				var innerList = itemArray as List<object>;
 				if(innerList == null)
-					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				target[index] = new AbilityEffectBase[innerList.Count];
 				int innerIndex = 0;
 				foreach(var item in innerList)
 				{
 					var itemDictionary = item as Dictionary<string, object>;
 					if(itemDictionary == null)
-						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					target[index][innerIndex] = new AbilityEffectBase();
 					ParseStruct_AbilityEffectBase_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
 					innerIndex++;
@@ -420,7 +420,7 @@ public partial class ServerResponseParseHelper
 		{
 			var item = dictionary[stName] as Dictionary<string, object>;
 			if(item == null)
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			target = new AbilityEffectLevelData();
 			ParseStruct_AbilityEffectLevelData_Core(item, ref target, ref stringBuilder);
 		}
@@ -435,14 +435,14 @@ public partial class ServerResponseParseHelper
 		{
 			var itemArray = dictionary[stName] as List<object>;
 			if(itemArray == null)
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			target = new AbilityEffectLevelData[itemArray.Count];
 			int index = 0;
 			foreach(var item in itemArray)
 			{
 				var itemDictionary = item as Dictionary<string, object>;
 				if(itemDictionary == null)
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				target[index] = new AbilityEffectLevelData();
 				ParseStruct_AbilityEffectLevelData_Core(itemDictionary, ref target[index], ref stringBuilder);
 				index++;
@@ -459,21 +459,21 @@ public partial class ServerResponseParseHelper
 		{
 			var itemArrayArray = dictionary[stName] as List<object>;
 			if(itemArrayArray == null)
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			target = new AbilityEffectLevelData[itemArrayArray.Count][];
 			int index = 0;
 			foreach(var itemArray in itemArrayArray)
 			{
 				var innerList = itemArray as List<object>;
 				if(innerList == null)
-					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				target[index] = new AbilityEffectLevelData[innerList.Count];
 				int innerIndex = 0;
 				foreach(var item in innerList)
 				{
 					var itemDictionary = item as Dictionary<string, object>;
 					if(itemDictionary == null)
-						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					target[index][innerIndex] = new AbilityEffectLevelData();
 					ParseStruct_AbilityEffectLevelData_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
 					innerIndex++;
@@ -510,7 +510,7 @@ public partial class ServerResponseParseHelper
 		{
 			var item = dictionary[stName] as Dictionary<string, object>;
 			if(item == null)
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			target = new BattlepieceBase();
 			ParseStruct_BattlepieceBase_Core(item, ref target, ref stringBuilder);
 		}
@@ -525,14 +525,14 @@ public partial class ServerResponseParseHelper
 		{
 			var itemArray = dictionary[stName] as List<object>;
 			if(itemArray == null)
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			target = new BattlepieceBase[itemArray.Count];
 			int index = 0;
 			foreach(var item in itemArray)
 			{
 				var itemDictionary = item as Dictionary<string, object>;
 				if(itemDictionary == null)
-					throw new JSONFormatException(92, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				target[index] = new BattlepieceBase();
 				ParseStruct_BattlepieceBase_Core(itemDictionary, ref target[index], ref stringBuilder);
 				index++;
@@ -549,21 +549,21 @@ public partial class ServerResponseParseHelper
 		{
 			var itemArrayArray = dictionary[stName] as List<object>;
 			if(itemArrayArray == null)
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			target = new BattlepieceBase[itemArrayArray.Count][];
 			int index = 0;
 			foreach(var itemArray in itemArrayArray)
 			{
 				var innerList = itemArray as List<object>;
 				if(innerList == null)
-					throw new JSONFormatException(108, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index + 1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				target[index] = new BattlepieceBase[innerList.Count];
 				int innerIndex = 0;
 				foreach(var item in innerList)
 				{
 					var itemDictionary = item as Dictionary<string, object>;
 					if(itemDictionary == null)
-						throw new JSONFormatException(108, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (innerIndex + 1) * 256 + (index + 1), "item \"" + stName + "\"[" + index + "][" + innerIndex + "] is not Dictionary<string, object>");
 					target[index][innerIndex] = new BattlepieceBase();
 					ParseStruct_BattlepieceBase_Core(itemDictionary, ref target[index][innerIndex], ref stringBuilder);
 					innerIndex++;
@@ -596,7 +596,7 @@ public partial class ServerResponseParseHelper
 		{
 			var item = dictionary[stName] as Dictionary<string, object>;
 			if(item == null)
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			target = new SkillBase();
 			ParseStruct_SkillBase_Core(item, ref target, ref stringBuilder);
 		}
