@@ -71,9 +71,9 @@ namespace UniLuaGlue.Battle
             lua.L_NewLib(reg);
 
             //create methods table,
-            lua.GetField(-1001000, "BindClassDefaultMetaTable");
-            // SetMetaTable pops the default metatable read from the registry (index -1001000 in
-            // UniLua) and attaches it to the library table, now at -2.
+            lua.GetField(LuaDef.LUA_REGISTRYINDEX, "BindClassDefaultMetaTable");
+            // SetMetaTable pops the default metatable read from the registry and attaches it to
+            // the library table, now at -2.
             lua.SetMetaTable(-2);
             // The table is copied and then assigned to its own "__index", so objects that use this
             // table as a metatable resolve method names against it.

@@ -54,7 +54,7 @@ namespace UniLuaGlue.Battle
             lua.L_NewLib(reg);
 
             //create methods table,
-            lua.GetField(-1001000, "BindClassDefaultMetaTable");
+            lua.GetField(LuaDef.LUA_REGISTRYINDEX, "BindClassDefaultMetaTable");
             lua.SetMetaTable(-2);
             lua.PushValue(-1);
             lua.SetField(-2, "__index");

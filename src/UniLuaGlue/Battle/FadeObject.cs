@@ -41,9 +41,8 @@ namespace UniLuaGlue.Battle
 
             lua.L_NewLib(funcs);
 
-            // -1001000 is the Lua registry pseudo-index, so this reads the shared default
-            // metatable stored there.
-            lua.GetField(-1001000, "BindClassDefaultMetaTable");
+            // This reads the shared default metatable stored in the Lua registry.
+            lua.GetField(LuaDef.LUA_REGISTRYINDEX, "BindClassDefaultMetaTable");
             lua.SetMetaTable(-2);
             // Setting the library as its own __index lets instance tables that use it as metatable
             // find these functions.

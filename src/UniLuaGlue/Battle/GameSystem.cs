@@ -60,9 +60,9 @@ namespace UniLuaGlue.Battle
 
             lua.L_NewLib(funcs);
 
-            // -1001000 is the Lua registry pseudo-index; the library shares the default
-            // bound-class metatable and is its own __index.
-            lua.GetField(-1001000, "BindClassDefaultMetaTable");
+            // The library shares the default bound-class metatable from the Lua registry and
+            // is its own __index.
+            lua.GetField(LuaDef.LUA_REGISTRYINDEX, "BindClassDefaultMetaTable");
             lua.SetMetaTable(-2);
             lua.PushValue(-1);
             lua.SetField(-2, "__index");

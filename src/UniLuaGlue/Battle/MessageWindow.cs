@@ -33,9 +33,9 @@ namespace UniLuaGlue.Battle
 
             lua.L_NewLib(funcs);
 
-            // -1001000 is the Lua registry pseudo-index; the library gets the default bound-class
-            // metatable and serves as its own __index.
-            lua.GetField(-1001000, "BindClassDefaultMetaTable");
+            // The library gets the default bound-class metatable from the Lua registry and
+            // serves as its own __index.
+            lua.GetField(LuaDef.LUA_REGISTRYINDEX, "BindClassDefaultMetaTable");
             lua.SetMetaTable(-2);
             lua.PushValue(-1);
             lua.SetField(-2, "__index");

@@ -43,9 +43,9 @@ namespace UniLuaGlue.Battle
 
             lua.L_NewLib(funcs);
 
-            // -1001000 is the Lua registry pseudo-index; the shared default metatable is attached
-            // and the library made its own __index so instances resolve these functions.
-            lua.GetField(-1001000, "BindClassDefaultMetaTable");
+            // The shared default metatable is read from the Lua registry and attached, and the
+            // library made its own __index so instances resolve these functions.
+            lua.GetField(LuaDef.LUA_REGISTRYINDEX, "BindClassDefaultMetaTable");
             lua.SetMetaTable(-2);
             lua.PushValue(-1);
             lua.SetField(-2, "__index");

@@ -40,9 +40,9 @@ namespace UniLuaGlue.Battle
 				new NameFuncPair("hit_count", hit_count),
 			};
 			lua.L_NewLib(functions);
-			// -1001000 is the Lua registry pseudo-index, so the shared default metatable is
-			// fetched from the registry rather than from the library table.
-			lua.GetField(-1001000, "BindClassDefaultMetaTable");
+			// The shared default metatable is fetched from the Lua registry rather than from
+			// the library table.
+			lua.GetField(LuaDef.LUA_REGISTRYINDEX, "BindClassDefaultMetaTable");
 			lua.SetMetaTable(-2);
 			// The library table is its own __index, so instances whose metatable is this table
 			// resolve method names through it.
@@ -228,7 +228,7 @@ namespace UniLuaGlue.Battle
 				new NameFuncPair("is_running", is_running),
 			};
 			lua.L_NewLib(functions);
-			lua.GetField(-1001000, "BindClassDefaultMetaTable");
+			lua.GetField(LuaDef.LUA_REGISTRYINDEX, "BindClassDefaultMetaTable");
 			lua.SetMetaTable(-2);
 			lua.PushValue(-1);
 			lua.SetField(-2, "__index");

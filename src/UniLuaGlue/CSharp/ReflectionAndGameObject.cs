@@ -32,7 +32,7 @@ namespace UniLuaGlue.CSharp
 				new NameFuncPair("BindComponent", BindComponent),
 			};
 			lua.L_NewLib(functions);
-			lua.GetField(-1001000, "BindClassDefaultMetaTable");
+			lua.GetField(LuaDef.LUA_REGISTRYINDEX, "BindClassDefaultMetaTable");
 			// Same pattern as the other libraries: the shared registry metatable goes on the
 			// library table, which then serves as its own __index.
 			lua.SetMetaTable(-2);
@@ -116,7 +116,7 @@ namespace UniLuaGlue.UnityClasses
 				new NameFuncPair("rotation", rotation),
 			};
 			lua.L_NewLib(functions);
-			lua.GetField(-1001000, "BindClassDefaultMetaTable");
+			lua.GetField(LuaDef.LUA_REGISTRYINDEX, "BindClassDefaultMetaTable");
 			lua.SetMetaTable(-2);
 			lua.PushValue(-1);
 			lua.SetField(-2, "__index");
