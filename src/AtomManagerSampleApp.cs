@@ -123,8 +123,8 @@ public class AtomManagerSampleApp : AtomManager
 		switch (res.res_code)
 		{
 			// Only these two codes report false; every other failure code reports true.
-			case 107000:
-			case 107010:
+			case GameDef.RES_CODE_ATOM_SERVER_CONNECTION_ERROR:
+			case GameDef.RES_CODE_ATOM_REWARD_INTERNAL_ERROR:
 				if (m_ResultCallback != null) m_ResultCallback(false);
 				break;
 			default:

@@ -149,15 +149,15 @@ public class ServerWebAccessManager : MonoBehaviour
 					// Result codes are checked in this order: -7 data update and -4 maintenance
 					// first, then any other code of -2 or below as fatal, then retryable transport
 					// errors.
-					if (oWebResponse.res_code == -7) {
+					if (oWebResponse.res_code == GameDef.RES_CODE_DATA_VERSION_UPDATE) {
 						// データ更新
 						m_DataUpdateFlg = true;
 						m_FatalErrorFlg = true;
-					} else if (oWebResponse.res_code == -4) {
+					} else if (oWebResponse.res_code == GameDef.RES_CODE_MAINTENANCE) {
 						// メンテナンス
 						m_MaintenanceFlg = true;
 						m_FatalErrorFlg = true;
-					} else if (oWebResponse.res_code <= -2) {
+					} else if (oWebResponse.res_code <= GameDef.RES_CODE_FATAL_ERROR) {
 						// サーバーから返ってきた何かしらエラー
 						m_FatalErrorFlg = true;
 					}
@@ -175,9 +175,9 @@ public class ServerWebAccessManager : MonoBehaviour
 						// for retry.
 						switch (socketException.ErrorCode)
 						{
-							case 10051: // Network cannot connect.
-							case 10060: // Connection timeout.
-							case 11001: // No such host is known.
+							case SocketExceptionErrorCode.WSAENETUNREACH: // Network cannot connect.
+							case SocketExceptionErrorCode.WSAETIMEDOUT: // Connection timeout.
+							case SocketExceptionErrorCode.WSAHOST_NOT_FOUND: // No such host is known.
 								m_RetryFlg = true;
 								break;
 						}

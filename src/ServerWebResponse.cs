@@ -18,7 +18,7 @@ public abstract class ServerWebResponse
 
 	public ServerWebResponse ()
 	{
-		this.res_code = -1;
+		this.res_code = GameDef.RES_CODE_ERROR;
 		this.url = null;
 		this.award = null;
 		this.telop = null;
@@ -31,13 +31,13 @@ public abstract class ServerWebResponse
 
 	public bool IsSuccess ()
 	{
-		return this.res_code == 0 && this.exception == null;
+		return this.res_code == GameDef.RES_CODE_SUCCESS && this.exception == null;
 	}
 
 	public bool IsError ()
 	{
 		bool rtn = false;
-		if (this.res_code == -1)
+		if (this.res_code == GameDef.RES_CODE_ERROR)
 		{
 			rtn = true;
 		}
@@ -47,7 +47,7 @@ public abstract class ServerWebResponse
 	public bool IsFatalError ()
 	{
 		bool rtn = false;
-		if (this.res_code <= -2)
+		if (this.res_code <= GameDef.RES_CODE_FATAL_ERROR)
 		{
 			rtn = true;
 		}
@@ -57,7 +57,7 @@ public abstract class ServerWebResponse
 	public bool IsVersionUpdate ()
 	{
 		bool rtn = false;
-		if (this.res_code == -7)
+		if (this.res_code == GameDef.RES_CODE_DATA_VERSION_UPDATE)
 		{
 			rtn = true;
 		}
@@ -67,7 +67,7 @@ public abstract class ServerWebResponse
 	public bool IsMaintenance ()
 	{
 		bool rtn = false;
-		if (this.res_code == -4)
+		if (this.res_code == GameDef.RES_CODE_MAINTENANCE)
 		{
 			rtn = true;
 		}
@@ -97,9 +97,9 @@ public abstract class ServerWebResponse
 			//サーバー側で一時的にレスポンスを返せない場合などに発生するのでリトライの対象とする
 			switch (socket_error.ErrorCode)
 			{
-			case 10051: //Trying to access unreachable network (disconnect)
-			case 10060: //connection to remote host has expired (timeout)
-			case 11001: //no such host was found (disconnect)
+			case SocketExceptionErrorCode.WSAENETUNREACH: //Trying to access unreachable network (disconnect)
+			case SocketExceptionErrorCode.WSAETIMEDOUT: //connection to remote host has expired (timeout)
+			case SocketExceptionErrorCode.WSAHOST_NOT_FOUND: //no such host was found (disconnect)
 				rtn = true;
 				break;
 			default:
