@@ -55,7 +55,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> subDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (subDictionary == null)
 			{
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			// Replacing the target means a reparse never merges old and new battle data.
 			target = new TournamentBattleInformation();
@@ -74,7 +74,7 @@ public partial class ServerResponseParseHelper
 			List<object> subArray = dictionary[stName] as List<object>;
 			if (subArray == null)
 			{
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			int count = subArray.Count;
@@ -85,7 +85,7 @@ public partial class ServerResponseParseHelper
 				Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 				if (itemDictionary == null)
 				{
-					throw new JSONFormatException(92, (index+1), "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, (index+1), "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 				// Each element gets its own new instance before its fields are filled, so no
 				// element aliases another.
@@ -107,7 +107,7 @@ public partial class ServerResponseParseHelper
 			List<object> subArray = dictionary[stName] as List<object>;
 			if (subArray == null)
 			{
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			int count = subArray.Count;
@@ -118,7 +118,7 @@ public partial class ServerResponseParseHelper
 				List<object> subArray2 = row as List<object>;
 				if (subArray2 == null)
 				{
-					throw new JSONFormatException(108, index+1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index+1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
 				int count2 = subArray2.Count;
@@ -131,7 +131,7 @@ public partial class ServerResponseParseHelper
 					{
 						// The packed position is (column+1)*256 + (row+1). Rows past 254 collide
 						// with the next column's value.
-						throw new JSONFormatException(108, (index2+1)*256+(index+1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (index2+1)*256+(index+1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
 					}
 					target[index][index2] = new TournamentBattleInformation();
 					ParseStruct_TournamentBattleInformation_Core(itemDictionary, ref target[index][index2], ref stringBuilder);

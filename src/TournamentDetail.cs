@@ -80,7 +80,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> subDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (subDictionary == null)
 			{
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			// The target is replaced only after the shape check passes, so a format exception
 			// leaves the caller's previous object untouched.
@@ -100,7 +100,7 @@ public partial class ServerResponseParseHelper
 			List<object> subArray = dictionary[stName] as List<object>;
 			if (subArray == null)
 			{
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			int count = subArray.Count;
@@ -113,7 +113,7 @@ public partial class ServerResponseParseHelper
 				Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 				if (itemDictionary == null)
 				{
-					throw new JSONFormatException(92, (index+1), "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, (index+1), "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 				target[index] = new TournamentDetail();
 				ParseStruct_TournamentDetail_Core(itemDictionary, ref target[index], ref stringBuilder);
@@ -133,7 +133,7 @@ public partial class ServerResponseParseHelper
 			List<object> subArray = dictionary[stName] as List<object>;
 			if (subArray == null)
 			{
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			int count = subArray.Count;
@@ -144,7 +144,7 @@ public partial class ServerResponseParseHelper
 				List<object> subArray2 = row as List<object>;
 				if (subArray2 == null)
 				{
-					throw new JSONFormatException(108, index+1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index+1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
 				int count2 = subArray2.Count;
@@ -157,7 +157,7 @@ public partial class ServerResponseParseHelper
 					{
 						// Same packing as elsewhere: column*256 + row, both 1-based. For example,
 						// [0][0] gives 257.
-						throw new JSONFormatException(108, (index2+1)*256+(index+1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (index2+1)*256+(index+1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
 					}
 					target[index][index2] = new TournamentDetail();
 					ParseStruct_TournamentDetail_Core(itemDictionary, ref target[index][index2], ref stringBuilder);

@@ -49,7 +49,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> subDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (subDictionary == null)
 			{
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			// The new instance is created only after the value is confirmed to be a dictionary.
 			target = new TournamentEntryData();
@@ -68,7 +68,7 @@ public partial class ServerResponseParseHelper
 			List<object> subArray = dictionary[stName] as List<object>;
 			if (subArray == null)
 			{
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			int count = subArray.Count;
@@ -81,7 +81,7 @@ public partial class ServerResponseParseHelper
 				Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 				if (itemDictionary == null)
 				{
-					throw new JSONFormatException(92, (index+1), "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, (index+1), "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 				target[index] = new TournamentEntryData();
 				ParseStruct_TournamentEntryData_Core(itemDictionary, ref target[index], ref stringBuilder);
@@ -101,7 +101,7 @@ public partial class ServerResponseParseHelper
 			List<object> subArray = dictionary[stName] as List<object>;
 			if (subArray == null)
 			{
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			int count = subArray.Count;
@@ -112,7 +112,7 @@ public partial class ServerResponseParseHelper
 				List<object> subArray2 = row as List<object>;
 				if (subArray2 == null)
 				{
-					throw new JSONFormatException(108, index+1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index+1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
 				int count2 = subArray2.Count;
@@ -125,7 +125,7 @@ public partial class ServerResponseParseHelper
 					{
 						// The position is encoded as (column+1)*256 + (row+1). For example, [3][1]
 						// gives 2*256 + 4 = 516.
-						throw new JSONFormatException(108, (index2+1)*256+(index+1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (index2+1)*256+(index+1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
 					}
 					target[index][index2] = new TournamentEntryData();
 					ParseStruct_TournamentEntryData_Core(itemDictionary, ref target[index][index2], ref stringBuilder);

@@ -18,7 +18,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> subDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (subDictionary == null)
 			{
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			// A fresh instance replaces the target, so fields absent from the sub-dictionary fall
 			// back to initializer defaults rather than keeping values from an earlier parse.
@@ -38,7 +38,7 @@ public partial class ServerResponseParseHelper
 			List<object> subArray = dictionary[stName] as List<object>;
 			if (subArray == null)
 			{
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			int count = subArray.Count;
@@ -53,7 +53,7 @@ public partial class ServerResponseParseHelper
 				{
 					// The second argument is the 1-based position of the bad item, so 0 means the
 					// value itself was not a list. For example, item [2] reports 3.
-					throw new JSONFormatException(92, (index+1), "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, (index+1), "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 				target[index] = new TournamentRoundInfo();
 				ParseStruct_TournamentRoundInfo_Core(itemDictionary, ref target[index], ref stringBuilder);
@@ -73,7 +73,7 @@ public partial class ServerResponseParseHelper
 			List<object> subArray = dictionary[stName] as List<object>;
 			if (subArray == null)
 			{
-				throw new JSONFormatException(108, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			int count = subArray.Count;
@@ -86,7 +86,7 @@ public partial class ServerResponseParseHelper
 				List<object> subArray2 = row as List<object>;
 				if (subArray2 == null)
 				{
-					throw new JSONFormatException(108, index+1, "item \"" + stName + "\"[" + index + "] is not List<object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, index+1, "item \"" + stName + "\"[" + index + "] is not List<object>");
 				}
 
 				int count2 = subArray2.Count;
@@ -100,7 +100,7 @@ public partial class ServerResponseParseHelper
 						// This packs both 1-based positions into one int as column*256 + row. For
 						// example, [1][2] gives 3*256 + 2 = 770. This only decodes cleanly while
 						// the row index stays below 255.
-						throw new JSONFormatException(108, (index2+1)*256+(index+1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
+						throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_MULTIARRAY_STRUCT, (index2+1)*256+(index+1), "item \"" + stName + "\"[" + index + "][" + index2 + "] is not Dictionary<string, object>");
 					}
 					target[index][index2] = new TournamentRoundInfo();
 					ParseStruct_TournamentRoundInfo_Core(itemDictionary, ref target[index][index2], ref stringBuilder);

@@ -62,7 +62,7 @@ public partial class ServerResponseParseHelper
 			Dictionary<string, object> subDictionary = dictionary[stName] as Dictionary<string, object>;
 			if (subDictionary == null)
 			{
-				throw new JSONFormatException(76, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_STRUCT, 0, "item \"" + stName + "\" is not Dictionary<string, object>");
 			}
 			// A fresh instance is created per parse, so the caller's old reference is not modified
 			// in place.
@@ -82,7 +82,7 @@ public partial class ServerResponseParseHelper
 			List<object> subArray = dictionary[stName] as List<object>;
 			if (subArray == null)
 			{
-				throw new JSONFormatException(92, 0, "item \"" + stName + "\" is not List<object>");
+				throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, 0, "item \"" + stName + "\" is not List<object>");
 			}
 
 			int count = subArray.Count;
@@ -95,7 +95,7 @@ public partial class ServerResponseParseHelper
 				Dictionary<string, object> itemDictionary = item as Dictionary<string, object>;
 				if (itemDictionary == null)
 				{
-					throw new JSONFormatException(92, (index+1), "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
+					throw new JSONFormatException(JSONFormatException.ERRCODE_PARSE_ARRAY_STRUCT, (index+1), "item \"" + stName + "\"[" + index + "] is not Dictionary<string, object>");
 				}
 				target[index] = new TournamentUserData();
 				ParseStruct_TournamentUserData_Core(itemDictionary, ref target[index], ref stringBuilder);
