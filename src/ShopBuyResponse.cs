@@ -13,7 +13,7 @@ public class ShopBuyResponse : ServerWebResponse
 	//コンストラクタ
 	public ShopBuyResponse()
 	{
-		cp_num = (int)0;
+		cp_num = 0;
 
 		__type = "ShopBuy";
 	}

@@ -10,8 +10,8 @@ using Ionic.Zlib;
 public class TournamentBattleInformation : ServerObjectBase
 {
 	public string bgm = "";
-	public int background_id = (int)0;
-	public int rule_timelimit = (int)0;
+	public int background_id = 0;
+	public int rule_timelimit = 0;
 	/// <summary>
 	/// my_party and enemy_party are separate instances, so mutating one never affects the other.
 	/// </summary>
@@ -22,7 +22,7 @@ public class TournamentBattleInformation : ServerObjectBase
 	/// <summary>
 	/// rand_seed is copied as sent, and no seeding happens in this parser.
 	/// </summary>
-	public int rand_seed = (int)0;
+	public int rand_seed = 0;
 }
 
 //------------------------------------------------

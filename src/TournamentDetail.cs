@@ -14,7 +14,7 @@ public class TournamentDetail : ServerObjectBase
 	/// fields rather than null.
 	/// </summary>
 	public TournamentInfo tournament_info = new TournamentInfo();
-	public int is_entry = (int)0;
+	public int is_entry = 0;
 	/// <summary>
 	/// The times are kept as the raw strings from the server, and no date parsing happens here.
 	/// </summary>
@@ -22,13 +22,13 @@ public class TournamentDetail : ServerObjectBase
 	public string entry_start = "";
 	public string entry_end = "";
 	public string close_time = "";
-	public int regulation_gender = (int)0;
-	public int regulation_job_type = (int)0;
-	public int regulation_cost = (int)0;
-	public int regulation_rarity = (int)0;
+	public int regulation_gender = 0;
+	public int regulation_job_type = 0;
+	public int regulation_cost = 0;
+	public int regulation_rarity = 0;
 	public string regulation_need_card = "";
-	public int regulation_legion = (int)0;
-	public int regulation_card_lv = (int)0;
+	public int regulation_legion = 0;
+	public int regulation_card_lv = 0;
 	public TournamentUserRecord tournament_record = new TournamentUserRecord();
 	/// <summary>
 	/// An empty array, not null, is the value when "tournament_round_info" is absent, so loops over

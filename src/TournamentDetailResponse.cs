@@ -28,13 +28,13 @@ public class TournamentDetailResponse : ServerWebResponse
 		// Object members are created up front and stay non-null; the array members below start
 		// null.
 		tournament_detail = new TournamentDetail();
-		cost_max = (int)0;
+		cost_max = 0;
 		tournament_party = new TournamentPartyData();
 		// quest_party_list and card_list stay null unless parsing fills them.
 		quest_party_list = null;
 		card_list = null;
 		tournament_user_data = new TournamentUserData();
-		round_battle_num = (int)0;
+		round_battle_num = 0;
 
 		__type = "TournamentDetail";
 	}

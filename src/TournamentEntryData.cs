@@ -14,7 +14,7 @@ public class TournamentEntryData : ServerObjectBase
 	/// checked here.
 	/// </summary>
 	public int[] attack_order = new int[]{};
-	public int connect_limit = (int)0;
+	public int connect_limit = 0;
 	public string user_name = "";
 	/// <summary>
 	/// The party and battlepiece arrays are filled by the element parsers, and each element is

@@ -19,8 +19,8 @@ public class TournamentPartyData : ServerObjectBase
 	/// <summary>
 	/// leader_index is stored as sent, and this code does no range check against member.
 	/// </summary>
-	public int leader_index = (int)0;
-	public int connect_limit = (int)0;
+	public int leader_index = 0;
+	public int connect_limit = 0;
 }
 
 //------------------------------------------------

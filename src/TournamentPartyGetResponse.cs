@@ -17,7 +17,7 @@ public class TournamentPartyGetResponse : ServerWebResponse
 	//コンストラクタ
 	public TournamentPartyGetResponse()
 	{
-		cost_max = (int)0;
+		cost_max = 0;
 		// party starts as an empty object and is never null; card_list starts null until parsed.
 		party = new TournamentPartyData();
 		card_list = null;

@@ -14,16 +14,16 @@ public class TournamentUserData : ServerObjectBase
 	/// by callers here.
 	/// </summary>
 	public string name = "";
-	public int rank = (int)0;
-	public int exp = (int)0;
-	public int next_exp = (int)0;
-	public int cp_num = (int)0;
-	public int gold_num = (int)0;
-	public int ring_num = (int)0;
-	public int cost_max = (int)0;
-	public int character_card_max = (int)0;
-	public int ability_card_max = (int)0;
-	public int battlepiece_max = (int)0;
+	public int rank = 0;
+	public int exp = 0;
+	public int next_exp = 0;
+	public int cp_num = 0;
+	public int gold_num = 0;
+	public int ring_num = 0;
+	public int cost_max = 0;
+	public int character_card_max = 0;
+	public int ability_card_max = 0;
+	public int battlepiece_max = 0;
 	/// <summary>
 	/// Each time_recover element is parsed by its own helper, and an absent key leaves a
 	/// zero-length array.

@@ -13,13 +13,13 @@ public class TournamentUserRecord : ServerObjectBase
 	/// All counters default to 0, which is indistinguishable from a sent zero when the key is
 	/// absent. Only the log tells them apart.
 	/// </summary>
-	public int win_num = (int)0;
-	public int draw_num = (int)0;
-	public int lose_num = (int)0;
-	public int win_point = (int)0;
-	public int rank_order = (int)0;
-	public int turn_num = (int)0;
-	public int alive_num = (int)0;
+	public int win_num = 0;
+	public int draw_num = 0;
+	public int lose_num = 0;
+	public int win_point = 0;
+	public int rank_order = 0;
+	public int turn_num = 0;
+	public int alive_num = 0;
 }
 
 //------------------------------------------------

@@ -20,7 +20,7 @@ public class Utility
 		Transform[] childList = root.GetComponentsInChildren<Transform>();
 		for(int i=0; i<childList.Length; ++i)
 		{
-			GameObject tmpObj = childList[i].gameObject as GameObject;
+			GameObject tmpObj = childList[i].gameObject;
 			if(tmpObj.name == search_name)
 			{
 				ret = tmpObj;
@@ -91,7 +91,7 @@ public class Utility
 		GameObject[] ret = new GameObject[objArray.Length];
 		for(int i=0; i < objArray.Length; i++)
 		{
-			ret[i] = objArray[i].gameObject as GameObject;
+			ret[i] = objArray[i].gameObject;
 		}
 		return ret;
 	}

@@ -278,11 +278,11 @@ namespace UniLuaGlue.Battle {
             // flag at 5. Under Lua conversion rules, a missing or non-numeric damage or type reads
             // as 0, and a missing flag reads as false. Skipping a middle argument shifts nothing,
             // because each position is read independently.
-            int damage = (int)(lua.ToInteger(2));
+            int damage = lua.ToInteger(2);
             // A missing attacker or one of another type becomes null.
             ellania.Battle.Lua.Character attacker = (UniLuaHelper.Utility.GetInstance(lua, 3) as ellania.Battle.Lua.Character);
-            int damage_type = (int)(lua.ToInteger(4));
-            bool damage_by_own_skill = (bool)(lua.ToBoolean(5));
+            int damage_type = lua.ToInteger(4);
+            bool damage_by_own_skill = lua.ToBoolean(5);
             // All four arguments are already copied into locals at this point, so clearing the
             // stack cannot affect the call.
             lua.SetTop(0);
@@ -295,7 +295,7 @@ namespace UniLuaGlue.Battle {
             lua.Pop(1);
             // The damage amount at index 2 and the attacker at index 3 are both read before the
             // clear. A missing amount reads as 0.
-            int _damage = (int)(lua.ToInteger(2));
+            int _damage = lua.ToInteger(2);
             ellania.Battle.Lua.Character attacker = (UniLuaHelper.Utility.GetInstance(lua, 3) as ellania.Battle.Lua.Character);
             lua.SetTop(0);
             obj.ImaginaryDamage(_damage, attacker);            return 0;
@@ -317,7 +317,7 @@ namespace UniLuaGlue.Battle {
             lua.Pop(1);
             // Despite its name, this value is the amount passed to Recover. A missing argument
             // gives 0.
-            int damage = (int)(lua.ToInteger(2));
+            int damage = lua.ToInteger(2);
             lua.SetTop(0);
             obj.Recover(damage);            return 0;
         }
@@ -327,7 +327,7 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // The amount for Resurrection, read from index 2. A missing argument gives 0.
-            int damage = (int)(lua.ToInteger(2));
+            int damage = lua.ToInteger(2);
             lua.SetTop(0);
             obj.Resurrection(damage);            return 0;
         }
@@ -466,7 +466,7 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // A buffer kind id from index 2. Missing gives 0.
-            int buf_id = (int)(lua.ToInteger(2));
+            int buf_id = lua.ToInteger(2);
             lua.SetTop(0);
             obj.RemoveBufferKind(buf_id);            return 0;
         }
@@ -476,8 +476,8 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // Kind id at 2 and side at 3, both plain integers. Either one becomes 0 when absent.
-            int buf_id = (int)(lua.ToInteger(2));
-            int buf_side = (int)(lua.ToInteger(3));
+            int buf_id = lua.ToInteger(2);
+            int buf_side = lua.ToInteger(3);
             lua.SetTop(0);
             obj.RemoveBufferKindSide(buf_id, buf_side);            return 0;
         }
@@ -495,7 +495,7 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // The side value from index 2. Missing gives 0.
-            int buf_side = (int)(lua.ToInteger(2));
+            int buf_side = lua.ToInteger(2);
             lua.SetTop(0);
             obj.RemoveAllBufferSide(buf_side);            return 0;
         }
@@ -505,7 +505,7 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // The kind id to test. The result comes back as a Lua boolean.
-            int buf_id = (int)(lua.ToInteger(2));
+            int buf_id = lua.ToInteger(2);
             lua.SetTop(0);
             bool ret = obj.HaveBufferKind(buf_id);
             lua.PushBoolean(ret);            return 1;
@@ -516,8 +516,8 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // Kind id at 2 and side at 3, read before the stack is cleared.
-            int buf_id = (int)(lua.ToInteger(2));
-            int buf_side = (int)(lua.ToInteger(3));
+            int buf_id = lua.ToInteger(2);
+            int buf_side = lua.ToInteger(3);
             lua.SetTop(0);
             bool ret = obj.HaveBufferKindSide(buf_id, buf_side);
             lua.PushBoolean(ret);            return 1;
@@ -528,7 +528,7 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // The side value to test from index 2.
-            int buf_side = (int)(lua.ToInteger(2));
+            int buf_side = lua.ToInteger(2);
             lua.SetTop(0);
             bool ret = obj.HaveBufferSide(buf_side);
             lua.PushBoolean(ret);            return 1;
@@ -588,7 +588,7 @@ namespace UniLuaGlue.Battle {
             // This binding only writes and never reads. A missing second argument gives ToString a
             // null, which is stored as the new name. The stack is then cut to the self table, and
             // that table is returned so calls can be chained.
-            obj.idle_animation_name = (string)idle_animation_name;
+            obj.idle_animation_name = idle_animation_name;
             lua.SetTop(1);            return 1;
         }
         static int damage_animation_name(ILuaState lua) {
@@ -599,7 +599,7 @@ namespace UniLuaGlue.Battle {
             string damage_animation_name = (lua.ToString(2));
             // Write-only, like idle_animation_name: a missing argument stores null, and the self
             // table is returned.
-            obj.damage_animation_name = (string)damage_animation_name;
+            obj.damage_animation_name = damage_animation_name;
             lua.SetTop(1);            return 1;
         }
         static int name(ILuaState lua) {
@@ -608,7 +608,7 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // A read-only property. Extra arguments are ignored and only the value is returned.
-            string _name = (string)(obj.name);
+            string _name = obj.name;
             lua.SetTop(0);
             lua.PushString(_name);            return 1;
         }
@@ -619,7 +619,7 @@ namespace UniLuaGlue.Battle {
             lua.Pop(1);
             // Stats are read from the object and pushed as Lua integers. Read-only: a second
             // argument has no effect.
-            int _max_hp = (int)(obj.max_hp);
+            int _max_hp = obj.max_hp;
             lua.SetTop(0);
             lua.PushInteger(_max_hp);            return 1;
         }
@@ -628,7 +628,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            int _hp = (int)(obj.hp);
+            int _hp = obj.hp;
             lua.SetTop(0);
             lua.PushInteger(_hp);            return 1;
         }
@@ -637,7 +637,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            int _power = (int)(obj.power);
+            int _power = obj.power;
             lua.SetTop(0);
             lua.PushInteger(_power);            return 1;
         }
@@ -646,7 +646,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            int _defense = (int)(obj.defense);
+            int _defense = obj.defense;
             lua.SetTop(0);
             lua.PushInteger(_defense);            return 1;
         }
@@ -655,7 +655,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            int _recovery = (int)(obj.recovery);
+            int _recovery = obj.recovery;
             lua.SetTop(0);
             lua.PushInteger(_recovery);            return 1;
         }
@@ -664,7 +664,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            int _guts = (int)(obj.guts);
+            int _guts = obj.guts;
             lua.SetTop(0);
             lua.PushInteger(_guts);            return 1;
         }
@@ -673,7 +673,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            int _skill_level = (int)(obj.skill_level);
+            int _skill_level = obj.skill_level;
             lua.SetTop(0);
             lua.PushInteger(_skill_level);            return 1;
         }
@@ -684,7 +684,7 @@ namespace UniLuaGlue.Battle {
             lua.Pop(1);
             // The class is sent to scripts as a plain integer, so scripts compare numbers and not
             // enum names. This binding is exposed as "class".
-            int _class = (int)(obj.character_class);
+            int _class = obj.character_class;
             lua.SetTop(0);
             lua.PushInteger(_class);            return 1;
         }
@@ -694,7 +694,7 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // Sent as an integer, like class.
-            int _sex = (int)(obj.sex);
+            int _sex = obj.sex;
             lua.SetTop(0);
             lua.PushInteger(_sex);            return 1;
         }
@@ -704,7 +704,7 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // The group is sent as an integer. The IsXxxGroup helpers give boolean tests instead.
-            int _group = (int)(obj.group);
+            int _group = obj.group;
             lua.SetTop(0);
             lua.PushInteger(_group);            return 1;
         }
@@ -715,7 +715,7 @@ namespace UniLuaGlue.Battle {
             lua.Pop(1);
             // Rate values are pushed as Lua numbers and keep their fraction, e.g. 1.5 arrives as
             // 1.5, not 1.
-            float _send_damage_rate = (float)(obj.send_damage_rate);
+            float _send_damage_rate = obj.send_damage_rate;
             lua.SetTop(0);
             lua.PushNumber(_send_damage_rate);            return 1;
         }
@@ -724,7 +724,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            float _receive_damage_rate = (float)(obj.receive_damage_rate);
+            float _receive_damage_rate = obj.receive_damage_rate;
             lua.SetTop(0);
             lua.PushNumber(_receive_damage_rate);            return 1;
         }
@@ -733,7 +733,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            float _critical_probability_fixed = (float)(obj.critical_probability_fixed);
+            float _critical_probability_fixed = obj.critical_probability_fixed;
             lua.SetTop(0);
             lua.PushNumber(_critical_probability_fixed);            return 1;
         }
@@ -742,7 +742,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            float _critical_probability_rate = (float)(obj.critical_probability_rate);
+            float _critical_probability_rate = obj.critical_probability_rate;
             lua.SetTop(0);
             lua.PushNumber(_critical_probability_rate);            return 1;
         }
@@ -752,7 +752,7 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // The flag is pushed as a Lua boolean.
-            bool _ignore_block = (bool)(obj.ignore_block);
+            bool _ignore_block = obj.ignore_block;
             lua.SetTop(0);
             lua.PushBoolean(_ignore_block);            return 1;
         }
@@ -761,7 +761,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            bool _cant_block = (bool)(obj.cant_block);
+            bool _cant_block = obj.cant_block;
             lua.SetTop(0);
             lua.PushBoolean(_cant_block);            return 1;
         }
@@ -770,7 +770,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            bool _cant_cooperation = (bool)(obj.cant_cooperation);
+            bool _cant_cooperation = obj.cant_cooperation;
             lua.SetTop(0);
             lua.PushBoolean(_cant_cooperation);            return 1;
         }
@@ -779,7 +779,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            float _cooperation_time_bonus = (float)(obj.cooperation_time_bonus);
+            float _cooperation_time_bonus = obj.cooperation_time_bonus;
             lua.SetTop(0);
             lua.PushNumber(_cooperation_time_bonus);            return 1;
         }
@@ -788,7 +788,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            float _damage_reflection_rate = (float)(obj.damage_reflection_rate);
+            float _damage_reflection_rate = obj.damage_reflection_rate;
             lua.SetTop(0);
             lua.PushNumber(_damage_reflection_rate);            return 1;
         }
@@ -797,7 +797,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            float _hp_takeover_rate = (float)(obj.hp_takeover_rate);
+            float _hp_takeover_rate = obj.hp_takeover_rate;
             lua.SetTop(0);
             lua.PushNumber(_hp_takeover_rate);            return 1;
         }
@@ -807,7 +807,7 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // The area is sent as an integer.
-            int _normal_attack_area = (int)(obj.normal_attack_area);
+            int _normal_attack_area = obj.normal_attack_area;
             lua.SetTop(0);
             lua.PushInteger(_normal_attack_area);            return 1;
         }
@@ -816,7 +816,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            bool _invincible = (bool)(obj.invincible);
+            bool _invincible = obj.invincible;
             lua.SetTop(0);
             lua.PushBoolean(_invincible);            return 1;
         }
@@ -830,12 +830,12 @@ namespace UniLuaGlue.Battle {
             // it writes that value. An explicit nil still counts as an argument, so it takes the
             // setter path, and ToInteger turns it into 0.
             if (lua.GetTop() < 2) {
-                int _armor_point = (int)(obj.armor_point);
+                int _armor_point = obj.armor_point;
                 lua.SetTop(0);
                 lua.PushInteger(_armor_point);                return 1;
             }
-            int armor_point = (int)(lua.ToInteger(2));
-            obj.armor_point = (int)armor_point;
+            int armor_point = lua.ToInteger(2);
+            obj.armor_point = armor_point;
             // In setter mode the stack is trimmed to the self table and that table is returned, so
             // calls can be chained, e.g. c:armor_point(3):hp().
             lua.SetTop(1);            return 1;
@@ -847,7 +847,7 @@ namespace UniLuaGlue.Battle {
             lua.Pop(1);
             // A read-only boolean. Scripts cannot change it through this binding; Damage, Recover
             // and Resurrection are the only exposed calls that take amounts.
-            bool _is_alive = (bool)(obj.is_alive);
+            bool _is_alive = obj.is_alive;
             lua.SetTop(0);
             lua.PushBoolean(_is_alive);            return 1;
         }
@@ -858,7 +858,7 @@ namespace UniLuaGlue.Battle {
             lua.Pop(1);
             // The skill name as a string. A null value is pushed as whatever PushString produces
             // for null.
-            string _skill_name = (string)(obj.skill_name);
+            string _skill_name = obj.skill_name;
             lua.SetTop(0);
             lua.PushString(_skill_name);            return 1;
         }
@@ -868,7 +868,7 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // The hit count is only read here. AddHitCount is the exposed way to change it.
-            int _hit_count = (int)(obj.hit_count);
+            int _hit_count = obj.hit_count;
             lua.SetTop(0);
             lua.PushInteger(_hit_count);            return 1;
         }
@@ -878,7 +878,7 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // The unit's chain value as an integer.
-            int _caltavan_chain = (int)(obj.caltavan_chain);
+            int _caltavan_chain = obj.caltavan_chain;
             lua.SetTop(0);
             lua.PushInteger(_caltavan_chain);            return 1;
         }
@@ -888,7 +888,7 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // The party's chain value, distinct from the unit's own caltavan_chain.
-            int _party_caltavan_chain = (int)(obj.party_caltavan_chain);
+            int _party_caltavan_chain = obj.party_caltavan_chain;
             lua.SetTop(0);
             lua.PushInteger(_party_caltavan_chain);            return 1;
         }
@@ -897,7 +897,7 @@ namespace UniLuaGlue.Battle {
             lua.GetField(1, "_this");
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
-            bool _skill_super_cooperation = (bool)(obj.skill_super_cooperation);
+            bool _skill_super_cooperation = obj.skill_super_cooperation;
             lua.SetTop(0);
             lua.PushBoolean(_skill_super_cooperation);            return 1;
         }
@@ -925,7 +925,7 @@ namespace UniLuaGlue.Battle {
             ellania.Battle.Lua.Character obj = (lua.ToObject(-1) as ellania.Battle.Lua.Character);
             lua.Pop(1);
             // Read-only boolean.
-            bool _own_turn = (bool)(obj.own_turn);
+            bool _own_turn = obj.own_turn;
             lua.SetTop(0);
             lua.PushBoolean(_own_turn);            return 1;
         }

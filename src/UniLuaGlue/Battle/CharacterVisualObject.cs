@@ -218,7 +218,7 @@ namespace UniLuaGlue.Battle
         
             // All arguments are read before the stack is cleared. Missing numbers come through as
             // 0, since ToInteger and ToNumber do not raise.
-            int arg0 = (int)lua.ToInteger(2);
+            int arg0 = lua.ToInteger(2);
             float arg1 = (float)lua.ToNumber(3);
             UnityEngine.Color arg2 = Convert.Color.Get(lua, 4);
             UnityEngine.Color arg3 = Convert.Color.Get(lua, 5);
@@ -521,7 +521,7 @@ namespace UniLuaGlue.Battle
                 return 1;
             }
             
-            int newValue = (int)lua.ToInteger(2);
+            int newValue = lua.ToInteger(2);
             _this.direction = newValue;
             lua.SetTop(1);
 
