@@ -232,14 +232,14 @@ public class AssetBundleLoad : MonoBehaviour
     {
         if (IsLoadData == false)
             return 0;
-        int num = 0;
+        int rest = 0;
         for (int i = 0; i < m_Routine.Length; i++)
         {
             if (m_Routine[i] == null)
                 continue;
-            num += m_Routine[i].Rest;
+            rest += m_Routine[i].Rest;
         }
-        return m_List.Count - num;
+        return m_List.Count - rest;
     }
     /// <summary>
     /// Sum of each worker's current request progress, each between 0 and 1. With four workers busy
@@ -249,14 +249,14 @@ public class AssetBundleLoad : MonoBehaviour
     {
         if (IsLoadData == false)
             return 0.0f;
-        float num = 0.0f;
+        float progress = 0.0f;
         for (int i = 0; i < m_Routine.Length; i++)
         {
             if (m_Routine[i] == null)
                 continue;
-            num += m_Routine[i].Progress;
+            progress += m_Routine[i].Progress;
         }
-        return num;
+        return progress;
     }
 
     //---------------------------------------

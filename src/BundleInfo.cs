@@ -21,8 +21,8 @@ public class BundleInfo
 		{
 			if( sm_AndroidPlugin == null )
 			{
-				AndroidJavaClass tUnityPlayer = new AndroidJavaClass( "com.sega.sgn.dev.plugin.application.BundleVersion" );
-				sm_AndroidPlugin = tUnityPlayer.CallStatic<AndroidJavaObject>( "Instance" );
+				AndroidJavaClass tBundleVersion = new AndroidJavaClass( "com.sega.sgn.dev.plugin.application.BundleVersion" );
+				sm_AndroidPlugin = tBundleVersion.CallStatic<AndroidJavaObject>( "Instance" );
 			}
 			return sm_AndroidPlugin;
 		}
