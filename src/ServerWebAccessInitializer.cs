@@ -14,7 +14,7 @@ public class ServerWebAccessInitializer : MonoBehaviour
         goFacade.transform.parent = transform.parent;
 
         // UnityEngine.GameObject作成：ウェブアクセスマネージャ作成
-        for ( int i=0; i<2; ++i )
+        for ( int i=0; i<(int)SERVER_TYPE.MAX; ++i )
 		{
 			// UnityEngine.GameObject作成
 			GameObject goWebAccessManager = new GameObject( "webaccess_manager_" + (SERVER_TYPE)i );
@@ -29,12 +29,12 @@ public class ServerWebAccessInitializer : MonoBehaviour
 			case SERVER_TYPE.SIM:	// XHS
 				oSWAMConfig.verbose = true;
 				oSWACConfig.encryptParam = true;
-				oSWACConfig.stUserAgent = "DORBETOR Web Client for XH 2015";
+				oSWACConfig.stUserAgent = ServerDef.userAgent_SIM;
 				break;
 			case SERVER_TYPE.CHAT:	// XHC
 				oSWAMConfig.verbose = false;
 				oSWACConfig.encryptParam = false;
-				oSWACConfig.stUserAgent = "DORBETOR Web Client for XH_CHAT 2015";
+				oSWACConfig.stUserAgent = ServerDef.userAgent_CHAT;
 				break;
 			}
 
