@@ -413,9 +413,9 @@ public class AssetBundleData : MonoBehaviour
     void CheckDataVersion()
     {
         Debug.Log("CheckDataVersion().");
-        if (File.Exists(ABD.GetAssetDownloadPath() + "VersionAssetBundleFiles.txt"))
+        if (File.Exists(ABD.GetAssetDownloadPath() + ABD.VERSION_TEXT_FILE))
         {
-            using (StreamReader sr = new StreamReader(ABD.GetAssetDownloadPath() + "VersionAssetBundleFiles.txt"))
+            using (StreamReader sr = new StreamReader(ABD.GetAssetDownloadPath() + ABD.VERSION_TEXT_FILE))
             {
                 string line = null;
 
@@ -822,7 +822,7 @@ public class AssetBundleData : MonoBehaviour
         }
         // Only "scene" entries whose bundle is loaded are opened, by file name. Every other case
         // does nothing.
-        if (string.Compare(data.type, "scene") != 0)
+        if (string.Compare(data.type, ABD.FILE_TYPE_SCENE) != 0)
         {
             return;
         }
@@ -852,7 +852,7 @@ public class AssetBundleData : MonoBehaviour
             return (null);
         }
 
-        if (string.Compare(data.type, "scene") != 0)
+        if (string.Compare(data.type, ABD.FILE_TYPE_SCENE) != 0)
         {
             return (null);
         }
@@ -882,7 +882,7 @@ public class AssetBundleData : MonoBehaviour
             return;
         }
 
-        if (string.Compare(data.type, "scene") != 0)
+        if (string.Compare(data.type, ABD.FILE_TYPE_SCENE) != 0)
         {
             return;
         }

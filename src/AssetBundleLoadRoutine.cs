@@ -153,7 +153,7 @@ public class AssetBundleLoadRoutine : MonoBehaviour
         Debug.Log("file:" + data.file + "." + data.ext );
 
         // バンドル化されているファイルなら拡張子を差し替え.
-        if (string.Compare(data.type, "rawdata") != 0)
+        if (string.Compare(data.type, ABD.FILE_TYPE_RAWDATA) != 0)
         {
             // Everything except rawdata is stored as a bundle with an added .unity3d suffix.
             FilePath += ".unity3d";
@@ -177,7 +177,7 @@ public class AssetBundleLoadRoutine : MonoBehaviour
         // すでに次のリクエストを送ったのなら無視する.
         if (m_WWW != null && m_WWW.error == null)
         {
-            if (string.Compare(data.type, "rawdata") == 0)
+            if (string.Compare(data.type, ABD.FILE_TYPE_RAWDATA) == 0)
             {
                 // rawdata keeps the downloaded bytes; other types keep the AssetBundle instead.
                 data.bytes = m_WWW.bytes;

@@ -125,7 +125,7 @@ public class DownloadData
         }
 
         string path = ABD.GetAssetDownloadPath() + this.path + this.file + this.ext;
-        if (string.Compare(this.type, "rawdata") != 0)
+        if (string.Compare(this.type, ABD.FILE_TYPE_RAWDATA) != 0)
         {
             path += ".unity3d";
         }
