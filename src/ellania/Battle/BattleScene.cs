@@ -860,11 +860,11 @@ namespace ellania.Battle
 				this.menu_.main_menu.SetRetireEnabled(false);
 			}
 			GameData gameData = GameSystem.instance.game_data;
-			bool flag = gameData.user_data.battlepiece_open != 0;
+			bool battle_piece_open = gameData.user_data.battlepiece_open != 0;
 			BattleInformation battle_infomation_ = gameData.battle_infomation_;
 			if (battle_infomation_ != null && battle_infomation_.quest_id == 210104)
 			{
-				flag = true;
+				battle_piece_open = true;
 				ellania.Tutorial.TutorialController.createTutorialObject(ellania.Tutorial.TutorialSequence.BattlePiece, null);
 			}
 			if (gameData.battle_infomation_ != null)
@@ -876,21 +876,21 @@ namespace ellania.Battle
 				this.rule_data_ = this.GetBattleInformationRuleData(battleInformation);
 				MasterStorage master_storage = GameSystem.master_storage;
 				this.player_party_data_ = this.GetBattleInformationPartyData(battleInformation.party, master_storage);
-				BattlePieceData[] array;
-				if (flag)
+				BattlePieceData[] battle_pieces;
+				if (battle_piece_open)
 				{
 					BattlepieceBattleData[] battlepiece = battleInformation.battlepiece;
-					array = new BattlePieceData[battlepiece.Length];
-					for (int j = 0; j < array.Length; j++)
+					battle_pieces = new BattlePieceData[battlepiece.Length];
+					for (int j = 0; j < battle_pieces.Length; j++)
 					{
-						array[j] = this.GetBattleInformationBattlePieceData(master_storage, battlepiece[j]);
+						battle_pieces[j] = this.GetBattleInformationBattlePieceData(master_storage, battlepiece[j]);
 					}
 				}
 				else
 				{
-					array = new BattlePieceData[0];
+					battle_pieces = new BattlePieceData[0];
 				}
-				this.player_party_data_.battle_piece_data_ = array;
+				this.player_party_data_.battle_piece_data_ = battle_pieces;
 				this.enemy_wave_data_ = this.GetBattleInformationWaveData(battleInformation.enemy_wave, master_storage);
 				this.rule_data_.pvp_ = gameData.pvp_battle_flag_;
 				this.rule_data_.raid_ = gameData.raid_battle_flag_;
@@ -900,14 +900,14 @@ namespace ellania.Battle
 			if (gameData.raid_pursuit_ != null)
 			{
 				RaidSupportAttackData[] raid_pursuit_ = gameData.raid_pursuit_;
-				MasterStorage master_storage2 = GameSystem.master_storage;
+				MasterStorage master_storage = GameSystem.master_storage;
 				this.pursuit_data_ = new PursuitData[raid_pursuit_.Length];
 				for (int k = 0; k < this.pursuit_data_.Length; k++)
 				{
 					RaidSupportAttackData raidSupportAttackData = raid_pursuit_[k];
 					PursuitData pursuitData = new PursuitData();
 					pursuitData.name_ = raidSupportAttackData.user_name;
-					pursuitData.character_data_ = this.GetBattleInformationCharacterData(raidSupportAttackData.character_data, master_storage2);
+					pursuitData.character_data_ = this.GetBattleInformationCharacterData(raidSupportAttackData.character_data, master_storage);
 					this.pursuit_data_[k] = pursuitData;
 				}
 				// Cleared after conversion so the pursuit list is used once.
@@ -921,12 +921,12 @@ namespace ellania.Battle
 				// Tournament battles load no boss music, so slot 1 stays empty.
 				this.background_music_names_.names_[1] = null;
 				this.rule_data_ = this.GetTournamentBattleInformationRuleData(tournament_battle_infomation_);
-				MasterStorage master_storage3 = GameSystem.master_storage;
-				this.player_party_data_ = this.GetTournamentBattleInformationParty(tournament_battle_infomation_.my_party, master_storage3);
+				MasterStorage master_storage = GameSystem.master_storage;
+				this.player_party_data_ = this.GetTournamentBattleInformationParty(tournament_battle_infomation_.my_party, master_storage);
 				this.enemy_wave_data_ = WaveData.New();
 				this.enemy_wave_data_.partys_ = new PartyData[]
 				{
-					this.GetTournamentBattleInformationParty(tournament_battle_infomation_.enemy_party, master_storage3)
+					this.GetTournamentBattleInformationParty(tournament_battle_infomation_.enemy_party, master_storage)
 				};
 				this.rule_data_.strongest_playoff_ = true;
 			}
@@ -957,9 +957,9 @@ namespace ellania.Battle
 			else
 			{
 				this.scene_fade_.Fadein(0.5f);
-				LoadingAnime loading2 = GameSystem.instance.loading;
-				loading2.lockEnable(false);
-				loading2.EndLoading();
+				LoadingAnime loading = GameSystem.instance.loading;
+				loading.lockEnable(false);
+				loading.EndLoading();
 			}
 		}
 
@@ -991,47 +991,47 @@ namespace ellania.Battle
 			AssetBundleManager.Load(null, null, new Action(this.DownloadSuccessCallback), new Action(this.DownloadFailureCallback));
 			this.LoadBackgroundAssetBundle(this.background_id_);
 			this.LoadBackgroundMusicAssetBundles();
-			List<int> list = new List<int>();
+			List<int> asset_ids = new List<int>();
 			for (int i = 0; i < this.player_party_data_.characters_.Length; i++)
 			{
-				this.AddCharacterAssetId(list, this.player_party_data_.characters_[i]);
+				this.AddCharacterAssetId(asset_ids, this.player_party_data_.characters_[i]);
 			}
 			for (int j = 0; j < this.pursuit_data_.Length; j++)
 			{
-				this.AddCharacterAssetId(list, this.pursuit_data_[j].character_data_);
+				this.AddCharacterAssetId(asset_ids, this.pursuit_data_[j].character_data_);
 			}
 			for (int k = 0; k < this.enemy_wave_data_.partys_.Length; k++)
 			{
 				PartyData partyData = this.enemy_wave_data_.partys_[k];
 				for (int l = 0; l < partyData.characters_.Length; l++)
 				{
-					this.AddCharacterAssetId(list, partyData.characters_[l]);
+					this.AddCharacterAssetId(asset_ids, partyData.characters_[l]);
 				}
 			}
-			this.LoadCharacterAssetBundles(list.ToArray());
-			List<int> list2 = new List<int>();
+			this.LoadCharacterAssetBundles(asset_ids.ToArray());
+			List<int> character_ids = new List<int>();
 			for (int m = 0; m < this.player_party_data_.characters_.Length; m++)
 			{
-				this.AddCharacterId(list2, this.player_party_data_.characters_[m]);
+				this.AddCharacterId(character_ids, this.player_party_data_.characters_[m]);
 			}
-			this.LoadCharacterCutinAssetBundles(list2.ToArray());
+			this.LoadCharacterCutinAssetBundles(character_ids.ToArray());
 			this.LoadIconAssetBundle();
-			List<int> list3 = new List<int>();
+			List<int> battle_piece_ids = new List<int>();
 			for (int n = 0; n < this.player_party_data_.battle_piece_data_.Length; n++)
 			{
-				this.AddBattlePieceId(list3, this.player_party_data_.battle_piece_data_[n]);
+				this.AddBattlePieceId(battle_piece_ids, this.player_party_data_.battle_piece_data_[n]);
 			}
 			if (this.rule_data_.strongest_playoff_)
 			{
 				// In a tournament the enemy party is wave 0 and carries its own battle pieces,
 				// which must be loaded too.
 				PartyData partyData2 = this.enemy_wave_data_.partys_[0];
-				for (int num = 0; num < partyData2.battle_piece_data_.Length; num++)
+				for (int i = 0; i < partyData2.battle_piece_data_.Length; i++)
 				{
-					this.AddBattlePieceId(list3, partyData2.battle_piece_data_[num]);
+					this.AddBattlePieceId(battle_piece_ids, partyData2.battle_piece_data_[i]);
 				}
 			}
-			this.LoadBattlePieceAssetBundles(list3.ToArray());
+			this.LoadBattlePieceAssetBundles(battle_piece_ids.ToArray());
 			Debug.Log("start download");
 			// Queuing stops here. Success or failure arrives through the callbacks passed above,
 			// and failure sends "Error" to the FSM.
@@ -1258,46 +1258,46 @@ namespace ellania.Battle
 		public Character GetNextTargetCharacter(Party target_party)
 		{
 			Character[] characters = target_party.characters;
-			Character character = null;
+			Character target = null;
 			for (int i = 0; i < characters.Length; i++)
 			{
-				Character character2 = characters[i];
+				Character candidate = characters[i];
 				// Targets are chosen by the HP they will have after pending damage. A character
 				// already doomed by queued hits is skipped, so attacks are not wasted on it.
-				if (character2.is_alive && character2.imaginary_damaged_hp > 0)
+				if (candidate.is_alive && candidate.imaginary_damaged_hp > 0)
 				{
-					if (character == null || BattleScene.CompareNextTargetCharacter(character, character2) < 0)
+					if (target == null || BattleScene.CompareNextTargetCharacter(target, candidate) < 0)
 					{
-						character = character2;
+						target = candidate;
 					}
 				}
 			}
 			// Every living target is already covered by pending damage, so this falls back to the
 			// first living character. The result is null only when nobody is alive.
-			if (character == null)
+			if (target == null)
 			{
 				for (int j = 0; j < characters.Length; j++)
 				{
-					Character character3 = characters[j];
-					if (character3.is_alive)
+					Character candidate = characters[j];
+					if (candidate.is_alive)
 					{
-						character = character3;
+						target = candidate;
 						break;
 					}
 				}
 			}
-			return character;
+			return target;
 		}
 
 		private static int CompareNextTargetCharacter(Character lhs, Character rhs)
 		{
-			int imaginary_damaged_hp = lhs.imaginary_damaged_hp;
-			int imaginary_damaged_hp2 = rhs.imaginary_damaged_hp;
-			if (imaginary_damaged_hp != imaginary_damaged_hp2)
+			int lhs_hp = lhs.imaginary_damaged_hp;
+			int rhs_hp = rhs.imaginary_damaged_hp;
+			if (lhs_hp != rhs_hp)
 			{
 				// A negative result means rhs has less predicted HP and should replace lhs. Ties
 				// return 1, so on equal HP the earlier character in the array is kept.
-				return imaginary_damaged_hp2 - imaginary_damaged_hp;
+				return rhs_hp - lhs_hp;
 			}
 			return 1;
 		}
@@ -1353,14 +1353,14 @@ namespace ellania.Battle
 
 		public static float GetClassRate(CharacterClass agent_class, CharacterClass target_class)
 		{
-			float num = 1f;
+			float rate = 1f;
 			// Class advantage: Attacker beats Grappler, Defender beats Attacker, and Grappler
 			// beats Defender, for 1.3 times. Every other pairing is 1.
 			if ((agent_class == CharacterClass.kFencer && target_class == CharacterClass.kGrappler) || (agent_class == CharacterClass.kDefender && target_class == CharacterClass.kFencer) || (agent_class == CharacterClass.kGrappler && target_class == CharacterClass.kDefender))
 			{
-				num = 1.3f;
+				rate = 1.3f;
 			}
-			return num;
+			return rate;
 		}
 
 		public bool IsBossWave()
@@ -1384,11 +1384,11 @@ namespace ellania.Battle
 				// The keys are copied first because entries are removed from the dictionary inside
 				// the loop. Removing during enumeration of the live key collection would throw.
 				Dictionary<int, AssetBundleInterface>.KeyCollection keys = this.character_asset_bundles_.Keys;
-				int[] array = new int[keys.Count];
-				keys.CopyTo(array, 0);
-				for (int i = 0; i < array.Length; i++)
+				int[] asset_ids = new int[keys.Count];
+				keys.CopyTo(asset_ids, 0);
+				for (int i = 0; i < asset_ids.Length; i++)
 				{
-					int key = array[i];
+					int key = asset_ids[i];
 					bool in_use = false;
 					for (int j = 0; j < this.player_party_data_.characters_.Length && !in_use; j++)
 					{
@@ -1402,8 +1402,8 @@ namespace ellania.Battle
 					// character bundles may be released.
 					for (int k = this.pursuit_index_; k < this.pursuit_data_.Length && !in_use; k++)
 					{
-						CharacterData characterData2 = this.pursuit_data_[k].character_data_;
-						if (characterData2 != null && characterData2.asset_id_ == key)
+						CharacterData characterData = this.pursuit_data_[k].character_data_;
+						if (characterData != null && characterData.asset_id_ == key)
 						{
 							in_use = true;
 						}
@@ -1415,8 +1415,8 @@ namespace ellania.Battle
 						PartyData partyData = this.enemy_wave_data_.partys_[l];
 						for (int m = 0; m < partyData.characters_.Length && !in_use; m++)
 						{
-							CharacterData characterData3 = partyData.characters_[m];
-							if (characterData3 != null && characterData3.asset_id_ == key)
+							CharacterData characterData = partyData.characters_[m];
+							if (characterData != null && characterData.asset_id_ == key)
 							{
 								in_use = true;
 							}
@@ -1447,11 +1447,11 @@ namespace ellania.Battle
 			if (!this.rule_data_.strongest_playoff_)
 			{
 				Character[] characters = this.player_party_.characters;
-				PlayerCharacterInformationWindow[] characters2 = this.player_party_information_window_.characters;
+				PlayerCharacterInformationWindow[] character_windows = this.player_party_information_window_.characters;
 				for (int i = 0; i < characters.Length; i++)
 				{
 					characters[i].acted = true;
-					characters2[i].SetButtonEnable(false);
+					character_windows[i].SetButtonEnable(false);
 				}
 				this.player_party_information_window_.guts_gauge.SetIconActive(false);
 			}
@@ -1866,38 +1866,38 @@ namespace ellania.Battle
 			Character[] characters = party.opponent_party.characters;
 			// Reads characters[0], so the opponent party needs at least one slot. The orb starts
 			// at the centre of the opponents' bounding box, raised 50 units.
-			Vector3 b = characters[0].this_transform.position;
-			Vector3 vector = b;
-			Vector3 vector2 = b;
+			Vector3 position = characters[0].this_transform.position;
+			Vector3 min = position;
+			Vector3 max = position;
 			for (int i = 1; i < characters.Length; i++)
 			{
-				b = characters[i].this_transform.position;
-				if (vector.x > b.x)
+				position = characters[i].this_transform.position;
+				if (min.x > position.x)
 				{
-					vector.x = b.x;
+					min.x = position.x;
 				}
-				else if (vector2.x < b.x)
+				else if (max.x < position.x)
 				{
-					vector2.x = b.x;
+					max.x = position.x;
 				}
-				if (vector.y > b.y)
+				if (min.y > position.y)
 				{
-					vector.y = b.y;
+					min.y = position.y;
 				}
-				else if (vector2.y < b.y)
+				else if (max.y < position.y)
 				{
-					vector2.y = b.y;
+					max.y = position.y;
 				}
-				if (vector.z > b.z)
+				if (min.z > position.z)
 				{
-					vector.z = b.z;
+					min.z = position.z;
 				}
-				else if (vector2.z < b.z)
+				else if (max.z < position.z)
 				{
-					vector2.z = b.z;
+					max.z = position.z;
 				}
 			}
-			this.guts_recover_object_.Set(this.jyara_list_, (vector + vector2) * 0.5f + new Vector3(0f, 50f, 0f), this.GetJyaraJyaraTarget(party).position, delegate
+			this.guts_recover_object_.Set(this.jyara_list_, (min + max) * 0.5f + new Vector3(0f, 50f, 0f), this.GetJyaraJyaraTarget(party).position, delegate
 			{
 				this.GutsRecoverObjectCallback(party);
 			}, null);
@@ -1985,8 +1985,8 @@ namespace ellania.Battle
 			int sprite_id = 0;
 			if (this.drop_item_sprite_ids_.TryGetValue(kind, out sprite_id))
 			{
-				GameObject obj = new GameObject("Sprite");
-				result = tk2dSprite.AddComponent(obj, this.drop_item_sprite_collection_data_, sprite_id);
+				GameObject sprite_object = new GameObject("Sprite");
+				result = tk2dSprite.AddComponent(sprite_object, this.drop_item_sprite_collection_data_, sprite_id);
 			}
 			return result;
 		}
@@ -2071,13 +2071,13 @@ namespace ellania.Battle
 				{
 					UniLuaHelper.Utility.PushObject(lua_state, arguments[i]);
 				}
-				object[] array;
+				object[] results;
 				// The Lua stack now holds the coroutine runner followed by its arguments: the
 				// action function, the piece data, the party and the target, then any extra
 				// arguments. That is why the count is 4 plus arguments.Length. Only a thread that
 				// yielded is kept for UpdateBattlePiece; one that finished in its first resume is
 				// dropped here.
-				ThreadStatus threadStatus = luaThread.ResumeFromStack(out array, 0, 4 + arguments.Length);
+				ThreadStatus threadStatus = luaThread.ResumeFromStack(out results, 0, 4 + arguments.Length);
 				if (threadStatus == ThreadStatus.LUA_YIELD)
 				{
 					this.battle_piece_threads_.AddLast(luaThread);
@@ -2096,30 +2096,30 @@ namespace ellania.Battle
 				{
 					this.boss_wave_battle_piece_interval_++;
 				}
-				int num = 0;
-				int num2 = 0;
+				int total_max_hp = 0;
+				int total_hp = 0;
 				Character[] characters = this.enemy_party_.characters;
 				for (int i = 0; i < characters.Length; i++)
 				{
 					Character character = characters[i];
 					if (character.is_valid)
 					{
-						num += character.max_hp;
-						num2 += character.hp;
+						total_max_hp += character.max_hp;
+						total_hp += character.hp;
 					}
 				}
-				float num3 = (float)num2 / (float)num;
+				float hp_ratio = (float)total_hp / (float)total_max_hp;
 				// Fewer enemy HP left means more energy spawns are allowed, capped at 5. For
 				// example, full HP (ratio 1.0) gives 2, half HP gives 2 + 2 = 4, and 30% left
 				// gives 2 + 3 = 5.
-				int num4 = 2 + Mathf.FloorToInt((1f - num3) * 5f);
-				if (num4 > 5)
+				int spawn_limit = 2 + Mathf.FloorToInt((1f - hp_ratio) * 5f);
+				if (spawn_limit > 5)
 				{
-					num4 = 5;
+					spawn_limit = 5;
 				}
 				// The chance grows by 10% each call since the last spawn, because interval/10 is
 				// capped at 10/10. The interval resets only when a spawn actually happens.
-				if (this.boss_wave_battle_piece_count_ < num4 && this.random.Range(0, 10) < this.boss_wave_battle_piece_interval_)
+				if (this.boss_wave_battle_piece_count_ < spawn_limit && this.random.Range(0, 10) < this.boss_wave_battle_piece_interval_)
 				{
 					if (this.player_party_.SpawnBattlePieceEnergyByAppli())
 					{
@@ -2218,19 +2218,19 @@ namespace ellania.Battle
 			Transform transform = this.collider_mask_.transform;
 			transform.parent = base.transform;
 			transform.localPosition = Vector3.zero;
-			string[] array = new string[]
+			string[] layer_names = new string[]
 			{
 				"Default",
 				"UI"
 			};
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < layer_names.Length; i++)
 			{
-				string name = array[i];
+				string name = layer_names[i];
 				GameObject gameObject = new GameObject(name);
 				gameObject.layer = LayerMask.NameToLayer(name);
-				Transform transform2 = gameObject.transform;
-				transform2.parent = transform;
-				transform2.localPosition = Vector3.zero;
+				Transform child_transform = gameObject.transform;
+				child_transform.parent = transform;
+				child_transform.localPosition = Vector3.zero;
 				BoxCollider2D boxCollider2D = gameObject.AddComponent<BoxCollider2D>();
 				boxCollider2D.center = Vector2.zero;
 				// Large colliders on both the Default and UI layers catch taps behind an open
@@ -2252,18 +2252,18 @@ namespace ellania.Battle
 			PartyData partyData = PartyData.New();
 			// Six fixed slots. Empty slots stay null and every reader checks for null.
 			partyData.characters_ = new CharacterData[6];
-			CharacterData[] characters_ = partyData.characters_;
-			bool boss_flag_ = false;
+			CharacterData[] characters = partyData.characters_;
+			bool boss_flag = false;
 			for (int i = 0; i < battle_character_data.Length; i++)
 			{
 				// Party slots are 0 to 5. An out-of-range position is clamped into that range. Two
 				// entries on the same slot leave the later one, and unused slots stay null.
-				int num = Mathf.Clamp(battle_character_data[i].position_idx, 0, 5);
+				int slot = Mathf.Clamp(battle_character_data[i].position_idx, 0, 5);
 				CharacterData characterData = this.GetBattleInformationCharacterData(battle_character_data[i], master_storage);
-				boss_flag_ |= characterData.boss_flag_;
-				characters_[num] = characterData;
+				boss_flag |= characterData.boss_flag_;
+				characters[slot] = characterData;
 			}
-			partyData.boss_flag_ = boss_flag_;
+			partyData.boss_flag_ = boss_flag;
 			return partyData;
 		}
 
@@ -2332,8 +2332,8 @@ namespace ellania.Battle
 				result.condition_parameter_ = ability.trigger_condition;
 				// Copies only as many effects as both arrays hold. Any extra master data is
 				// ignored, and unfilled effect slots keep their defaults.
-				int num = Mathf.Min(result.effects_.Length, ability.effect.Length);
-				for (int i = 0; i < num; i++)
+				int effect_count = Mathf.Min(result.effects_.Length, ability.effect.Length);
+				for (int i = 0; i < effect_count; i++)
 				{
 					AbilityData.Effect effect = new AbilityData.Effect();
 					AbilityEffectBase abilityEffectBase = ability.effect[i];
@@ -2344,8 +2344,8 @@ namespace ellania.Battle
 						AbilityEffectLevelData abilityEffectLevelData = abilityEffectBase.level_data[Mathf.Clamp(ability_level - 1, 0, abilityEffectBase.level_data.Length - 1)];
 						effect.trigger_probability_ = abilityEffectLevelData.probability;
 						effect.type_ = (AbilityData.EffectType)abilityEffectBase.effect_type;
-						int num2 = Mathf.Min(effect.parameters_.Length, abilityEffectLevelData.param.Length);
-						for (int j = 0; j < num2; j++)
+						int parameter_count = Mathf.Min(effect.parameters_.Length, abilityEffectLevelData.param.Length);
+						for (int j = 0; j < parameter_count; j++)
 						{
 							effect.parameters_[j] = abilityEffectLevelData.param[j];
 						}
@@ -2398,26 +2398,26 @@ namespace ellania.Battle
 		private PartyData GetTournamentBattleInformationParty(TournamentEntryData entry_data, MasterStorage master_storage)
 		{
 			PartyData partyData = PartyData.New();
-			CharacterData[] array = new CharacterData[6];
+			CharacterData[] characters = new CharacterData[6];
 			for (int i = 0; i < entry_data.party.Length; i++)
 			{
-				BattleCharacterData effect_data = entry_data.party[i];
-				CharacterData characterData = this.GetBattleInformationCharacterData(effect_data, master_storage);
+				BattleCharacterData battle_character_data = entry_data.party[i];
+				CharacterData characterData = this.GetBattleInformationCharacterData(battle_character_data, master_storage);
 				characterData.action_order_ = entry_data.attack_order[i];
-				int num = 0;
-				bool flag = int.TryParse(characterData.ai_name_, out num);
+				int target_method = 0;
+				bool is_number = int.TryParse(characterData.ai_name_, out target_method);
 				// A non-numeric ai name leaves the default target method.
-				characterData.target_method_ = ((!flag) ? default(CharacterData.TargetMethod) : ((CharacterData.TargetMethod)num));
-				int num2 = Mathf.Clamp(effect_data.position_idx, 0, 5);
-				array[num2] = characterData;
+				characterData.target_method_ = ((!is_number) ? default(CharacterData.TargetMethod) : ((CharacterData.TargetMethod)target_method));
+				int slot = Mathf.Clamp(battle_character_data.position_idx, 0, 5);
+				characters[slot] = characterData;
 			}
-			partyData.characters_ = array;
-			BattlePieceData[] array2 = new BattlePieceData[entry_data.battlepiece.Length];
-			for (int j = 0; j < array2.Length; j++)
+			partyData.characters_ = characters;
+			BattlePieceData[] battle_pieces = new BattlePieceData[entry_data.battlepiece.Length];
+			for (int j = 0; j < battle_pieces.Length; j++)
 			{
-				array2[j] = this.GetBattleInformationBattlePieceData(master_storage, entry_data.battlepiece[j]);
+				battle_pieces[j] = this.GetBattleInformationBattlePieceData(master_storage, entry_data.battlepiece[j]);
 			}
-			partyData.battle_piece_data_ = array2;
+			partyData.battle_piece_data_ = battle_pieces;
 			partyData.use_skill_guts_ = entry_data.connect_limit;
 			return partyData;
 		}
@@ -2523,11 +2523,11 @@ namespace ellania.Battle
 			}
 			if (this.character_cutin_asset_bundles_ != null)
 			{
-				foreach (AssetBundleInterface assetBundleInterface2 in this.character_cutin_asset_bundles_.Values)
+				foreach (AssetBundleInterface assetBundleInterface in this.character_cutin_asset_bundles_.Values)
 				{
-					if (assetBundleInterface2 != null)
+					if (assetBundleInterface != null)
 					{
-						assetBundleInterface2.Dispose();
+						assetBundleInterface.Dispose();
 					}
 				}
 				this.character_cutin_asset_bundles_ = null;
@@ -2539,11 +2539,11 @@ namespace ellania.Battle
 			}
 			if (this.battle_piece_asset_bundles_ != null)
 			{
-				foreach (AssetBundleInterface assetBundleInterface3 in this.battle_piece_asset_bundles_.Values)
+				foreach (AssetBundleInterface assetBundleInterface in this.battle_piece_asset_bundles_.Values)
 				{
-					if (assetBundleInterface3 != null)
+					if (assetBundleInterface != null)
 					{
-						assetBundleInterface3.Dispose();
+						assetBundleInterface.Dispose();
 					}
 				}
 				this.battle_piece_asset_bundles_ = null;
@@ -2556,13 +2556,13 @@ namespace ellania.Battle
 			Texture2D texture2D = this.background_asset_bundle_.mainAsset as Texture2D;
 			// The pivot is the texture centre, so the sprite is centred on the background object.
 			tk2dSpriteCollectionData tk2dSpriteCollectionData = tk2dRuntime.SpriteCollectionGenerator.CreateFromTexture(texture2D, tk2dSpriteCollectionSize.PixelsPerMeter(1f), new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), new Vector2((float)texture2D.width * 0.5f, (float)texture2D.height * 0.5f));
-			Transform transform2 = tk2dSpriteCollectionData.transform;
-			transform2.parent = transform;
-			transform2.localPosition = Vector3.zero;
+			Transform collection_transform = tk2dSpriteCollectionData.transform;
+			collection_transform.parent = transform;
+			collection_transform.localPosition = Vector3.zero;
 			GameObject gameObject = new GameObject("Sprite");
-			Transform transform3 = gameObject.transform;
-			transform3.parent = transform;
-			transform3.localPosition = Vector3.zero;
+			Transform sprite_transform = gameObject.transform;
+			sprite_transform.parent = transform;
+			sprite_transform.localPosition = Vector3.zero;
 			this.background_sprite_ = tk2dSprite.AddComponent(gameObject, tk2dSpriteCollectionData, 0);
 			// The bundle is disposed only after its texture has been made into a sprite
 			// collection.
@@ -2625,7 +2625,7 @@ namespace ellania.Battle
 		private void SetupBattlePieceLuaFunction()
 		{
 			string name_with_ext = "action.lua";
-			List<int> list = new List<int>();
+			List<int> script_ids = new List<int>();
 			ILuaState lua_state = this.lua_.lua_state;
 			int top = lua_state.GetTop();
 			lua_state.GetGlobal("Battle");
@@ -2636,22 +2636,22 @@ namespace ellania.Battle
 				TextAsset textAsset = keyValuePair.Value.Load(name_with_ext) as TextAsset;
 				if (textAsset != null && textAsset.text != null)
 				{
-					int top2 = lua_state.GetTop();
+					int piece_top = lua_state.GetTop();
 					lua_state.PushInteger(keyValuePair.Key);
-					string text = ActionScriptUtility.LoadLuaFunctionWithNewEnvTable(lua_state, textAsset.text, chunkname);
-					if (text != null)
+					string error_message = ActionScriptUtility.LoadLuaFunctionWithNewEnvTable(lua_state, textAsset.text, chunkname);
+					if (error_message != null)
 					{
-                        Debug.LogError("SetupBattlePieceLuaFunction() error: " + text);
+                        Debug.LogError("SetupBattlePieceLuaFunction() error: " + error_message);
 						// On a load error, the stack goes back to before the id push, so the
 						// failed piece gets no entry in the table.
-						lua_state.SetTop(top2);
+						lua_state.SetTop(piece_top);
 					}
 					else
 					{
 						// Stack here is Battle, actions table, id, function. This stores
 						// actions[id] = function.
 						lua_state.SetTable(-3);
-						list.Add(keyValuePair.Key);
+						script_ids.Add(keyValuePair.Key);
 					}
 				}
 				else
@@ -2663,7 +2663,7 @@ namespace ellania.Battle
 			// reads. The stack is then put back to where it started.
 			lua_state.SetField(-2, "battle_piece_actions_");
 			lua_state.SetTop(top);
-			this.valid_battle_piece_script_ids_ = list.ToArray();
+			this.valid_battle_piece_script_ids_ = script_ids.ToArray();
 		}
 
 		private void SetupEffect()
@@ -2672,9 +2672,9 @@ namespace ellania.Battle
 			{
 				this.SetupEffect(assetBundleInterface.Load("effect", typeof(EffectPrefabList)) as EffectPrefabList);
 			}
-			foreach (AssetBundleInterface assetBundleInterface2 in this.battle_piece_asset_bundles_.Values)
+			foreach (AssetBundleInterface assetBundleInterface in this.battle_piece_asset_bundles_.Values)
 			{
-				this.SetupEffect(assetBundleInterface2.Load("effect", typeof(EffectPrefabList)) as EffectPrefabList);
+				this.SetupEffect(assetBundleInterface.Load("effect", typeof(EffectPrefabList)) as EffectPrefabList);
 			}
 		}
 
@@ -2682,10 +2682,10 @@ namespace ellania.Battle
 		{
 			if (effect_prefab_list != null)
 			{
-				GameObject[] effects_ = effect_prefab_list.effects_;
-				for (int i = 0; i < effects_.Length; i++)
+				GameObject[] effects = effect_prefab_list.effects_;
+				for (int i = 0; i < effects.Length; i++)
 				{
-					GameObject effect_prefab = effects_[i];
+					GameObject effect_prefab = effects[i];
 					this.effect_pool_.AddEffectPrefab(effect_prefab);
 				}
 			}
@@ -2693,21 +2693,21 @@ namespace ellania.Battle
 
 		private void UpdateBattlePiece(float delta_time)
 		{
-			LinkedListNode<UniLuaHelper.LuaThread> linkedListNode = this.battle_piece_threads_.First;
-			while (linkedListNode != null)
+			LinkedListNode<UniLuaHelper.LuaThread> node = this.battle_piece_threads_.First;
+			while (node != null)
 			{
-				LinkedListNode<UniLuaHelper.LuaThread> linkedListNode2 = linkedListNode;
+				LinkedListNode<UniLuaHelper.LuaThread> current = node;
 				// Moves to the next node before the current one may be removed, so removal does
 				// not break the walk.
-				linkedListNode = linkedListNode.Next;
-				UniLuaHelper.LuaThread value = linkedListNode2.Value;
-				value.Resume(new object[]
+				node = node.Next;
+				UniLuaHelper.LuaThread thread = current.Value;
+				thread.Resume(new object[]
 				{
 					delta_time
 				});
-				if (!value.is_running)
+				if (!thread.is_running)
 				{
-					this.battle_piece_threads_.Remove(linkedListNode2);
+					this.battle_piece_threads_.Remove(current);
 				}
 			}
 		}
@@ -2726,9 +2726,9 @@ namespace ellania.Battle
 			this.enemy_party_.SetValidBattlePieceIndices(this.valid_battle_piece_script_ids_);
 			// Index 0 is normal music and index 1 is boss music, matching BgmIndex.
 			this.PlayBgm(this.background_music_[(!this.IsBossWave()) ? 0 : 1]);
-			int wave_index2 = 1 + this.enemy_wave_index_;
-			int num = this.enemy_wave_data_.partys_.Length;
-			this.player_information_window_.SetWaveNumber(wave_index2, num);
+			int wave_number = 1 + this.enemy_wave_index_;
+			int wave_count = this.enemy_wave_data_.partys_.Length;
+			this.player_information_window_.SetWaveNumber(wave_number, wave_count);
 			this.enemy_party_.OnStartOfBattle();
 			this.boss_wave_battle_piece_count_ = 0;
 			this.boss_wave_battle_piece_interval_ = 0;
@@ -2763,58 +2763,58 @@ namespace ellania.Battle
 
 		private void CheckStrongestPlayoffFirstParty()
 		{
-			int totalCharacterGuts = BattleScene.GetTotalCharacterGuts(this.player_party_);
-			int totalCharacterGuts2 = BattleScene.GetTotalCharacterGuts(this.enemy_party_);
+			int player_guts = BattleScene.GetTotalCharacterGuts(this.player_party_);
+			int enemy_guts = BattleScene.GetTotalCharacterGuts(this.enemy_party_);
 			// On equal total guts the player's side goes first.
-			this.first_party_left_ = (totalCharacterGuts >= totalCharacterGuts2);
+			this.first_party_left_ = (player_guts >= enemy_guts);
 		}
 
 		private static int GetTotalCharacterGuts(Party party)
 		{
-			int num = 0;
+			int total_guts = 0;
 			Character[] characters = party.characters;
 			for (int i = 0; i < characters.Length; i++)
 			{
 				Character character = characters[i];
 				if (character.is_valid)
 				{
-					num += character.guts;
+					total_guts += character.guts;
 				}
 			}
-			return num;
+			return total_guts;
 		}
 
 		private void Update()
 		{
 			this.update_timer_ += Time.deltaTime;
-			float num = this.settings_.one_frame_time_;
+			float step = this.settings_.one_frame_time_;
 			if (this.game_speed_slow_time_ > 0f)
 			{
 				// While slowed, Time.timeScale shrinks the scaled deltaTime. Shrinking the step by
 				// the same factor keeps the number of steps per real second unchanged, so the
 				// slowdown shows only in the smaller step size.
-				num *= this.settings_.slow_time_scale_;
+				step *= this.settings_.slow_time_scale_;
 			}
 			// This guards against a zero or negative step, which would make the while loop never
 			// end.
-			if (num <= 0f)
+			if (step <= 0f)
 			{
-				num = 1f;
+				step = 1f;
 			}
 			// Fixed-step simulation. Real frame time accumulates and whole steps of
 			// one_frame_time_ are run. A long frame runs several steps, and a short one may run
 			// none and carry the remainder over.
-			while (this.update_timer_ >= num)
+			while (this.update_timer_ >= step)
 			{
-				this.update_timer_ -= num;
-				this.player_party_.OnUpdate(num);
+				this.update_timer_ -= step;
+				this.player_party_.OnUpdate(step);
 				if (this.pursuit_character_ != null)
 				{
-					this.pursuit_character_.OnUpdate(num);
+					this.pursuit_character_.OnUpdate(step);
 				}
-				this.enemy_party_.OnUpdate(num);
-				this.UpdateBattlePiece(num);
-				this.manual_updater_.Update(num);
+				this.enemy_party_.OnUpdate(step);
+				this.UpdateBattlePiece(step);
+				this.manual_updater_.Update(step);
 			}
 			if (this.game_speed_slow_time_ > 0f)
 			{
