@@ -871,8 +871,8 @@ namespace ellania.Battle
 			{
 				BattleInformation battleInformation = gameData.battle_infomation_;
 				this.background_id_ = battleInformation.background_id;
-				this.background_music_names_.names_[0] = battleInformation.bgm_name;
-				this.background_music_names_.names_[1] = battleInformation.boss_bgm_name;
+				this.background_music_names_.names_[(int)BgmIndex.kNormal] = battleInformation.bgm_name;
+				this.background_music_names_.names_[(int)BgmIndex.kBoss] = battleInformation.boss_bgm_name;
 				this.rule_data_ = this.GetBattleInformationRuleData(battleInformation);
 				MasterStorage master_storage = GameSystem.master_storage;
 				this.player_party_data_ = this.GetBattleInformationPartyData(battleInformation.party, master_storage);
@@ -917,9 +917,9 @@ namespace ellania.Battle
 			{
 				TournamentBattleInformation tournament_battle_infomation_ = gameData.tournament_battle_infomation_;
 				this.background_id_ = tournament_battle_infomation_.background_id;
-				this.background_music_names_.names_[0] = tournament_battle_infomation_.bgm;
+				this.background_music_names_.names_[(int)BgmIndex.kNormal] = tournament_battle_infomation_.bgm;
 				// Tournament battles load no boss music, so slot 1 stays empty.
-				this.background_music_names_.names_[1] = null;
+				this.background_music_names_.names_[(int)BgmIndex.kBoss] = null;
 				this.rule_data_ = this.GetTournamentBattleInformationRuleData(tournament_battle_infomation_);
 				MasterStorage master_storage = GameSystem.master_storage;
 				this.player_party_data_ = this.GetTournamentBattleInformationParty(tournament_battle_infomation_.my_party, master_storage);
@@ -2725,7 +2725,7 @@ namespace ellania.Battle
 			this.enemy_party_.SetData(this.enemy_wave_data_.partys_[this.enemy_wave_index_], this.character_asset_bundles_, this.cutin_sprite_collection_data_);
 			this.enemy_party_.SetValidBattlePieceIndices(this.valid_battle_piece_script_ids_);
 			// Index 0 is normal music and index 1 is boss music, matching BgmIndex.
-			this.PlayBgm(this.background_music_[(!this.IsBossWave()) ? 0 : 1]);
+			this.PlayBgm(this.background_music_[(!this.IsBossWave()) ? (int)BgmIndex.kNormal : (int)BgmIndex.kBoss]);
 			int wave_number = 1 + this.enemy_wave_index_;
 			int wave_count = this.enemy_wave_data_.partys_.Length;
 			this.player_information_window_.SetWaveNumber(wave_number, wave_count);
