@@ -2108,7 +2108,7 @@ namespace ellania.Battle
 						total_hp += character.hp;
 					}
 				}
-				float hp_ratio = (float)total_hp / (float)total_max_hp;
+				float hp_ratio = (float)total_hp / total_max_hp;
 				// Fewer enemy HP left means more energy spawns are allowed, capped at 5. For
 				// example, full HP (ratio 1.0) gives 2, half HP gives 2 + 2 = 4, and 30% left
 				// gives 2 + 3 = 5.
@@ -2555,7 +2555,7 @@ namespace ellania.Battle
 			Transform transform = this.background_object_.transform;
 			Texture2D texture2D = this.background_asset_bundle_.mainAsset as Texture2D;
 			// The pivot is the texture centre, so the sprite is centred on the background object.
-			tk2dSpriteCollectionData tk2dSpriteCollectionData = tk2dRuntime.SpriteCollectionGenerator.CreateFromTexture(texture2D, tk2dSpriteCollectionSize.PixelsPerMeter(1f), new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), new Vector2((float)texture2D.width * 0.5f, (float)texture2D.height * 0.5f));
+			tk2dSpriteCollectionData tk2dSpriteCollectionData = tk2dRuntime.SpriteCollectionGenerator.CreateFromTexture(texture2D, tk2dSpriteCollectionSize.PixelsPerMeter(1f), new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(texture2D.width * 0.5f, texture2D.height * 0.5f));
 			Transform collection_transform = tk2dSpriteCollectionData.transform;
 			collection_transform.parent = transform;
 			collection_transform.localPosition = Vector3.zero;
@@ -2600,7 +2600,7 @@ namespace ellania.Battle
 				Texture2D texture2D = keyValuePair.Value.mainAsset as Texture2D;
 				if (texture2D != null)
 				{
-					tk2dSpriteCollectionData value = tk2dRuntime.SpriteCollectionGenerator.CreateFromTexture(texture2D, tk2dSpriteCollectionSize.PixelsPerMeter(1f), new Rect(0f, 0f, (float)texture2D.width, (float)texture2D.height), new Vector2((float)texture2D.width * 0.5f, (float)texture2D.height * 0.5f));
+					tk2dSpriteCollectionData value = tk2dRuntime.SpriteCollectionGenerator.CreateFromTexture(texture2D, tk2dSpriteCollectionSize.PixelsPerMeter(1f), new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(texture2D.width * 0.5f, texture2D.height * 0.5f));
 					value.transform.parent = transform;
 					this.cutin_sprite_collection_data_.Add(keyValuePair.Key, value);
 				}
