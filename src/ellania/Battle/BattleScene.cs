@@ -1746,10 +1746,9 @@ namespace ellania.Battle
 		{
 			this.prefab_pool_ = PathologicalGames.PoolManager.Pools.Create("PrefabPool");
 			this.prefab_pool_.transform.parent = this.prefab_pool_object_.transform;
-			Transform[] array = this.prefabs_;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < this.prefabs_.Length; i++)
 			{
-				Transform prefab = array[i];
+				Transform prefab = this.prefabs_[i];
 				// Spawns each prefab once and hides it, so the pool holds an instance before the
 				// battle needs one.
 				this.prefab_pool_.Spawn(prefab).gameObject.SetActive(false);
