@@ -54,10 +54,10 @@ namespace ellania
 		// 素材に使えるカードの数 (ロック中、パーティ中、他キャラにセット中は除く)
 		public static int getUsefulMaterialNum(int in_base_id, long in_material_instance_id)
 		{
-			int num = 0;
+			int count = 0;
 			CardData[] card_list = GameSystem.instance.game_data.card_list_;
 			if (card_list == null) {
-				return num;
+				return count;
 			}
 			foreach (CardData card in card_list) {
 				if (card.base_id != in_base_id || card.is_lock != 0) {
@@ -66,9 +66,9 @@ namespace ellania
 				if (isParty(new CardEntity() { base_ = card }) || checkOtherSet(card.card_id)) {
 					continue;
 				}
-				num++;
+				count++;
 			}
-			return num;
+			return count;
 		}
 
 		// レイドの出撃制限 (RaidBossLimitWindow.LimitType) をキャラが満たすか

@@ -26,8 +26,8 @@ public class TrainingComeBackData {
 		if (0 < in_data.base_instance_id) {
 			base_instance_id = in_data.base_instance_id;
 		}
-		int num = in_data.material_instance_id_list.Count;
-		for (int i = 0; i < num; ++i) {
+		int count = in_data.material_instance_id_list.Count;
+		for (int i = 0; i < count; ++i) {
 			material_instance_id_list.Add(in_data.material_instance_id_list[i]);
 		}
 	}

@@ -36,9 +36,9 @@ namespace ellania
 
                 // The request takes a long array, so the material id list is copied into one of
                 // the same length.
-                int num = top_.training_data.material_instance_id_list.Count;
-                long[] id = new long[num];
-                for (int i = 0; i < num; ++i) {
+                int count = top_.training_data.material_instance_id_list.Count;
+                long[] id = new long[count];
+                for (int i = 0; i < count; ++i) {
                     id[i] = top_.training_data.material_instance_id_list[i];
                 }
 
@@ -122,9 +122,9 @@ namespace ellania
 
                 TrainingTop top = Singleton<TrainingMain>.instance.training_top;
 
-                int num = top.training_data.material_instance_id_list.Count;
-                long[] id = new long[num];
-                for ( int i = 0; i < num; ++i ) {
+                int count = top.training_data.material_instance_id_list.Count;
+                long[] id = new long[count];
+                for ( int i = 0; i < count; ++i ) {
                     id[i] = top.training_data.material_instance_id_list[i];
                 }
                 

@@ -131,11 +131,11 @@ namespace ellania.Awakening
 							}
 
 							foreach(int id in in_material_list) {
-								int num = CardUtility.getUsefulMaterialNum(id, material_instance_id);
+								int useful_count = CardUtility.getUsefulMaterialNum(id, material_instance_id);
 
 								// The indexer cannot throw here because every ID in
 								// in_material_list was added as a key above.
-								if(material_dictionary_[id] > num) {
+								if(material_dictionary_[id] > useful_count) {
 									evolution_flg = false;
 									material_shortage_object_.SetActive(true);
 									break;

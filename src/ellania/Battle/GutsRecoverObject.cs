@@ -56,11 +56,11 @@ namespace ellania.Battle {
                 timer_ -= collection_time_;
                 var node = jyara_list_.First;
                 while (node != null) {
-                    var node2 = node;
+                    var current = node;
                     // Advance before forceEnd, which may unlink the node.
                     node = node.Next;
-                    if (node2.Value.kind != JyaraJyaraObject.Kind.kHeal) {
-                        node2.Value.forceEnd();
+                    if (current.Value.kind != JyaraJyaraObject.Kind.kHeal) {
+                        current.Value.forceEnd();
                     }
                 }
                 action_ = UpdateMove;

@@ -403,10 +403,10 @@ namespace ellania.Battle {
 		/// </summary>
 		private void OnChangeHitCount() {
 			// 数値を変更する
-			int name = Mathf.Min(this.party_.hit_count - this.start_hit_count_, 999);
+			int combo_count = Mathf.Min(this.party_.hit_count - this.start_hit_count_, 999);
 			// Capped at 999, probably for the number of digits the sprite number can show; the
 			// bonus rate itself still uses the uncapped hit count.
-			this.combo_number_.number = name;
+			this.combo_number_.number = combo_count;
 
 			// ボーナスレートを計算し直す
 			this.SetBonusRate(this.CalculateBonusRateValue());

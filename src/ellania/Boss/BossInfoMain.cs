@@ -353,12 +353,12 @@ namespace ellania.Boss {
 		/// <summary>ヘルパー選択中フラグを取得する</summary>
 		public bool is_helper_move {
 			get {
-				bool is_move1 = false;
+				bool is_move = false;
 				if( Singleton<BossInfoMain>.instance.friend_menu.is_move ) {
-					is_move1 = true;
+					is_move = true;
 				}
 				
-				return is_move1;
+				return is_move;
 			}
 		}
 		/// <summary>選択しているクエストのデータを取得する</summary>

@@ -50,17 +50,17 @@ namespace ellania.Boss
 				BossSystemRecoveryData data = (BossSystemRecoveryData)param;
 				
 				// リストを作成
-				var list = new BossBattleAreaData[data.area_data_.Count];
+				var cached_area_list = new BossBattleAreaData[data.area_data_.Count];
 				for(int i=0; i<data.area_data_.Count; ++i)
 				{
-					list[i] = data.area_data_[i];
+					cached_area_list[i] = data.area_data_[i];
 				}
 				
 				Singleton<BossSelectMain>.instance.area_menu.select_id = GameSystem.instance.game_data.boss_cache_data_.select_id;
 
 				// This restored list is replaced below by the fresh server list, and select_id and
 				// the current tab are set before it.
-				Singleton<BossSelectMain>.instance.area_menu.setAreaDataList(list);
+				Singleton<BossSelectMain>.instance.area_menu.setAreaDataList(cached_area_list);
 
 				Singleton<BossSelectMain>.instance.area_menu._setCurrentTab(data.tab_name_);
 
@@ -75,29 +75,29 @@ namespace ellania.Boss
 			BossBattleListResponse response = in_response as BossBattleListResponse;
 			
 			// リストを作成
-			BossBattleAreaData[] list2 = new BossBattleAreaData[response.area_list.Length];
+			BossBattleAreaData[] area_list = new BossBattleAreaData[response.area_list.Length];
 			for(int i=0;i<response.area_list.Length;++i)
 			{
-				list2[i] = new BossBattleAreaData();
-				list2[i].area_id = response.area_list[i].area_id;
-				list2[i].is_open = response.area_list[i].is_open;
-				list2[i].area_name = response.area_list[i].area_name;
+				area_list[i] = new BossBattleAreaData();
+				area_list[i].area_id = response.area_list[i].area_id;
+				area_list[i].is_open = response.area_list[i].is_open;
+				area_list[i].area_name = response.area_list[i].area_name;
 				// Areas with no boss_list keep a null boss_list rather than an empty array.
 				if(response.area_list[ i ].boss_list != null)
 				{
-					list2[i].boss_list = new BossBattleData[response.area_list[i].boss_list.Length];
+					area_list[i].boss_list = new BossBattleData[response.area_list[i].boss_list.Length];
 					for(int j=0; j < response.area_list[ i ].boss_list.Length; ++j)
 					{
 						// Stores the server's boss list in reverse order, so for three bosses
 						// server index 0 lands at 2 and index 2 at 0.
 						int index = response.area_list[i].boss_list.Length - 1 - j;
-						list2[i].boss_list[index] = response.area_list[i].boss_list[j];
+						area_list[i].boss_list[index] = response.area_list[i].boss_list[j];
 					}
 				}			
 			}
 
 			// Masterに格納する
-			Singleton<BossSelectMain>.instance.area_menu.setAreaDataList(list2);
+			Singleton<BossSelectMain>.instance.area_menu.setAreaDataList(area_list);
 			
 			
 

@@ -124,7 +124,7 @@ namespace ellania.CharacterDictionary
 		public void createItem(List<CharacterBase> data_list, List<CharacterAlbumData> album_data_list)
 		{
 			max_textmesh_.text = data_list.Count.ToString();
-			List<CardData> list = new List<CardData>();
+			List<CardData> card_list = new List<CardData>();
 			// Only present when this scene was entered with a CharacterDictionaryParameter.
 			// Otherwise start_scroll_value keeps its current value.
 			CharacterDictionaryParameter characterDictionaryParameter = GameSystem.scene_manager.getParameter() as CharacterDictionaryParameter;
@@ -132,7 +132,7 @@ namespace ellania.CharacterDictionary
 			{
 				character_list_.start_scroll_value = characterDictionaryParameter.scroll_value_;
 			}
-			int num = 0;
+			int album_count = 0;
 			foreach (CharacterBase current in data_list)
 			{
 				CharacterDictionaryData characterDictionaryData = new CharacterDictionaryData();
@@ -141,29 +141,29 @@ namespace ellania.CharacterDictionary
 				// A base_id of -1 marks a character with no album entry. It stays a placeholder
 				// card.
 				cardData.base_id = -1;
-				foreach (CharacterAlbumData current2 in album_data_list)
+				foreach (CharacterAlbumData album_data in album_data_list)
 				{
-					if (current2.base_id == characterDictionaryData.character_id_)
+					if (album_data.base_id == characterDictionaryData.character_id_)
 					{
-						cardData = _covertCharacterData(current, current2.friendship_level, current2.ability_count);
+						cardData = _covertCharacterData(current, album_data.friendship_level, album_data.ability_count);
 						// Removing inside foreach is only valid because of the break straight
 						// after. It also lets each album entry match once at most.
-						album_data_list.Remove(current2);
-						num++;
+						album_data_list.Remove(album_data);
+						album_count++;
 						break;
 					}
 				}
-				list.Add(cardData);
+				card_list.Add(cardData);
 			}
-			now_textmesh_.text = num.ToString();
-			character_list_.createCharacterList(list.ToArray());
+			now_textmesh_.text = album_count.ToString();
+			character_list_.createCharacterList(card_list.ToArray());
 			// Only slots holding a real character get is_quest_count. Placeholder slots keep its
 			// default.
-			foreach (ListCharacterData current3 in character_list_.character_list)
+			foreach (ListCharacterData list_data in character_list_.character_list)
 			{
-				if (current3.card_entity != null && current3.card_entity.chara_ != null)
+				if (list_data.card_entity != null && list_data.card_entity.chara_ != null)
 				{
-					current3.is_quest_count = true;
+					list_data.is_quest_count = true;
 				}
 			}
 			character_list_.startSpawn();
@@ -185,26 +185,26 @@ namespace ellania.CharacterDictionary
 		/// </summary>
 		public List<CharacterBase> filteringDictionaryList(Academy academy, List<CharacterBase> in_character_list)
 		{
-			List<CharacterBase> list = new List<CharacterBase>();
+			List<CharacterBase> filtered_list = new List<CharacterBase>();
 			foreach (CharacterBase current in in_character_list)
 			{
-				int num = current.base_id / 1000000;
-				if (num < 10)
+				int academy_id = current.base_id / 1000000;
+				if (academy_id < 10)
 				{
 					if (academy != Academy.All)
 					{
-						if (num == (int)academy)
+						if (academy_id == (int)academy)
 						{
-							list.Add(current);
+							filtered_list.Add(current);
 						}
 					}
 					else
 					{
-						list.Add(current);
+						filtered_list.Add(current);
 					}
 				}
 			}
-			return list;
+			return filtered_list;
 		}
 		public void onSlideObject()
 		{

@@ -834,9 +834,9 @@ namespace ellania.CharacterInfo
 			//--
 			//--
 			// 絆はInfoから解放.
-            AbilityBase ability_data2 = GameSystem.master_storage.getAbility( in_character.friendship_ability_id );
+            AbilityBase friendship_ability_data = GameSystem.master_storage.getAbility( in_character.friendship_ability_id );
 			friend_ability_button_.setNormal();
-            if( ability_data2 != null )
+            if( friendship_ability_data != null )
 			{
 				// The bond ability is usable from bond level 5, or in AwakeningView.
 				bool l_isFreindLvOk = in_card_data.friendship_level >= 5 || l_is_awakening_mode == l_is_evo_open_ability; // この絆が使用可能な絆レベル.
@@ -852,7 +852,7 @@ namespace ellania.CharacterInfo
                 }
 
 			// 各ボタンにセットする特性.
-            friend_ability_button_.ability       = ability_data2;
+            friend_ability_button_.ability       = friendship_ability_data;
 			// The bond button uses the skill level, while ability buttons always use level 1.
 			friend_ability_button_.ability_level = in_card_data.skill_lv;
 
