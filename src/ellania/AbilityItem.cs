@@ -55,7 +55,7 @@ namespace ellania
 			card_entity_ = in_item;
 			PrizeData prize_data = new PrizeData();
 			// Abilities are shown through the prize icon as type 7, with the ability id as its id.
-			prize_data.type = 7;
+			prize_data.type = GameDef.PRIZE_TYPE_ABILITY;
 			prize_data.id = card_entity_.ability_.ability_id;
 			icon_.setItem(prize_data);
 

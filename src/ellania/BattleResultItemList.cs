@@ -96,7 +96,7 @@ namespace ellania
                     // Prize types 1 and 2 are characters, the same rule as
                     // _checkPrizeItemInCharacter. Their unknown icon takes the character's rarity
                     // from the master data, and all other prizes use rarity 0.
-                    if (l_prize_data.prize_data_.type == 1 || l_prize_data.prize_data_.type == 2)
+                    if (l_prize_data.prize_data_.type == GameDef.PRIZE_TYPE_CHARACTER || l_prize_data.prize_data_.type == GameDef.PRIZE_TYPE_CHARACTER_GROWTH)
                     {
                         l_category = BattleResultDropUnknownIcon.ItemCategory.Character;
                         l_rarity = GameSystem.master_storage.getCharacter(l_prize_data.card_data_.base_id).rarity;
@@ -117,7 +117,7 @@ namespace ellania
                 // Type 8 prizes have their id replaced in place by the battlepiece's icon_type
                 // before the icon is set. After this, prize_data_.id no longer holds the
                 // battlepiece id, for this screen and for anything else that reads the same data.
-                if (l_prize_data.prize_data_.type == 8) {
+                if (l_prize_data.prize_data_.type == GameDef.PRIZE_TYPE_BATTLEPIECE) {
                     // 御守りタイプ調整
                     BattlepieceBase l_battlepiece = GameSystem.master_storage.getBattlepiece(l_prize_data.prize_data_.id);
                     l_prize_data.prize_data_.id = l_battlepiece.icon_type;
@@ -329,7 +329,7 @@ namespace ellania
         private bool _checkPrizeItemInCharacter(PrizeData in_prize_data)
         {
             // Types 1 and 2 are the character prizes.
-            if (in_prize_data.type == 1 || in_prize_data.type == 2)
+            if (in_prize_data.type == GameDef.PRIZE_TYPE_CHARACTER || in_prize_data.type == GameDef.PRIZE_TYPE_CHARACTER_GROWTH)
             {
                 return true;
             }
@@ -340,10 +340,10 @@ namespace ellania
         private bool _checkPrizeItemInItem(PrizeData in_prize_data)
         {
             // Item-type prizes whose count is shown: 3, 6, 7 and 8.
-            if (in_prize_data.type == 6 || 
-                in_prize_data.type == 3 || 
-                in_prize_data.type == 8 ||
-                in_prize_data.type == 7
+            if (in_prize_data.type == GameDef.PRIZE_TYPE_GOLD || 
+                in_prize_data.type == GameDef.PRIZE_TYPE_ITEM || 
+                in_prize_data.type == GameDef.PRIZE_TYPE_BATTLEPIECE ||
+                in_prize_data.type == GameDef.PRIZE_TYPE_ABILITY
                 )
             {
                 return true;

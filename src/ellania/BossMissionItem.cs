@@ -68,7 +68,7 @@ namespace Boss {
 
 			// Prize type 1 is drawn at 0.6 scale. No other type resets the scale, so a reused row
 			// keeps 0.6 once it has been set.
-			if (in_select_data.prize.type == 1)
+			if (in_select_data.prize.type == GameDef.PRIZE_TYPE_CHARACTER)
 			{
 				item_icon_.gameObject.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
 			}

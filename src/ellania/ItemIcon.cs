@@ -37,9 +37,9 @@ namespace ellania
 				}
 				character_id_ = in_prize_data.id ;
 				GameSystem.instance.icon_manager.addUpdateCallback( this.loadCallback ) ;
-			} else if ( in_prize_data.type == 8 ) { // ガチャピース対応追加
+			} else if ( in_prize_data.type == GameDef.PRIZE_TYPE_BATTLEPIECE ) { // ガチャピース対応追加
 				_setPiece( in_prize_data.id ) ;
-			} else if ( in_prize_data.type == 7 ) {
+			} else if ( in_prize_data.type == GameDef.PRIZE_TYPE_ABILITY ) {
 				_setAbility( in_prize_data.id ) ;
 			} else {
 				_setItem( in_prize_data.id );

@@ -92,7 +92,7 @@ namespace ellania
 				}
 				quest_clear_reward_restore_();
 				// Only the first reward is checked; type 9 is a feature unlock.
-				if( parameter.quest_clear_reward_ctrl.quest_clear_reward[ 0 ].type == 9 )
+				if( parameter.quest_clear_reward_ctrl.quest_clear_reward[ 0 ].type == GameDef.PRIZE_TYPE_OPEN )
 				{
 					// These changes are put back to the default layout before every later opening.
 					in_parameter.popup_window_size = parameter.reward_type_open_window_size;

@@ -113,7 +113,7 @@ namespace ellania
 				
 				// Type 9 is a feature unlock shown with a function icon; 1 and 2 are characters;
 				// all other types use the item icon.
-				if( in_prize_data.type == 9 )
+				if( in_prize_data.type == GameDef.PRIZE_TYPE_OPEN )
 				{
 					open_function_sprite_.gameObject.SetActive( true );
 				
@@ -121,7 +121,7 @@ namespace ellania
 					// The prize id indexes the unlock icon name list and must be within its range.
 					open_function_sprite_.spriteId = open_function_sprite_.GetSpriteIdByName( icon_list[ in_prize_data.id ] );
 				}
-				else if( in_prize_data.type == 1 || in_prize_data.type == 2 ){
+				else if( in_prize_data.type == GameDef.PRIZE_TYPE_CHARACTER || in_prize_data.type == GameDef.PRIZE_TYPE_CHARACTER_GROWTH ){
 					character_.gameObject.SetActive( true );
 					character_.setCharacter( in_prize_data.id );
 				}
@@ -135,7 +135,7 @@ namespace ellania
 			
 			private PrizeData _getDebugPrizeData()
 			{
-				return new PrizeData{ type = 1, id = 3000300, num = 1 };
+				return new PrizeData{ type = GameDef.PRIZE_TYPE_CHARACTER, id = 3000300, num = 1 };
 			}
 		}
 	}

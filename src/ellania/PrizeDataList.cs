@@ -38,7 +38,7 @@ namespace ellania
 				icon.setItem(data);
 
 				// Only type 1 prizes wait on the icon download to set their sprite.
-				if(data.type == 1)
+				if(data.type == GameDef.PRIZE_TYPE_CHARACTER)
 				{
 					icon_manager.addUpdateCallback(icon.loadCallback);
 				}

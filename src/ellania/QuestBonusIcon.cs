@@ -20,7 +20,7 @@ namespace ellania
 				item_icon_.gameObject.SetActive( false );
 				open_function_icon_sprite_.gameObject.SetActive( false );
 			
-				if( in_prize_data.type == 9 )
+				if( in_prize_data.type == GameDef.PRIZE_TYPE_OPEN )
 				{
 					open_function_icon_sprite_.gameObject.SetActive( true );
 					_setIcon( in_prize_data.id );
@@ -30,10 +30,10 @@ namespace ellania
 					item_icon_.gameObject.SetActive( true );
 					// Battle pieces are drawn by the icon type from their master row, not by their
 					// id.
-					if( in_prize_data.type == 8 )
+					if( in_prize_data.type == GameDef.PRIZE_TYPE_BATTLEPIECE )
 					{
 						BattlepieceBase battlepiece_data = GameSystem.master_storage.getBattlepiece( in_prize_data.id );
-						item_icon_.setItem( 8, battlepiece_data.icon_type );
+						item_icon_.setItem( GameDef.PRIZE_TYPE_BATTLEPIECE, battlepiece_data.icon_type );
 					}
 					else
 					{

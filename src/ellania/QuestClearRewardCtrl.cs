@@ -66,38 +66,38 @@ namespace ellania
 				switch( prize_data.type )
 				{
 					// Types 1 and 2 are both characters and show no count.
-					case 1 :
-					case 2 :
+					case GameDef.PRIZE_TYPE_CHARACTER :
+					case GameDef.PRIZE_TYPE_CHARACTER_GROWTH :
 						_setPrizeDataOfCharacter( prize_data.id );
 						break;
 						
-					case 3 :
+					case GameDef.PRIZE_TYPE_ITEM :
 						_setPrizeDataOfItem( prize_data.id, prize_data.num );
 						break;
 						
-					case 4 :
+					case GameDef.PRIZE_TYPE_CP :
 						_setPrizeDataOfCP( prize_data.num );
 						break;
 						
-					case 5 :
+					case GameDef.PRIZE_TYPE_EVENT_POINT :
 						_setPrizeDataOfEventPoint( prize_data.num );
 						break;
 						
-					case 6 :
+					case GameDef.PRIZE_TYPE_GOLD :
 						_setPrizeDataOfGold( prize_data.num );
 						break;
 						
-					case 7 :
+					case GameDef.PRIZE_TYPE_ABILITY :
 						_setPrizeDataOfAbility( prize_data.id );
 						break;
 						
-					case 8 :
+					case GameDef.PRIZE_TYPE_BATTLEPIECE :
 						_setPrizeDataOfBattlePiece( prize_data.id );
 						break;
 						
 					// Type 9 is a feature unlock: the title and message change and the item
 					// display is hidden.
-					case 9 :
+					case GameDef.PRIZE_TYPE_OPEN :
 						_setPrizeDataOfOpenSystem( prize_data.id );
 						break;
 						
@@ -130,7 +130,7 @@ namespace ellania
 				popup_title_ = "<i>クリア報酬を入手しました！</i>";
 			
 				// Type 9 has no item to draw, so the prize item is skipped.
-				if( in_prize_data.type != 9 )
+				if( in_prize_data.type != GameDef.PRIZE_TYPE_OPEN )
 				{
 					prize_item_.setItem( in_prize_data );
 				}
@@ -233,7 +233,7 @@ namespace ellania
 				prize_data[ 0 ] = new PrizeData();
 				
 				prize_data[ 0 ].id = 0;
-				prize_data[ 0 ].type = 4;
+				prize_data[ 0 ].type = GameDef.PRIZE_TYPE_CP;
 				prize_data[ 0 ].num = 100;
 				
 				return prize_data;

@@ -51,25 +51,25 @@ namespace ellania
 			switch (in_prize_data.type)
 			{
 	        //変身時に Prize.type が 1の場合は、CharacterBase
-			case 1:
+			case GameDef.PRIZE_TYPE_CHARACTER:
 				{
 					CharacterBase l_base = GameSystem.master_storage.getCharacter(in_prize_data.id);
 					l_name = l_base.name;
 				}
 				break;
 			//変身時に Prize.type が 3の場合は、ItemBase
-			case 3:
+			case GameDef.PRIZE_TYPE_ITEM:
 				{
 					ItemBase l_base = GameSystem.master_storage.getItem(in_prize_data.id);
 					l_name = l_base.name;
 				}
 				break;			
 			//変身時に Prize.type が 6の場合は、グレン
-			case 6:
+			case GameDef.PRIZE_TYPE_GOLD:
 				l_name = "グレン";
 				break;
 			//変身時に Prize.type が 4場合は、マリアピース
-			case 4:
+			case GameDef.PRIZE_TYPE_CP:
 				l_name = "マリアピース";
 				break;
 			default:

@@ -61,12 +61,12 @@ namespace ellania.Battle
 			{
 				//データの中にカード、バトルピース、アイテムが混在して入ってきてて、想定外
 				if(card_data.card_type == 0){
-					prize_data_list.Add( _createPrizeData(1, card_data.base_id, 0, card_data));
+					prize_data_list.Add( _createPrizeData(GameDef.PRIZE_TYPE_CHARACTER, card_data.base_id, 0, card_data));
 				}
 			}
 
 			foreach(BattlepieceData battle_piece_data in param.drop_battlepiece_list){
-				prize_data_list.Add( _createPrizeData(8, battle_piece_data.base_id, 0, null));
+				prize_data_list.Add( _createPrizeData(GameDef.PRIZE_TYPE_BATTLEPIECE, battle_piece_data.base_id, 0, null));
 			}
             
 			foreach(PrizeData prize_data in param.drop_prize_list)
@@ -91,12 +91,12 @@ namespace ellania.Battle
 			{
 				//データの中にカード、バトルピース、アイテムが混在して入ってきてて、想定外
 				if(card_data.card_type == 0){
-					prize_data_list.Add( _createPrizeData(1, card_data.base_id, 0, card_data));
+					prize_data_list.Add( _createPrizeData(GameDef.PRIZE_TYPE_CHARACTER, card_data.base_id, 0, card_data));
 				}
 			}
 			
 			foreach(BattlepieceData battle_piece_data in param.drop_battlepiece_list){
-				prize_data_list.Add( _createPrizeData(8, battle_piece_data.base_id, 0, null));
+				prize_data_list.Add( _createPrizeData(GameDef.PRIZE_TYPE_BATTLEPIECE, battle_piece_data.base_id, 0, null));
 			}
 			
 			foreach(PrizeData prize_data in param.drop_prize_list)

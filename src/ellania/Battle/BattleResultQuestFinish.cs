@@ -231,7 +231,7 @@ namespace ellania.Battle
 						
 						// Type 9 carries a feature id rather than an item, so the icon is not
 						// filled.
-						if (in_prize_data.type != 9)
+						if (in_prize_data.type != GameDef.PRIZE_TYPE_OPEN)
 						{
 								prize_item_.setItem(in_prize_data);
 								prize_item_.gameObject.SetActive(true);

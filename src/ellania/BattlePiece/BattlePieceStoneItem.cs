@@ -47,7 +47,7 @@ namespace ellania.BattlePiece
 			// Setting an item resets the use count to zero, so only the plus button can be active,
 			// and only when at least one is owned.
 			parts_data_ = in_item;
-            item_icon_.setItem( 3, in_item.material_id );
+            item_icon_.setItem( GameDef.PRIZE_TYPE_ITEM, in_item.material_id );
 			item_now_number_.text = in_item.material_num.ToString();
 			exp_number_.text = "+" + in_item.material_value;
 			use_number.text = "0個";
