@@ -1510,12 +1510,12 @@ namespace ellania.Battle
 
 		public DamageNumber SpawnDamageNumber(Vector3 position, int damage, Color color, bool critical, bool grappler)
 		{
-			Transform transform = this.prefab_pool_.Spawn(this.damage_number_prefab_);
-			transform.position = position;
-			DamageNumber component = transform.GetComponent<DamageNumber>();
-			component.on_end += new Action<DamageNumber>(this.DespawnDamageNumber);
-			component.Set(damage, color, critical, grappler);
-			return component;
+			Transform spawned = this.prefab_pool_.Spawn(this.damage_number_prefab_);
+			spawned.position = position;
+			DamageNumber damage_number = spawned.GetComponent<DamageNumber>();
+			damage_number.on_end += new Action<DamageNumber>(this.DespawnDamageNumber);
+			damage_number.Set(damage, color, critical, grappler);
+			return damage_number;
 		}
 
 		private void DespawnDamageNumber(DamageNumber damage_number)
@@ -1526,12 +1526,12 @@ namespace ellania.Battle
 
 		public TotalDamageNumber SpawnTotalDamageNumber(Vector3 position)
 		{
-			Transform transform = this.prefab_pool_.Spawn(this.total_damage_number_prefab_);
-			transform.position = position;
-			TotalDamageNumber component = transform.GetComponent<TotalDamageNumber>();
-			component.on_end += new Action<TotalDamageNumber>(this.DespawnTotalDamageNumber);
-			component.ResetNumber();
-			return component;
+			Transform spawned = this.prefab_pool_.Spawn(this.total_damage_number_prefab_);
+			spawned.position = position;
+			TotalDamageNumber total_damage_number = spawned.GetComponent<TotalDamageNumber>();
+			total_damage_number.on_end += new Action<TotalDamageNumber>(this.DespawnTotalDamageNumber);
+			total_damage_number.ResetNumber();
+			return total_damage_number;
 		}
 
 		private void DespawnTotalDamageNumber(TotalDamageNumber total_damage_number)
@@ -1546,10 +1546,10 @@ namespace ellania.Battle
 
 		public void CriticalHit(Vector3 position)
 		{
-			Transform transform = this.prefab_pool_.Spawn("CriticalObject");
-			transform.position = position;
-			CriticalObject component = transform.GetComponent<CriticalObject>();
-			component.on_end += new Action<CriticalObject>(this.DespawnCriticalObject);
+			Transform spawned = this.prefab_pool_.Spawn("CriticalObject");
+			spawned.position = position;
+			CriticalObject critical_object = spawned.GetComponent<CriticalObject>();
+			critical_object.on_end += new Action<CriticalObject>(this.DespawnCriticalObject);
 			this.Flash(0.5f);
 			this.PlaySe("battle_criticalhit");
 		}
@@ -1568,12 +1568,12 @@ namespace ellania.Battle
 
 		public void CooperationAttackHit(Vector3 position, bool level_up)
 		{
-			Transform transform = this.prefab_pool_.Spawn("CooperationAttackObject");
+			Transform spawned = this.prefab_pool_.Spawn("CooperationAttackObject");
 			this.PlaySe("battle_cooperation");
-			transform.position = position;
-			CooperationAttackObject component = transform.GetComponent<CooperationAttackObject>();
-			component.SetLevelUpActive(level_up);
-			component.on_end += new Action<CooperationAttackObject>(this.DespawnCooperationAttackObject);
+			spawned.position = position;
+			CooperationAttackObject cooperation_attack_object = spawned.GetComponent<CooperationAttackObject>();
+			cooperation_attack_object.SetLevelUpActive(level_up);
+			cooperation_attack_object.on_end += new Action<CooperationAttackObject>(this.DespawnCooperationAttackObject);
 		}
 
 		private void DespawnCooperationAttackObject(CooperationAttackObject cooperation_attack_object)
@@ -1584,10 +1584,10 @@ namespace ellania.Battle
 
 		public void SpawnBlockObject(Vector3 position)
 		{
-			Transform transform = this.prefab_pool_.Spawn("BlockObject");
-			transform.position = position;
-			BlockObject component = transform.GetComponent<BlockObject>();
-			component.on_end += new Action<BlockObject>(this.DespawnBlockObject);
+			Transform spawned = this.prefab_pool_.Spawn("BlockObject");
+			spawned.position = position;
+			BlockObject block_object = spawned.GetComponent<BlockObject>();
+			block_object.on_end += new Action<BlockObject>(this.DespawnBlockObject);
 		}
 
 		private void DespawnBlockObject(BlockObject block_object)
@@ -1598,11 +1598,11 @@ namespace ellania.Battle
 
 		public void SpawnWaveBlockObject(Vector3 position, CharacterVisualObject.Direction direction)
 		{
-			Transform transform = this.prefab_pool_.Spawn("WaveBlockObject");
-			transform.position = position;
-			WaveBlockObject component = transform.GetComponent<WaveBlockObject>();
-			component.SetDirection(direction);
-			component.on_end += new Action<WaveBlockObject>(this.DespawnWaveBlockObject);
+			Transform spawned = this.prefab_pool_.Spawn("WaveBlockObject");
+			spawned.position = position;
+			WaveBlockObject wave_block_object = spawned.GetComponent<WaveBlockObject>();
+			wave_block_object.SetDirection(direction);
+			wave_block_object.on_end += new Action<WaveBlockObject>(this.DespawnWaveBlockObject);
 		}
 
 		private void DespawnWaveBlockObject(WaveBlockObject wave_block_object)
@@ -1735,11 +1735,11 @@ namespace ellania.Battle
 
 		public CharacterVisualObject CreateCharacterVisualObject(UnityEngine.Object prefab)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.character_visual_object_prefab_) as GameObject;
-			CharacterVisualObject component = gameObject.GetComponent<CharacterVisualObject>();
-			component.Initialize();
-			component.SetPrefab(prefab);
-			return component;
+			GameObject created = UnityEngine.Object.Instantiate(this.character_visual_object_prefab_) as GameObject;
+			CharacterVisualObject visual_object = created.GetComponent<CharacterVisualObject>();
+			visual_object.Initialize();
+			visual_object.SetPrefab(prefab);
+			return visual_object;
 		}
 
 		private void InitializePrefabPool()
@@ -1778,10 +1778,10 @@ namespace ellania.Battle
 					return;
 				}
 			}
-			Transform transform = this.prefab_pool_.Spawn(this.jyara_jyara_object_prefab_);
-			if (transform != null)
+			Transform spawned = this.prefab_pool_.Spawn(this.jyara_jyara_object_prefab_);
+			if (spawned != null)
 			{
-				JyaraJyaraObject jyara_jyara_object = transform.GetComponent<JyaraJyaraObject>();
+				JyaraJyaraObject jyara_jyara_object = spawned.GetComponent<JyaraJyaraObject>();
 				this.jyara_list_.AddLast(jyara_jyara_object.node);
 				this.manual_updater_.RegisterObject(jyara_jyara_object);
 				if (kind < guts_recover_.Length)
@@ -1801,7 +1801,7 @@ namespace ellania.Battle
 				{
 					Character recover_target = agent;
 					Character[] characters = recover_target.party.characters;
-					List<Character> list = new List<Character>();
+					List<Character> injured_allies = new List<Character>();
 					for (int i = 0; i < characters.Length; i++)
 					{
 						Character character = characters[i];
@@ -1809,12 +1809,12 @@ namespace ellania.Battle
 						// goes back to the agent itself.
 						if (character.is_alive && character.hp < character.max_hp)
 						{
-							list.Add(character);
+							injured_allies.Add(character);
 						}
 					}
-					if (list.Count > 0)
+					if (injured_allies.Count > 0)
 					{
-						recover_target = list[this.random.Range(0, list.Count)];
+						recover_target = injured_allies[this.random.Range(0, injured_allies.Count)];
 					}
 					jyara_jyara_object.kind = (JyaraJyaraObject.Kind)kind;
 					jyara_jyara_object.startJyara(recover_target.this_transform, target.this_transform.position, delegate
@@ -1832,9 +1832,9 @@ namespace ellania.Battle
 		{
 			this.jyara_list_.Remove(jyara_jyara_object.node);
 			this.manual_updater_.UnregisterObject(jyara_jyara_object);
-			Transform transform = jyara_jyara_object.transform;
-			transform.transform.parent = this.prefab_pool_.transform;
-			this.prefab_pool_.Despawn(transform);
+			Transform jyara_transform = jyara_jyara_object.transform;
+			jyara_transform.transform.parent = this.prefab_pool_.transform;
+			this.prefab_pool_.Despawn(jyara_transform);
 		}
 
 		public void ReleaseJyaraJyaraObjectFromWaitHealOnly()
@@ -2214,9 +2214,9 @@ namespace ellania.Battle
 		{
 			this.collider_mask_ = new GameObject("ColliderMask");
 			this.collider_mask_.SetActive(false);
-			Transform transform = this.collider_mask_.transform;
-			transform.parent = base.transform;
-			transform.localPosition = Vector3.zero;
+			Transform mask_transform = this.collider_mask_.transform;
+			mask_transform.parent = base.transform;
+			mask_transform.localPosition = Vector3.zero;
 			string[] layer_names = new string[]
 			{
 				"Default",
@@ -2225,12 +2225,12 @@ namespace ellania.Battle
 			for (int i = 0; i < layer_names.Length; i++)
 			{
 				string name = layer_names[i];
-				GameObject gameObject = new GameObject(name);
-				gameObject.layer = LayerMask.NameToLayer(name);
-				Transform child_transform = gameObject.transform;
-				child_transform.parent = transform;
+				GameObject layer_object = new GameObject(name);
+				layer_object.layer = LayerMask.NameToLayer(name);
+				Transform child_transform = layer_object.transform;
+				child_transform.parent = mask_transform;
 				child_transform.localPosition = Vector3.zero;
-				BoxCollider2D boxCollider2D = gameObject.AddComponent<BoxCollider2D>();
+				BoxCollider2D boxCollider2D = layer_object.AddComponent<BoxCollider2D>();
 				boxCollider2D.center = Vector2.zero;
 				// Large colliders on both the Default and UI layers catch taps behind an open
 				// dialog while the mask is active.
@@ -2551,18 +2551,18 @@ namespace ellania.Battle
 
 		private void SetupBackground()
 		{
-			Transform transform = this.background_object_.transform;
+			Transform background_transform = this.background_object_.transform;
 			Texture2D texture2D = this.background_asset_bundle_.mainAsset as Texture2D;
 			// The pivot is the texture centre, so the sprite is centred on the background object.
 			tk2dSpriteCollectionData tk2dSpriteCollectionData = tk2dRuntime.SpriteCollectionGenerator.CreateFromTexture(texture2D, tk2dSpriteCollectionSize.PixelsPerMeter(1f), new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(texture2D.width * 0.5f, texture2D.height * 0.5f));
 			Transform collection_transform = tk2dSpriteCollectionData.transform;
-			collection_transform.parent = transform;
+			collection_transform.parent = background_transform;
 			collection_transform.localPosition = Vector3.zero;
-			GameObject gameObject = new GameObject("Sprite");
-			Transform sprite_transform = gameObject.transform;
-			sprite_transform.parent = transform;
+			GameObject sprite_object = new GameObject("Sprite");
+			Transform sprite_transform = sprite_object.transform;
+			sprite_transform.parent = background_transform;
 			sprite_transform.localPosition = Vector3.zero;
-			this.background_sprite_ = tk2dSprite.AddComponent(gameObject, tk2dSpriteCollectionData, 0);
+			this.background_sprite_ = tk2dSprite.AddComponent(sprite_object, tk2dSpriteCollectionData, 0);
 			// The bundle is disposed only after its texture has been made into a sprite
 			// collection.
 			if (this.background_asset_bundle_ != null)
@@ -2590,18 +2590,18 @@ namespace ellania.Battle
 		private void SetupCharacterCutin()
 		{
 			this.cutin_sprite_collection_data_root_ = new GameObject("CutinSpriteCollectionDataRoot");
-			Transform transform = this.cutin_sprite_collection_data_root_.transform;
-			transform.parent = base.transform;
-			transform.localPosition = Vector3.zero;
+			Transform root_transform = this.cutin_sprite_collection_data_root_.transform;
+			root_transform.parent = base.transform;
+			root_transform.localPosition = Vector3.zero;
 			this.cutin_sprite_collection_data_ = new Dictionary<int, tk2dSpriteCollectionData>();
 			foreach (KeyValuePair<int, AssetBundleInterface> keyValuePair in this.character_cutin_asset_bundles_)
 			{
 				Texture2D texture2D = keyValuePair.Value.mainAsset as Texture2D;
 				if (texture2D != null)
 				{
-					tk2dSpriteCollectionData value = tk2dRuntime.SpriteCollectionGenerator.CreateFromTexture(texture2D, tk2dSpriteCollectionSize.PixelsPerMeter(1f), new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(texture2D.width * 0.5f, texture2D.height * 0.5f));
-					value.transform.parent = transform;
-					this.cutin_sprite_collection_data_.Add(keyValuePair.Key, value);
+					tk2dSpriteCollectionData sprite_collection = tk2dRuntime.SpriteCollectionGenerator.CreateFromTexture(texture2D, tk2dSpriteCollectionSize.PixelsPerMeter(1f), new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(texture2D.width * 0.5f, texture2D.height * 0.5f));
+					sprite_collection.transform.parent = root_transform;
+					this.cutin_sprite_collection_data_.Add(keyValuePair.Key, sprite_collection);
 				}
 			}
 		}
