@@ -1025,10 +1025,10 @@ namespace ellania.Battle
 			{
 				// In a tournament the enemy party is wave 0 and carries its own battle pieces,
 				// which must be loaded too.
-				PartyData partyData2 = this.enemy_wave_data_.partys_[0];
-				for (int i = 0; i < partyData2.battle_piece_data_.Length; i++)
+				PartyData enemy_party_data = this.enemy_wave_data_.partys_[0];
+				for (int i = 0; i < enemy_party_data.battle_piece_data_.Length; i++)
 				{
-					this.AddBattlePieceId(battle_piece_ids, partyData2.battle_piece_data_[i]);
+					this.AddBattlePieceId(battle_piece_ids, enemy_party_data.battle_piece_data_[i]);
 				}
 			}
 			this.LoadBattlePieceAssetBundles(battle_piece_ids.ToArray());
