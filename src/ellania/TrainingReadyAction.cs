@@ -61,7 +61,7 @@ namespace ellania
                 // A next_exp of zero or less is shown as a full bar (10000), which also avoids
                 // dividing by zero.
                 if (next_exp > 0) {
-                    top_.training_ready_data.exp_before_ = (int)Mathf.FloorToInt(((float)exp / (float)next_exp) * 10000.0f);
+                    top_.training_ready_data.exp_before_ = Mathf.FloorToInt(((float)exp / (float)next_exp) * 10000.0f);
                 } else {
                     top_.training_ready_data.exp_before_ = 10000;
                 }
@@ -79,7 +79,7 @@ namespace ellania
                     exp = res.after_data.exp;
                     next_exp = res.after_data.next_exp;
                     if (next_exp > 0) {
-                        top_.training_ready_data.exp_after_ = (int)Mathf.FloorToInt(((float)exp / (float)next_exp) * 10000.0f);
+                        top_.training_ready_data.exp_after_ = Mathf.FloorToInt(((float)exp / (float)next_exp) * 10000.0f);
                     } else {
                         top_.training_ready_data.exp_after_ = 10000;
                     }
