@@ -345,7 +345,7 @@ namespace ellania.Battle
 						Debug.LogWarning(" -- Use Debug Data !! -- ");
 				
 						PrizeData ret = new PrizeData();
-						ret.type = (int)PrizeData.Type.GACHA_LOT;  // 4
+						ret.type = PrizeData.Type.GACHA_LOT;  // 4
 						ret.id = 0;
 						ret.num = 10;
 

@@ -40,10 +40,10 @@ namespace ellania.Battle
 						PrizeData prize_data = in_prize_data;
 
 						// バトルピースはIconImageの取得先を変える
-						if (in_prize_data.type == (int)PrizeData.Type.BATTLE_PIECE)
+						if (in_prize_data.type == PrizeData.Type.BATTLE_PIECE)
 						{
 								int icon_type = GameSystem.master_storage.getBattlepiece(in_prize_data.id).icon_type;
-								item_icon_.setItem((int)PrizeData.Type.BATTLE_PIECE, icon_type);
+								item_icon_.setItem(PrizeData.Type.BATTLE_PIECE, icon_type);
 						}
 						else
 						{
@@ -107,8 +107,8 @@ namespace ellania.Battle
 
 				private bool _checkPrizeItemInCharacter(int in_type)
 				{
-						if (in_type == (int)PrizeData.Type.ANIMAL ||
-																						in_type == (int)PrizeData.Type.MATE)
+						if (in_type == PrizeData.Type.ANIMAL ||
+																						in_type == PrizeData.Type.MATE)
 						{
 								return true;
 						}
@@ -118,7 +118,7 @@ namespace ellania.Battle
 		
 				private bool _checkPrizeItemInCP(int in_type)
 				{
-						if (in_type == (int)PrizeData.Type.GACHA_LOT)
+						if (in_type == PrizeData.Type.GACHA_LOT)
 						{
 								return true;
 						}
@@ -128,7 +128,7 @@ namespace ellania.Battle
 
 				private bool _checkPrizeItemInAbility(int in_type)
 				{
-						if (in_type == (int)PrizeData.Type.ABILITY)
+						if (in_type == PrizeData.Type.ABILITY)
 						{
 								return true;
 						}
@@ -138,7 +138,7 @@ namespace ellania.Battle
 
 				private bool _checkPrizeItemInBattlePiece(int in_type)
 				{
-						if (in_type == (int)PrizeData.Type.BATTLE_PIECE)
+						if (in_type == PrizeData.Type.BATTLE_PIECE)
 						{
 								return true;
 						}
@@ -148,7 +148,7 @@ namespace ellania.Battle
 		
 				private bool _checkPrizeItemInGlen(int in_type)
 				{
-						if (in_type == (int)PrizeData.Type.GOLD)
+						if (in_type == PrizeData.Type.GOLD)
 						{
 								return true;
 						}
@@ -158,7 +158,7 @@ namespace ellania.Battle
 
 				private bool _checkPrizeItemInEventPoint(int in_type)
 				{
-						if (in_type == (int)PrizeData.Type.EVENT_POINT)
+						if (in_type == PrizeData.Type.EVENT_POINT)
 						{
 								return true;
 						}
