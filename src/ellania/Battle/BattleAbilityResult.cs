@@ -22,7 +22,7 @@ namespace ellania.Battle
 			System.Collections.Generic.List<CardData> type_card_list = new System.Collections.Generic.List<CardData>();
 			foreach(CardData card_data in param.drop_card_list)
 			{
-				if(card_data.card_type == 1)
+				if(card_data.card_type == CardData.CardType.Ability)
 				{
 					type_card_list.Add(card_data);
 				}

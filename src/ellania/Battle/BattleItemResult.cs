@@ -60,7 +60,7 @@ namespace ellania.Battle
 			foreach(CardData card_data in param.drop_card_list)
 			{
 				//データの中にカード、バトルピース、アイテムが混在して入ってきてて、想定外
-				if(card_data.card_type == 0){
+				if(card_data.card_type == CardData.CardType.Character){
 					prize_data_list.Add( _createPrizeData(GameDef.PRIZE_TYPE_CHARACTER, card_data.base_id, 0, card_data));
 				}
 			}
@@ -90,7 +90,7 @@ namespace ellania.Battle
 			foreach(CardData card_data in param.drop_card_list)
 			{
 				//データの中にカード、バトルピース、アイテムが混在して入ってきてて、想定外
-				if(card_data.card_type == 0){
+				if(card_data.card_type == CardData.CardType.Character){
 					prize_data_list.Add( _createPrizeData(GameDef.PRIZE_TYPE_CHARACTER, card_data.base_id, 0, card_data));
 				}
 			}

@@ -311,7 +311,7 @@ namespace ellania.CharacterDictionary
 			cardData.level = character_base.max_level;
 			cardData.atk = character_base.max_atk;
 			cardData.def = character_base.max_def;
-			cardData.card_type = 0;
+			cardData.card_type = CardData.CardType.Character;
 			cardData.guts = character_base.max_guts;
 			cardData.rec = character_base.max_rec;
 			cardData.friendship_level = in_friendship_level;

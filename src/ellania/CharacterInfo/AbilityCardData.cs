@@ -349,7 +349,7 @@ namespace ellania.CharacterInfo
 			foreach (var card_data in game_data.card_list_)
 			{
 				// アビリティカードのみを追加する.
-				if (card_data.card_type == 1)
+				if (card_data.card_type == CardData.CardType.Ability)
 				{
 					// アビリティがキャラクターに装備可能かチェックする
 					if(checkSlotType(l_slot_index, card_data.base_id))
@@ -435,7 +435,7 @@ namespace ellania.CharacterInfo
 			foreach (var card_data in game_data.card_list_)
 			{
 				// アビリティカードのみを追加する.
-				if (card_data.card_type == 1)
+				if (card_data.card_type == CardData.CardType.Ability)
 				{
 					// アビリティがキャラクターに装備可能かチェックした上でリストを追加する
 					createListOne(data_list, card_data.base_id, 1, card_data.card_id, card_data);
@@ -478,7 +478,7 @@ namespace ellania.CharacterInfo
 		{
 			// Card type 0, not the character being edited, friendship level 5 or more, and not in
 			// any party.
-			return card.card_type == 0 &&
+			return card.card_type == CardData.CardType.Character &&
 				card_entity_.base_.card_id != card.card_id &&	// このキャラ以外
 				card.friendship_level >= 5 &&	// 限界突破済み
 				!checkPartyIn(card.card_id);					// パーティに編成選んでいない

@@ -98,7 +98,7 @@ namespace ellania.CharacterInfo
                 // A temporary ability card is built because friend abilities are not in the
                 // player's cards.
                 CardData card_data = new CardData();
-                card_data.card_type = 1;
+                card_data.card_type = CardData.CardType.Ability;
                 card_data.base_id = ability_id;
                 button.setNormal();
                 button.setLock(card_data_.slot[slot_index].is_slot_open == 0);
@@ -123,7 +123,7 @@ namespace ellania.CharacterInfo
                     CardData card_data = GameSystem.instance.game_data.getCard(instance_id);
                     int ability_id = card_data.base_id;
                     // Card type 0 is a character card; its friendship ability goes into the slot.
-                    if (card_data.card_type == 0)
+                    if (card_data.card_type == CardData.CardType.Character)
                     {
                         ability_id = GameSystem.master_storage.getCharacter(card_data.base_id).friendship_ability_id;
                     }

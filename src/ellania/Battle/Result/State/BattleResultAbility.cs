@@ -52,7 +52,7 @@ namespace ellania.Battle.Result.State
 						// アビリティがあるか？
 						foreach(CardData data in in_card_data_list)
 						{
-								if (data.card_type == 1)
+								if (data.card_type == CardData.CardType.Ability)
 								{		
 										return true;
 								}

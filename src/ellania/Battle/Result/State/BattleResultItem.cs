@@ -63,7 +63,7 @@ namespace ellania.Battle.Result.State
 						{
 								foreach(CardData data in in_response.card_list_)
 								{
-										if (data.card_type == 0)   // カード
+										if (data.card_type == CardData.CardType.Character)   // カード
 										{
 												return true;
 										}
