@@ -253,7 +253,7 @@ namespace ellania.Battle.Lua
 			}
 
 			// Points the Character binding entry at the chosen metatable.
-			lua.GetField(-1001000, "BindTable");
+			lua.GetField(LuaDef.LUA_REGISTRYINDEX, "BindTable");
 			lua.PushValue(1);
 			lua.SetField(-2, "ellania.Battle.Lua.Character");
 
@@ -267,7 +267,7 @@ namespace ellania.Battle.Lua
 			SetPartyTable(lua, scene.player_party);
 			SetPartyTable(lua, scene.enemy_party);
 
-			lua.GetField(-1001000, "BindTable");
+			lua.GetField(LuaDef.LUA_REGISTRYINDEX, "BindTable");
 			lua.PushValue(1);
 			lua.SetField(-2, "ellania.Battle.Lua.Party");
 
