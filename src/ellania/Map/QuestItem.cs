@@ -91,13 +91,13 @@ namespace ellania.Map
                         sprite.spriteId = sprite.GetSpriteIdByName("map_quest_win_caltavan_0");
                         type_main_object_.SetActive(true);
                         type_character_object_.SetActive(true);
-                        character_item_icon_.setItem(1, quest_data_.character_id);
+                        character_item_icon_.setItem(GameDef.PRIZE_TYPE_CHARACTER, quest_data_.character_id);
                         break;
                     case MapData.QuestListData.CHARACTER:
                         sprite.spriteId = sprite.GetSpriteIdByName("map_quest_win_character_0");
                         type_main_object_.SetActive(true);
                         type_character_object_.SetActive(true);
-                        character_item_icon_.setItem(1, quest_data_.character_id);
+                        character_item_icon_.setItem(GameDef.PRIZE_TYPE_CHARACTER, quest_data_.character_id);
                         break;
                     case MapData.QuestListData.MAINSTORY:
                         type_main_object_.SetActive(true);
@@ -120,8 +120,8 @@ namespace ellania.Map
                     type_main_advance_maker_[l].spriteId = type_main_advance_maker_[l].GetSpriteIdByName("map_quest_advanced");
                 }
 
-                // A prize type of 0 means no bonus, so the icon stays hidden.
-                if (quest_data_.prize.type != 0)
+                // A prize type of none means no bonus, so the icon stays hidden.
+                if (quest_data_.prize.type != GameDef.PRIZE_TYPE_NONE)
                 {
                     quest_bonus_icon_.gameObject.SetActive(true);
                     quest_bonus_icon_.setIcon(quest_data_.prize);

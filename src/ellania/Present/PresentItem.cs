@@ -57,9 +57,9 @@ namespace ellania.Present
 
 			var prize_data	= new PrizeData();
 			// バトルピースの場合はアイコン種別をIDにする
-			if(in_item.type == 8)
+			if(in_item.type == GameDef.PRIZE_TYPE_BATTLEPIECE)
 			{
-				// Type 8 is a battle piece; the icon uses the master's icon type instead of the
+				// For a battle piece the icon uses the master's icon type instead of the
 				// piece id, while type and count come from the present.
 				var icon_type	= GameSystem.master_storage.getBattlepiece(this.present_data_.id).icon_type;
 				prize_data.id	= icon_type;

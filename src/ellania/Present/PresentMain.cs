@@ -367,30 +367,30 @@ namespace ellania.Present
 				switch(present.type)
 				{
 					// キャラクター
-					case 1:
+					case GameDef.PRIZE_TYPE_CHARACTER:
 						// Characters and growth cards are merged by type alone, using id 0, so all
 						// of them sum into one line.
 						present_detail_list	= this._analyzePresentDetail(present_detail_list, 0, present.type, present.num, "キャラクター", " 枚");
 						break;
 					// 成長カード
-					case 2:
+					case GameDef.PRIZE_TYPE_CHARACTER_GROWTH:
 						present_detail_list	= this._analyzePresentDetail(present_detail_list, 0, present.type, present.num, "成長カード", " 枚");
 						break;
 					// 個数で数えるアイテム類
-					case 3:
-					case 4:
-					case 7:
-					// Types 3, 4, 7 and 8 merge by id and type, so the same id under different
+					case GameDef.PRIZE_TYPE_ITEM:
+					case GameDef.PRIZE_TYPE_CP:
+					case GameDef.PRIZE_TYPE_ABILITY:
+					// These types merge by id and type, so the same id under different
 					// types stays separate.
-					case 8:
+					case GameDef.PRIZE_TYPE_BATTLEPIECE:
 						present_detail_list	= this._analyzePresentDetail(present_detail_list, present.id, present.type, present.num, present.name, " 個");
 						break;
 					// ポイント
-					case 5:
+					case GameDef.PRIZE_TYPE_EVENT_POINT:
 						present_detail_list	= this._analyzePresentDetail(present_detail_list, present.id, present.type, present.num, present.name, " Point");
 						break;
 					// ゴールド
-					case 6:
+					case GameDef.PRIZE_TYPE_GOLD:
 						present_detail_list	= this._analyzePresentDetail(present_detail_list, present.id, present.type, present.num, present.name, " G");
 						break;
 				}

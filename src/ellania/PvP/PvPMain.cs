@@ -34,7 +34,7 @@ namespace ellania.PvP
 			{
 				if( in_id_list[i] > 0 )
 				{
-					item_icon_[i].setItem( 1, in_id_list[i] );
+					item_icon_[i].setItem( GameDef.PRIZE_TYPE_CHARACTER, in_id_list[i] );
 				}
 				else
 				{

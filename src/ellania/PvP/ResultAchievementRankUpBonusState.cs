@@ -92,23 +92,22 @@ namespace ellania.PvP
 			prize_data.id = pvp_main_.result_data_.reward.id;
 			prize_data.num = pvp_main_.result_data_.reward.num;
 			prize_data.type = pvp_main_.result_data_.reward.type;
-			// Reward types 1, 2, 3, 4, 6, 7 and 8 get a label. Any other type leaves the label
-			// empty.
+			// Only the reward types below get a label. Any other type leaves the label empty.
 			switch(prize_data.type)
 			{
-			case 1:
+			case GameDef.PRIZE_TYPE_CHARACTER:
 				name = GameSystem.master_storage.getCharacter(prize_data.id).name;
 				break;
-			case 2:
+			case GameDef.PRIZE_TYPE_CHARACTER_GROWTH:
 				name = GameSystem.master_storage.getCharacter(prize_data.id).name;
 				break;
-			case 8:
+			case GameDef.PRIZE_TYPE_BATTLEPIECE:
 				name = GameSystem.master_storage.getBattlepiece(prize_data.id).name;
 				break;
-			case 7:
+			case GameDef.PRIZE_TYPE_ABILITY:
 				name = GameSystem.master_storage.getAbility(prize_data.id).name;
 				break;
-			case 3:
+			case GameDef.PRIZE_TYPE_ITEM:
 				// Items whose name starts with "グレン" put the count first. Other items put the
 				// count after the name with "個".
 				if(GameSystem.master_storage.getItem(prize_data.id).name.IndexOf("グレン") == 0)
@@ -120,10 +119,10 @@ namespace ellania.PvP
 					name = GameSystem.master_storage.getItem(prize_data.id).name + " " + prize_data.num + " 個";
 				}
 				break;
-			case 4:
+			case GameDef.PRIZE_TYPE_CP:
 				name = "マリアピース " + prize_data.num + " 個";
 				break;
-			case 6:
+			case GameDef.PRIZE_TYPE_GOLD:
 				name = string.Empty + prize_data.num + " グレン";
 				break;
 			}

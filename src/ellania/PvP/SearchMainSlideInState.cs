@@ -41,10 +41,10 @@ namespace ellania.PvP
 					break;
 				}
 			}
-			this.player_icon_.setItem( 1, player_base_id );
+			this.player_icon_.setItem( GameDef.PRIZE_TYPE_CHARACTER, player_base_id );
 
 			int enemy_base_id = this.pvp_main_.search_data_.card_data.base_id;
-			this.enemy_icon_.setItem( 1, enemy_base_id );
+			this.enemy_icon_.setItem( GameDef.PRIZE_TYPE_CHARACTER, enemy_base_id );
 		}
 
 		public override void OnUpdate()

@@ -121,7 +121,7 @@ public class FreeAbilitySlot : MonoBehaviour
 			PrizeData pr = new PrizeData();
 			// Card type 0 is shown as a character icon (prize type 1, base_id); any other type as
 			// an ability icon (prize type 7, ability_id).
-			pr.type = _card.card_type == 0 ? 1 : 7;
+			pr.type = _card.card_type == 0 ? GameDef.PRIZE_TYPE_CHARACTER : GameDef.PRIZE_TYPE_ABILITY;
 			pr.id = _card.card_type == 0 ? _card.base_id : ability_id;
 			item_icon_.setItem( pr );
 			if( _card.card_type == 0 ){

@@ -38,7 +38,7 @@ namespace ellania.Tournament
 				              (1-in_index/2)*icon_space_.y,// Y.
 				              0f);
 			ItemIcon icon = icon_prefab_object.GetComponent<ItemIcon>();
-			icon.setItem( 1, in_base_id );
+			icon.setItem( GameDef.PRIZE_TYPE_CHARACTER, in_base_id );
 		}
 	}
 }

@@ -119,7 +119,7 @@ namespace ellania.Tournament
 			icon_prefab_object.transform.parent = icon_root_;
 			icon_prefab_object.transform.localPosition = Vector3.zero;
 			ItemIcon icon = icon_prefab_object.GetComponent<ItemIcon>();
-			icon.setItem( 3, in_item_id );
+			icon.setItem( GameDef.PRIZE_TYPE_ITEM, in_item_id );
 		}
 	}
 }
