@@ -97,10 +97,10 @@ public class PresentReceiptConnetionState : State.ConnectionLauncherDesableState
 	/// <returns><c>true</c>, if character was checked, <c>false</c> otherwise.</returns>
 	/// <param name="in_card_data">In card data.</param>
 	private bool _checkCharacter(CardData in_card_data){
-		// card_type values 1 and 2 are left out, so only other types are revealed.
-		if (in_card_data.card_type == 1) {
+		// Ability cards and battle pieces are left out, so only other types are revealed.
+		if (in_card_data.card_type == GameDef.CARD_TYPE_ABILITY) {
 			return false;
-		} else if (in_card_data.card_type == 2) {
+		} else if (in_card_data.card_type == GameDef.CARD_TYPE_BATTLEPIECE) {
 			return false;
 		}
 

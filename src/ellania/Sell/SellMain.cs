@@ -379,8 +379,7 @@ public class SellMain : SceneMain<SellMain>
 		
 		foreach(CardData base_ in card_list) {
 			
-			// card_type 1 is treated as an ability card.
-			if (base_.card_type == 1) {
+			if (base_.card_type == GameDef.CARD_TYPE_ABILITY) {
 				list.Add(new SellCardEntity(base_));
 			}
 		}

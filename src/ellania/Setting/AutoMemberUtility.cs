@@ -105,7 +105,7 @@ namespace ellania.Setting
             return in_current_cost;
         }
         /// <summary>
-        /// A card qualifies only if its character exists, card_type is 0, job_type is in range,
+        /// Only a character card qualifies, and only if its character exists, job_type is in range,
         /// not_battle is 0, checkOtherSet is false and it still fits the cost. For example, with
         /// cost 12 used of 20, a cost 9 card fails and a cost 8 card passes.
         /// </summary>
@@ -113,7 +113,7 @@ namespace ellania.Setting
         {
             return
                 in_character_data != null &&
-                in_card_data.card_type == 0 &&
+                in_card_data.card_type == GameDef.CARD_TYPE_CHARACTER &&
                 in_character_data.job_type < job_max_ &&
                 in_character_data.not_battle == 0 &&
                 !CardUtility.checkOtherSet(in_card_data.card_id, true) &&

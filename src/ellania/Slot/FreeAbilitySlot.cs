@@ -119,12 +119,12 @@ public class FreeAbilitySlot : MonoBehaviour
 			// The shown card comes from the slot's own card_id, not from card_data itself.
 			CardData _card = GameSystem.instance.game_data.getCard( card_data.slot[in_slot_index].card_id );
 			PrizeData pr = new PrizeData();
-			// Card type 0 is shown as a character icon (prize type 1, base_id); any other type as
-			// an ability icon (prize type 7, ability_id).
-			pr.type = _card.card_type == 0 ? GameDef.PRIZE_TYPE_CHARACTER : GameDef.PRIZE_TYPE_ABILITY;
-			pr.id = _card.card_type == 0 ? _card.base_id : ability_id;
+			// A character card is shown as a character icon (base_id); any other card as an ability
+			// icon (ability_id).
+			pr.type = _card.card_type == GameDef.CARD_TYPE_CHARACTER ? GameDef.PRIZE_TYPE_CHARACTER : GameDef.PRIZE_TYPE_ABILITY;
+			pr.id = _card.card_type == GameDef.CARD_TYPE_CHARACTER ? _card.base_id : ability_id;
 			item_icon_.setItem( pr );
-			if( _card.card_type == 0 ){
+			if( _card.card_type == GameDef.CARD_TYPE_CHARACTER ){
 				IconManager manager = GameSystem.instance.icon_manager;
 				// Character icons are refreshed through the icon manager callback once their
 				// sprite collection is loaded.
@@ -133,7 +133,7 @@ public class FreeAbilitySlot : MonoBehaviour
 			item_icon_.gameObject.SetActive( true );
 			
 			if( rarity_number_ != null ){
-				if( _card.card_type == 0 ){
+				if( _card.card_type == GameDef.CARD_TYPE_CHARACTER ){
 					rarity_number_.gameObject.SetActive( true );
 					star_.gameObject.SetActive( true );
 					CharacterBase cb_data_ = GameSystem.master_storage.getCharacter( _card.base_id );
