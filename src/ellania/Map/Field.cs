@@ -471,9 +471,9 @@ namespace ellania.Map
                     if( l_quest_data.place_id != l_place_data.place_id ){
                         continue;
                     }
-                    // Type 6 quests go to the extra quest point in _setExtraQuest, not to their
+                    // Event quests go to the extra quest point in _setExtraQuest, not to their
                     // own place.
-                    if( l_quest_data.type == 6 ){
+                    if( l_quest_data.type == GameDef.QUEST_TYPE_EVENT ){
                         continue;
                     }
                     if( l_quest_data.is_open != 0 ){
@@ -488,7 +488,7 @@ namespace ellania.Map
         private void _setExtraQuest( QuestData[] in_quest_data_list )
         {
             foreach( QuestData l_data in in_quest_data_list ){
-                if( l_data.type != 6 ){
+                if( l_data.type != GameDef.QUEST_TYPE_EVENT ){
                     continue;
                 }
 

@@ -117,7 +117,7 @@ namespace ellania.Map
 			foreach (QuestData quest_data in quest_data_list_)
 			{
 				// メインクエストがある場合
-				if (quest_data.type == 2)
+				if (quest_data.type == GameDef.QUEST_TYPE_MAIN)
 				{
 					// Each main quest place overwrites the shared next-quest position, so the last
 					// one in the list wins.
@@ -135,7 +135,7 @@ namespace ellania.Map
 					is_main_quest_place_ = true;
 				}
 				// キャラクエストがある場合
-				else if (quest_data.type == 0 || quest_data.type == 1)
+				else if (quest_data.type == GameDef.QUEST_TYPE_CHARA || quest_data.type == GameDef.QUEST_TYPE_CALTAVAN)
 				{
 					character_quest_count_ += 1;
 					// バッジを生成する
@@ -148,7 +148,7 @@ namespace ellania.Map
 					}
 				}
 				// 緊急クエストがある場合
-				else if (quest_data.type == 6)
+				else if (quest_data.type == GameDef.QUEST_TYPE_EVENT)
 				{
 					if (is_new_place_ == false)
 					{

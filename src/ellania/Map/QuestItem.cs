@@ -77,9 +77,9 @@ namespace ellania.Map
             quest_type_window_.spriteId = quest_type_window_.GetSpriteIdByName(_getWindowName(quest_data_.type));
             
             bool is_party = false;
-            // Type 4 or 6 with no missions is drawn like a main-story row (step markers and bonus)
-            // instead of a mission-crown row.
-            if ((quest_data_.type == 4 || quest_data_.type == 6) && quest_data_.mission.Length == 0)
+            // A free or event quest with no missions is drawn like a main-story row (step markers
+            // and bonus) instead of a mission-crown row.
+            if ((quest_data_.type == GameDef.QUEST_TYPE_FREE || quest_data_.type == GameDef.QUEST_TYPE_EVENT) && quest_data_.mission.Length == 0)
                 is_party = true;
             
             tk2dSprite sprite = type_character_object_.GetComponent<tk2dSprite>();

@@ -161,11 +161,11 @@ namespace ellania.Map
             List<QuestData> sort_list = new List<QuestData>();
             foreach (var quest_data in in_quest_data_list)
             {
-                // Types 3, 4, 5 and 7 all count as free quests here.
-                if(quest_data.type == 4
-                   ||quest_data.type == 3
-                   ||quest_data.type == 7
-                   ||quest_data.type == 5)
+                // Other, sub and side quests count as free quests here too.
+                if(quest_data.type == GameDef.QUEST_TYPE_FREE
+                   ||quest_data.type == GameDef.QUEST_TYPE_OTHER
+                   ||quest_data.type == GameDef.QUEST_TYPE_SIDE
+                   ||quest_data.type == GameDef.QUEST_TYPE_SUB)
                 {
                     sort_list.Add(quest_data);
                 }
