@@ -438,7 +438,7 @@ public class GashaMain : SceneMain<GashaMain> {
 
 		foreach( GachaLineup item in in_pack.lineup_list ){
 			// Only lineup entries of rarity 4 or higher get an info row.
-			if( item.rarity < 4 ){ continue; }
+			if( item.rarity < GameDef.RARITY_SR ){ continue; }
 			GashaInfoData in_item = new GashaInfoData();
 			in_item.base_id_ = item.id;
 			in_item.type_ = GashaInfoData.Type.Info;

@@ -48,9 +48,9 @@ namespace ellania.Gasha
 			int rarity = gasha_result.best_rarity_;
 			// Anything above 5 is treated as 5 so the switch below covers it; 1, 2 and lower fall
 			// to the default and stay blue.
-			if( rarity > 5 )
+			if( rarity > GameDef.RARITY_SSR )
 			{
-				rarity = 5;
+				rarity = GameDef.RARITY_SSR;
 			}
 			
 			ApuriColor apuri_color = ApuriColor.Blue;
@@ -59,11 +59,11 @@ namespace ellania.Gasha
 			int color_rand = Random.Range(0,100);
 			switch( rarity )
 			{
-			case 3:
+			case GameDef.RARITY_R:
 					apuri_color = ApuriColor.Purple;
 				break;
 				
-			case 4:
+			case GameDef.RARITY_SR:
 					if( color_rand < 70 )
 					{
 						apuri_color = ApuriColor.Purple;
@@ -74,7 +74,7 @@ namespace ellania.Gasha
 					}
 				break;
 				
-			case 5:
+			case GameDef.RARITY_SSR:
 					if( color_rand < 30 )
 					{
 						apuri_color = ApuriColor.Purple;
@@ -138,11 +138,11 @@ namespace ellania.Gasha
 			int rarity = gasha_result.best_rarity_;
 			
 			ApuriColor apuri_color = ApuriColor.Blue;
-			if( rarity >= 4 )
+			if( rarity >= GameDef.RARITY_SR )
 			{
 				apuri_color = ApuriColor.Gold;
 			}
-			else if( rarity == 3 )
+			else if( rarity == GameDef.RARITY_R )
 			{
 				apuri_color = ApuriColor.Purple;
 			}

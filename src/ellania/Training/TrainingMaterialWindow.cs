@@ -69,7 +69,7 @@ namespace ellania.Training {
 				if( material_icon.gameObject.activeSelf ) {
 					// Only visible slots count, since unused slots are hidden and may still hold
 					// an old card.
-					if( material_icon.material_icon.card_entity.chara_.rarity >= 3 ) {
+					if( material_icon.material_icon.card_entity.chara_.rarity >= GameDef.RARITY_R ) {
 						return true;
 					}
 				}
