@@ -60,13 +60,13 @@ namespace ellania.Portal {
 		/// </summary>
 		private void _setTournamentStatus() {
 			var l_tournament_state = tournament_home_info_.tournament_info.tournament_status;
-			if(l_tournament_state == 0) {
+			if(l_tournament_state == GameDef.TOURNAMENT_STATUS_NONE) {
 				player_status_.setEntryStatus(StrongestFinalsPlayerEntryStatus.EntryStatus.None, null);
 				manager_.strongestFinalsSession(false, false);
 				battle_status_.setEntryStatus(StrongestFinalsBattleStatus.EntryStatus.None);
-			} else if(l_tournament_state == 1 || l_tournament_state == 2) {
+			} else if(l_tournament_state == GameDef.TOURNAMENT_STATUS_INFO || l_tournament_state == GameDef.TOURNAMENT_STATUS_ENTRY) {
 				manager_.strongestFinalsSession(true, true);
-				if(l_tournament_state == 1) {
+				if(l_tournament_state == GameDef.TOURNAMENT_STATUS_INFO) {
 					battle_status_.setEntryStatus(StrongestFinalsBattleStatus.EntryStatus.NextNotice);
 					player_status_.setEntryStatus(StrongestFinalsPlayerEntryStatus.EntryStatus.None, null);
 				} else {
@@ -77,7 +77,7 @@ namespace ellania.Portal {
 						player_status_.setEntryStatus(StrongestFinalsPlayerEntryStatus.EntryStatus.NotEntry, null);
 					}
 				}
-			} else if(l_tournament_state == 3) {
+			} else if(l_tournament_state == GameDef.TOURNAMENT_STATUS_PRE_ROUND) {
 				// States 3 and 5 skip strongestFinalsSession, so the emblem keeps whatever the
 				// previous call set.
 				if(tournament_home_info_.tournament_info.round_no > 0) {
@@ -87,7 +87,7 @@ namespace ellania.Portal {
 					battle_status_.setEntryStatus(StrongestFinalsBattleStatus.EntryStatus.None);
 					player_status_.setEntryStatus(StrongestFinalsPlayerEntryStatus.EntryStatus.EntryEnd, null);
 				}
-			} else if(l_tournament_state == 5) {
+			} else if(l_tournament_state == GameDef.TOURNAMENT_STATUS_RESULT) {
 				battle_status_.setEntryStatus(StrongestFinalsBattleStatus.EntryStatus.Result);
 				if(tournament_home_info_.is_entry != 0) {
 					// Tournament info is passed to the player status only for in-session and

@@ -40,9 +40,9 @@ namespace ellania.Tournament
 			// statuses leave the panel blank.
 			switch( ti.tournament_status )
 			{
-			case 4://開催中.
+			case GameDef.TOURNAMENT_STATUS_ROUND://開催中.
 				TournamentRoundInfo rd = Singleton<TournamentMain>.instance.getCurrentRoundInfo();
-				if( ti.round_status == 3 ){
+				if( ti.round_status == GameDef.TOURNAMENT_ROUND_STATUS_RESULT ){
 					text_.text = string.Format("{0}\n\n{1}のランキングは\nランキングページで確認できます。", notEntryString, rd.round_name);
 				}else{
 					text_.text = notEntryString;
@@ -62,7 +62,7 @@ namespace ellania.Tournament
 			// leave the texts empty.
 			switch( ti.round_status )
 			{
-			case 2:
+			case GameDef.TOURNAMENT_ROUND_STATUS_CALC:
 				//ラウンド名
 				if( !Singleton<TournamentMain>.instance.isFinalRound() ){
 					round_text_.text = string.Format( "{0}参加中", rd.round_name );
@@ -72,7 +72,7 @@ namespace ellania.Tournament
 					text_.text = string.Format( "結果発表待ち" );
 				}
 				break;
-			case 1://開催中.
+			case GameDef.TOURNAMENT_ROUND_STATUS_BATTLE://開催中.
 				if( !Singleton<TournamentMain>.instance.isBattleLimit() ){
 					round_text_.text = string.Format( "{0}参加中\n{1}位", rd.round_name, ur.rank_order );
 				}else{
@@ -80,7 +80,7 @@ namespace ellania.Tournament
 				}
 				setupResult();
 				break;
-			case 3://終了.
+			case GameDef.TOURNAMENT_ROUND_STATUS_RESULT://終了.
 				// Results and the reward icon appear only for players who qualified; others get
 				// just the ranking-page notice.
 				if( !Singleton<TournamentMain>.instance.isQualify() ){

@@ -26,14 +26,14 @@ namespace ellania.Tournament
 			// 大会状態ごとに表示対象を決める.
 			switch( ti.tournament_status )
 			{
-			case 1://公開中.
-			case 2://エントリー受付中.
+			case GameDef.TOURNAMENT_STATUS_INFO://公開中.
+			case GameDef.TOURNAMENT_STATUS_ENTRY://エントリー受付中.
 				detail_regulation_.setup();
 				detail_regulation_.gameObject.SetActive( true );
 				detail_title_.setMode( DetailTitle.Mode.Regulation );
 				break;
-			case 3://エントリー締め切り.
-			case 4://開催中.
+			case GameDef.TOURNAMENT_STATUS_PRE_ROUND://エントリー締め切り.
+			case GameDef.TOURNAMENT_STATUS_ROUND://開催中.
 				detail_status_.setup();
 				detail_status_.gameObject.SetActive( true );
 				detail_title_.setMode( DetailTitle.Mode.Status );

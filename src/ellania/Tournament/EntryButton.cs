@@ -34,20 +34,20 @@ namespace ellania.Tournament
 
 			switch( ti.tournament_status )
 			{
-			case 0://非公開中.
-			case 1://公開中.
-			case 5://終了.
+			case GameDef.TOURNAMENT_STATUS_NONE://非公開中.
+			case GameDef.TOURNAMENT_STATUS_INFO://公開中.
+			case GameDef.TOURNAMENT_STATUS_RESULT://終了.
 				visible = false;
 				break;
-			case 2://エントリー受付中.
+			case GameDef.TOURNAMENT_STATUS_ENTRY://エントリー受付中.
 				mode = (td.is_entry == 0) ? Mode.Entry : Mode.ReEntry;
 				break;
-			case 3://エントリー締め切り.
-			case 4://開催中.
+			case GameDef.TOURNAMENT_STATUS_PRE_ROUND://エントリー締め切り.
+			case GameDef.TOURNAMENT_STATUS_ROUND://開催中.
 				TournamentRoundInfo rd = Singleton<TournamentMain>.instance.getCurrentRoundInfo();
 				mode = Mode.Battle;
 				// Only round status 1 shows the battle button; other round phases hide it.
-				if( ti.round_status != 1 )//各ラウンドは、エントリー、開催、集計同時で存在する。
+				if( ti.round_status != GameDef.TOURNAMENT_ROUND_STATUS_BATTLE )//各ラウンドは、エントリー、開催、集計同時で存在する。
 				{					
 					visible = false;
 				}

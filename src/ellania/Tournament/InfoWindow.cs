@@ -20,22 +20,22 @@ namespace ellania.Tournament
 			// and 4 use the current round's battle end time.
 			switch( ti.tournament_status )
 			{
-			case 0://非公開中.
+			case GameDef.TOURNAMENT_STATUS_NONE://非公開中.
 				// 非表示となるので処理無し.
 				break;
-			case 1://公開中.
+			case GameDef.TOURNAMENT_STATUS_INFO://公開中.
 				// 初期ラウンドのエントリー開始日を表示する.
 				text_.text = td.tournament_round_info[0].round_name + "　エントリー開始\n" + open_date + "から";
 				break;
-			case 2:
+			case GameDef.TOURNAMENT_STATUS_ENTRY:
 				// 初期ラウンドのエントリー終了日を表示する.
 				text_.text = td.tournament_round_info[0].round_name + "　エントリー受付中\n" + close_date + "まで";
 				break;
-			case 3:
-			case 4:
+			case GameDef.TOURNAMENT_STATUS_PRE_ROUND:
+			case GameDef.TOURNAMENT_STATUS_ROUND:
 				TournamentRoundInfo rd = Singleton<TournamentMain>.instance.getCurrentRoundInfo();
 				string end_time = rd.battle_end;
-				if( ti.tournament_status == 3 ){
+				if( ti.tournament_status == GameDef.TOURNAMENT_STATUS_PRE_ROUND ){
 					//エントリー締め切り.
 					text_.text = rd.round_name + " 開催\n" + end_time + "まで";
 				}else{

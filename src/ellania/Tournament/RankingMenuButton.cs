@@ -16,7 +16,7 @@ namespace ellania.Tournament
 			TournamentInfo   ti = td.tournament_info;
 			
 			// Enabled only when the player has entered and the tournament is in progress.
-			if( (td.is_entry != 0) && (ti.tournament_status == 4) )// エントリーしており、大会開催中のみ.
+			if( (td.is_entry != 0) && (ti.tournament_status == GameDef.TOURNAMENT_STATUS_ROUND) )// エントリーしており、大会開催中のみ.
 			{
 				TournamentRoundInfo rd = Singleton<TournamentMain>.instance.getCurrentRoundInfo();
 				// A battle limit of 0 keeps the button disabled even during the tournament.

@@ -305,7 +305,7 @@ namespace ellania.Tournament
             tournament_detail.tournament_info.tournament_id = 14;
             tournament_detail.tournament_info.round_no = 1;
             tournament_detail.tournament_info.tournament_name = "ダミー大会";
-            tournament_detail.tournament_info.tournament_status = 1;
+            tournament_detail.tournament_info.tournament_status = GameDef.TOURNAMENT_STATUS_INFO;
             tournament_detail.tournament_round_info = new TournamentRoundInfo[ 4];
             tournament_detail.tournament_round_info[ 0] = new TournamentRoundInfo();
             tournament_detail.tournament_round_info[ 0].round_name = "ダミー大会一回戦";
