@@ -20,7 +20,7 @@ namespace ellania.PvP
 		{
 			this.pvp_main_ = Singleton<PvPMain>.instance;
 
-			if( GameSystem.instance.game_data.pvp_battle_result_type_ == 1 )
+			if( GameSystem.instance.game_data.pvp_battle_result_type_ == GameData.PvPBatlteResultType.WIN )
 			{
 				this.player_win_effect_.SetActive( true );
 				this.enemy_lose_effect_.SetActive( true );

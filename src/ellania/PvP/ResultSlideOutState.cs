@@ -29,7 +29,7 @@ namespace ellania.PvP
 		{
 			if( this.IsEnd() )
 			{
-				if( GameSystem.instance.game_data.pvp_battle_result_type_ == 1 )
+				if( GameSystem.instance.game_data.pvp_battle_result_type_ == GameData.PvPBatlteResultType.WIN )
 				{
 					this.Fsm.Event( "Win" );
 				}

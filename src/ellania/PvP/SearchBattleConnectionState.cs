@@ -32,7 +32,7 @@ namespace ellania.PvP
 
 			game_data.pvp_battle_flag_						= true;
 			// Stored as a win by default. The result type is read later by the result states.
-			game_data.pvp_battle_result_type_				= 1;
+			game_data.pvp_battle_result_type_				= GameData.PvPBatlteResultType.WIN;
 			game_data.battle_infomation_					= res.battle_information;
 
 			BattleCharacterData[] enemy_party = res.battle_information.enemy_wave[0].enemy;
