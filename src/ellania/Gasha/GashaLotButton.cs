@@ -75,8 +75,8 @@ namespace ellania.Gasha
                             break;
                     }
 
-                    // Id 1 shows the pack's own message instead of the fixed text.
-                    if(pack.message_top_id == 1)
+                    // Remaining shows the pack's own message instead of the fixed text.
+                    if(pack.message_top_id == (int)GashaDef.MessageTopId.Remaining)
                     {
                         info_top_text_.text = pack.message;
                     }else {

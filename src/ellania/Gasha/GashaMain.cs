@@ -241,7 +241,7 @@ public class GashaMain : SceneMain<GashaMain> {
 		int item_num = 0;
 		foreach( ShopItemData data in ring_response_.list ){
 			//指輪(ガチャキャラ)は除外
-			if( data.shopitem_effect != 6 ){ ++item_num; }
+			if( data.shopitem_effect != GameDef.SHOPITEM_EFFECT_CHARACTER ){ ++item_num; }
 		}
 
 		return item_num;
@@ -463,7 +463,7 @@ public class GashaMain : SceneMain<GashaMain> {
 		clearList();
 
 		foreach( ShopItemData data in in_item_list ){
-			if( data.shopitem_effect != 6 ){ continue; }
+			if( data.shopitem_effect != GameDef.SHOPITEM_EFFECT_CHARACTER ){ continue; }
 
 			GashaInfoData in_item = new GashaInfoData();
 			// Assumes each ring character entry has at least one item in item_list.
@@ -487,7 +487,7 @@ public class GashaMain : SceneMain<GashaMain> {
 		clearList();
 
 		foreach( ShopItemData data in in_item_list ){
-			if( data.shopitem_effect == 6 ){ continue; }
+			if( data.shopitem_effect == GameDef.SHOPITEM_EFFECT_CHARACTER ){ continue; }
 			GashaRingItem create_item = gasha_list_.addItem<GashaRingItem>( GashaAreaList.ItemType.RingItem, data );
 			addColliderList( create_item.gameObject );
 		}

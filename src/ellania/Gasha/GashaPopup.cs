@@ -54,7 +54,7 @@ public class GashaPopup : MonoBehaviour {
 				}
 
 				//ウルトラガシャは補足
-				if( pack.message_top_id == 3 ){
+				if( pack.message_top_id == (int)GashaDef.MessageTopId.Bonus ){
 					message += "\n\n※ガシャのおまけはプレゼントボックスへ送られます。";
 				}
 			}
