@@ -13,18 +13,18 @@ namespace ellania.InviteCode
 		
 		public override void OnEnter()
 		{
-			// Android is 2 and any other runtime falls back to it; only iPhone sends 1.
-			int	platform = 2;
+			// Any runtime other than iPhone sends Android.
+			int	platform = GameDef.PLATFORM_ANDROID;
 			switch( Application.platform )
 			{
 			case RuntimePlatform.IPhonePlayer:
-				platform = 1;
+				platform = GameDef.PLATFORM_IOS;
 				break;
 			case RuntimePlatform.Android:
-				platform = 2;
+				platform = GameDef.PLATFORM_ANDROID;
 				break;
 			default:
-				platform = 2;
+				platform = GameDef.PLATFORM_ANDROID;
 				break;
 			}
 			
