@@ -56,7 +56,7 @@ namespace ellania.Portal {
 			_current_ap_num_text.text = _ap_current.ToString();
 			
 			TimeLimitCalculation l_time_calculation = new TimeLimitCalculation();
-			DateTime l_recover_end_date = DateTime.UtcNow.AddSeconds((double)in_max_recover_time);
+			DateTime l_recover_end_date = DateTime.UtcNow.AddSeconds(in_max_recover_time);
 			
 			Debug.Log("l_recover_end_date : " + l_recover_end_date);
 			

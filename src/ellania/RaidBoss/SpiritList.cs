@@ -114,7 +114,7 @@ namespace ellania.RaidBoss {
             if (sprit_stack_.Count <= 0) return;
 
             // Asking for more than are out is clamped to the stack size.
-            if ((int)sprit_stack_.Count < despawn_num) {
+            if (sprit_stack_.Count < despawn_num) {
                 despawn_num = sprit_stack_.Count;
             }
 

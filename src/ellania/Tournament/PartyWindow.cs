@@ -47,7 +47,7 @@ namespace ellania.Tournament
 			obj.transform.localPosition =  new Vector3((id%2 == 0)? icon_space_.x/2 : -icon_space_.x/2, (1-id/2) * icon_space_.y,0);
 			
 			ListCharacterIcon character_icon = 
-				obj.GetComponent<ListCharacterIcon>() as ListCharacterIcon;
+				obj.GetComponent<ListCharacterIcon>();
 			
 			CardData card_data = new CardData();
 			card_data.base_id = in_character_data.base_id;

@@ -362,7 +362,7 @@ namespace ellania.Tournament
 					item_obj.name = name;
 					item_obj.localPosition = new Vector3(x, y, 0f);
 					
-					PlayerRankingItem item = item_obj.GetComponent<PlayerRankingItem>() as PlayerRankingItem;
+					PlayerRankingItem item = item_obj.GetComponent<PlayerRankingItem>();
 					item.owner = this.gameObject;
 					item.setItem(item_list_[i]);
 					this.item_object_list_.Add(new KeyValuePair<PlayerRankingData, Transform>(item_list_[i], item_obj));

@@ -171,7 +171,7 @@ namespace ellania.Training
                 }
                 else
                 {
-                    now_value_ += (float)bar_move_speed_;
+                    now_value_ += bar_move_speed_;
                 }
             }
 

@@ -136,7 +136,7 @@ namespace ellania.Tournament.Setting
 				Transform component = character_list.transform.FindChild("root");
 				if( component != null){
 					component.name = "removed";
-					Object.Destroy((component as Component).gameObject);
+					Object.Destroy(component.gameObject);
 					component = null;
 				}
 				character_list.SetActive(false);
