@@ -23,12 +23,12 @@ namespace ellania.Gasha
         /// </summary>
         private void setStar( int rarity )
         {
-            string temp = string.Empty;
+            string stars = string.Empty;
             for( int i = 0; i < rarity; ++i )
             {
-                temp += "★";
+                stars += "★";
             }
-            star_.text = temp;
+            star_.text = stars;
         }
     }
 }

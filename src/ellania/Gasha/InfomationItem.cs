@@ -180,9 +180,9 @@ namespace ellania.Gasha
 					ui_item_.gameObject.SetActive(true);
 					ui_item_.gameObject.GetComponent<tk2dSprite>().SetSprite("button_gasha_n");
 					button_num_.text = info_data.point_.ToString();
-					int num = Singleton<GashaMain>.instance.getLotNum(info_data.pack_);
+					int lot_num = Singleton<GashaMain>.instance.getLotNum(info_data.pack_);
 					// The draw button is greyed out when getLotNum returns zero.
-					if(num == 0)
+					if(lot_num == 0)
 					{
 						ui_item_.gameObject.GetComponent<BoxCollider2D>().enabled = false;
 						ui_item_.gameObject.GetComponent<tk2dSprite>().color = Color.gray;

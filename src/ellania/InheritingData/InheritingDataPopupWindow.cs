@@ -184,8 +184,8 @@ namespace ellania.InheritingData
 
 		private void _setTitle( string in_title )
 		{
-			bool b = ( string.IsNullOrEmpty( in_title ) == true ) ? false : true;
-			title_.gameObject.SetActive( b );
+			bool has_title = ( string.IsNullOrEmpty( in_title ) == true ) ? false : true;
+			title_.gameObject.SetActive( has_title );
 			title_.text = in_title;
 		}
 

@@ -43,11 +43,11 @@ namespace ellania.PvP
             Debug.Log("download");
 
             // ダウンロードに始まる一連の流れを開始する
-            var obj = new Dictionary<string, object>();
-            obj.Add("background", "adv_bg_korakuen");
+            var args = new Dictionary<string, object>();
+            args.Add("background", "adv_bg_korakuen");
             // Loads the "adv" bundle with the background named below; _callbackSuccess builds its
             // path from the same name.
-            AssetBundleManager.Load("adv", obj, _callbackSuccess, _callbackFailure);
+            AssetBundleManager.Load("adv", args, _callbackSuccess, _callbackFailure);
         }
         
         private void _callbackSuccess()

@@ -71,15 +71,15 @@ public class MedalOtherItem : BaseItem<MedalOtherData>
 			text = text.Replace("\n", string.Empty);
 		}
 
-		int num = text.Length / text_return_num_;
+		int line_count = text.Length / text_return_num_;
 		if (text.Length % text_return_num_ != 0) {
-			num++;
+			line_count++;
 		}
 
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < line_count; i++)
 		{
 			int start = text_return_num_ * i;
-			if (i >= num - 1) {
+			if (i >= line_count - 1) {
 				explain_text += text.Substring(start);
 			}else{
 				explain_text += text.Substring(start, text_return_num_);

@@ -237,17 +237,17 @@ public class MedalMainState : FsmStateAction
 			text = text.Replace("\n", string.Empty);
 		}
 
-		int num = text.Length / text_return_num;
+		int line_count = text.Length / text_return_num;
 		if (text.Length % text_return_num != 0)
 		{
-			num++;
+			line_count++;
 		}
 
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < line_count; i++)
 		{
 			int start = text_return_num * i;
 			
-			if (i >= num - 1)
+			if (i >= line_count - 1)
 			{
 				explain_text += text.Substring(start);
 			}

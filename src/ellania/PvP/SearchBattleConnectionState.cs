@@ -73,12 +73,12 @@ namespace ellania.PvP
 			GameData game_data = GameSystem.instance.game_data;
 			
 			UserData user_data = game_data.user_data;
-			int val = game_data.user_data.time_recover[1].val;
-			if ( val < game_data.user_data.time_recover[1].max )
+			int spirit = game_data.user_data.time_recover[1].val;
+			if ( spirit < game_data.user_data.time_recover[1].max )
 			{
-				val++;
+				spirit++;
 				ellania.Portal.HeaderController hdr = GameSystem.portal_manager._header_ctrl;
-				user_data.time_recover[1].val = val;
+				user_data.time_recover[1].val = spirit;
 				hdr.SetSpirit( user_data.time_recover[ 1 ].val, user_data.time_recover[ 1 ].max, user_data.time_recover[ 1 ].time_recover_sec );
 			}
 

@@ -11,9 +11,9 @@ namespace ellania.RaidBoss {
             // Back button is shown in both cases, before the restoration check.
             Singleton<RaidBossMain>.instance.back_button_move.setPoint(1);
 
-            object ptr  = GameSystem.scene_manager.getParameter();
+            object parameter  = GameSystem.scene_manager.getParameter();
 
-            if( !_isRestoration(ptr) ) {
+            if( !_isRestoration(parameter) ) {
                 Finish();
                 return;
             }

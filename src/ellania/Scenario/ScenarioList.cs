@@ -290,22 +290,22 @@ public class ScenarioList : MonoBehaviour
 		// 一時保管用のリスト
 		List<KeyValuePair<ScenarioItem,Transform>> l_erase = new List<KeyValuePair<ScenarioItem, Transform>>();
 
-		foreach (var temp in item_object_list_)
+		foreach (var l_row in item_object_list_)
 		{
 			//この行が表示範囲内に入っているか
-			if (in_top_position + spawn_master_object_.getItemHeight(item_type_) < temp.Value.localPosition.y - offset_)
-				l_erase.Add(temp);
+			if (in_top_position + spawn_master_object_.getItemHeight(item_type_) < l_row.Value.localPosition.y - offset_)
+				l_erase.Add(l_row);
 			
 			// A row that meets both conditions is added twice. The second Despawn and Remove then
 			// act on an entry already gone.
-			if (temp.Value.localPosition.y < in_top_position - scroll_area_.VisibleAreaLength - offset_ )
-				l_erase.Add(temp);
+			if (l_row.Value.localPosition.y < in_top_position - scroll_area_.VisibleAreaLength - offset_ )
+				l_erase.Add(l_row);
 		}
 		
-		foreach ( var temp in l_erase )
+		foreach ( var l_row in l_erase )
 		{
-			spawn_pool_.Despawn( temp.Value );
-			item_object_list_.Remove(temp);
+			spawn_pool_.Despawn( l_row.Value );
+			item_object_list_.Remove(l_row);
 		}
 
 	}

@@ -33,9 +33,9 @@ namespace ellania.Sell
 		{
 			long[] result = new long[character_id_list_.Count];
 			int count = 0;
-			foreach(var buf in character_id_list_)
+			foreach(var id in character_id_list_)
 			{
-				result[count] = buf;
+				result[count] = id;
 				++count;
 			}
 			
@@ -119,12 +119,12 @@ namespace ellania.Sell
 		{
 			_infomationInit();
 			
-			foreach( var buf in sell_piece_data )
+			foreach( var piece in sell_piece_data )
 			{
-				sell_ += buf.base_.sell_price;
-				ring_ += buf.base_.sell_ring;
+				sell_ += piece.base_.sell_price;
+				ring_ += piece.base_.sell_ring;
 				// For battle pieces the id list stores base_id, not a card id.
-				character_id_list_.Add(buf.base_.base_id);
+				character_id_list_.Add(piece.base_.base_id);
 			}
 			
 			sell_object_.number = sell_;

@@ -36,10 +36,10 @@ namespace ellania.Tournament {
 			
 			num_.SetNumberSprite(in_time);
 
-			int num = in_time.ToString().Length;
+			int digit_count = in_time.ToString().Length;
 			// Each digit beyond the first adds space_x_, e.g. 125 with 10.0 gives 20: label 0
 			// moves 20 left, the others 20 right.
-			float space_x = space_x_ * (num - 1);
+			float space_x = space_x_ * (digit_count - 1);
 			for(int i = 0; i < label_trans_.Length; ++i) {
 				Vector3 pos = label_trans_[i].localPosition;
 				float x = (i == 0) ? label_first_pos_x_[i] - space_x : label_first_pos_x_[i] + space_x;

@@ -88,9 +88,9 @@ namespace ellania.Tutorial
         {
             string status = GameSystem.instance.game_data.user_data.tutorial_status;
 
-            char[] array = status.ToCharArray();
-            array[(int)in_tutorial_scene] = '1';
-            GameSystem.instance.game_data.user_data.tutorial_status = new string(array);
+            char[] status_chars = status.ToCharArray();
+            status_chars[(int)in_tutorial_scene] = '1';
+            GameSystem.instance.game_data.user_data.tutorial_status = new string(status_chars);
         }
 
         static public void finish()

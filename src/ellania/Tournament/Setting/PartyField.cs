@@ -133,11 +133,11 @@ namespace ellania.Tournament.Setting
 		{
 			foreach(GameObject character_list in characters_list_ ){
 				character_list.GetComponent<FieldCharacter>().setInstanceId( 0 );
-				Transform component = character_list.transform.FindChild("root");
-				if( component != null){
-					component.name = "removed";
-					Object.Destroy(component.gameObject);
-					component = null;
+				Transform root = character_list.transform.FindChild("root");
+				if( root != null){
+					root.name = "removed";
+					Object.Destroy(root.gameObject);
+					root = null;
 				}
 				character_list.SetActive(false);
 			}
