@@ -232,9 +232,9 @@ namespace ellania.Map
 		// フィールドを消す
 		public void clearField()
 		{
-			foreach (GameObject charactor_list in characters_list_)
+			foreach (GameObject character_slot in characters_list_)
 			{
-				PartyCharacter char_script = charactor_list.GetComponent<PartyCharacter>();
+				PartyCharacter char_script = character_slot.GetComponent<PartyCharacter>();
 				// A slot with instance_id 0 held the guest, so the guest marker goes with it; the
 				// check runs before the id is reset.
 				if (char_script.instance_id == 0)
@@ -243,7 +243,7 @@ namespace ellania.Map
 				}
 				char_script.instance_id = 0;
 				char_script.setShadowEnable(false);
-				Transform character_transform = charactor_list.transform.FindChild("root");
+				Transform character_transform = character_slot.transform.FindChild("root");
 				if (character_transform != null)
 				{
 					// Destroy takes effect at frame end, so the old "root" is renamed first to
@@ -258,13 +258,13 @@ namespace ellania.Map
 		// ゲストマーカー表示
 		public void setGuestMarker()
 		{
-			foreach (GameObject charactor_list in characters_list_)
+			foreach (GameObject character_slot in characters_list_)
 			{
-				PartyCharacter char_script = charactor_list.GetComponent<PartyCharacter>();
+				PartyCharacter char_script = character_slot.GetComponent<PartyCharacter>();
 				// Only the first guest slot gets the marker.
 				if (char_script.instance_id == 0)
 				{
-					_setGuestMarkerPosition(charactor_list.transform.position);
+					_setGuestMarkerPosition(character_slot.transform.position);
 					break;
 				}
 			}
@@ -313,16 +313,16 @@ namespace ellania.Map
 		// ボタンのイベントを設定
 		public void setButtonEvent(bool in_enabled, bool in_sortie_enable = true)
 		{
-			foreach (GameObject charactor_list in characters_list_)
+			foreach (GameObject character_slot in characters_list_)
 			{
-				Transform character_transform = charactor_list.transform.FindChild("root");
+				Transform character_transform = character_slot.transform.FindChild("root");
 				if (character_transform == null)
 				{
 					// キャラ選択されていない(空)
 					continue;
 				}
 				tk2dUIItem charactor_btn = character_transform.GetComponent<tk2dUIItem>();
-				PartyCharacter char_script = charactor_list.GetComponent<PartyCharacter>();
+				PartyCharacter char_script = character_slot.GetComponent<PartyCharacter>();
 				if (in_enabled)
 				{
 					// Adding twice fires the handler twice; enable and disable calls must come in

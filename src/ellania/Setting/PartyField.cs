@@ -92,12 +92,12 @@ namespace ellania.Setting
 		/// </summary>
 		public void clearField()
 		{
-			foreach( GameObject l_character_transform in characters_list_ ) {
-				FieldCharacter l_character = l_character_transform.GetComponent<FieldCharacter>();
+			foreach( GameObject l_character_slot in characters_list_ ) {
+				FieldCharacter l_character = l_character_slot.GetComponent<FieldCharacter>();
 				// 0 keeps the slot active, so the SetActive(false) below is what hides it.
 				l_character.setInstanceId( 0 );
 
-				Transform l_root = l_character_transform.transform.FindChild("root");
+				Transform l_root = l_character_slot.transform.FindChild("root");
 				if( l_root != null) {
 					// Destroy is deferred to the end of the frame, so the object is renamed first
 					// to keep FindChild("root") from finding it until then.
@@ -105,7 +105,7 @@ namespace ellania.Setting
 					UnityEngine.Object.Destroy (l_root.gameObject);
 					l_root = null;
 				}
-				l_character_transform.SetActive(false);
+				l_character_slot.SetActive(false);
 			}
 		}
 		/// <summary>

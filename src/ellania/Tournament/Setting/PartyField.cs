@@ -86,8 +86,8 @@ namespace ellania.Tournament.Setting
 
 			bool	is_enable_collider = (Singleton<SettingMain>.instance.tab_index == SettingDef.TabID.Setting);
 			int index = 0;
-			foreach (GameObject l_character_list in characters_list_) {
-				FieldCharacter l_field_character = l_character_list.GetComponent<FieldCharacter>();
+			foreach (GameObject l_character_slot in characters_list_) {
+				FieldCharacter l_field_character = l_character_slot.GetComponent<FieldCharacter>();
 				if (0 < l_field_character.instance_id) {
 					l_field_character.setOrder (in_party.order[index]);
 					l_field_character.setAI (in_party.ai [index]);
@@ -131,15 +131,15 @@ namespace ellania.Tournament.Setting
 		/// </summary>
 		public void clearField()
 		{
-			foreach(GameObject character_list in characters_list_ ){
-				character_list.GetComponent<FieldCharacter>().setInstanceId( 0 );
-				Transform root = character_list.transform.FindChild("root");
+			foreach(GameObject character_slot in characters_list_ ){
+				character_slot.GetComponent<FieldCharacter>().setInstanceId( 0 );
+				Transform root = character_slot.transform.FindChild("root");
 				if( root != null){
 					root.name = "removed";
 					Object.Destroy(root.gameObject);
 					root = null;
 				}
-				character_list.SetActive(false);
+				character_slot.SetActive(false);
 			}
 		}
 
@@ -153,8 +153,8 @@ namespace ellania.Tournament.Setting
 			}
 
 			// 他のリーダー設定を解除
-			foreach(GameObject character_list in characters_list_ ){
-				character_list.GetComponent<FieldCharacter>().leader_flag = false;
+			foreach(GameObject character_slot in characters_list_ ){
+				character_slot.GetComponent<FieldCharacter>().leader_flag = false;
 			}
 
 			// 指定キャラをリーダー設定
@@ -231,13 +231,13 @@ namespace ellania.Tournament.Setting
 		/// </summary>
 		public void setButtonEvent( bool in_enables )
 		{
-			foreach(GameObject character_list in characters_list_ ){
-				Transform root = character_list.transform.FindChild("root");
+			foreach(GameObject character_slot in characters_list_ ){
+				Transform root = character_slot.transform.FindChild("root");
 				if(root == null){
 					continue;
 				}
 				tk2dUIItem	ui_item = root.GetComponent<tk2dUIItem>();
-				FieldCharacter	l_field_character = character_list.GetComponent<FieldCharacter>();
+				FieldCharacter	l_field_character = character_slot.GetComponent<FieldCharacter>();
 				if( in_enables ){
 					ui_item.OnDown += l_field_character.on_down;
 				}
@@ -255,8 +255,8 @@ namespace ellania.Tournament.Setting
 		{
 			// All slots start hidden until a field is built.
 			transform_ = gameObject.transform;
-			foreach(GameObject character_list in characters_list_ ){
-				character_list.SetActive(false);
+			foreach(GameObject character_slot in characters_list_ ){
+				character_slot.SetActive(false);
 			}
 		}
 
