@@ -49,7 +49,7 @@ namespace ellania.RaidBoss
 			// Index 1 of time_recover holds the raid stamina counter. The spend is applied
 			// locally, e.g. val 5 minus select_spirit_num 3 leaves 2, so the header matches
 			// without a refetch.
-			var time_restore_ = game_system.game_data.user_data.time_recover[1];
+			var time_restore_ = game_system.game_data.user_data.time_recover[RaidBossMain.RECOVER_SPIRIT];
 			var news_val = time_restore_.val-Singleton<RaidBossMain>.instance.select_spirit_num;
 			var new_max=time_restore_.max;
 			var new_recover_sec = time_restore_.time_recover_sec;
@@ -57,7 +57,7 @@ namespace ellania.RaidBoss
 			time_restore_.val = news_val;	
 			// time_recover elements are written back after editing, which keeps this correct if
 			// they are value types.
-			game_system.game_data.user_data.time_recover[1] = time_restore_;			
+			game_system.game_data.user_data.time_recover[RaidBossMain.RECOVER_SPIRIT] = time_restore_;			
 			game_system.audio_system.StopBgm();    
 			scene_manager.setScene("Battle",raid_battle_data);
 		}

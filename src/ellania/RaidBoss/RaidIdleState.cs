@@ -15,7 +15,7 @@ namespace ellania.RaidBoss
 		{
 			raid_boss_ = Singleton<RaidBossMain>.instance;
 
-			var time_recover = GameSystem.instance.game_data.user_data.time_recover[1];
+			var time_recover = GameSystem.instance.game_data.user_data.time_recover[RaidBossMain.RECOVER_SPIRIT];
 			// The recovery countdown is set only while stamina is below max. diff is recover_date_
 			// minus now in seconds, e.g. 90 when recovery falls 90 s ahead.
 			if( time_recover.val < time_recover.max ){
