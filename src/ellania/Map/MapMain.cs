@@ -321,12 +321,12 @@ namespace ellania.Map
 		}
 
 		/// <summary>
-		/// Ignored while a fade is running or before tutorial step 37, so the launcher cannot leave
-		/// the map mid-transition or mid-tutorial.
+		/// Ignored while a fade is running or before the tutorial's Launcher_Gasha step, so the
+		/// launcher cannot leave the map mid-transition or mid-tutorial.
 		/// </summary>
 		private void _pushHeaderAndLauncherEvent(string in_scene_name)
 		{
-			if (GameSystem.instance.fade.is_fadeing == false && (int)TutorialController.sequential_id >= 37)
+			if (GameSystem.instance.fade.is_fadeing == false && TutorialController.sequential_id >= TutorialSequence.Launcher_Gasha)
 			{
 				playSe("select");
 
