@@ -276,16 +276,16 @@ namespace ellania.Home
 		}
 
 		/// <summary>
-		/// Type 1 and type 2 pick their own banner sprites; every other value falls back to the
-		/// same-day banner.
+		/// The startup and comeback types pick their own banner sprites; every other value falls
+		/// back to the same-day banner.
 		/// </summary>
 		private string _getWindowSpriteName( int in_window_type_id )
 		{
-			if( in_window_type_id == 1 )
+			if( in_window_type_id == GameDef.LOGIN_STAMP_TYPE_STARTUP )
 			{
 				return		"loginbonus_start_banner";
 			}
-			else if( in_window_type_id == 2 )
+			else if( in_window_type_id == GameDef.LOGIN_STAMP_TYPE_COMEBACK )
 			{
 				return		"loginbonus_comeback_banner";
 			}
