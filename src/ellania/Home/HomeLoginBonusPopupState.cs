@@ -153,11 +153,11 @@ namespace ellania.Home
 			}
 			home_main_.login_bonus_list.createItemList( login_bonus_list );
 
-			foreach(KeyValuePair< PrizeData, Transform > list in home_main_.login_bonus_list.item_object_list )
+			foreach(KeyValuePair< PrizeData, Transform > pair in home_main_.login_bonus_list.item_object_list )
 			{
 				// Item scale is reset to one after the items are created, so each prize icon shows
 				// at full size.
-				list.Value.localScale = Vector3.one;
+				pair.Value.localScale = Vector3.one;
 			}
 
 			foreach( PrizeData data in stamp.tommorow_bonus )
@@ -166,9 +166,9 @@ namespace ellania.Home
 			}
 			home_main_.next_login_bonus_list.createItemList( next_login_bonus_list );
 			
-			foreach(KeyValuePair< PrizeData, Transform > list in home_main_.next_login_bonus_list.item_object_list )
+			foreach(KeyValuePair< PrizeData, Transform > pair in home_main_.next_login_bonus_list.item_object_list )
 			{
-				list.Value.localScale = Vector3.one;
+				pair.Value.localScale = Vector3.one;
 			}
 
 			login_bonus_window_parameter_ = home_main_.home_popup_window_param_setting_connecter.login_bonus_window_parameter;
@@ -211,9 +211,9 @@ namespace ellania.Home
 			}
 			home_main_.login_bonus_only_list.createItemList( login_bonus_list );
 			
-			foreach(KeyValuePair< PrizeData, Transform > list in home_main_.login_bonus_only_list.item_object_list )
+			foreach(KeyValuePair< PrizeData, Transform > pair in home_main_.login_bonus_only_list.item_object_list )
 			{
-				list.Value.localScale = Vector3.one;
+				pair.Value.localScale = Vector3.one;
 			}
 			
 			login_bonus_window_parameter_ = home_main_.home_popup_window_param_setting_connecter.login_bonus_only_window_parameter;
