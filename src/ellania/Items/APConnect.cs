@@ -19,7 +19,7 @@ namespace ellania.Items
 		{
 			item_main_instance = Singleton< CreateItemMain >.instance;
 			// The list is dimmed while the request runs; ItemsPopupState uses the same alpha.
-			item_main_instance.list_mask.FadeAlphaTo( 0.6981f );
+			item_main_instance.list_mask.FadeAlphaTo( Constants.kPopupFadeAlpha );
 
 			//	APを回復する
 			_request

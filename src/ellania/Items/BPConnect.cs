@@ -18,7 +18,7 @@ namespace ellania.Items
 		{
 			item_main_instance = Singleton< CreateItemMain >.instance;
 			// Same dimming and request pattern as APConnect.
-			item_main_instance.list_mask.FadeAlphaTo( 0.6981f );
+			item_main_instance.list_mask.FadeAlphaTo( Constants.kPopupFadeAlpha );
 
 			//	BPを回復する
 			_request

@@ -24,7 +24,7 @@ namespace ellania.Items
 		public override void OnEnter()
 		{
 			item_main_instance = Singleton< CreateItemMain >.instance;
-			item_main_instance.list_mask.FadeAlphaTo( 0.6981f );
+			item_main_instance.list_mask.FadeAlphaTo( Constants.kPopupFadeAlpha );
 
 			item_main_instance.back_button.OnClick += _back;
 			item_main_instance.event_listenr.back += _back;

@@ -18,7 +18,7 @@ namespace ellania.Items
 			// Replaces the mask's alpha while the item list loads. Each entry of the earlier
 			// session is not cleared here.
 			item_main_instance =  Singleton<CreateItemMain>.instance;
-			item_main_instance.list_mask.FadeAlphaTo(0.6981f);
+			item_main_instance.list_mask.FadeAlphaTo(Constants.kPopupFadeAlpha);
 			// The base state sends the request and calls _requestSuccess with the server response.
 			_request( ItemListRequest.Create() );
 		}

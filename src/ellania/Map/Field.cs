@@ -661,7 +661,7 @@ namespace ellania.Map
             // The back key acts like OK and also closes the window. Both paths unsubscribe, so the
             // handler is removed once.
             Singleton<MapMain>.instance.android_back_key.back += _pushBackKey;
-            Singleton<MapMain>.instance.scene_fade.FadeAlphaTo( 0.6981f );
+            Singleton<MapMain>.instance.scene_fade.FadeAlphaTo( Constants.kPopupFadeAlpha );
             string l_message = "新しいエリアが開放されました!!";
 
             List< KeyValuePair<PopupWindow.ButtonType, tk2dButton.ButtonHandlerDelegate>> l_button_list =

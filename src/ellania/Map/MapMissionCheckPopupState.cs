@@ -20,7 +20,7 @@ namespace ellania.Map {
 		{
 			map_main_ = MapMain.instance;
 			GameSystem.portal_manager._launcher_ctrl.EnablePanel(false);
-			map_main_.scene_fade.FadeAlphaTo(0.6981f, 0.5f);
+			map_main_.scene_fade.FadeAlphaTo(Constants.kPopupFadeAlpha, 0.5f);
 			map_main_.map_point_move_animation_manager.back_button_move_animation.collider2D.enabled = false;
 			map_main_.map_party.setButtonEvent(false, true);
 

@@ -19,7 +19,7 @@ namespace ellania.Map
 
 			// Marks the dim fade as active so MapNoticeFadeOutState undoes it later.
 			Singleton<MapMain>. instance.is_notice_fade_active = true;
-			Singleton<MapMain>.instance.scene_fade.FadeAlphaTo (0.6981f);
+			Singleton<MapMain>.instance.scene_fade.FadeAlphaTo (Constants.kPopupFadeAlpha);
 
 			Singleton<MapMain>.instance.map_point_move_animation_manager.chapter_clear_move_animation.gameObject.SetActive (true);
 			Singleton<MapMain>.instance.playSe ("common_chapterclear");

@@ -25,7 +25,7 @@ namespace ellania.Map
 			map_main_.android_back_key.back += this._back;
 
 			Singleton<MapMain>. instance.is_notice_fade_active = true;
-			Singleton<MapMain>.instance.scene_fade.FadeAlphaTo (0.6981f);
+			Singleton<MapMain>.instance.scene_fade.FadeAlphaTo (Constants.kPopupFadeAlpha);
 
 			this._openWindow ();
 		}

@@ -27,7 +27,7 @@ namespace ellania.Map
 				return;
 			}
 
-			Singleton<MapMain>. instance.scene_fade.FadeAlphaTo (0.6981f);
+			Singleton<MapMain>. instance.scene_fade.FadeAlphaTo (Constants.kPopupFadeAlpha);
 			Singleton<MapMain>. instance.is_notice_fade_active = true;
 
 			Debug.LogWarning (" Next Quest Map Area ID : " + map_main_.field.next_map_area_id);

@@ -27,7 +27,7 @@ namespace ellania.Map {
 			// With no reward entries (null or empty) the animation is hidden and the state ends at
 			// once, so the popup never opens.
 			if (GameSystem.instance.game_data.quest_clear_reward_ != null && GameSystem.instance.game_data.quest_clear_reward_.Length != 0) {
-				map_main_.scene_fade.FadeAlphaTo(0.6981f);
+				map_main_.scene_fade.FadeAlphaTo(Constants.kPopupFadeAlpha);
 				map_main_.is_notice_fade_active = true;
 				map_main_.map_popup_window_parameter_setting_connecter.quest_clear_reward.quest_clear_reward_ctrl.init();
 				map_main_.playSe("common_chapterclear");

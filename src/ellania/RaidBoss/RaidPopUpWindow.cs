@@ -119,7 +119,7 @@ namespace ellania.RaidBoss
       {
         // The dim fade and the input-blocking mask are only switched on when a fade object exists
         // and fading is requested.
-        fade_.FadeAlphaTo(0.6981f);
+        fade_.FadeAlphaTo(Constants.kPopupFadeAlpha);
         hit_mask_.enabled = true;
       }
 

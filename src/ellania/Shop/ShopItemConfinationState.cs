@@ -24,7 +24,7 @@ namespace ellania.Shop
 			shop_main_ = ShopMain.instance;
 			
 			// Dims the list behind the popup; OnExit fades it back to 0.
-			shop_main_.list_fade.FadeAlphaTo( 0.6981f );
+			shop_main_.list_fade.FadeAlphaTo( Constants.kPopupFadeAlpha );
 			
 			shop_main_.popup_collider.enabled = true;
 			

@@ -47,7 +47,7 @@ namespace ellania.Tournament
 			
 			if( fade_ != null )
 			{
-				fade_.FadeAlphaTo( 0.6981f );
+				fade_.FadeAlphaTo( Constants.kPopupFadeAlpha );
 			}
 			close_callback_ = in_close_callback;
 			// The close collider stays off until the opening animation ends, so the window cannot
