@@ -96,7 +96,7 @@ public class GashaMain : SceneMain<GashaMain> {
 		gasha_point_ = in_gasha_point;
 		// Caps the shown value at 9999999, so 12000000 is displayed as 9999999 while gasha_point_
 		// keeps the real number.
-		int point = (in_gasha_point <= 9999999) ? in_gasha_point : 9999999;
+		int point = (in_gasha_point <= Constants.kMaxGashaPoint) ? in_gasha_point : Constants.kMaxGashaPoint;
 		gasha_point_text_.text = point.ToString();
 	}
 

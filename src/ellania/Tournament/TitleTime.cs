@@ -32,7 +32,7 @@ namespace ellania.Tournament {
 		public void setTime(int in_time) {
 			// The value is held to 1..999, the widest the three-digit display allows.
 			if(in_time <= 0) { in_time = 1; }
-			if(in_time > 999) { in_time = 999; }
+			if(in_time > Constants.kMaxTournamentTime) { in_time = Constants.kMaxTournamentTime; }
 			
 			num_.SetNumberSprite(in_time);
 
