@@ -58,7 +58,7 @@ namespace ellania
 				friendmain_instance_.event_listener.goCharacter -= _goCharacter;
 				friendmain_instance_.android_back_key.back 	   -= _back;
 
-				friendmain_instance_.list_mask.FadeAlphaTo( 0.6981f );
+				friendmain_instance_.list_mask.FadeAlphaTo( Constants.kPopupFadeAlpha );
 			}
 
 			/// <summary>

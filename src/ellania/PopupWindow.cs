@@ -81,7 +81,7 @@ namespace ellania {
 			setWindow (in_message, in_callback);
 
 			if(null != fade_) {
-				fade_.FadeAlphaTo (0.6981f);
+				fade_.FadeAlphaTo (Constants.kPopupFadeAlpha);
 			}
 
 			state_ = State.OPENING;
@@ -106,7 +106,7 @@ namespace ellania {
 			setWindow(in_title, in_title_color, in_message, in_callback);
 			
 			if(null != fade_) {
-				fade_.FadeAlphaTo (0.6981f);
+				fade_.FadeAlphaTo (Constants.kPopupFadeAlpha);
 			}
 			
 			state_ = State.OPENING;

@@ -38,7 +38,7 @@ namespace ellania
 				}
 				// search_main_instance_ is used without the null check above. The mask is dimmed
 				// again for the following states.
-				search_main_instance_.mask.FadeAlphaTo( 0.6981f );
+				search_main_instance_.mask.FadeAlphaTo( Constants.kPopupFadeAlpha );
 			}
 
 			private void _checkParameter()

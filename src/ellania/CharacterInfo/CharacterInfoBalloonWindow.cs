@@ -41,7 +41,7 @@ namespace ellania.CharacterInfo
             _setWindow(in_message, parent, pos);
             if (fade_ != null)
             {
-                fade_.FadeAlphaTo(0.6981f);
+                fade_.FadeAlphaTo(Constants.kPopupFadeAlpha);
             }
             state_ = State.OPENING;
             scale_animation_.play();

@@ -36,7 +36,7 @@ namespace ellania.CharacterInfo
 
             if (fade_ != null)
             {
-                fade_.FadeAlphaTo(0.6981f);
+                fade_.FadeAlphaTo(Constants.kPopupFadeAlpha);
             }
             setEnableCollider(false);
             state_ = State.OPENING;
