@@ -244,7 +244,7 @@ namespace ellania.Battle.State
                 // ターン終了
                 if (!opponent_party.IsAlive())
                 {
-                    scene.win = true;
+                    scene.win = turn_party == scene.player_party;
                     scene.player_data.turn_++;
                     break;
                 }

@@ -29,7 +29,7 @@ namespace ellania.Battle.State
             if (!scene.turn_party.opponent_party.IsAlive())
             {
                 // Win is checked before the turn count, and a winning turn is still counted.
-                scene.win = true;
+                scene.win = turn_party == scene.player_party;
                 scene.player_data.turn_++;
                 Fsm.Event("WIN");
             }
