@@ -648,6 +648,14 @@ public class TournamentTests
 			Assert.True(GameSystem.instance.game_data.tournament_battle_flag_);
 			Assert.Equal((long)acc["tournament"]["unfinished"]["id"], GameSystem.instance.game_data.tournament_battle_id_);
 
+			// The description window opens; the back key closes it and its state ends.
+			GameHost.Set(Stage.Get(main.tournament_info_window, "scale_animation_"), "auto_stop_", true);
+			PlayMakerFSM description = EventScene.Start(new ellania.Tournament.DescriptionWindowState());
+			Assert.True(GameHost.RunFor(() => main.tournament_info_window.isOpened(), 10));
+			main.android_back_key.manualEventStart();
+			Assert.True(GameHost.RunFor(() => description.ActiveStateName == "Done", 10));
+			UnityEngine.Object.Destroy(description.gameObject);
+
 			// The detail carries the player's record: the round's battles are counted from it.
 			acc["tournament"]["record"]["lose_num"] = 5;
 			Assert.Equal("Done", game.Run(new ellania.Tournament.TournamentDetailConnection()));

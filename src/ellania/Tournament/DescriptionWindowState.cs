@@ -44,6 +44,7 @@ namespace ellania.Tournament {
 		}
 
 		private void _androidBackButton() {
+			Singleton<TournamentMain>.instance.tournament_info_window.Close();
 			closeCallback();
 		}
 	}
