@@ -674,6 +674,13 @@ public class TournamentTests
 			} finally { Stage.Remove(battle); }
 			Assert.Equal(1, EventScene.Int(acc["tournament"]["record"]["win_num"]));
 			Assert.Equal(0, EventScene.Int(acc["tournament"]["record"]["lose_num"]));
+
+			// The prize screen's main state turns on that screen's back button.
+			var prize = EventScene.Place<ellania.Tournament.TournamentPrizeMain>(set: p => p.back_button_collider2d.enabled = false);
+			PlayMakerFSM prize_machine = EventScene.Start(new ellania.Tournament.TournamentPrizeMainState());
+			Assert.True(GameHost.RunFor(() => prize.back_button_collider2d.enabled, 10));
+			UnityEngine.Object.Destroy(prize_machine.gameObject);
+			EventScene.Remove(prize);
 		} finally {
 			GameSystem.instance.game_data.tournament_battle_flag_ = false;
 			GameSystem.instance.game_data.tournament_battle_infomation_ = null;

@@ -10,13 +10,13 @@ namespace ellania.Tournament {
 	{
 		public override void OnEnter ()
 		{
-			Singleton<TournamentRecordMain>.instance.back_button_collider2d.enabled = true;
+			Singleton<TournamentPrizeMain>.instance.back_button_collider2d.enabled = true;
 			GameSystem.portal_manager._launcher_ctrl.EnablePanel(true);
 		}
 		
 		public override void OnExit ()
 		{
-			Singleton<TournamentRecordMain>.instance.back_button_collider2d.enabled = false;
+			Singleton<TournamentPrizeMain>.instance.back_button_collider2d.enabled = false;
 			GameSystem.portal_manager._launcher_ctrl.EnablePanel(false);
 		}
 	}
