@@ -660,6 +660,12 @@ public class TournamentTests
 			acc["tournament"]["record"]["lose_num"] = 5;
 			Assert.Equal("Done", game.Run(new ellania.Tournament.TournamentDetailConnection()));
 			Assert.True(main.isBattleLimit());
+			// A round whose limit is -1 has no limit.
+			JsonNode round = game.Server.State.M("tournament")["detail"]["tournament_round_info"][0];
+			round["battle_limit"] = -1;
+			Assert.Equal("Done", game.Run(new ellania.Tournament.TournamentDetailConnection()));
+			Assert.False(main.isBattleLimit());
+			round["battle_limit"] = 5;
 			acc["tournament"]["record"]["lose_num"] = 0;
 
 			// One battle at a time: a second is refused while this one is unfinished.

@@ -113,7 +113,7 @@ namespace ellania.Tournament
 			// Wins, losses and draws all count toward the round's battle_limit. For example, a
 			// limit of 5 with 3 wins, 1 loss and 1 draw gives true. A current round must exist,
 			// because info is used without a null check.
-			return info.battle_limit <= ( tournament_user_record_.win_num + tournament_user_record_.lose_num + tournament_user_record_.draw_num );
+			return info.battle_limit != -1 && info.battle_limit <= ( tournament_user_record_.win_num + tournament_user_record_.lose_num + tournament_user_record_.draw_num );
 		}
 		
 		public bool isQualify()
