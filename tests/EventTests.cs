@@ -352,6 +352,7 @@ public class RaidTests
 	public void Raid_refuses_an_entry_without_bp_and_a_reward_for_a_living_boss()
 	{
 		var raid = EventScene.Place<ellania.RaidBoss.RaidBossMain>();
+		object param = GameSystem.scene_manager.getParameter();
 		try {
 			List(raid);
 			raid.setSelectRaidBossData(raid.getRaidBossDataList()[0]);
@@ -364,7 +365,11 @@ public class RaidTests
 			raid.reward_raid_boss_data = raid.getRaidBossDataList()[0];
 			Assert.Equal("Error", game.Run(new ellania.RaidBoss.RaidRewardConnectionState()));
 			Assert.Empty(EventScene.Account(game)["raid_rewarded"].AsArray());
-		} finally { EventScene.Remove(raid); }
+
+			// Back from a won battle that left the boss alive: the check goes on without a reward.
+			GameSystem.scene_manager.setParamater(new ellania.RaidBoss.CustomRaidBossData { result_ = 1, raid_boss_data_ = raid.getRaidBossDataList()[0] });
+			Assert.Equal("Done", Booted.RunMachine(new[] { "NoReward" }, new ellania.RaidBoss.RaidRewardCheckState()));
+		} finally { GameSystem.scene_manager.setParamater(param); EventScene.Remove(raid); }
 	}
 }
 

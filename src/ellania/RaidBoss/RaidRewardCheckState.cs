@@ -4,8 +4,8 @@ using HutongGames.PlayMaker;
 namespace ellania.RaidBoss
 {
 	/// <summary>
-	/// Sends "Reward" only for a won battle (result_ 1) whose boss hp is 0 or less. A win with hp
-	/// still above 0 sends no event at all.
+	/// Sends "Reward" only for a won battle (result_ 1) whose boss hp is 0 or less, and "NoReward"
+	/// otherwise.
 	/// </summary>
 	[ActionCategory("RaidBoss")]
 	public class RaidRewardCheckState: FsmStateAction 
@@ -37,6 +37,9 @@ namespace ellania.RaidBoss
 				{
 						raid_boss.reward_raid_boss_data = destroy_boss.raid_boss_data_;
 						Fsm.Event("Reward");
+				}else
+				{
+					Fsm.Event("NoReward");
 				}
 			}else
 			{

@@ -4,8 +4,8 @@ using HutongGames.PlayMaker;
 namespace ellania.RaidBoss
 {
 	/// <summary>
-	/// Same decision as RaidRewardCheckState, except that a win with hp above 0 falls back to
-	/// "NoReward", so exactly one event is always sent.
+	/// Same decision as RaidRewardCheckState: a win with hp above 0 falls back to "NoReward", so
+	/// exactly one event is always sent.
 	/// </summary>
 	[ActionCategory("RaidBoss")]
 	public class RaidRewordCheckState: FsmStateAction 
