@@ -371,6 +371,23 @@ public class RaidTests
 			Assert.Equal("Done", Booted.RunMachine(new[] { "NoReward" }, new ellania.RaidBoss.RaidRewardCheckState()));
 		} finally { GameSystem.scene_manager.setParamater(param); EventScene.Remove(raid); }
 	}
+
+	[Fact]
+	public void Raid_formation_button_goes_to_the_setting_screen()
+	{
+		using IDisposable kept = TitleScene.KeepScene();
+		// The screen's machine: its PartySet ends the screen.
+		Fsm fsm = new Fsm("Raid");
+		fsm.AddState("Idle").AddTransition("PartySet", "End");
+		fsm.AddState("End", new ellania.RaidBoss.RaidEndState());
+		var raid = EventScene.Place<ellania.RaidBoss.RaidBossMain>(3, r => r.main_fsm.SetFsm(fsm));
+		try {
+			List(raid);
+			raid.SendMessage("_changeFomationScene");
+			Assert.True(GameHost.RunFor(() => GameSystem.scene_manager.current_scene.name_ == "Setting", 10));
+			EventScene.SceneChangeDone();
+		} finally { EventScene.Remove(raid); }
+	}
 }
 
 [Collection("game")]

@@ -884,10 +884,10 @@ namespace ellania.RaidBoss
 
 			SceneManager scene_mane = GameSystem.scene_manager;
 			scene_mane.setNextScene( "RaidBoss", raid_restoration_data );
-			main_fsm_.SendEvent("PartySet");
 			// The FSM reads next_scene_name after "PartySet", so both writes must come before it
 			// runs.
 			this.next_scene_name = "Setting";
+			main_fsm_.SendEvent("PartySet");
 		}
 		
 		private void _battlePieceSettingScene(){
@@ -898,8 +898,8 @@ namespace ellania.RaidBoss
 
 			SceneManager scene_mane = GameSystem.scene_manager;
 			scene_mane.setParamater(raid_restoration_data);
-			main_fsm_.SendEvent("PartySet");
 			this.next_scene_name = "BattlePiece";
+			main_fsm_.SendEvent("PartySet");
 		}
 
 
