@@ -24,12 +24,13 @@ namespace ellania.BattlePiece
 
 		/// <summary>
 		/// Returns the page before the current one and removes both, since the caller pushes it
-		/// again on arrival. With fewer than two entries it logs a warning and then throws.
+		/// again on arrival. With fewer than two entries it logs a warning and returns an empty name.
 		/// </summary>
 		public string getUndoPageName()
 		{
 			if( page_name_list_.Count <= 1 ){
 				Debug.LogWarning("No Undo Page");
+				return string.Empty;
 			}
 			string ret_name = page_name_list_[page_name_list_.Count-2];
 			page_name_list_.RemoveAt( page_name_list_.Count-2 );
