@@ -34,9 +34,9 @@ namespace ellania.Adventure
 		{
 			owner_ = in_owner;
 			character_id_ = int.Parse(in_param1);
-			// The sprite comes from createCharacter with the parsed id and fades from the maximum
+			// The sprite comes from the shown character with the parsed id and fades from the maximum
 			// frame down to below zero.
-			GameObject chara = in_owner.charactor_field.createCharacter(character_id_);
+			GameObject chara = in_owner.charactor_field.getCharactor(character_id_).gameObject;
 		
 			sprite_ = chara.GetComponent<tk2dSprite>();
 			
