@@ -199,6 +199,13 @@ public class CardListTests
 		try {
 			Assert.Equal("Done", game.Run(new ellania.CharacterDictionary.CharacterDictionaryConnectionState()));
 			Assert.Contains(main.character_album_data, a => a.base_id == 1003);
+			// A tap on a filter row reaches the album's listener.
+			int filtered = 0;
+			main.event_lisnener.filter += () => filtered++;
+			var row = Scene.Place<ellania.CharacterDictionary.CharacterDictionaryFilterItem>(1);
+			((tk2dUIItem)Stage.Get(row, "ui_item_")).SimulateClick();
+			Scene.Remove(row);
+			Assert.Equal(1, filtered);
 		} finally { Scene.Remove(main); }
 	}
 }

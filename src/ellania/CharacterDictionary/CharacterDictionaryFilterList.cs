@@ -20,9 +20,9 @@ namespace ellania.CharacterDictionary
 		protected override void onClick()
 		{
 			Debug.Log("CharacterDictionaryFilterItem::onClick().");
-			// SendMessage finds "_filter" by name, so renaming that method breaks this without a
+			// SendMessage finds "_Filter" by name, so renaming that method breaks this without a
 			// compile error.
-			Singleton<CharacterDictionaryMain>.instance.event_lisnener.SendMessage("_filter", this.filtert_num_);
+			Singleton<CharacterDictionaryMain>.instance.event_lisnener.SendMessage("_Filter", this.filtert_num_);
 		}
 	}
 	public class CharacterDictionaryFilterList : BaseList<int>
