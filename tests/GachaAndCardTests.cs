@@ -238,6 +238,17 @@ public class TrainingTests
 			lock (game.Server.State) Assert.Equal((int)Scene.Account(game)["user"]["gold_num"], GameSystem.instance.game_data.user_data.gold_num);
 		} finally { Scene.Remove(main); }
 	}
+
+	[Fact]
+	public void Composition_result_shows_a_plus_of_one()
+	{
+		var numbers = Scene.Place<ellania.composition.ResultNumbers>(1);
+		try {
+			numbers.SetData(120, 1);
+			Assert.True(((Component)Stage.Get(numbers, "plus_data_")).gameObject.activeSelf);
+			Assert.True(((GameObject)Stage.Get(numbers, "symbol_")).activeSelf);
+		} finally { Scene.Remove(numbers); }
+	}
 }
 
 [Collection("game")]

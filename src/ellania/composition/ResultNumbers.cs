@@ -22,9 +22,9 @@ namespace ellania.composition
 		public void SetData(int in_now, int in_plus)
 		{
 			now_data_.number = in_now;
-			// The plus group only appears when in_plus is at least 2; with 0 or 1 only the current
+			// The plus group only appears when in_plus is at least 1; with 0 only the current
 			// value is shown.
-			if(in_plus > 1)
+			if(in_plus > 0)
 			{
 				Active(true);
 				plus_data_.number = in_plus;
